@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace BattlePvpResult
+{
+	public class UIView : MonoBehaviour
+	{
+		public UIEventListener screenBlockerEventListener;
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace BattlePvpResult
+{
+	public class RankUpView : MonoBehaviour
+	{
+		public UISprite spriteGet;
+		public UILabel labelValue;
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace BattlePvpResult
+{
+	public class RewardInfoView : MonoBehaviour
+	{
+		public BattlePointSliderView battlePointSliderView;
+		public RewardView rewardView;
+		public ButtonListView buttonListView;
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace BattlePvpEntrance {
+	public class OthersView : MonoBehaviour {
+		public UIEventListener btnBackEventListener;
+		public UIEventListener btnHonorListEventListener;
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace BattlePvpHonorList {
+	public abstract class ContentBaseView : MonoBehaviour {
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace BattlePvpHonorList {
+	public class OthersView : MonoBehaviour {
+		public UIEventListener btnBackEventListener;
+	}
+}

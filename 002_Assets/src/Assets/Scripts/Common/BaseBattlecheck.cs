@@ -1,0 +1,6 @@
+using Velnelix.ServerAccess;
+using UnityEngine;
+
+public class BaseBattlecheck : MonoBehaviour
+{
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class MessageOptionObjectHandler : MessageOptionBaseHandler {
+
+	[HideInInspector]
+	public string messageValue;
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+[RequireComponent( typeof(UILabel) )]
+public class MsgOptionObjChangeLabel : MsgOptionObjListener {
+
+	private UILabel uiLabel = null;
+	public string newText = string.Empty;
+
+	protected override void OnAwake ()
+	{
+		base.OnAwake();
+		uiLabel = GetComponent<UILabel>();
+	}
+
+	protected override void OnDisable ()
+	{
+		base.OnDisable();
+	}
+	
+	protected override void OnEnable ()
+	{
+		//for refresh for setting language
+		registerListener();
+	}
+
+	protected override void onReceiveMsg (Message msg)
+	{
+		if ( uiLabel != null )
+			uiLabel.text = newText;
+	}
+}

@@ -1,0 +1,7 @@
+namespace Velnelix.RequestParameter{
+    public class ParamMemberName
+    {
+        public string member_name;
+    }
+
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class UnitCountHandler : MessageBehaviour
+{
+	
+	protected override void OnAwake ()
+	{
+		MessageManager.Instance.RegisterListener(new Listener("UnitList.SetUnitCountActive", gameObject, HdrSetUnitCountActive));
+	}
+
+	protected virtual void OnDestory ()
+	{
+		MessageManager.Instance.RemoveListener("UnitList.SetUnitCountActive", gameObject);
+	}
+
+	protected virtual void HdrSetUnitCountActive(Message msg)
+	{
+		bool value = bool.Parse(msg.MessageValue);
+		gameObject.SetActive(value);		
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class UnitDetailRootHandler : MonoBehaviour
+{
+	public GameObject prefabUnitDetailData;
+	
+	void Awake ()
+	{
+		
+	}
+}

@@ -1,0 +1,9 @@
+public class DataPurchasableItem
+{
+    public Item item;
+
+    public class Item
+    {
+        public string state;
+    }
+}

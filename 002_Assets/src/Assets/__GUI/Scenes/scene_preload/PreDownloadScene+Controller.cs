@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class PreDownloadSceneController : PreDownloadSceneControllerBase
+{
+    protected override void OnAwake()
+    {
+        base.OnAwake();
+        unTokenScene = "sc_opening_scenario";
+    }
+}

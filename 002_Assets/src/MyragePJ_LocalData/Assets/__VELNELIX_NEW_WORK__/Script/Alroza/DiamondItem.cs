@@ -1,0 +1,7 @@
+using UnityEngine;
+using Velnelix.ServerAccess;
+
+public class DiamondItem : PurchasableItem {
+	public DiamondItem() {
+	}
+}

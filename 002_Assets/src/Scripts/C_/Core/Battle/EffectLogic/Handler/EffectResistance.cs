@@ -1,0 +1,13 @@
+namespace Pelsaza.Battle
+{
+    public class EffectResistance : EffectDataHandler
+    {
+        public EffectResistance()
+        {
+        }
+
+        public override void Run()
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class DeckController : MonoBehaviour
+{
+    // Use this for initialization
+    private void Start()
+    {
+        MessageManager.Instance.SendToListeners(new Message("Scene.TopCommonUIActive", "false"));
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ConfirmWindowObject : WindowObject {
+	public ButtonClickEvent clickedConfirm;
+	public string buttonConfirmText;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BtnNextScene : MessageBehaviour {
+	public string nextSceneName;
+	
+	private void OnClick() {
+        Messenger.SendToListeners(new Message("Scene.Change", nextSceneName));
+	}
+}

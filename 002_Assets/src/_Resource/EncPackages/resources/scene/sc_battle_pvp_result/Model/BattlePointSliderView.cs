@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace BattlePvpResult
+{
+	public class BattlePointSliderView : MonoBehaviour 
+	{
+		public UILabel labelCurrent;
+		public UILabel labelUpToRankUp;
+		public UISlider sliderPercentage;
+	}
+}
