@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using CommTypes;
+using static CommTypes;
 using Debug = VelnelixDebug; //通常クラスDebugを差異変更し、Debug.Logをメソッドジャンプを可能にする
 
 public class ElemTools

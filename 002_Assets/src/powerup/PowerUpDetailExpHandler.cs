@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using VELNELIX;
+using static VELNELIX;
 
 public class PowerUpDetailExpHandler {
     protected string expDiffGameObjTag = "PowerUp Exp Slider";

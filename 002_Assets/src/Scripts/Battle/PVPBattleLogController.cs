@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Object = UnityEngine.Object;
-using DataBattlePvp = SampleClassLibrary.DataBattlePvp;
 
 namespace Pelsaza.Battle
 {

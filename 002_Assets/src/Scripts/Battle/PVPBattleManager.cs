@@ -1,7 +1,6 @@
 using System.Collections;
 using System;
 using System.Collections.Generic;
-using DataBattlePvp = SampleClassLibrary.DataBattlePvp;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

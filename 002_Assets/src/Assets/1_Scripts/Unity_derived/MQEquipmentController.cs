@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using VELNELIX;
+using static VELNELIX;
 
 /// <summary>
 /// MQ版　装備コントローラ

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using NGUI = NGUITools;
-using VELNELIX;
+using static VELNELIX;
 
 public class ManagerMain : MonoBehaviour {
 	

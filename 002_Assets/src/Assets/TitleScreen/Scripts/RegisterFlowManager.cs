@@ -1,6 +1,6 @@
 using UnityEngine;
 using Velnelix.ServerResponse;
-using DataMemberPartyList;
+using static DataMemberPartyList;
 
 /// <summary>
 /// タイトル画面のここから先の操作を

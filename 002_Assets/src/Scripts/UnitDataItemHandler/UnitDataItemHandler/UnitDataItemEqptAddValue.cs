@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using VELNELIX.UnitParameter;
+using static VELNELIX;
 
 public class UnitDataItemEqptAddValue : MessageBehaviour {
 	public List<GameObject> baseValueObj;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using UnityEngine;
-using VELNELIX;
+using static VELNELIX;
 
 [System.Serializable]
 public class DataUnitBase : DataUnitLite {

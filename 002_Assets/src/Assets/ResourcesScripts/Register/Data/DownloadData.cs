@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Velnelix.ServerResponse;
-using DataMemberPartyList;
+using static DataMemberPartyList;
 
 namespace ObmeRio.Register {
     /// <summary>

@@ -1,4 +1,4 @@
-using DataUnitList;
+using static DataUnitList;
 using System.Collections;
 using UnityEngine;
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using Velnelix.ServerResponse.DataMissionSuccess;
+using static Velnelix.ServerResponse.DataMissionSuccess;
 
 using System;
 using System.Collections;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using CommonTween;
 using System.Collections.Generic;
-using VELNELIX;
+using static VELNELIX;
 using SmartLocalization;
 
 public class EqptObjListenerAddValue : MessageBehaviour

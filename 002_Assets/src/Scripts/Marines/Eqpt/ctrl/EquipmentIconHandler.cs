@@ -1,7 +1,7 @@
 using System.Collections;
 using UnityEngine;
 using CommonTween;
-using VELNELIX;
+using static VELNELIX;
 
 /// <summary>
 /// EquipmentIconの情報を表示するコンポーネントのクラス

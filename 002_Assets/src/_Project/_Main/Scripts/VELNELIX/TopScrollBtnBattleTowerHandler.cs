@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using UnityEngine;
 using Velnelix.ServerResponse;
-using Battle.PvP.Ticket;
+using static Battle.PvP.Ticket;
 using Battle.PvP;
 
 public class TopScrollBtnBattleTowerHandler : TopScrollButtonHandler

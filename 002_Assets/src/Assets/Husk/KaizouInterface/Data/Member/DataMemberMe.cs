@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 using Newtonsoft.Json;
-using VELNELIX;
+using static VELNELIX;
 
 [System.Serializable]
 // 会员の基本情报

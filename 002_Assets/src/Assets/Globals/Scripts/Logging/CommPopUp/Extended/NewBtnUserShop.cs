@@ -9,7 +9,7 @@ public class NewBtnUserShop : MessageBehaviour {
     public string sceneTipOfUserStoreName = string.Empty;
 
     public void Start() {
-        Messenger.RegisterListener( new Message.Listener( "Basement.ClickBtnUserShop", gameObject, "btnUserShopOnClick" ) );
+        Messenger.RegisterListener( new Listener( "Basement.ClickBtnUserShop", gameObject, "btnUserShopOnClick" ) );
 
         InitContent();
     }

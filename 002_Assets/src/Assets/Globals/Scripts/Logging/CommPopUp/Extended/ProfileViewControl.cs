@@ -62,20 +62,20 @@ public class ProfileViewControl : MessageBehaviour {
     private UITweener[] tweens;
 
     private void Start() {
-        Messenger.RegisterListener( new Message.Listener( "Profile.Display", gameObject, "OpenFileDisplay" ) );
-        Messenger.RegisterListener( new Message.Listener( "Profile.MemberInvitation", gameObject, "SendApiToMemberInvitation" ) );
-        Messenger.RegisterListener( new Message.Listener( "Profile.MemberInvitationOver", gameObject, "MemberInvitationOver" ) );
+        Messenger.RegisterListener( new Listener( "Profile.Display", gameObject, "OpenFileDisplay" ) );
+        Messenger.RegisterListener( new Listener( "Profile.MemberInvitation", gameObject, "SendApiToMemberInvitation" ) );
+        Messenger.RegisterListener( new Listener( "Profile.MemberInvitationOver", gameObject, "MemberInvitationOver" ) );
 
-        Messenger.RegisterListener( new Message.Listener( "Profile.Update", gameObject, delegate( Message m ) {
+        Messenger.RegisterListener( new Listener( "Profile.Update", gameObject, delegate( Message m ) {
             Init();
             SetData();
         } ) );
 
-        Messenger.RegisterListener( new Message.Listener( "Scene.ChangeWithLeaveAnimation", gameObject, "ChangeScene" ) );
-        Messenger.RegisterListener( new Message.Listener( "Scene.gotoFriendFriendUI", gameObject, "GotoFriendFriendScene" ) );
+        Messenger.RegisterListener( new Listener( "Scene.ChangeWithLeaveAnimation", gameObject, "ChangeScene" ) );
+        Messenger.RegisterListener( new Listener( "Scene.gotoFriendFriendUI", gameObject, "GotoFriendFriendScene" ) );
 
-        Messenger.RegisterListener( new Message.Listener( "Friend.AskFriend", gameObject, "AskPerson" ) );
-        Messenger.RegisterListener( new Message.Listener( "Friend.RefreshRequestingPersons", gameObject, "RefreshWaitingPersons" ) );
+        Messenger.RegisterListener( new Listener( "Friend.AskFriend", gameObject, "AskPerson" ) );
+        Messenger.RegisterListener( new Listener( "Friend.RefreshRequestingPersons", gameObject, "RefreshWaitingPersons" ) );
 
         tweens = GetComponents<UITweener>();
 

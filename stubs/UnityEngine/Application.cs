@@ -1,0 +1,166 @@
+// Stand-in for the Unity engine's static services (Application, Time, PlayerPrefs, Resources, Debug,
+// Screen, SystemInfo, Input, Caching): values kept in memory, on the stand-in's own clock.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public static class Application
+	{
+		public static readonly List<string> UrlsOpened = new List<string>();
+
+		public static string loadedLevelName { get; internal set; } = string.Empty;
+		public static bool isLoadingLevel { get { return Host.IsLoadingLevel; } }
+		public static int targetFrameRate { get; set; }
+		public static ThreadPriority backgroundLoadingPriority { get; set; }
+		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.Japanese;
+		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+		public static bool isEditor { get { return false; } }
+		public static bool isPlaying { get { return true; } }
+		public static bool runInBackground { get; set; }
+		public static string persistentDataPath { get { return System.IO.Path.GetTempPath(); } }
+		public static string temporaryCachePath { get { return System.IO.Path.GetTempPath(); } }
+
+		public static void LoadLevel(string name) { Host.LoadLevel(name, false); }
+		public static AsyncOperation LoadLevelAsync(string name) { return Host.LoadLevel(name, false); }
+		public static void LoadLevelAdditive(string name) { Host.LoadLevel(name, true); }
+		public static AsyncOperation LoadLevelAdditiveAsync(string name) { return Host.LoadLevel(name, true); }
+		public static void OpenURL(string url) { UrlsOpened.Add(url); }
+		public static void Quit() { }
+	}
+
+	public static class Time
+	{
+		public static float time { get; private set; }
+		public static float deltaTime { get; private set; }
+		public static float unscaledTime { get; private set; }
+		public static float unscaledDeltaTime { get; private set; }
+		public static float realtimeSinceStartup { get { return unscaledTime; } }
+		public static float timeSinceLevelLoad { get { return time; } }
+		public static float timeScale { get; set; } = 1f;
+		public static float fixedDeltaTime { get; set; } = 0.02f;
+		public static int frameCount { get; private set; }
+
+		internal static void Advance(float delta)
+		{
+			frameCount++;
+			unscaledDeltaTime = delta;
+			unscaledTime += delta;
+			deltaTime = delta * timeScale;
+			time += deltaTime;
+		}
+
+		internal static void Reset()
+		{
+			time = deltaTime = unscaledTime = unscaledDeltaTime = 0f;
+			timeScale = 1f;
+			frameCount = 0;
+		}
+	}
+
+	public static class PlayerPrefs
+	{
+		static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+
+		public static void SetString(string key, string value) { values[key] = value; }
+		public static string GetString(string key) { return GetString(key, string.Empty); }
+		public static string GetString(string key, string defaultValue) { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
+		public static void SetInt(string key, int value) { values[key] = value; }
+		public static int GetInt(string key) { return GetInt(key, 0); }
+		public static int GetInt(string key, int defaultValue) { return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
+		public static void SetFloat(string key, float value) { values[key] = value; }
+		public static float GetFloat(string key) { return GetFloat(key, 0f); }
+		public static float GetFloat(string key, float defaultValue) { return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
+		public static bool HasKey(string key) { return values.ContainsKey(key); }
+		public static void DeleteKey(string key) { values.Remove(key); }
+		public static void DeleteAll() { values.Clear(); }
+		public static void Save() { }
+	}
+
+	public static class Resources
+	{
+		public static Object Load(string path) { return Host.GetResource(path); }
+		public static Object Load(string path, Type systemTypeInstance) { Object asset = Load(path); return systemTypeInstance.IsInstanceOfType(asset) ? asset : null; }
+		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
+		public static Object[] LoadAll(string path) { return Host.GetResources(path).ToArray(); }
+		public static Object[] LoadAll(string path, Type systemTypeInstance) { return Host.GetResources(path).Where(systemTypeInstance.IsInstanceOfType).ToArray(); }
+		public static T[] LoadAll<T>(string path) where T : Object { return Host.GetResources(path).OfType<T>().ToArray(); }
+		public static void UnloadAsset(Object assetToUnload) { }
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
+	}
+
+	public static class Debug
+	{
+		public static bool isDebugBuild { get { return true; } }
+		public static void Log(object message) { Host.WriteLog("Log", message); }
+		public static void Log(object message, Object context) { Log(message); }
+		public static void LogWarning(object message) { Host.WriteLog("Warning", message); }
+		public static void LogWarning(object message, Object context) { LogWarning(message); }
+		public static void LogError(object message) { Host.WriteLog("Error", message); }
+		public static void LogError(object message, Object context) { LogError(message); }
+		public static void LogException(Exception exception) { Host.WriteLog("Exception", exception); }
+		public static void LogException(Exception exception, Object context) { LogException(exception); }
+		public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f) { }
+		public static void Break() { }
+	}
+
+	public static class Screen
+	{
+		public static int width { get; set; } = 640;
+		public static int height { get; set; } = 960;
+		public static int sleepTimeout { get; set; }
+		public static float dpi { get { return 160f; } }
+	}
+
+	public static class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+		public const int SystemSetting = -2;
+	}
+
+	public static class SystemInfo
+	{
+		public static string deviceModel { get { return "stand-in"; } }
+		public static string deviceUniqueIdentifier { get { return "stand-in-device"; } }
+		public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
+	}
+
+	public static class Input
+	{
+		public static int touchCount { get { return 0; } }
+		public static Vector3 mousePosition { get; set; }
+		public static Touch GetTouch(int index) { return new Touch(); }
+		public static bool GetKeyUp(KeyCode key) { return false; }
+		public static bool GetKeyDown(KeyCode key) { return false; }
+		public static bool GetKey(KeyCode key) { return false; }
+		public static bool GetMouseButtonDown(int button) { return false; }
+		public static bool GetMouseButtonUp(int button) { return false; }
+	}
+
+	public struct Touch
+	{
+		public int fingerId { get; set; }
+		public Vector2 position { get; set; }
+		public Vector2 deltaPosition { get; set; }
+		public TouchPhase phase { get; set; }
+		public int tapCount { get; set; }
+	}
+
+	public static class Caching
+	{
+		static readonly HashSet<string> cached = new HashSet<string>();
+		internal static void Add(string url, int version) { lock (cached) cached.Add(url + "#" + version); }
+		public static bool IsVersionCached(string url, int version) { lock (cached) return cached.Contains(url + "#" + version); }
+		public static bool MarkAsUsed(string url, int version) { return IsVersionCached(url, version); }
+		public static bool CleanCache() { lock (cached) cached.Clear(); return true; }
+		public static bool ready { get { return true; } }
+	}
+
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
+	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Icelandic = 19, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown, Hungarian = 18 }
+	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9, A = 97, Menu = 319 }
+}

@@ -1,0 +1,341 @@
+// Stand-in for the Unity engine's assets and built-in components (textures, sprites, materials, meshes,
+// audio, text and bundles; renderers, colliders, camera, animation, particles, physics, IMGUI, attributes):
+// plain holders of what the scripts set and read. Nothing is drawn.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class Texture : Object
+	{
+		public virtual int width { get; set; }
+		public virtual int height { get; set; }
+		public FilterMode filterMode { get; set; }
+		public TextureWrapMode wrapMode { get; set; }
+	}
+
+	public class Texture2D : Texture
+	{
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
+		public void SetPixel(int x, int y, Color color) { }
+		public Color GetPixel(int x, int y) { return Color.clear; }
+		public void Apply() { }
+		public bool LoadImage(byte[] data) { return data != null; }
+	}
+
+	public sealed class Sprite : Object
+	{
+		public Texture2D texture { get; private set; }
+		public Rect rect { get; private set; }
+		public Vector2 pivot { get; private set; }
+		public float pixelsPerUnit { get; private set; }
+
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
+		{
+			return new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit, name = texture == null ? null : texture.name };
+		}
+	}
+
+	public class Shader : Object
+	{
+		public static Shader Find(string name) { return new Shader { name = name }; }
+	}
+
+	public class Material : Object
+	{
+		public Material(Shader shader) { this.shader = shader; }
+		public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; color = source.color; }
+		public Shader shader { get; set; }
+		public Texture mainTexture { get; set; }
+		public Color color { get; set; } = Color.white;
+	}
+
+	public sealed class Mesh : Object
+	{
+		public Vector3[] vertices { get; set; }
+		public Vector2[] uv { get; set; }
+		public int[] triangles { get; set; }
+		public Color[] colors { get; set; }
+		public Color32[] colors32 { get; set; }
+		public Vector3[] normals { get; set; }
+		public void Clear() { vertices = null; uv = null; triangles = null; colors = null; }
+		public void RecalculateNormals() { }
+		public void RecalculateBounds() { }
+	}
+
+	public sealed class AudioClip : Object
+	{
+		public float length { get; set; }
+	}
+
+	public class TextAsset : Object
+	{
+		public TextAsset() { }
+		public TextAsset(string text) { this.text = text; }
+		public string text { get; set; } = string.Empty;
+		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
+	}
+
+	public sealed class AssetBundle : Object
+	{
+		readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+
+		/// <summary>Puts an asset into the bundle (the host's part: bundles hold no files here).</summary>
+		public void Add(string assetName, Object asset) { assets[assetName] = asset; }
+
+		public Object Load(string assetName) { return assets.TryGetValue(assetName, out Object asset) ? asset : null; }
+		public Object Load(string assetName, Type type) { Object asset = Load(assetName); return type.IsInstanceOfType(asset) ? asset : null; }
+		public AssetBundleRequest LoadAsync(string assetName, Type type) { return new AssetBundleRequest(Load(assetName, type)); }
+		public Object[] LoadAll() { return assets.Values.ToArray(); }
+		public Object[] LoadAll(Type type) { return assets.Values.Where(type.IsInstanceOfType).ToArray(); }
+		public bool Contains(string assetName) { return assets.ContainsKey(assetName); }
+		public void Unload(bool unloadAllLoadedObjects) { }
+		public Object mainAsset { get { return assets.Values.FirstOrDefault(); } }
+	}
+
+	public sealed class AssetBundleRequest : AsyncOperation
+	{
+		internal AssetBundleRequest(Object asset) { this.asset = asset; isDone = true; }
+		public Object asset { get; private set; }
+	}
+
+	public sealed class AnimationClip : Object
+	{
+		public float length { get; set; }
+		public WrapMode wrapMode { get; set; }
+	}
+
+	public sealed class AnimationState
+	{
+		internal AnimationState(AnimationClip clip) { this.clip = clip; }
+		public AnimationClip clip { get; private set; }
+		public string name { get { return clip.name; } }
+		public float length { get { return clip.length; } }
+		public float time { get; set; }
+		public float normalizedTime { get; set; }
+		public float speed { get; set; } = 1f;
+		public bool enabled { get; set; }
+		public WrapMode wrapMode { get; set; }
+	}
+
+	public sealed class Animation : Behaviour, IEnumerable
+	{
+		[SerializeField] AnimationClip defaultClip;
+		[SerializeField] List<AnimationClip> clips = new List<AnimationClip>();
+		[SerializeField] bool autoPlay = true;
+		string playingName;
+		float playingUntil;
+
+		public AnimationClip clip { get { return defaultClip; } set { defaultClip = value; } }
+		public bool playAutomatically { get { return autoPlay; } set { autoPlay = value; } }
+		public WrapMode wrapMode { get; set; }
+		public bool isPlaying { get { return playingName != null && Time.time < playingUntil; } }
+
+		public AnimationState this[string name]
+		{
+			get { AnimationClip c = GetClip(name); return c == null ? null : new AnimationState(c); }
+		}
+
+		public void AddClip(AnimationClip clip, string newName)
+		{
+			clip.name = newName;
+			clips.RemoveAll(c => c.name == newName);
+			clips.Add(clip);
+		}
+
+		public AnimationClip GetClip(string name)
+		{
+			return clips.FirstOrDefault(c => c.name == name) ?? (defaultClip != null && defaultClip.name == name ? defaultClip : null);
+		}
+
+		public int GetClipCount() { return clips.Count; }
+
+		public bool Play() { return defaultClip != null && Play(defaultClip.name); }
+
+		public bool Play(string animation)
+		{
+			AnimationClip c = GetClip(animation);
+			if (c == null) return false;
+			playingName = animation;
+			playingUntil = Time.time + c.length;
+			return true;
+		}
+
+		public bool Play(PlayMode mode) { return Play(); }
+		public bool Play(string animation, PlayMode mode) { return Play(animation); }
+		public AnimationState PlayQueued(string animation) { Play(animation); return this[animation]; }
+		public AnimationState PlayQueued(string animation, QueueMode queue) { return PlayQueued(animation); }
+		public void CrossFade(string animation) { Play(animation); }
+		public bool IsPlaying(string name) { return isPlaying && playingName == name; }
+		public void Stop() { playingName = null; }
+		public void Stop(string name) { if (playingName == name) playingName = null; }
+		public void Sample() { }
+		public void Rewind() { }
+		public IEnumerator GetEnumerator() { return clips.Select(c => new AnimationState(c)).GetEnumerator(); }
+	}
+
+	public class Renderer : Component
+	{
+		public bool enabled { get; set; } = true;
+		public Material material { get; set; }
+		public Material sharedMaterial { get { return material; } set { material = value; } }
+		public string sortingLayerName { get; set; }
+		public int sortingOrder { get; set; }
+	}
+
+	public sealed class SpriteRenderer : Renderer
+	{
+		[field: SerializeField] public Sprite sprite { get; set; }
+		[field: SerializeField] public Color color { get; set; } = Color.white;
+	}
+
+	public sealed class MeshRenderer : Renderer { }
+
+	public sealed class MeshFilter : Component
+	{
+		public Mesh mesh { get; set; }
+		public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
+	}
+
+	public class Collider : Component
+	{
+		[field: SerializeField] public bool enabled { get; set; } = true;
+		public bool isTrigger { get; set; }
+	}
+
+	public sealed class BoxCollider : Collider
+	{
+		[field: SerializeField] public Vector3 center { get; set; }
+		[field: SerializeField] public Vector3 size { get; set; } = Vector3.one;
+	}
+
+	public sealed class Camera : Behaviour
+	{
+		public static Camera main { get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera") ?? Object.FindObjectOfType<Camera>(); } }
+		public float orthographicSize { get; set; } = 1f;
+		public bool orthographic { get; set; } = true;
+		public int cullingMask { get; set; } = -1;
+		public float depth { get; set; }
+		public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
+		public Color backgroundColor { get; set; }
+		public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
+		public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
+		public Ray ScreenPointToRay(Vector3 position) { return new Ray(position, Vector3.forward); }
+	}
+
+	public sealed class ParticleSystem : Component
+	{
+		bool playing;
+		public Renderer renderer { get { return GetComponent<Renderer>() ?? gameObject.AddComponent<ParticleSystemRenderer>(); } }
+		public bool isPlaying { get { return playing; } }
+		public bool loop { get; set; }
+		public float duration { get; set; } = 1f;
+		public Color startColor { get; set; } = Color.white;
+		public void Play() { playing = true; }
+		public void Play(bool withChildren) { Play(); }
+		public void Stop() { playing = false; }
+		public void Clear() { }
+	}
+
+	public sealed class ParticleSystemRenderer : Renderer { }
+
+	public sealed class AudioSource : Behaviour
+	{
+		public AudioClip clip { get; set; }
+		public float volume { get; set; } = 1f;
+		public bool loop { get; set; }
+		public bool isPlaying { get; private set; }
+		public void Play() { isPlaying = clip != null; }
+		public void PlayOneShot(AudioClip clip) { }
+		public void Stop() { isPlaying = false; }
+	}
+
+	public struct Ray
+	{
+		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
+		public Vector3 origin { get; set; }
+		public Vector3 direction { get; set; }
+	}
+
+	public struct RaycastHit
+	{
+		public Collider collider { get; set; }
+		public Vector3 point { get; set; }
+		public Transform transform { get { return collider == null ? null : collider.transform; } }
+	}
+
+	public static class Physics
+	{
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
+		{
+			hitInfo = new RaycastHit();
+			return false;
+		}
+	}
+
+	public class GUIContent
+	{
+		public GUIContent() { }
+		public GUIContent(string text) { this.text = text; }
+		public string text { get; set; }
+	}
+
+	public static class GUI
+	{
+		public static string TextArea(Rect position, string text) { return text; }
+	}
+
+	public static class GUILayout
+	{
+		public static void BeginArea(Rect screenRect) { }
+		public static void EndArea() { }
+		public static bool Button(string text, params object[] options) { return false; }
+	}
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class SerializeField : Attribute { }
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class HideInInspector : Attribute { }
+
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class ExecuteInEditMode : Attribute { }
+
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class AddComponentMenu : Attribute
+	{
+		public AddComponentMenu(string menuName) { }
+	}
+
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+	public sealed class RequireComponent : Attribute
+	{
+		public Type m_Type0, m_Type1, m_Type2;
+		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+		public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
+		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
+	}
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class RangeAttribute : Attribute
+	{
+		public RangeAttribute(float min, float max) { }
+	}
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class TextAreaAttribute : Attribute
+	{
+		public TextAreaAttribute() { }
+		public TextAreaAttribute(int minLines, int maxLines) { }
+	}
+
+	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
+	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
+	public enum FilterMode { Point, Bilinear, Trilinear }
+	public enum TextureWrapMode { Repeat, Clamp }
+	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+}
