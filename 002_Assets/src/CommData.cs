@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Velnelix.ServerResponse;
-using Velnelix.Const;
 using Pelsaza.Battle;
 using Velnelix.Settings;
 using Newtonsoft.Json;

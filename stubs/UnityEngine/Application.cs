@@ -9,8 +9,6 @@ namespace UnityEngine
 {
 	public static class Application
 	{
-		public static readonly List<string> UrlsOpened = new List<string>();
-
 		public static string loadedLevelName { get; internal set; } = string.Empty;
 		public static bool isLoadingLevel { get { return Host.IsLoadingLevel; } }
 		public static int targetFrameRate { get; set; }
@@ -27,7 +25,7 @@ namespace UnityEngine
 		public static AsyncOperation LoadLevelAsync(string name) { return Host.LoadLevel(name, false); }
 		public static void LoadLevelAdditive(string name) { Host.LoadLevel(name, true); }
 		public static AsyncOperation LoadLevelAdditiveAsync(string name) { return Host.LoadLevel(name, true); }
-		public static void OpenURL(string url) { UrlsOpened.Add(url); }
+		public static void OpenURL(string url) { Host.UrlsOpened.Add(url); }
 		public static void Quit() { }
 	}
 
@@ -113,6 +111,18 @@ namespace UnityEngine
 		public static int sleepTimeout { get; set; }
 		public static float dpi { get { return 160f; } }
 	}
+
+	public static class Handheld
+	{
+		/// <summary>Nothing is shown: the movie is only recorded, as if the player watched it to the end.</summary>
+		public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode)
+		{
+			Host.MoviesPlayed.Add(path);
+			return true;
+		}
+	}
+
+	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
 
 	public static class SleepTimeout
 	{

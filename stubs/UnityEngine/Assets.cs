@@ -51,6 +51,7 @@ namespace UnityEngine
 		public Shader shader { get; set; }
 		public Texture mainTexture { get; set; }
 		public Color color { get; set; } = Color.white;
+		public int renderQueue { get; set; } = 3000;
 	}
 
 	public sealed class Mesh : Object
@@ -119,6 +120,8 @@ namespace UnityEngine
 		public float speed { get; set; } = 1f;
 		public bool enabled { get; set; }
 		public WrapMode wrapMode { get; set; }
+
+		public static implicit operator bool(AnimationState state) { return state != null; }
 	}
 
 	public sealed class Animation : Behaviour, IEnumerable
@@ -216,6 +219,7 @@ namespace UnityEngine
 	{
 		public static Camera main { get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera") ?? Object.FindObjectOfType<Camera>(); } }
 		public float orthographicSize { get; set; } = 1f;
+		public float aspect { get { return (float)Screen.width / Screen.height; } }
 		public bool orthographic { get; set; } = true;
 		public int cullingMask { get; set; } = -1;
 		public float depth { get; set; }
@@ -295,7 +299,6 @@ namespace UnityEngine
 		public static bool Button(string text, params object[] options) { return false; }
 	}
 
-	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }
 
 	[AttributeUsage(AttributeTargets.Field)]

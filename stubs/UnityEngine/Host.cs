@@ -47,6 +47,12 @@ namespace UnityEngine
 		/// <summary>Called with a level's name after its objects were cleared, to make that level's objects.</summary>
 		public static Action<string> BuildScene;
 
+		/// <summary>Every address that the game asked the device to open (Application.OpenURL).</summary>
+		public static readonly List<string> UrlsOpened = new List<string>();
+
+		/// <summary>Every movie that the game played full screen (Handheld.PlayFullScreenMovie).</summary>
+		public static readonly List<string> MoviesPlayed = new List<string>();
+
 		/// <summary>Where Debug writes; null keeps the log only in Logs.</summary>
 		public static TextWriter LogOutput;
 
@@ -100,6 +106,8 @@ namespace UnityEngine
 			pendingRequests.Clear();
 			LevelsLoaded.Clear();
 			Logs.Clear();
+			UrlsOpened.Clear();
+			MoviesPlayed.Clear();
 			pendingLevel = null;
 			BuildScene = null;
 			PlayerPrefs.DeleteAll();
@@ -406,19 +414,31 @@ namespace UnityEngine
 			}
 		}
 
+		static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+
 		static object Remap(object value, Dictionary<Object, Object> map)
 		{
 			if (value is Object o) return map.TryGetValue(o, out Object mapped) ? mapped : o;
-			if (value is Array array && typeof(Object).IsAssignableFrom(array.GetType().GetElementType()))
+			if (value is Array array)
 			{
 				Array copy = (Array)array.Clone();
 				for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
 				return copy;
 			}
-			if (value is IList list && value.GetType().IsGenericType && typeof(Object).IsAssignableFrom(value.GetType().GetGenericArguments()[0]))
+			if (value is IList list && value.GetType().IsGenericType)
 			{
 				IList copy = (IList)Activator.CreateInstance(value.GetType());
 				foreach (object item in list) copy.Add(Remap(item, map));
+				return copy;
+			}
+			if (value != null && !(value is string) && value.GetType().IsClass && value.GetType().IsSerializable)
+			{
+				// a serializable plain class is copied by value, as the engine serializes it
+				object copy = memberwiseClone.Invoke(value, null);
+				foreach (FieldInfo field in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				{
+					if (!field.IsInitOnly) field.SetValue(copy, Remap(field.GetValue(value), map));
+				}
 				return copy;
 			}
 			return value;

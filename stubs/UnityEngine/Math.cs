@@ -83,6 +83,8 @@ namespace UnityEngine
 	{
 		public float x, y, z, w;
 		public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+		public Vector4(float x, float y, float z) : this(x, y, z, 0f) { }
+		public Vector4(float x, float y) : this(x, y, 0f, 0f) { }
 		public static Vector4 zero { get { return new Vector4(0, 0, 0, 0); } }
 		public static Vector4 one { get { return new Vector4(1, 1, 1, 1); } }
 		public static Vector4 operator +(Vector4 a, Vector4 b) { return new Vector4(a.x + b.x, a.y + b.y, a.z + b.z, a.w + b.w); }

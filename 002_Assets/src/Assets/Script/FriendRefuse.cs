@@ -74,7 +74,7 @@ public class FriendRefuse : BaseRequest
 			break;
 		}
 		
-		Velnelix.ServerAccess.FriendController.FriendWaitCount--;
+		FriendController.FriendWaitCount--;
 		
 		GameObject.Destroy (gameObject);
 	}

@@ -30,6 +30,7 @@ public abstract class BaseRequest : MessageBehaviour
     private static bool displayReconnectMessage = false;
     public string errorMessage { get; set; }
     public int maxReconnectTimes = 5;
+    public float Timeout = 40f;
     private string mUrl;
     private WWWForm mParam;
     private float mTimeout;
@@ -753,7 +754,7 @@ public class MyEqptStoreBuy : BaseRequest
         string eqptType = (string)args[(int)EnumParamType.EqptType];
         string eqptCode = (string)args[(int)EnumParamType.EqptCode];
         string url = string.Empty;
-        if(ProfileViewControl.currentProfileType == ProfileViewControl.ProfileType.Member)
+        if(ProfileViewControl.currentProfileType == ProfileViewControl.ProfileType.Self)
         {
             url = string.Format(Velnelix.Settings.URL.getMY_SHOP_EQUIPMENT_BUY(), eqptType, eqptCode);
         }

@@ -34,7 +34,7 @@ public class DialogShow : MessageBehaviour
 			}
 			
 			currentKey = DefaultHandler.buttonKey;	
-			DefaultHandler.buttonSelected = true;
+			DefaultHandler.selected = true;
 			filterCondition.field = DefaultHandler.dataField;
 			filterCondition.value = DefaultHandler.buttonKey;
 		}

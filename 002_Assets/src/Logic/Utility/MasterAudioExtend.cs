@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using Valnetix.Foundation.Debug;
-
 /// <summary>
 /// 基于prefab的MasterAudioExtend管理器。
 /// </summary>

@@ -205,7 +205,7 @@ namespace Pelsaza.Battle
                 string[] icon = resultIconCode.Split(new char[] { '#' } );
                 target.statusView.AddStatusIcon(icon[0], icon[1]);
             }
-            if (effect.amount != -1)
+            if (effect.point != -1)
             {
                 DamageValueView damageValueView = null;
                 if (action == DataBattlePvp.FrameEvent.Action._HEAVY_POISON)
@@ -219,8 +219,8 @@ namespace Pelsaza.Battle
 
                 if (effect.result == DataBattlePvp.Effect.Result._DAMAGE)
                 {
-                    int attributeCoefficient = attacker.elementController.GetVisualEffectCoefficient(target.elementController);
-                    string[] effectCode = elementVisualEffectCode[((DataBattlePvp.Action.AttackAction)target.unitController.battleUnit.item.current_action).GetRelatedEffectType().ToString()][(int)target.unitController.battleUnit.elementType].Split(new char[]{'#'});
+                    int attributeCoefficient = attacker.elementView.GetVisualEffectCoefficient(target.elementView);
+                    string[] effectCode = elementVisualEffectCode[((DataBattlePvp.Action.AttackAction)target.unitController.battleUnit.item.current_action).GetRelatedEffectType().ToString()][(int)target.unitController.battleUnit.elementType].Split(new char[]{'_'});
                     Debug.Log("attacker: " + attacker.gameObject.name + ", target: " + target.gameObject.name + ", effectCode: " + effectCode[0]);
                     switch (attributeCoefficient)
                     {
@@ -250,12 +250,12 @@ namespace Pelsaza.Battle
                             break;
                     }              
                     
-                    damageValueView.DisplayResult(DamageValueView.ResultDisplayType._DAMAGE, effect.amount);            
+                    damageValueView.DisplayResult(DamageValueView.ResultDisplayType._DAMAGE, effect.point);            
                     yield return StartCoroutine(target.SetDamageAction(attacker));
                 }
-                else if(effect.result == DataBattlePvp.Effect.Result._RECOVER)
+                else if(effect.result == DataBattlePvp.Effect.Result._RECOVERY)
                 {
-                    damageValueView.DisplayResult(DamageValueView.ResultDisplayType._RECOVER, effect.amount);
+                    damageValueView.DisplayResult(DamageValueView.ResultDisplayType._RECOVER, effect.point);
                 }
             }
             yield break;
@@ -268,6 +268,7 @@ namespace Pelsaza.Battle
                 PlayerUnitView unitView = Actors[(int)memberStatus.member_unit_id];
                 Debug.Log("PVP HP Check, BattleUnit.hp = " + unitView.unitController.battleUnit.hp);
                 Debug.Log("PVP HP Check, Status.hp = " + memberStatus.hp);
+                unitView.unitController.battleUnit.item = memberStatus;
          
                 if (unitView.unitController.battleUnit.isDead)
                     continue;
@@ -319,6 +320,7 @@ namespace Pelsaza.Battle
                     foreach (DataBattlePvp.Effect effect in frame.effects)
                     {
                         PlayerUnitView target = Actors[effect.receiver];
+                        target.unitController.battleUnit.item.current_action = new DataBattlePvp.Action.AttackAction(frame);
                         StartCoroutine(ConvertResult(attacker, target, effect, frame.action));
                     }
 

@@ -25,6 +25,8 @@ namespace Pelsaza.Battle
         public BattleSystemUIController systemUIController;
         public PVPBattleLogController battleLogController;
         public PartyInfoController partyInfoUIController;
+        // 新しいエフェクトを出す前に、前のエフェクトを消すかどうか
+        public bool hasPrevEffect = true;
 
         private DataBattlePvp dataBattlePVP;
         private VelnelixStateMachine battleStateMachine = new VelnelixStateMachine();
@@ -35,6 +37,7 @@ namespace Pelsaza.Battle
             DaemonManager.SetAllDaemonsActive(false);
             DaemonManager.SetDaemonsActive(true, "MasterAudio");
 
+            GameState.currentState.battleManager = this;
             dataBattlePVP = CommData.BattlePVP;
 
             if (dataBattlePVP == null)
@@ -47,6 +50,7 @@ namespace Pelsaza.Battle
         void OnDestroy()
         {
             Time.timeScale = 1;
+            GameState.currentState.battleManager = null;
             MessageManager.Instance.RemoveListener(MSG_ChangeState, gameObject);
         }
 

@@ -15,6 +15,16 @@ namespace Velnelix.ServerAccess {
 		// ログインを自動実行するか
 		public bool autoLogin = true;
 
+		protected override void OnAwake() {
+			base.OnAwake();
+			// Register登録
+			Messenger.RegisterListener(new Listener("TitleScreen.Register", gameObject, "register"));
+		}
+
+		public void register(ObjectMessage m) {
+			StartCoroutine(sendRequest(m.obj));
+		}
+
 		protected override IEnumerator sendRequest(params object[] args) {
 			paramRegister = (ParamRegister)args[0];
 			

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CommonLogic;
 
 public class UnitDetailHandler : MessageBehaviour {
 

@@ -14,7 +14,7 @@ public class SummonStoneTextureLoader : MessageBehaviour
 
     private void OnDestroy()
     {
-        Messenger.RemoveListener("UnitList.UnitUpdate", gameObject);
+        Messenger.RemoveListener("UnitList.Selected", gameObject);
     }
 
     private void setStonImage(ObjectMessage objMsg)

@@ -325,7 +325,7 @@ public sealed class ViewUnitList : MessageBehaviour
     {
         DataUnitList.DataUnitItem unitData = CommData.UnitList.unitItems[memberUnitID];
 
-        BtnUnitIconHandler.UnitIconStatus status = isDark ? BtnUnitIconHandler.UnitIconStatus.NONE : BtnUnitIconHandler.UnitIconStatus.AVAILABLE;
+        BtnUnitIconHandler.UnitIconStatus status = isDark ? BtnUnitIconHandler.UnitIconStatus.UNAVAILABLE : BtnUnitIconHandler.UnitIconStatus.AVAILABLE;
         this.SetUnitIconStatus(unitData, status);
     }
 

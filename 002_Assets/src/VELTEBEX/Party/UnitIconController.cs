@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using UnitSetting;
 
 public class UnitIconController : TextureBundleLoader {
 	public	UISprite		        background;

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// UIツールクラス
 /// </summary>
-public class UITools {
+public static class UITools {
 
     /// <summary>
     /// UI_ラベルオブジェクトのテキストを設定します
@@ -162,7 +162,7 @@ public class UITools {
         }
     }
 
-    public static void setLayer(GameObject targetGameObj, int newLayer) {
+    public static void setLayer(this GameObject targetGameObj, int newLayer) {
         if (targetGameObj != null) {
             targetGameObj.layer = newLayer;
             foreach (Transform child in targetGameObj.transform) {

@@ -81,7 +81,7 @@ namespace Present
         {
             if (script != null)
             {
-                DestroyObject(script);
+                Destroy(script);
             }
 
             SpawnPool pool;

@@ -1,3 +1,5 @@
+using Page = QuestStoryNavigationManager.QuestPage;
+
 namespace QuestStory
 {
 	public class EventQuestMarqueeController : QuestStoryMarqueeController

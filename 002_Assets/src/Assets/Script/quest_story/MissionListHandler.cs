@@ -1,7 +1,6 @@
 using UnityEngine;
 using Velnelix.ServerResponse;
 using System.Collections.Generic;
-using RequestServer;
 
 /// <summary>
 /// 將 quest_story_mission_list.prefab 內的 script 拆開

@@ -1,4 +1,3 @@
-using QuavoLin.Misc;
 using System;
 using UnityEngine;
 using Velnelix.ServerAccess;

@@ -13,13 +13,13 @@ public class HelpController : MessageBehaviour {
 		this.uniWebView.url = string.Format(this.url, Localization.instance.Get(this.languageFlagKeyName));
 		this.uniWebView.OnReceivedMessage += this.OnReceiveMessage;
 
-		Messenger.SendToListeners<Message>(new Message("Scene.TopCommonUIActive", "false"));
-		Messenger.SendToListeners<Message>(new Message("Scene.BottomCommonUIActive", "false"));
+		Messenger.SendToListeners(new Message("Scene.TopCommonUIActive", "false"));
+		Messenger.SendToListeners(new Message("Scene.BottomCommonUIActive", "false"));
 	}
 
 	void OnDestroy ()
 	{
-		Messenger.SendToListeners<Message>(new Message("Scene.BottomCommonUIActive", "true"));
+		Messenger.SendToListeners(new Message("Scene.BottomCommonUIActive", "true"));
 	}
 
 
@@ -27,11 +27,11 @@ public class HelpController : MessageBehaviour {
 	{
 		//OK = Close
 		if (string.Equals (message.path, "close")) {
-			Messenger.SendToListeners<Message>(new Message("Scene.ChangeWithLeaveAnimation", this.backSceneName));
+			Messenger.SendToListeners(new Message("Scene.ChangeWithLeaveAnimation", this.backSceneName));
 		}
 
 		if (string.Equals (message.path, "jump_lottery")) {
-			Messenger.SendToListeners<Message>(new Message("Scene.ChangeWithLeaveAnimation", "sc_summon_list"));
+			Messenger.SendToListeners(new Message("Scene.ChangeWithLeaveAnimation", "sc_summon_list"));
 		}
 	}
 

@@ -50,7 +50,8 @@ public class NoticeIconHandler : MessageBehaviour
 			return;
 		}
 		if (count <= 0) {
-			gameObject.SetActive (false);
+			lastCount = count;
+			SetActive (false);
 			return ;
 		}
 		string txt = count.ToString ();

@@ -51,16 +51,16 @@ public class CommonUIManager : MessageBehaviour
 
 	void Start ()
 	{
-		Messenger.SendToListeners<ObjectMessage>(new ObjectMessage("CommonUI.UpdateInfo", CommData.myProfileShow.item.member));
-		Messenger.SendToListeners<ObjectMessage>(new ObjectMessage("CommonUI.UpdateInfo", CommData.myProfileShow.item.guild));
+		Messenger.SendToListeners(new ObjectMessage("CommonUI.UpdateInfo", CommData.myProfileShow.item.member));
+		Messenger.SendToListeners(new ObjectMessage("CommonUI.UpdateInfo", CommData.myProfileShow.item.guild));
 		
-		Messenger.SendToListeners<ObjectMessage>(new ObjectMessage("CommonUI.UpdateInfo", CommData.MemberMe.item));
+		Messenger.SendToListeners(new ObjectMessage("CommonUI.UpdateInfo", CommData.MemberMe.item));
 
 		InvokeRepeating ("updateStamina", 1.0F, 60.0F);
 	}
 
 	void updateStamina(){
-		Messenger.SendToListeners<ObjectMessage>(new ObjectMessage("CommonUI.UpdateInfo", CommData.MemberMe.item));
+		Messenger.SendToListeners(new ObjectMessage("CommonUI.UpdateInfo", CommData.MemberMe.item));
 	}
 
 	private void registerUIListeners ()
@@ -83,7 +83,7 @@ public class CommonUIManager : MessageBehaviour
 
 		if (isActive)
 		{
-			Messenger.SendToListeners<Message>(new Message("CommonUI.DisplayTopUI", "true"));
+			Messenger.SendToListeners(new Message("CommonUI.DisplayTopUI", "true"));
 		}
 	}
 	
@@ -119,6 +119,12 @@ public class CommonUIManager : MessageBehaviour
 		AsyncOperation ao = Application.LoadLevelAdditiveAsync (CommonUIManager.currentContentName);              
 		Application.backgroundLoadingPriority = ThreadPriority.Normal;
 		StartCoroutine (WaitNextScene (ao));
+	}
+	
+	private void asyncLoadAddScene (Message m)
+	{
+		Debug.Log("AddSceneAsync. sceneName=" + m.MessageValue);
+		Application.LoadLevelAdditiveAsync (m.MessageValue);
 	}
 	
 	private IEnumerator WaitNextScene (AsyncOperation cro)

@@ -109,6 +109,9 @@ public class DataBattlePvp : LocalStorage<DataBattlePvp>
 		public int hp;
 		public long member_unit_id;
 		public List<Status>			current_state = new List<Status>();
+		// 今受けている行動（記録を再生する時に設定する）
+		[Newtonsoft.Json.JsonIgnore]
+		public Action current_action;
 		public enum Status:int
 		{
 			_NONE,
@@ -139,6 +142,32 @@ public class DataBattlePvp : LocalStorage<DataBattlePvp>
 
 	}
 	
+	// 記録の中の行動
+	public class Action
+	{
+		// 攻撃。受けた人数で単体（ES）か全体（EP）のエフェクトになる
+		public class AttackAction : Action
+		{
+			public enum EffectType
+			{
+				ES,
+				EP
+			}
+
+			public FrameEvent frame;
+
+			public AttackAction(FrameEvent frameEvent)
+			{
+				frame = frameEvent;
+			}
+
+			public EffectType GetRelatedEffectType()
+			{
+				return frame.effects.Count > 1 ? EffectType.EP : EffectType.ES;
+			}
+		}
+	}
+
 	[System.Serializable]
 	public class Effect
 	{

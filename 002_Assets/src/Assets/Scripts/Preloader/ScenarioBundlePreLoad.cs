@@ -1,5 +1,5 @@
 using Velnelix;
-using Velnelix.ResponsData;
+using Velnelix.ServerResponse;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using DeviceKit;
 using Velnelix;
-using Velnelix.TableData;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -54,7 +53,7 @@ public class RewardView : MonoBehaviour
         }
 
         //--自ユーザー情報から必要WPと現在位置の取得
-        int current_honor_level = StringTools.StringToInt(LocalStorage<DataMyProfileShow>.LoadFromJson().item.member.highest_honor_level);
+        int current_honor_level = StringTools.StringToInt(LocalStorage<DataMyProfileShow>.LoadFromJson().item.member.highest_honor_level, 0);
 
         //--line
         int index = 0;

@@ -52,7 +52,7 @@ public class TweenMessageHandler : MessageOptionBaseHandler	{
 		}
 
 		if (blockScreenWhenForwardPlay) {
-			Messenger.SendToListeners<Message>(new Message("CommonUI.DisplayScreenBlocker", isForwardPlay.ToString ()));
+			Messenger.SendToListeners(new Message("CommonUI.DisplayScreenBlocker", isForwardPlay.ToString ()));
 		}
 				
 		tweener.Reset ();
@@ -82,7 +82,7 @@ public class TweenMessageHandler : MessageOptionBaseHandler	{
 		ifPlaying = false;
 
 		if (sendDisplayNextContentMessage) {
-			Messenger.SendToListeners<Message>(new Message("CommonUI.DisplayNextContent", string.Empty));
+			Messenger.SendToListeners(new Message("CommonUI.DisplayNextContent", string.Empty));
 		}
 	}
 
@@ -99,7 +99,7 @@ public class TweenMessageHandler : MessageOptionBaseHandler	{
 		yield return new WaitForSeconds (tweener.duration);
 
 		if (sendDisplayNextContentMessage) {
-			Messenger.SendToListeners<Message>(new Message("CommonUI.DisplayNextContent", string.Empty));
+			Messenger.SendToListeners(new Message("CommonUI.DisplayNextContent", string.Empty));
 		}
 	}
 

@@ -8,6 +8,26 @@ using Velnelix.ServerResponse;
 /// </summary>
 public class TutorialManager : MessageBehaviour {
     /// <summary>
+    /// バトルのチュートリアルを指定のステップへ進めるメッセージ
+    /// </summary>
+    public const string MSG_RunStep = "TutorialManager.MSG_RunStep";
+    /// <summary>
+    /// バトルのチュートリアルのステップ
+    /// </summary>
+    public enum TutorialSteps {
+        Turn_1_Step_3,
+        Turn_1_Step_4,
+        Turn_1_Step_6,
+        Turn_1_Step_10,
+        Turn_2_Step_7,
+        Turn_2_Step_8,
+        Turn_3_Step_3,
+        Turn_4_Step_1,
+        Turn_4_Step_3,
+        Turn_4_Step_4,
+        Turn_4_Step_5
+    }
+    /// <summary>
     /// シナリオのメインオブジェクト(デフォルトでは非表示にしておく)
     /// </summary>
     public GameObject scenarioObject;

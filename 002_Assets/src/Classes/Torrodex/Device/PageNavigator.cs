@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 
-using Velnelix.Data;
-
 public class PageNavigator : MessageBehaviour
 {
 	public int maxPage {get;set;}
@@ -71,7 +69,7 @@ public class PageNavigator : MessageBehaviour
 		}
 	}
 
-	private void next(Velnelix.Data.Message m){
+	private void next(Message m){
 		reset();
 		caculateCurrentPage();
 		if (currentPage >= maxPage) return;
@@ -79,7 +77,7 @@ public class PageNavigator : MessageBehaviour
 		this.setDestinationPosition();
 	}
 
-	private void previous(Velnelix.Data.Message m){
+	private void previous(Message m){
 		reset();
 		caculateCurrentPage();
 		if (currentPage <= pageNumberStartAt) return;
@@ -87,19 +85,19 @@ public class PageNavigator : MessageBehaviour
 		this.setDestinationPosition();
 	}
 
-	private void firstPage(Velnelix.Data.Message m){
+	private void firstPage(Message m){
 		reset();
 		currentPage = pageNumberStartAt;
 		this.setDestinationPosition();
 	}
 
-	private void lastPage(Velnelix.Data.Message m){
+	private void lastPage(Message m){
 		reset();
 		currentPage = maxPage;
 		this.setDestinationPosition();
 	}
 
-	private void assign(Velnelix.Data.Message m){
+	private void assign(Message m){
 		int page = int.Parse(m.MessageValue);
 		setPage(page);
 	}

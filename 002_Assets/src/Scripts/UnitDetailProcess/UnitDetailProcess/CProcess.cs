@@ -1,5 +1,4 @@
 using UnityEngine;
-using Definition;
 
 public abstract class CProcess{
 	protected UISprite iconTexture;

@@ -95,7 +95,7 @@ namespace EquipmentShop
 		void OnBuyEquipSuccess()
 		{
 			buyHandler.OnBuyEquipSuccess(itemData);
-			MessageManager.Instance.SendToListeners( new ObjectMessage( "CommonUI.UpdateInfo", CommData.MemberMe ), null );
+			MessageManager.Instance.SendToListeners( new ObjectMessage( "CommonUI.UpdateInfo", CommData.MemberMe.item ), null );
 			Velnelix.ServerAccess.MemberEquipmentAll.CreateRequest();
 			DisplaySuccessMessage();
 		}

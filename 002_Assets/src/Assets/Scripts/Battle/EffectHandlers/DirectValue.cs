@@ -51,6 +51,100 @@ namespace Pelsaza.Battle
 				}
 			};
 
+		public override void Run()
+		{
+			EffectData data = effect.effectData;
+			fromField = GetField(data.from_field);
+			toField = GetField(data.to_field);
+			if (!FieldSettingsCheck())
+			{
+				return;
+			}
+
+			// 効果量の基準値。from_field が無ければ対象自身の to_field を基準にする
+			MemberInfo baseField = fromField;
+			BattleUnit baseUnit = data.from == "target" ? target.battleUnit : attacker.battleUnit;
+			if (baseField == null)
+			{
+				baseField = toField;
+				baseUnit = target.battleUnit;
+			}
+			object fromValue = ClassMemberUtil.GetMemberValue(baseUnit, baseField);
+			value = int.Parse(EffectValueHandler.GetValueByUnit(fromValue, data.value, data.value_unit).ToString());
+			if (data.value_operator == "-")
+			{
+				value = -value;
+			}
+
+			switch (data.to_field)
+			{
+				case "hp":
+					if (value < 0)
+					{
+						Damage(-value);
+					}
+					else
+					{
+						target.ProxyHealed(attacker, value, effect.visual_effect_code);
+					}
+					break;
+				case "is_dead":
+					ClassMemberUtil.SetMemberValue(target.battleUnit, toField, value);
+					break;
+				default:
+					target.battleUnit.AddEffectValue(effect, value);
+					if (!string.IsNullOrEmpty(effect.visual_effect_code))
+					{
+						target.unitView.StatusEffectedAction(effect.visual_effect_code);
+					}
+					break;
+			}
+		}
+
+		// 属性の相性と防御力を加味したダメージを与える
+		private void Damage(int damage)
+		{
+			EffectData data = effect.effectData;
+			int elementType = data.element_type == "999" ? attacker.battleUnit.elementType : int.Parse(data.element_type);
+			int attackBonus = DataElement.getAttackBounusPoint(elementType, target.battleUnit.elementType);
+			int defenceBonus = DataElement.getDefenceBounusPoint(elementType, target.battleUnit.elementType);
+
+			DamageType damageType = DamageType.Normal;
+			if (attackBonus > 0)
+			{
+				damageType = DamageType.Strong;
+			}
+			else if (defenceBonus > 0)
+			{
+				damageType = DamageType.Weak;
+			}
+
+			damage = Mathf.FloorToInt(damage * (100 + attackBonus - defenceBonus) / 100f);
+			if (data.ignore_defense != "1")
+			{
+				damage -= target.battleUnit.defense / 2;
+			}
+			damage = Mathf.Max(damage, 1);
+
+			string visualEffectCode = effect.visual_effect_code;
+			string range = data.scope[0].range;
+			if (elementVisualEffectCode.ContainsKey(range) && elementVisualEffectCode[range].ContainsKey(elementType))
+			{
+				visualEffectCode = elementVisualEffectCode[range][elementType];
+			}
+			target.StartCoroutine(target.Punched(attacker, damage, damageType, visualEffectCode));
+		}
+
+		private MemberInfo GetField(string fieldName)
+		{
+			if (string.IsNullOrEmpty(fieldName))
+			{
+				return null;
+			}
+			MemberInfo[] memberInfos = typeof(BattleUnit).GetMember(fieldName);
+			return memberInfos.Length > 0 ? memberInfos[0] : null;
+		}
+
 		private bool FieldSettingsCheck()
 		{
 			if (!string.IsNullOrEmpty(effect.effectData.from_field) &&

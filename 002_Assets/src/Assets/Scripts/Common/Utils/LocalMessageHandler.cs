@@ -1,5 +1,43 @@
 using UnityEngine;
 //---------------------------------------
+// ID宛てのローカルメッセージの受信.
+//---------------------------------------
+public abstract class LocalMessageHandler : MonoBehaviour
+{
+	// 受信するメッセージ名
+	public string message;
+	// 自分のID
+	public string id;
+
+	void Start()
+	{
+		MessageManager.Instance.RegisterListener(new Listener(message, gameObject, "HandleMessage"));
+	}
+
+	void OnDestroy()
+	{
+		MessageManager.Remove(message, gameObject);
+	}
+
+	void HandleMessage(ObjectMessage msg)
+	{
+		object[] data = (object[])msg.obj;
+		if ((string)data[0] == id)
+		{
+			OnHandleMessage(msg, id, data[1], data[2]);
+		}
+	}
+
+	protected abstract void OnHandleMessage(ObjectMessage msg, string id, object userData1, object userData2);
+
+	// message を受信している id のオブジェクトへ送る
+	public static void SendMessage(string message, string id, object userData1, object userData2)
+	{
+		MessageManager.Send(message, (object)new object[] { id, userData1, userData2 });
+	}
+}
+
+//---------------------------------------
 // オブジェクトの状態管理.
 //---------------------------------------
 public class ObjectVisibleController : LocalMessageHandler

@@ -32,12 +32,24 @@ namespace Pelsaza.Battle
 		private int _defense_speed = -1;
 		private int _move_speed = -1;
 
+		// 効果の発動中に確定を待つ値（効果の最後の発動で反映される）
+		public int tempHp;
+		public int hpFlower;
+		public int tempHpFlower;
+		public int mpFlower;
+		public int tempMpFlower;
+
+		// 対戦の記録でのこのユニットの状態
+		[JsonIgnore]
+		public DataBattlePvp.MemberStatus item;
+
 
 
 		public BattleUnit(DataUnitBase uData, UnitController uCtrl)
 		{
 			this.unitData = uData;
 			this.unitController = uCtrl;
+			this.tempHp = uData.hp;
 		}
 		
 		public int is_dead {
@@ -90,6 +102,7 @@ namespace Pelsaza.Battle
 				} else if (this.unitData.hp > maxHp) {
 					this.unitData.hp = maxHp;
 				}
+				this.tempHp = this.unitData.hp;
 			}
 		}
 
@@ -289,6 +302,23 @@ namespace Pelsaza.Battle
 			};
 			
 			this.additionalAttrValues[Effect.EffectType.Skill] = new Dictionary<string, Dictionary<string, object>>();
+		}
+
+		// 通常攻撃のダメージ。属性の相性でダメージの種類が決まる
+		public int GetAttackDamage(BattleUnit target, out DamageType damageType) {
+			int attackBonus = DataElement.getAttackBounusPoint(this.elementType, target.elementType);
+			int defenceBonus = DataElement.getDefenceBounusPoint(this.elementType, target.elementType);
+
+			damageType = DamageType.Normal;
+			if (attackBonus > 0) {
+				damageType = DamageType.Strong;
+			} else if (defenceBonus > 0) {
+				damageType = DamageType.Weak;
+			}
+
+			float damage = this.attack * this.attackDamageBonus * (100 + attackBonus - defenceBonus) / 100f;
+			int result = Mathf.FloorToInt(damage) + this.attack_damage - target.defense / 2;
+			return Mathf.Max(result, 1);
 		}
 
 		public int GetBonusHealPoint() {

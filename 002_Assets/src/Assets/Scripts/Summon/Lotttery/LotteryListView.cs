@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DataLotteryList;
+using static DataLotteryList;
 
 namespace Summon {
     public class LotteryListView : MonoBehaviour {

@@ -19,9 +19,9 @@ namespace Summon {
         }
 
         private void SetButtonBackground() {
-            mixBackground.name =
+            mixBackground.spriteName =
                 string.Format("mix_{0}", Localization.instance.Get("lang_flag"));
-            ipBackground.name =
+            ipBackground.spriteName =
                 string.Format("brand_{0}", Localization.instance.Get("lang_flag"));
         }
 

@@ -1,6 +1,6 @@
 using Velnelix;
 using Velnelix.RequestParameter;
-using Velnelix.ResponsData;
+using Velnelix.ServerResponse;
 using Velnelix.ServerAccess;
 using System;
 using System.Collections;

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using CommonUI;
-using UI.ShoppingMall;
+using Mall;
 using UnityEngine;
 
 namespace EquipmentShop

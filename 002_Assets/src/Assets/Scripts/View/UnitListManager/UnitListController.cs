@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using Debug = UnityEngine.Debug;
 
 namespace GALVOVAN.ViewUnitList
 {
@@ -118,7 +119,7 @@ namespace GALVOVAN.ViewUnitList
 			DataUnitList.DataUnitItem item = (DataUnitList.DataUnitItem)msg.obj;
 
 			DataCollectionUnitList unitList = LocalStorage<DataCollectionUnitList>.LoadFromJson();
-			unitList.Add(item.unit_id, isFetchedDetail: true);
+			unitList.Add(item.unit_id, true);
 
 			CommData.UnitList.Add(item);
 			this.view.AddUnit(item);

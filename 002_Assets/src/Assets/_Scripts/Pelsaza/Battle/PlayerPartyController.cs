@@ -147,7 +147,7 @@ public class PlayerPartyController : PartyController {
 			PlayerUnitView playerUnitView = unitController.unitView as PlayerUnitView;
 			StartCoroutine(playerUnitView.ReviveAction());
 
-			playerUnitView.healthBarHandler.GetComponent<SliderHandler>().ResetSlider(unitController.battleUnit.hp / unitController.battleUnit.maxHp);
+			playerUnitView.healthBarHandler.GetComponent<SliderHandler>().ResetSlider((float)unitController.battleUnit.hp / unitController.battleUnit.maxHp);
 			playerUnitView.statusView.DisplayStatusIcons();
 
 			if(unitController.IsSkillReady)

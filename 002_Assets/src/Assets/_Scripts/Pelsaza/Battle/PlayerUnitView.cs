@@ -129,6 +129,13 @@ public class PlayerUnitView : UnitView {
 		}
 	}
 
+	// 対戦で攻撃を受けた時の動き
+	public IEnumerator SetDamageAction(PlayerUnitView attacker) {
+		AudioCenter.player.PlaySE("bt_hit");
+		unitController.partyController.actionGenerator.PunchedEffect(this.unitCard, this.unitSprite, new Vector3(1f, 1f, 1f));
+		yield return new WaitForSeconds(0.2f);
+	}
+
 	public void ProxyReviveAction() {
 		StartCoroutine(ReviveAction());
 	}

@@ -1,7 +1,6 @@
 using System.Collections;
 
 using UnityEngine;
-using Velnelix.Data;
 
 public class PartyUnitClickHandler :UnitClickHandler
 {

@@ -1,4 +1,3 @@
-using Velnelix.Data;
 using Velnelix.ServerResponse;
 
 using System.Collections;

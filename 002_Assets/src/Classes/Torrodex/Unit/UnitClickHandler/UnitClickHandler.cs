@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-using Velnelix.Data;
 using Velnelix.ServerResponse;
 
 public abstract class UnitClickHandler :  MessageBehaviour

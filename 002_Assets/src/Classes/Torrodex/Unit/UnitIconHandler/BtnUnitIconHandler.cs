@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using Velnelix.Data;
-
 [RequireComponent (typeof (UIButton))]
 public class BtnUnitIconHandler : MessageBehaviour
 {

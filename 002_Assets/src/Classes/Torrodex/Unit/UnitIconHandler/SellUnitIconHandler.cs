@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using Velnelix.Data;
-
 public class SellUnitIconHandler : UnitImageLoader
 {
 	public string unitId{ get; set; }

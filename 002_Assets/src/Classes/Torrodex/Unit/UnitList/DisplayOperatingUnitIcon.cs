@@ -35,10 +35,10 @@ public class DisplayOperatingUnitIcon : MonoBehaviour
 		makeCenter(unitIcons.Count);
 	}
 	
-	public IEnumerator generateIcon(Velnelix.Data.DataUnitBase[] items)
+	public IEnumerator generateIcon(DataUnitBase[] items)
 	{
 		cleanOperatingUnitIcons(mTranform);
-		foreach(Velnelix.Data.DataUnitBase item in items) {
+		foreach(DataUnitBase item in items) {
 			GameObject icon = Instantiate(iconPrefab) as GameObject;
 			UnitIconHandler iconHandler = icon.GetComponent<UnitIconHandler>();
 			iconHandler.setUnitIcon(item.unit_id, item.unit_level.ToString());

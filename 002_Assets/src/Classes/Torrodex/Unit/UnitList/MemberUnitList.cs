@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-using Velnelix.Data;
 using Velnelix.ServerResponse;
 
 public class MemberUnitIconComparer

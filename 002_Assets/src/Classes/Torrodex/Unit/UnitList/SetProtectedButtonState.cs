@@ -1,5 +1,4 @@
 using UnityEngine;
-using Velnelix.Data;
 
 public class SetProtectedButtonState : ButtonSpriteHandler
 {

@@ -1,5 +1,4 @@
 using System;
-using Velnelix.Data;
 using Velnelix.ServerResponse;
 using System.Collections.Generic;
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using ObjectModel;
+using System.Collections.ObjectModel;
 
 namespace Pelsaza.Battle
 {

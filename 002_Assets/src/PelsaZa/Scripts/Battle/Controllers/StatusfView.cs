@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ObjectModel;
+using System.Collections.ObjectModel;
 
 namespace Pelsaza.Battle
 {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using ObjectModel;
+using System.Collections.ObjectModel;
 
 public class MaskBlockerController : MonoBehaviour {
 	public MaskBlockerView maskBlockerView;

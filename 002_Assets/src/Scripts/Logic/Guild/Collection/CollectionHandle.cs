@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using SimpleJSON;
 using System.Collections.Generic;
-using DataController;
 
 public class CollectionHandle : MessageBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataController;
 
 public class CollectionLergeImageControl:MessageBehaviour
 {

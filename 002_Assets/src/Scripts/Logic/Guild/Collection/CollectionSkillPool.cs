@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataController;
 using SimpleJSON;
 
 public class CollectionSkillPool :MessageBehaviour {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DataController;
 
 public class CollectionUnitDetail : MessageBehaviour {
     public const int TEXTURE_BUFFER = 25;

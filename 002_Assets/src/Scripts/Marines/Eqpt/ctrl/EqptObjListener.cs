@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using CommonTween;
 
 /// <summary>
 /// 処理クラス本体

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CommonTween;
 using System.Collections.Generic;
 using static VELNELIX;
 using SmartLocalization;

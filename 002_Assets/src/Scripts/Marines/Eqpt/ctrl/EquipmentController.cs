@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using CommonTween;
 
 //
 // 装備ウィンドウ本体部分 制御

@@ -35,7 +35,7 @@ public class BtnUserShop : MessageBehaviour {
     protected override void OnAwake()
     {
         msgRegHelper = new MessageRegisterHelper(Messenger);
-        msgRegHelper.register(new Listener("Basement.ClickBtnUserShop", gameObject, "btnUserShopOnClick"));
+        msgRegHelper.register(new Listener("Basement.ClickBtnUserShop", gameObject, m => btnUserShopOnClick(gameObject)));
     }
    
     public void Start() {

@@ -67,7 +67,7 @@ public class TopScrollBtnBattleTowerHandler : TopScrollButtonHandler
     {
         if (!GameSettingChecker.CheckPvpRequiredLevel())
         {
-            Dialog.ShowLevelNotEnough();
+            Dialog.ShowLevelNotEnough(0, null);
             return;
         }
 

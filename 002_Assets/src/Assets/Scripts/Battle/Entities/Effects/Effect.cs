@@ -1,6 +1,8 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
+using UnityEngine;
 
 namespace Pelsaza.Battle
 {
@@ -21,6 +23,12 @@ namespace Pelsaza.Battle
 
 		public EffectType effectType;
 
+		// 効果を発動するユニット
+		[JsonIgnore] public UnitController caster;
+
+		// 一回の発動で演出にかかる時間
+		private const float EffectDuration = 0.5f;
+
 		[JsonIgnore] private EffectData _effectData;
 
 		[JsonIgnore]
@@ -40,6 +48,60 @@ namespace Pelsaza.Battle
 		public Effect GetCopy()
 		{
 			return (Effect) MemberwiseClone();
+		}
+
+		/// <summary>
+		/// 対象それぞれに効果を発動する（delayEffect 秒後）。演出にかかる時間を返す
+		/// </summary>
+		public float ExecuteEffects(UnitController[] targets, float delayEffect, bool displayWhenMiss)
+		{
+			caster.StartCoroutine(Execute(targets, delayEffect, displayWhenMiss));
+			return EffectDuration;
+		}
+
+		private IEnumerator Execute(UnitController[] targets, float delayEffect, bool displayWhenMiss)
+		{
+			if (delayEffect > 0f)
+			{
+				yield return new WaitForSeconds(delayEffect);
+			}
+
+			foreach (UnitController target in targets)
+			{
+				if (target == null || target.battleUnit == null)
+				{
+					continue;
+				}
+
+				EffectDataHandler handler = EffectDataHandlerFactory.Generate(this);
+				handler.attacker = caster;
+				handler.target = target;
+
+				// 発動しなかった、または耐性で防がれた
+				if (!handler.IsTriggeredEffect() ||
+					(!string.IsNullOrEmpty(effectData.effect_group) && handler.IsResisted(effectData.effect_group)))
+				{
+					if (displayWhenMiss)
+					{
+						target.StartCoroutine(target.unitView.PunchedAction(visual_effect_code, -1, DamageType.Normal, false, 0f));
+					}
+					continue;
+				}
+
+				// ターンのある効果はバフとして掛ける
+				if (effectData.turn > 0)
+				{
+					Buff buff = target.battleUnit.AddBuff(handler);
+					if (string.IsNullOrEmpty(effectData.hook) || effectData.hook == "immediately")
+					{
+						buff.Count(false);
+					}
+				}
+				else
+				{
+					handler.Run();
+				}
+			}
 		}
 	}
 }

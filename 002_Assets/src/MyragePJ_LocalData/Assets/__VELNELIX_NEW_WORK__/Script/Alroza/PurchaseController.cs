@@ -6,7 +6,6 @@ using System.Text;
 using UnityEngine;
 using Newtonsoft.Json;
 using Velnelix.ServerAccess;
-using Velnelix.DataAccess;
 
 public class PurchaseController : MessageBehaviour {
   public static bool hasUploadFailedReceipt = false;

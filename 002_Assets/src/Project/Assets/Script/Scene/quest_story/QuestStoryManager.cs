@@ -8,11 +8,6 @@ using Velnelix.ServerResponse;
 using Velnelix.RequestParameter;
 using Velnelix.RequestParameter.QuestStory;
 
-using Velnelix.UI.Navigation;
-using Velnelix.UI.PageNavigator;
-
-using Utility;
-
 namespace QuestStory 
 {
 	using DataSupporter = DataSupporters.Supporter;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Page = QuestStoryNavigationManager.QuestPage;
 
 namespace QuestStory
 {

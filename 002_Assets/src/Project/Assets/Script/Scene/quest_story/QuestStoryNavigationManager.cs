@@ -5,13 +5,6 @@ using System.Collections.Generic;
 using Velnelix.ServerResponse;
 using Velnelix.RequestParameter;
 
-using Velnelix.UI.Navigation;
-using Velnelix.UI.PageNavigator;
-
-using Http.CallHelper;
-
-using Utility;
-
 /// <summary>
 /// Quest story page manager.
 /// </summary>
@@ -37,7 +30,7 @@ public class QuestStoryNavigationManager : MessageBehaviour
 	
 	private MessageRegisterHelper msgManager;
 	
-	private enum QuestPage
+	public enum QuestPage
 	{
 		Map,
 		Mission,

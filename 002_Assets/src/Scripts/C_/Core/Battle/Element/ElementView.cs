@@ -91,6 +91,20 @@ namespace Pelsaza.Battle
             spriteRenderer.color = new Color(1, 1, 1, 1);
         }
 
+        // 相手の属性に対する相性（有利:200, 不利:50, 等倍:100）
+        public int GetVisualEffectCoefficient(ElementView target)
+        {
+            if (DataElement.getAttackBounusPoint(this.elementType, target.elementType) > 0)
+            {
+                return 200;
+            }
+            if (DataElement.getDefenceBounusPoint(this.elementType, target.elementType) > 0)
+            {
+                return 50;
+            }
+            return 100;
+        }
+
         public void DisplayElementIndex(bool enable)
         {
             this.labelIndex.enabled = enable;

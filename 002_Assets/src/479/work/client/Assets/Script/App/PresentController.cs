@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Velnelix.ServerAccess;
 using PathologicalGames;
+using PresentType = CommTypes.EnumPresentValueType;
 
 namespace Present
 {

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using Velnelix.ServerAccess;
 public class ProfileViewControl : MessageBehaviour {
     /// <summary>
     /// 目前的個人畫面是屬於朋友or個人

@@ -115,12 +115,12 @@ namespace Summon
 
             yield return StartCoroutine(loader.DownloadBundle("units", bundleName));
 
-            if (loader.assetBundle == null)
+            if (loader.bundle == null)
             {
                 yield break;
             }
 
-            Texture2D texture = loader.assetBundle.Load(bundleName + "_middle", typeof(Texture2D)) as Texture2D;
+            Texture2D texture = loader.bundle.Load(bundleName + "_middle", typeof(Texture2D)) as Texture2D;
             if (texture != null && !textureList.ContainsKey(unitID))
             {
                 textureList.Add(unitID, texture);

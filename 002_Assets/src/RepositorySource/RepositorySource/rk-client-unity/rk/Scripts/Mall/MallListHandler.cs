@@ -1,6 +1,5 @@
 using UnityEngine;
 using PathologicalGames;
-using Velnelix.Item;
 using Mall;
 
 namespace Mall
@@ -79,7 +78,7 @@ namespace Mall
             get
             {
                 Commodity item = new Commodity();
-                MemberMe memberMe = new MemberMe();
+                global::MemberMe memberMe = new global::MemberMe();
                 item.itemIconCode = "potion_shop";
                 item.itemName = "crystal_shop_stamina_recovery".Localize();
                 item.itemType = ShopType.StaminaRecovery;

@@ -140,7 +140,7 @@ namespace Mall
         }
         protected  override bool CheckBuyable()
         {
-            MemberMe myInfo = new MemberMe();
+            global::MemberMe myInfo = new global::MemberMe();
             if (myInfo.me.item.max_unit_count >= Setting.MAX_UNIT_COUNT) 
                 return false;  
             return true;
@@ -226,7 +226,7 @@ namespace Mall
         }
         protected  override bool CheckBuyable()
         {
-            MemberMe myInfo = new MemberMe();
+            global::MemberMe myInfo = new global::MemberMe();
             if (myInfo.pvpTicketCount == 3) 
                 return false;
             return true;

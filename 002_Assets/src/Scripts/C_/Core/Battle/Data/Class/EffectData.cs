@@ -72,6 +72,13 @@ namespace Pelsaza.Battle
 
         public int is_include_base_value;
 
+        // 計算の種類（"iup", "imp" は発動演出なし）
+        public string calc_type;
+
+        // 発動回数と、各発動までの間隔（秒）
+        public int proc_time = 1;
+        public float[] proc_interval = new float[0];
+
         bool calculatedLevelBonus;
 
         public void CalculateLevelBonus(int skillLevel)

@@ -24,7 +24,7 @@ namespace Pelsaza.Battle
                     break;
 
                 case "party_single":
-                    unitControllers = attackerPartyController.GetAttackTargets(amount: 1, isIncludedDeadUnit: isIncludedDeadUnit);
+                    unitControllers = attackerPartyController.GetAttackTargets(count: 1, ignoreDead: isIncludedDeadUnit);
                     break;
 
                 case "party":
@@ -32,7 +32,7 @@ namespace Pelsaza.Battle
                     break;
 
                 case "enemy_single":
-                    unitControllers = targetPartyController.GetAttackTargets(amount: 1, isIncludedDeadUnit: true);
+                    unitControllers = targetPartyController.GetAttackTargets(count: 1, ignoreDead: true);
                     break;
 
                 case "enemy_party":

@@ -9,6 +9,11 @@ namespace Pelsaza.Battle
 		public PartyController partyController = null;
 		public UnitView unitView = null;
 		public BattleUnit battleUnit = null;
+		public ActionView actionView {
+			get {
+				return unitView.actionView;
+			}
+		}
 		[HideInInspector]public int[] attackNumbers = null;
 
 		// 誰の行動ターンか（increleも兼ねてる） 味方が発動したスキルの効力が切れるまでの時間とかも計算できる
@@ -223,6 +228,7 @@ namespace Pelsaza.Battle
 				yield return StartCoroutine(unitView.CastAction());
 
 			float totalDurationTime = 0f;
+			effect.caster = this;
 			for (int i = 0; i < effect.effectData.proc_time; i++)
 			{
 				if(effect.effectData.proc_interval.Length > 0)
@@ -254,7 +260,7 @@ namespace Pelsaza.Battle
 
 			// check hit the critical
 			int criticalRate = 0;
-			bool isCritical = VELNELIX.FORMULA.calc_is_critical_hit(attackerBattleUnit.critical, ref criticalRate) == 1? true : false;
+			bool isCritical = VELNELIX.FORMULA.calc_is_critical_hit(attackerBattleUnit.critical, out criticalRate) == 1? true : false;
 
 			if (!VELNELIX.GAME.isFinishedTutorial) {
 				isCritical = false;
@@ -309,6 +315,15 @@ namespace Pelsaza.Battle
 		{
 			battleUnit.hp += hp;
 			yield return StartCoroutine(unitView.HealthBarAction(battleUnit.hp, battleUnit.maxHp));
+		}
+
+		// 前に出したエフェクトを消す
+		public void StopPreviousEffect()
+		{
+			if (actionView.currentEffect != null)
+			{
+				Destroy(actionView.currentEffect);
+			}
 		}
 
 		protected virtual void SetupUnitView(DataUnitBase unitData)

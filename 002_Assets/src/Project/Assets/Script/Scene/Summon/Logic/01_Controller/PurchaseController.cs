@@ -1,6 +1,5 @@
 using UnityEngine;
 using Velnelix.ServerAccess;
-using Velnelix.ServerData;
 
 namespace Summon
 {

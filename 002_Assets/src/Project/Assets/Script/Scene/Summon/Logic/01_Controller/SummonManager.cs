@@ -20,7 +20,7 @@ namespace Summon
         public GameObject               unitDetailGO;
 
         // 공지사항 텍스트
-        public MarqueeHandler           marquee;
+        public QuestStory.QuestStoryMarqueeView marquee;
 
         #region MonoBehaviour functions
 
@@ -70,7 +70,7 @@ namespace Summon
 
         void OnDisable()
         {
-            MessageManager.Instance.RemoveListener("Scene.ChangeLastWithLeaveAnimation", gameObject);
+            MessageManager.Instance.RemoveListener("Scene.ChangeWithLeaveAnimation", gameObject);
         }
         #endregion
 

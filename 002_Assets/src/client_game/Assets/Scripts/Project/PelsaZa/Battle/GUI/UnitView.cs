@@ -25,6 +25,10 @@ namespace Pelsaza.Battle
 
 		public SpriteRenderer unitSprite;
 		public SliderHandler healthBarHandler;
+		//状態異常などで受けたダメージの表示
+		public DamageValueView damageValueView;
+		//攻撃を受けた時のエフェクトとダメージの表示
+		public ActionView actionView;
 
 		//****************** Battle Parameters ************************************
 		//ダメージ表示間隔
@@ -35,6 +39,8 @@ namespace Pelsaza.Battle
 		private int lastDamageSide = 0;
 
 		private List<DamageQueueData> damageDataQueue = new List<DamageQueueData>();
+		//最後に受けたダメージの種類
+		public DamageType damageType;
 
 		//****************************** Unit GUI Parameter ***************************************
 
@@ -95,6 +101,51 @@ namespace Pelsaza.Battle
 			} else {
 				yield break;
 			}
+		}
+
+		//ダメージ表示を順番待ちに加える
+		public void AddDamageNumberQueue(GameObject slot, int damage, string layer, Vector3 startPosition, bool isCritical, DamageType damageType)
+		{
+			DamageQueueData damageData = new DamageQueueData();
+			damageData.slot = slot;
+			damageData.damage = damage;
+			damageData.layer = layer;
+			damageData.startPosition = startPosition;
+			damageData.isCritical = isCritical;
+			damageData.damageType = damageType;
+			damageDataQueue.Add(damageData);
+
+			StartCoroutine(RunDamageQueue());
+		}
+
+		//攻撃を受けた演出（命中エフェクトとダメージ表示）
+		public IEnumerator PunchedAction(string effectCode, int damage, DamageType damageType, bool isCritical, float delay)
+		{
+			if(delay > 0f){
+				yield return new WaitForSeconds(delay);
+			}
+			this.damageType = damageType;
+
+			bool isPlayer = this is PlayerUnitView;
+			string layer = isPlayer ? "effect_on_player" : "effect_on_enemy";
+			GameObject slotObject = transform.parent.gameObject;
+			GameObject effectSlot = slotObject;
+			if(!string.IsNullOrEmpty(effectCode) && effectCode.StartsWith("EP")){
+				effectSlot = unitController.partyController.partyView.partyEffectPosition;
+			}
+
+			if(damage > 0 && !string.IsNullOrEmpty(effectCode)){
+				unitController.partyController.actionGenerator.GenerateEffect(effectSlot, effectCode, layer, string.Empty);
+			}
+			yield return new WaitForSeconds(0.1f);
+			AddDamageNumberQueue(slotObject, damage, layer, isPlayer ? new Vector3(0f, 150f, 0f) : new Vector3(0f, 50f, 0f), isCritical, damageType);
+			yield return new WaitForSeconds(0.1f);
+		}
+
+		//スキル効果を発動する演出
+		public IEnumerator CastAction()
+		{
+			yield return StartCoroutine(AttackAction());
 		}
 
 		//****************** ActionSwitcher Public Method 関数 ************************************

@@ -28,7 +28,7 @@ namespace Velnelix.ServerAccess
 		{
 			responseData.save (LocalStorage<DataMemberMe>.StorageKey);
 			CommData.ClearMemberMe ();
-			Messenger.SendToListeners (new Message ("CommonUI.UpdateInfo", string.Empty));
+			Messenger.SendToListeners (new ObjectMessage ("CommonUI.UpdateInfo", CommData.MemberMe.item));
 		}
 	}
 }

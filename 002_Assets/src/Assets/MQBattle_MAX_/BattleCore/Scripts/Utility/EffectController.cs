@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Pelsaza.Battle
+{
+	/// <summary>
+	/// 戦闘中のエフェクトをまとめるオブジェクト
+	/// </summary>
+	public class EffectController : MonoBehaviour
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Present
+{
+    public interface IDataHandler
+    {
+        List<ContentData> GetList();
+    }
+}

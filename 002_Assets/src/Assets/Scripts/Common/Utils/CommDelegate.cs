@@ -1,0 +1,4 @@
+public class CommDelegate
+{
+	public delegate void FuncVoid();
+}

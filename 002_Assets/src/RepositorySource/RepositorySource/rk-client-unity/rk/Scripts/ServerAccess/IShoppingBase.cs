@@ -1,0 +1,7 @@
+namespace Mall
+{
+    public interface IShoppingBase
+    {
+        void IgnoreCheckMessage(bool ignore);
+    }
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// ユニットアイコンを表示するクラスの共通インターフェース
+/// </summary>
+public interface IUnitIconHandler {
+}

@@ -1,0 +1,5 @@
+public class WindowObject {
+	public string title;
+	public string content;
+	public ButtonClickEvent clickedCancel;
+}

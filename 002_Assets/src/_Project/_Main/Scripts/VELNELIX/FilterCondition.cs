@@ -1,0 +1,4 @@
+public class FilterCondition {
+    public string field;
+    public string value;
+}
