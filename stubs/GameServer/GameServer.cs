@@ -98,7 +98,7 @@ namespace GameServerStandIn
 			};
 			lock (requests) requests.Add(request);
 			string json;
-			string file = Path.Combine(dataFolder, path + ".json");
+			string file = Path.Combine(dataFolder, path.EndsWith(".json") ? path : path + ".json");
 			int status = 200;
 			if (!answers.TryGetValue(path, out json))
 			{

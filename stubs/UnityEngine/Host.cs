@@ -85,6 +85,16 @@ namespace UnityEngine
 		/// <summary>Makes an asset loadable by Resources.Load(path).</summary>
 		public static void AddResource(string path, Object asset) { resources[path] = asset; }
 
+		/// <summary>Makes every file of a Resources folder loadable by its path without extension, as a TextAsset.</summary>
+		public static void AddResourcesFolder(string folder)
+		{
+			foreach (string file in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
+			{
+				string path = Path.ChangeExtension(Path.GetRelativePath(folder, file), null).Replace('\\', '/');
+				AddResource(path, new TextAsset(File.ReadAllText(file)) { name = Path.GetFileNameWithoutExtension(file) });
+			}
+		}
+
 		internal static Object GetResource(string path)
 		{
 			return resources.TryGetValue(path, out Object asset) ? asset : null;

@@ -1,0 +1,44 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// The levels' objects, made in code (the project has no scene files): what each scene holds, with the fields
+/// that the scene sets in the inspector. Application.LoadLevel clears the old level and calls Build.
+/// </summary>
+public static partial class Scenes
+{
+	/// <summary>Makes the objects of the level; a level that is not made here stays empty.</summary>
+	public static void Build(string level)
+	{
+		switch (level)
+		{
+			case "sc_opening_screen": Title(); break;
+			case "sc_check_download": CheckDownload(); break;
+		}
+	}
+
+	static GameObject Make(string name, GameObject parent = null)
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null) go.transform.parent = parent.transform;
+		return go;
+	}
+
+	/// <summary>A button as NGUI scenes have it: a sprite, a collider and a UIButton.</summary>
+	public static GameObject MakeButton(string name, GameObject parent = null)
+	{
+		GameObject go = Make(name, parent);
+		go.AddComponent<UISprite>();
+		go.AddComponent<BoxCollider>();
+		go.AddComponent<UIButton>();
+		return go;
+	}
+
+	/// <summary>A button that sends a message of the game when it is touched.</summary>
+	public static GameObject MakeMessageButton(string name, string message, GameObject parent = null)
+	{
+		GameObject go = MakeButton(name, parent);
+		go.AddComponent<ButtonMessageHandler>().messageName = message;
+		return go;
+	}
+}

@@ -1,0 +1,86 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using GameServerStandIn;
+using UnityEngine;
+using Velnelix.ServerResponse;
+using Xunit;
+using Object = UnityEngine.Object;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Runs the game's scripts as a scene would: a fresh engine stand-in for each test, the server stand-in the
+/// game's settings point at, and the helpers a scene's setup needs.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	protected static readonly GameServer Server = StartServer();
+
+	static GameServer StartServer()
+	{
+		GameServer server = new GameServer();
+		Velnelix.Settings.API.API_HOST = server.Url;
+		Velnelix.Settings.API.BUNDLE_HOST = server.Url + "bundles/";
+		return server;
+	}
+
+	protected GameTest()
+	{
+		Host.Reset();
+		Server.Reset();
+		ClearStaticCaches();
+		Host.AddResourcesFolder(Path.Combine(AppContext.BaseDirectory, "Resources"));
+	}
+
+	public void Dispose() { Host.Reset(); }
+
+	/// <summary>The game keeps what it loaded in static fields; a new test starts as a new run of the game.</summary>
+	static void ClearStaticCaches()
+	{
+		foreach (FieldInfo field in typeof(CommData).GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
+		{
+			if (!field.IsLiteral && !field.IsInitOnly && field.FieldType != typeof(object)) field.SetValue(null, null);
+		}
+		AssetBundleList.bundleList = new DataAssetBundleList();
+		AssetBundleList.downloadList.Clear();
+	}
+
+	protected static GameObject Make(string name, GameObject parent = null)
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null) go.transform.parent = parent.transform;
+		return go;
+	}
+
+	/// <summary>A button as NGUI scenes have it: a sprite, a collider and a UIButton.</summary>
+	protected static GameObject MakeButton(string name, GameObject parent = null)
+	{
+		GameObject go = Make(name, parent);
+		go.AddComponent<UISprite>();
+		go.AddComponent<BoxCollider>();
+		go.AddComponent<UIButton>();
+		return go;
+	}
+
+	/// <summary>A touch on the object: NGUI sends it "OnClick" when its collider is on.</summary>
+	protected static void Tap(GameObject go)
+	{
+		Collider collider = go.GetComponent<Collider>();
+		Assert.True(go.activeInHierarchy && (collider == null || collider.enabled), go.name + " cannot be touched");
+		UICamera.Notify(go, "OnClick", null);
+	}
+
+	protected static void StoreLogin(string token)
+	{
+		PlayerPrefs.SetString(LocalStorage<DataLogin>.StorageKey, "{\"item\":{\"access_token\":\"" + token + "\",\"in_review\":0}}");
+	}
+
+	protected static void RunUntil(Func<bool> condition, string what, int maxFrames = 3000)
+	{
+		Assert.True(Host.RunUntil(condition, maxFrames), "never happened: " + what + "\n" + string.Join("\n", Host.Logs.Where(l => !l.StartsWith("Log:")).Take(20)));
+	}
+
+	protected static string[] Paths() { return Server.Requests.Select(r => r.Path).ToArray(); }
+}
