@@ -9,6 +9,9 @@ public static partial class Prefabs
 	/// <summary>Registers every prefab at the Resources path the game loads it from.</summary>
 	public static void Register()
 	{
+		RegisterSummon();
+		RegisterMessageBox();
+		RegisterAudio();
 	}
 
 	/// <summary>A prefab: an object that is an asset, not a part of the scene, loadable at the path.</summary>

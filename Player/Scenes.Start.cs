@@ -1,7 +1,8 @@
+using ObmeRio.Register;
 using UnityEngine;
 using Velnelix.ServerAccess;
 
-/// <summary>The levels of the program's start: the title screen and the download check.</summary>
+/// <summary>The levels of the program's start: title, download check, opening scenario, registration, tutorial.</summary>
 public static partial class Scenes
 {
 	/// <summary>sc_opening_screen: the title with its touch area, the opening movie and the requests of the start.</summary>
@@ -29,6 +30,102 @@ public static partial class Scenes
 		root.AddComponent<PreDownloadSceneController>();
 		CheckDownloadsDataManager manager = root.AddComponent<CheckDownloadsDataManager>();
 		manager.assetListDownloadProcess = queues;
+		return manager;
+	}
+
+	/// <summary>sc_opening_scenario: the opening's lines, one after another, then the registration.</summary>
+	public static OpeningScenarioManager OpeningScenario()
+	{
+		GameObject root = Make("OpeningScenario");
+		root.AddComponent<UIPanel>();
+		GameObject scenario = Make("Scenario", root);
+		GameObject dialog = Make("Dialog", scenario);
+		dialog.AddComponent<BoxCollider>();
+		dialog.AddComponent<OpeningDialogController>();
+		scenario.AddComponent<TitleScenarioContentHandler>().dialogLabel = Make("Label", dialog).AddComponent<UILabel>();
+		GameObject managerObject = Make("Manager");
+		managerObject.SetActive(false);
+		OpeningScenarioManager manager = managerObject.AddComponent<OpeningScenarioManager>();
+		manager.scenarioObject = scenario;
+		manager.actionDispatcher = root.AddComponent<ObmeRioDispatcher>();
+		managerObject.SetActive(true);
+		return manager;
+	}
+
+	/// <summary>sc_register: the registration's steps in order (name, first character, register and log in, the
+	/// player's first data, the first unit, its summon), each on its own object as the scene holds them.</summary>
+	public static RegisterFlowManager Register()
+	{
+		GameObject root = Make("Register");
+		APILogin login = Make("APILogin", root).AddComponent<APILogin>();
+		login.loginRequired = false;
+
+		MemberName name = Make("MemberName", root).AddComponent<MemberName>();
+		GameObject input = Make("NameInput", name.gameObject);
+		name.uiInput = input.AddComponent<UIInput>();
+		name.uiInput.label = Make("Label", input).AddComponent<UILabel>();
+		name.uiLabelNGText = Make("NGText", name.gameObject).AddComponent<UILabel>();
+		name.uiLabelNGText.gameObject.SetActive(false);
+		name.apiMemberName = name.gameObject.AddComponent<APIMemberName>();
+		name.apiMemberName.loginRequired = false;
+		MakeMessageButton("BtnDecide", "TitleScreen.SetPlayerName", name.gameObject);
+
+		GameObject selection = Make("CharacterSelect", root);
+		selection.SetActive(false);
+		CharacterSelect select = selection.AddComponent<CharacterSelect>();
+		select.selectBox = Make("SelectBox", selection);
+		select.selectButtons = new UIButton[4];
+		select.selectLight = new UISprite[4];
+		select.characterImages = new Texture2D[4];
+		for (int i = 0; i < 4; i++)
+		{
+			GameObject button = MakeMessageButton("Megami" + (i + 1), "TitleScreen.SetFirstMegami", select.selectBox);
+			button.GetComponent<ButtonMessageHandler>().messageValue = (i + 1).ToString();
+			Make("Name", button).AddComponent<UILabel>();
+			select.selectButtons[i] = button.GetComponent<UIButton>();
+			select.selectLight[i] = Make("Light" + (i + 1), select.selectBox).AddComponent<UISprite>();
+			select.characterImages[i] = new Texture2D(2, 2) { name = "megami_" + (i + 1) };
+		}
+		select.characterTexture = Make("Character", selection).AddComponent<UITexture>();
+		select.characterIntroduction = Make("Introduction", selection).AddComponent<UILabel>();
+		selection.SetActive(true);
+
+		Register register = Make("Register", root).AddComponent<Register>();
+		register.apiRegister = register.gameObject.AddComponent<APIRegister>();
+		register.apiRegister.loginRequired = false;
+		register.apiRegister.autoLogin = true;
+
+		DownloadData download = Make("DownloadData", root).AddComponent<DownloadData>();
+		download.api = new BaseRequest[] { Make("UnitList", download.gameObject).AddComponent<UnitList>(), Make("PartyShow", download.gameObject).AddComponent<MemberPartyShow>() };
+
+		PrepareSummon prepare = Make("PrepareSummon", root).AddComponent<PrepareSummon>();
+		prepare.apiShowUnit = prepare.gameObject.AddComponent<ShowUnit>();
+
+		SummonFirstUnit summon = Make("SummonFirstUnit", root).AddComponent<SummonFirstUnit>();
+
+		RegisterFlowManager flow = root.AddComponent<RegisterFlowManager>();
+		flow.flows = new ObmeRioFlow[] { name, select, register, download, prepare, summon };
+		return flow;
+	}
+
+	/// <summary>sc_tutorial: the fairy's lines over the scenario's performer and background; a touch goes on.</summary>
+	public static TutorialManager Tutorial()
+	{
+		GameObject root = Make("Tutorial");
+		root.SetActive(false);
+		GameObject scenario = Make("Scenario", root);
+		ScenarioContentHandler content = scenario.AddComponent<ScenarioContentHandler>();
+		content.performerLoader = Make("Performer", scenario).AddComponent<ScenarioTextureLoader>();
+		content.performerLoader.uiTexture = content.performerLoader.gameObject.AddComponent<UITexture>();
+		content.backgroundLoader = Make("Background", scenario).AddComponent<ScenarioTextureLoader>();
+		content.backgroundLoader.uiTexture = content.backgroundLoader.gameObject.AddComponent<UITexture>();
+		content.performerNameLabel = Make("Name", scenario).AddComponent<UILabel>();
+		content.dialogLabel = Make("Dialog", scenario).AddComponent<UILabel>();
+		MakeMessageButton("TouchArea", "QuestStory.PlayScenario", scenario);
+		TutorialManager manager = root.AddComponent<TutorialManager>();
+		manager.scenarioObject = scenario;
+		manager.actionDispatcher = root.AddComponent<ObmeRioDispatcher>();
+		root.SetActive(true);
 		return manager;
 	}
 }

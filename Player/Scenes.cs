@@ -14,6 +14,9 @@ public static partial class Scenes
 		{
 			case "sc_opening_screen": Title(); break;
 			case "sc_check_download": CheckDownload(); break;
+			case "sc_opening_scenario": OpeningScenario(); break;
+			case "sc_register": Register(); break;
+			case "sc_tutorial": Tutorial(); break;
 		}
 	}
 

@@ -183,6 +183,7 @@ namespace UnityEngine
 				string[] parts = name.Trim('/').Split(new[] { '/' }, 2);
 				foreach (GameObject root in Host.SceneObjects().Where(g => g.transform.parent == null && g.activeInHierarchy && g.name == parts[0]))
 				{
+					if (parts.Length == 1) return root;
 					Transform found = root.transform.Find(parts[1]);
 					if (found != null && found.gameObject.activeInHierarchy) return found.gameObject;
 				}

@@ -85,6 +85,29 @@ namespace UnityEngine
 		/// <summary>Makes an asset loadable by Resources.Load(path).</summary>
 		public static void AddResource(string path, Object asset) { resources[path] = asset; }
 
+		static readonly Dictionary<string, Dictionary<string, Object>> bundleAssets = new Dictionary<string, Dictionary<string, Object>>();
+
+		/// <summary>Puts an asset into the bundle that the address serves (the server's files hold no assets here).</summary>
+		public static void AddBundleAsset(string url, string assetName, Object asset)
+		{
+			lock (bundleAssets)
+			{
+				if (!bundleAssets.ContainsKey(url)) bundleAssets[url] = new Dictionary<string, Object>();
+				bundleAssets[url][assetName] = asset;
+			}
+		}
+
+		/// <summary>The bundle downloaded from the address, holding what the host put into it.</summary>
+		internal static AssetBundle MakeBundle(string url)
+		{
+			AssetBundle bundle = new AssetBundle { name = url };
+			lock (bundleAssets)
+			{
+				if (bundleAssets.TryGetValue(url, out Dictionary<string, Object> assets)) foreach (KeyValuePair<string, Object> a in assets) bundle.Add(a.Key, a.Value);
+			}
+			return bundle;
+		}
+
 		/// <summary>Makes every file of a Resources folder loadable by its path without extension, as a TextAsset.</summary>
 		public static void AddResourcesFolder(string folder)
 		{
@@ -113,6 +136,7 @@ namespace UnityEngine
 			objects.Clear();
 			pendingDestroys.Clear();
 			resources.Clear();
+			lock (bundleAssets) bundleAssets.Clear();
 			pendingRequests.Clear();
 			LevelsLoaded.Clear();
 			Logs.Clear();

@@ -79,7 +79,7 @@ namespace UnityEngine
 					else if (cacheVersion >= 0)
 					{
 						Caching.Add(url, cacheVersion);
-						assetBundle = new AssetBundle { name = url };
+						assetBundle = Host.MakeBundle(url);
 					}
 				}
 			}

@@ -23,7 +23,7 @@ namespace Velnelix.ServerAccess
 		protected override IEnumerator sendRequest(params object[] para) {
 
 			WWWForm wwwForm = null;
-			if (para != null) {
+			if (para != null && para.Length > 0) {
 				callbackOnSuccess = UpdateUnitData;
 				wwwForm = new WWWForm();
 				foreach (string memberUnitId in para) {
