@@ -12,6 +12,7 @@ public static partial class Prefabs
 		RegisterSummon();
 		RegisterMessageBox();
 		RegisterAudio();
+		RegisterHome();
 	}
 
 	/// <summary>A prefab: an object that is an asset, not a part of the scene, loadable at the path.</summary>

@@ -59,6 +59,7 @@ public static partial class Scenes
 		GameObject root = Make("Register");
 		APILogin login = Make("APILogin", root).AddComponent<APILogin>();
 		login.loginRequired = false;
+		login.manualDownloadedFlag = true;
 
 		MemberName name = Make("MemberName", root).AddComponent<MemberName>();
 		GameObject input = Make("NameInput", name.gameObject);

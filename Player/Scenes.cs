@@ -14,6 +14,14 @@ public static partial class Scenes
 		{
 			case "sc_opening_screen": Title(); break;
 			case "sc_check_download": CheckDownload(); break;
+			case "sc_asset_preloader": AssetPreloader(); break;
+			case "sc_common": Common(); break;
+			case "sc_news": News(); break;
+			case "sc_top": Top(); break;
+			case "sc_deck": Deck(); break;
+			case "sc_basement": Basement(); break;
+			case "sc_help": Help(); break;
+			case "sc_maintain": Maintain(); break;
 			case "sc_opening_scenario": OpeningScenario(); break;
 			case "sc_register": Register(); break;
 			case "sc_tutorial": Tutorial(); break;

@@ -347,7 +347,12 @@ public class UIDraggablePanel : MonoBehaviour
 		if (!pressed && onDragFinished != null) onDragFinished();
 	}
 
-	public void Drag() { }
+	/// <summary>Moves the contents by the touch's movement, on the axes that scale allows.</summary>
+	public void Drag()
+	{
+		Vector2 delta = UICamera.currentTouch.delta;
+		MoveRelative(new Vector3(delta.x * scale.x, delta.y * scale.y, 0f));
+	}
 }
 
 public class UIDraggableCamera : MonoBehaviour
@@ -403,7 +408,11 @@ public class UICenterOnChild : MonoBehaviour
 
 	Vector3 PanelCenter()
 	{
-		if (mDrag == null) mDrag = GetComponentInParent<UIDraggablePanel>();
+		if (mDrag == null)
+		{
+			mDrag = GetComponentInParent<UIDraggablePanel>();
+			if (mDrag != null) mDrag.onDragFinished = OnDragFinished;
+		}
 		if (mDrag == null) return transform.position;
 		Vector4 clip = mDrag.panel == null ? Vector4.zero : mDrag.panel.clipRange;
 		return mDrag.transform.TransformPoint(new Vector3(clip.x, clip.y, 0f));

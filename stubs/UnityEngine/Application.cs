@@ -139,9 +139,9 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		public static int touchCount { get { return 0; } }
+		public static int touchCount { get { return Host.Touches.Count; } }
 		public static Vector3 mousePosition { get; set; }
-		public static Touch GetTouch(int index) { return new Touch(); }
+		public static Touch GetTouch(int index) { return index < Host.Touches.Count ? Host.Touches[index] : new Touch(); }
 		public static bool GetKeyUp(KeyCode key) { return false; }
 		public static bool GetKeyDown(KeyCode key) { return false; }
 		public static bool GetKey(KeyCode key) { return false; }

@@ -235,9 +235,9 @@ namespace UnityEngine
 		bool playing;
 		public Renderer renderer { get { return GetComponent<Renderer>() ?? gameObject.AddComponent<ParticleSystemRenderer>(); } }
 		public bool isPlaying { get { return playing; } }
-		public bool loop { get; set; }
-		public float duration { get; set; } = 1f;
-		public Color startColor { get; set; } = Color.white;
+		[field: SerializeField] public bool loop { get; set; }
+		[field: SerializeField] public float duration { get; set; } = 1f;
+		[field: SerializeField] public Color startColor { get; set; } = Color.white;
 		public void Play() { playing = true; }
 		public void Play(bool withChildren) { Play(); }
 		public void Stop() { playing = false; }

@@ -83,6 +83,7 @@ namespace UnityEngine
 				}
 			}
 			Component component = (Component)Activator.CreateInstance(type, true);
+			Host.SetSerializedDefaults(component);
 			component.go = this;
 			components.Add(component);
 			if (activeInHierarchy) Host.Awaken(component);

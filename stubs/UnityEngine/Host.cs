@@ -53,6 +53,9 @@ namespace UnityEngine
 		/// <summary>Every movie that the game played full screen (Handheld.PlayFullScreenMovie).</summary>
 		public static readonly List<string> MoviesPlayed = new List<string>();
 
+		/// <summary>The fingers on the screen this frame, as Input reports them (the host puts a finger down).</summary>
+		public static readonly List<Touch> Touches = new List<Touch>();
+
 		/// <summary>Where Debug writes; null keeps the log only in Logs.</summary>
 		public static TextWriter LogOutput;
 
@@ -142,6 +145,9 @@ namespace UnityEngine
 			Logs.Clear();
 			UrlsOpened.Clear();
 			MoviesPlayed.Clear();
+			Touches.Clear();
+			Screen.width = 640;
+			Screen.height = 960;
 			pendingLevel = null;
 			BuildScene = null;
 			PlayerPrefs.DeleteAll();
@@ -393,6 +399,7 @@ namespace UnityEngine
 			if (source == null) return original.ShallowCopy();
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			GameObject copy = CloneTree(source, map);
+			copy.name = source.name + "(Clone)";
 			foreach (KeyValuePair<Object, Object> pair in map.ToList())
 			{
 				if (pair.Key is Component from && !(from is Transform)) CopyFields(from, (Component)pair.Value, map);
@@ -444,6 +451,22 @@ namespace UnityEngine
 					if ((field.Attributes & FieldAttributes.NotSerialized) != 0 || field.IsInitOnly || typeof(Delegate).IsAssignableFrom(field.FieldType)) continue;
 					if (!field.IsPublic && field.GetCustomAttribute<SerializeField>() == null) continue;
 					field.SetValue(to, Remap(field.GetValue(from), map));
+				}
+			}
+		}
+
+		/// <summary>As the engine's serializer leaves a new script: serialized strings empty, arrays and lists empty, never null.</summary>
+		internal static void SetSerializedDefaults(Component component)
+		{
+			for (Type t = component.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+			{
+				foreach (FieldInfo field in t.GetFields(AllInstance))
+				{
+					if (field.IsInitOnly || (!field.IsPublic && field.GetCustomAttribute<SerializeField>() == null) || (field.Attributes & FieldAttributes.NotSerialized) != 0 || field.GetValue(component) != null) continue;
+					Type type = field.FieldType;
+					if (type == typeof(string)) field.SetValue(component, string.Empty);
+					else if (type.IsArray && type.GetArrayRank() == 1) field.SetValue(component, Array.CreateInstance(type.GetElementType(), 0));
+					else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) field.SetValue(component, Activator.CreateInstance(type));
 				}
 			}
 		}

@@ -32,6 +32,7 @@ namespace UnityEngine
 	{
 		static readonly HttpClient client = new HttpClient();
 		readonly Task task;
+		readonly int startFrame = Time.frameCount;
 		byte[] responseBytes = new byte[0];
 
 		public WWW(string url) : this(url, null, (Dictionary<string, string>)null) { }
@@ -90,7 +91,8 @@ namespace UnityEngine
 		}
 
 		public string url { get; private set; }
-		public bool isDone { get { return task.IsCompleted; } }
+		/// <summary>Done from the frame after the one that sent it, as the engine finishes a download between frames.</summary>
+		public bool isDone { get { return task.IsCompleted && Time.frameCount > startFrame; } }
 		public float progress { get { return isDone ? 1f : 0f; } }
 		public string error { get; private set; }
 		public byte[] bytes { get { return isDone ? responseBytes : new byte[0]; } }

@@ -32,6 +32,8 @@ public abstract class GameTest : IDisposable
 		Server.Reset();
 		ClearStaticCaches();
 		Host.AddResourcesFolder(Path.Combine(AppContext.BaseDirectory, "Resources"));
+		Prefabs.Register();
+		MakeMessageBoxPool();
 	}
 
 	public void Dispose() { Host.Reset(); }
@@ -45,6 +47,25 @@ public abstract class GameTest : IDisposable
 		}
 		AssetBundleList.bundleList = new DataAssetBundleList();
 		AssetBundleList.downloadList.Clear();
+		AssetBundleManager.UnloadAll();
+		foreach (Type type in new[] { typeof(DataMemberPartyList), typeof(Setting), typeof(DataSetting), typeof(DataBasicInfo) })
+		{
+			type.GetFields(BindingFlags.Static | BindingFlags.NonPublic).Single(f => f.Name.ToLower() == "_instance").SetValue(null, null);
+		}
+		SceneManager.LoadedSceneHistory.Clear();
+		typeof(BaseRequest).GetField("displayReconnectMessage", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+	}
+
+	/// <summary>The game makes its one message box pool once and keeps it, and the box queue binds itself to it
+	/// once; a test is a new run of the game, so it makes the pool and binds the queue again.</summary>
+	static void MakeMessageBoxPool()
+	{
+		GameObject pool = (GameObject)Object.Instantiate(Resources.Load("Prefab/Pools/Message Box Pool"));
+		pool.name = "MessageBoxPool";
+		DaemonManager.Add(pool);
+		BindingFlags statics = BindingFlags.Static | BindingFlags.NonPublic;
+		typeof(MessageBox.MessageWindowQueue).GetField("boxQueue", statics).SetValue(null, new System.Collections.Generic.Queue<MessageBox.MessageBoxController>());
+		typeof(MessageBox.MessageWindowQueue).GetField("instance", statics).SetValue(null, PathologicalGames.PoolManager.Pools["Message Box"].gameObject.AddComponent<MessageBox.MessageWindowQueue>());
 	}
 
 	protected static GameObject Make(string name, GameObject parent = null)
@@ -79,8 +100,11 @@ public abstract class GameTest : IDisposable
 
 	protected static void RunUntil(Func<bool> condition, string what, int maxFrames = 3000)
 	{
-		Assert.True(Host.RunUntil(condition, maxFrames), "never happened: " + what + "\n" + string.Join("\n", Host.Logs.Where(l => !l.StartsWith("Log:")).Take(20)));
+		Assert.True(Host.RunUntil(condition, maxFrames), "never happened: " + what + "\n" + string.Join("\n", Host.Logs.Where(l => Environment.GetEnvironmentVariable("TEST_LOG") != null || !l.StartsWith("Log:")).Take(60)));
 	}
 
 	protected static string[] Paths() { return Server.Requests.Select(r => r.Path).ToArray(); }
+
+	/// <summary>The message box on the screen, if any.</summary>
+	protected static MessageBox.MessageBoxView Box() { return Object.FindObjectOfType<MessageBox.MessageBoxView>(); }
 }

@@ -79,7 +79,7 @@ public class MessageBoxTests : GameTest
 		Host.Frame();
 
 		SpriteLayout layout = Box().GetComponentInChildren<SpriteLayout>();
-		Assert.Equal("Layout_Shop", layout.name);
+		Assert.StartsWith("Layout_Shop", layout.name);
 		Assert.Equal("ring_shop", layout.sprite.spriteName);
 		Assert.Equal("Confirm window", layout.contentLabel.text);
 	}

@@ -93,17 +93,18 @@ public class StartTests : GameTest
 	[Fact]
 	public void ANewPlayerNamesChoosesRegistersAndSummonsTheFirstUnitThenGoesToTheTutorial()
 	{
-		Prefabs.Register();
 		Scenes.Register();
+		bool choosing = false;
+		MessageManager.Register("TitleScreen.DisplayMegamiSelection", Make("Screen"), m => choosing = m.MessageValue == "true");
 		Host.Frames(2);
 
 		GameObject.Find("Register/MemberName/NameInput").GetComponent<UIInput>().value = "Hero";
 		Tap(GameObject.Find("Register/MemberName/BtnDecide"));
-		RunUntil(() => GameObject.Find("Register/CharacterSelect/SelectBox") != null && Paths().Contains("check_member_name"), "the name is taken");
+		RunUntil(() => choosing, "the name is taken and the characters show");
 		GameObject.Find("Register/CharacterSelect").SendMessage("OnCharacterAnimationComplete");
 		Tap(GameObject.Find("Register/CharacterSelect/SelectBox/Megami2"));
 		Host.Frames(2);
-		//Tap(MessageBoxButton("confirm"));
+		Tap(Box().confirmButton.gameObject);
 
 		RunUntil(() => GameObject.Find("GachaEffectPrefab(Clone)/GachaEffect(Clone)") != null, "the summon effect shows");
 		Tap(GameObject.Find("GachaEffectPrefab(Clone)/GachaEffect(Clone)"));

@@ -41,7 +41,7 @@ public class WidgetTests : GameTest
 
 	static DataUnitList.DataUnitItem Unit(int level, int maxLevel)
 	{
-		return new DataUnitList.DataUnitItem { unit_id = "u101", unit_name = "Lia", unit_level = level, max_unit_level = maxLevel, element_type = 2 };
+		return new DataUnitList.DataUnitItem { unit_id = "u101", skin_code = "s7", unit_name = "Lia", unit_level = level, max_unit_level = maxLevel, element_type = 2 };
 	}
 
 	[Fact]
@@ -120,7 +120,7 @@ public class WidgetTests : GameTest
 		bar.AddComponent<SliderInitHandler>().messageName = "Slider.SetValue";
 		bar.AddComponent<SliderMessageHandler>().messageName = "Slider.PlayAnim";
 		bar.SetActive(true);
-		Loaded<ExpBarAnimController>(c => { c.messageName = "PowerUp.ExpBar"; c.sliderGameObj = bar; c.duration = 1f; });
+		Loaded<ExpBarAnimController>(c => { c.messageName = "PowerUp.ExpBar"; c.sliderGameObj = bar; c.duration = 1.5f; });
 		UISlider levelBar = Loaded<DataObjectSliderMessageHandler>(h => { h.messageName = "UnitList.Selected"; h.goalValueField = "unit_level"; h.maxValueField = "max_unit_level"; }).GetComponent<UISlider>();
 		slider.value = 0.5f;
 		SliderAnimations anims = new SliderAnimations();
@@ -171,20 +171,25 @@ public class WidgetTests : GameTest
 		Host.AddResource("img/bg_home", home);
 		Texture2D large = new Texture2D(8, 8);
 		Host.AddBundleAsset(string.Format(Constants.AssetBundle.BundlePaths["units"], "u101"), "u101_large", large);
+		Sprite skin = Sprite.Create(large, new Rect(0f, 0f, 8f, 8f), Vector2.zero);
+		Host.AddBundleAsset(string.Format(Constants.AssetBundle.BundlePaths["units"], "s7"), "s7_large", skin);
 		Server.Answer("bundles/units/pc_u101.unity3d", "bundle");
-		PlayerPrefs.SetString(LocalStorage<DataAssetBundleList>.StorageKey, "{\"assets\":{\"units\":{\"u101\":{\"BundleName\":\"u101\",\"VersionNumber\":2}}}}");
+		Server.Answer("bundles/units/pc_s7.unity3d", "bundle");
+		PlayerPrefs.SetString(LocalStorage<DataAssetBundleList>.StorageKey, "{\"assets\":{\"units\":{\"u101\":{\"BundleName\":\"u101\",\"VersionNumber\":2},\"s7\":{\"BundleName\":\"s7\",\"VersionNumber\":1}}}}");
 		UITexture background = Loaded<TextureMessageHandler>(h => { h.messageName = "Home.Background"; h.scale = new Vector3(2f, 2f, 1f); }).GetComponent<UITexture>();
 		UITexture profile = Loaded<UnitDataItemTexture>(h => { h.messageName = "UnitList.Selected"; h.usingFieldName = "unit_id"; h.size = new Vector2(320f, 480f); }).GetComponent<UITexture>();
+		SpriteRenderer art = Loaded<UnitDataItemSpriteRenderer>(h => { h.messageName = "UnitList.Selected"; h.usingFieldName = "skin_code"; }).GetComponent<SpriteRenderer>();
 		Host.Frame();
 
 		MessageManager.Send("Home.Background", "bg_home");
 		MessageManager.Send("UnitList.Selected", (object)Unit(1, 99));
-		RunUntil(() => profile.mainTexture != null, "the unit's picture is downloaded");
+		RunUntil(() => profile.mainTexture != null && art.sprite != null, "the unit's pictures are downloaded");
 
 		Assert.Same(home, background.mainTexture);
 		Assert.Equal(new Vector3(2f, 2f, 1f), background.transform.localScale);
 		Assert.Same(large, profile.mainTexture);
 		Assert.Equal(320, profile.width);
+		Assert.Equal("s7", art.sprite.name);
 		MessageManager.Send("Home.Background", "");
 		MessageManager.Send("UnitList.DisplayProfile", "false");
 		Assert.Null(background.mainTexture);
@@ -201,7 +206,7 @@ public class WidgetTests : GameTest
 		slide.duration = 0.5f;
 		slide.enabled = false;
 		Loaded<TweenMessageHandler>(menu, h => { h.messageName = "Home.Menu"; h.blockScreenWhenForwardPlay = true; h.sendDisplayNextContentMessage = true; });
-		TweenPosMsgOption badge = Loaded<TweenPosMsgOption>(t => { t.messageName = "Home.Menu"; t.messageValue = "false"; t.to = Vector3.one; t.enabled = false; });
+		TweenPosMsgOption badge = Loaded<TweenPosMsgOption>(t => { t.messageName = "Home.Menu"; t.messageValue = "false"; t.to = Vector3.one; t.duration = 0.5f; t.enabled = false; });
 		List<Message> next = Heard("CommonUI.DisplayNextContent");
 		Host.Frame();
 

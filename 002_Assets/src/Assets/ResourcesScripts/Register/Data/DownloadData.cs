@@ -27,7 +27,7 @@ namespace ObmeRio.Register {
                 a.manualDownloadedFlag = false;
                 a.runInBackground = true;
                 a.displayBackToTopButtonWhenDisconnect = false;
-                StartCoroutine(a.request());
+                StartCoroutine(a.request(null));
             }
 
         }

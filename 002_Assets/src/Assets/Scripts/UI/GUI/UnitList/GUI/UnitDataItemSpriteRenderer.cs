@@ -28,7 +28,7 @@ public class UnitDataItemSpriteRenderer : DataItemGUIBase {
 			yield return StartCoroutine(AssetBundleManager.downloadAssetBundle(url, ver));
 			bundle = AssetBundleManager.getAssetBundle(url, ver);
 		}
-		Sprite sprite = bundle.Load(spriteName + "large" ,typeof(Sprite)) as Sprite;
+		Sprite sprite = bundle.Load(spriteName + "_large" ,typeof(Sprite)) as Sprite;
 		spriteRenderer.sprite = sprite;
 		if(spriteRenderer.sprite != null)
 			spriteRenderer.sprite.name = spriteName;

@@ -37,10 +37,8 @@ namespace Velnelix.ServerAccess
 			DataNoticeInfo msgs = JsonConvert.DeserializeObject<DataNoticeInfo> (responseData.json);
 			
 			
-			msgs.item.sum ();
-			msgs.item.updatefriends ();
-			Messenger.SendToListeners (new ObjectMessage ("NoticeInfo.UpdateInfo", msgs.item));
-			Messenger.SendToListeners (new ObjectMessage ("NoticeInfo.UpdateFriend", msgs.item));
+			Messenger.SendToListeners (new ObjectMessage ("NoticeInfo.UpdateInfo", msgs.item.sum ().ToString (), msgs.item));
+			Messenger.SendToListeners (new ObjectMessage ("NoticeInfo.UpdateFriend", msgs.item.updatefriends ().ToString (), msgs.item));
 		}
 	}
 }
