@@ -2,12 +2,15 @@ using System;
 using System.IO;
 using System.Linq;
 using GameServerStandIn;
+using MessageBox;
+using ObmeRio.Register;
 using UnityEngine;
 
 /// <summary>
 /// The program's start. It does the host's part and no more: starts the server stand-in and points the game's
 /// settings at it, hands the game its resources and prefabs, makes each level's objects when the game loads it,
-/// runs the frames, taps where a player would, and prints what the game does.
+/// runs the frames, taps where a player would, and prints what the game does. It plays a new player's first
+/// launch: the title, the download check, the opening, the registration with the first summon, the tutorial.
 /// </summary>
 public static class Program
 {
@@ -20,9 +23,9 @@ public static class Program
 		{
 			Velnelix.Settings.API.API_HOST = server.Url;
 			Velnelix.Settings.API.BUNDLE_HOST = server.Url + "bundles/";
+			Host.LogOutput = Environment.GetEnvironmentVariable("PLAYER_LOG") == null ? null : Console.Out;
 			Host.AddResourcesFolder(Path.Combine(AppContext.BaseDirectory, "Resources"));
 			Prefabs.Register();
-			Host.LogOutput = Environment.GetEnvironmentVariable("PLAYER_LOG") == null ? null : Console.Out;
 			Host.BuildScene = level =>
 			{
 				Console.WriteLine("level loaded: " + level);
@@ -31,11 +34,66 @@ public static class Program
 
 			Application.LoadLevel("sc_opening_screen");
 			Run(10);
-			Console.WriteLine("tap: the title screen");
-			UICamera.Notify(GameObject.Find("TitleScreen/Title/TouchArea"), "OnClick", null);
-			Run(600);
+			Tap("TitleScreen/Title/TouchArea");
+			RunUntil(() => Application.loadedLevelName == "sc_register");
+			Run(5);
+
+			Type("Register/MemberName/NameInput", "Hero");
+			Tap("Register/MemberName/BtnDecide");
+			RunUntil(() => server.Requests.Any(r => r.Path == "check_member_name"));
+			Run(30);
+			GameObject.Find("Register/CharacterSelect").SendMessage("OnCharacterAnimationComplete");
+			Tap("Register/CharacterSelect/SelectBox/Megami1");
+			RunUntil(() => Box() != null);
+			Console.WriteLine("box: " + Box().GetComponentInChildren<Normal>().contentLabel.text);
+			Tap(Box().confirmButton.gameObject);
+			RunUntil(() => GameObject.Find("GachaEffectPrefab(Clone)/GachaEffect(Clone)") != null);
+			Tap("GachaEffectPrefab(Clone)/GachaEffect(Clone)");
+			RunUntil(() => GameObject.Find("GachaEffectPrefab(Clone)/UnitDetail/TapArea") != null);
+			Console.WriteLine("summoned: " + RegisterData.firstUnit.unit_name);
+			Tap("GachaEffectPrefab(Clone)/UnitDetail/TapArea");
+			RunUntil(() => Application.loadedLevelName == "sc_tutorial");
+
+			UILabel dialog = null;
+			RunUntil(() => (dialog = Label("Tutorial/Scenario/Dialog")) != null && dialog.text != string.Empty);
+			while (Application.loadedLevelName == "sc_tutorial")
+			{
+				Console.WriteLine("tutorial: " + Label("Tutorial/Scenario/Name").text + ": " + dialog.text);
+				Tap("Tutorial/Scenario/TouchArea");
+				Run(2);
+			}
+			Console.WriteLine("token stored: " + CommData.Login.item.access_token);
 		}
 		return 0;
+	}
+
+	static MessageBoxView Box() { return UnityEngine.Object.FindObjectOfType<MessageBoxView>(); }
+
+	static UILabel Label(string path)
+	{
+		GameObject go = GameObject.Find(path);
+		return go == null ? null : go.GetComponent<UILabel>();
+	}
+
+	static void Type(string path, string text)
+	{
+		Console.WriteLine("type: " + text);
+		GameObject.Find(path).GetComponent<UIInput>().value = text;
+	}
+
+	static void Tap(string path) { Tap(GameObject.Find(path)); }
+
+	/// <summary>A touch: NGUI sends the touched object "OnClick".</summary>
+	static void Tap(GameObject go)
+	{
+		Console.WriteLine("tap: " + NGUITools.GetHierarchy(go));
+		UICamera.Notify(go, "OnClick", null);
+	}
+
+	static void RunUntil(Func<bool> condition)
+	{
+		for (int i = 0; i < 3000 && !condition(); i++) Run(1);
+		if (!condition()) throw new Exception("the game stopped: " + string.Join("\n", Host.Logs.Where(l => !l.StartsWith("Log:")).Take(10)));
 	}
 
 	/// <summary>Runs frames, printing the requests that reach the server as they come.</summary>
