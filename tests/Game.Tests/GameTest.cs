@@ -100,7 +100,7 @@ public abstract class GameTest : IDisposable
 
 	protected static void RunUntil(Func<bool> condition, string what, int maxFrames = 3000)
 	{
-		Assert.True(Host.RunUntil(condition, maxFrames), "never happened: " + what + "\n" + string.Join("\n", Host.Logs.Where(l => Environment.GetEnvironmentVariable("TEST_LOG") != null || !l.StartsWith("Log:")).Take(60)));
+		Assert.True(Host.RunUntil(condition, maxFrames), "never happened: " + what + "\n" + string.Join("\n", Host.Logs.Where(l => !l.StartsWith("Log:")).Take(20)));
 	}
 
 	protected static string[] Paths() { return Server.Requests.Select(r => r.Path).ToArray(); }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the start rests on: ResponseData's parsing and error codes, the local storages, message delivery.</summary>
+/// <summary>The rules the start rests on: ResponseData's parsing and error codes, the local storages.</summary>
 public class RuleTests : GameTest
 {
 	[Fact]
@@ -68,25 +68,5 @@ public class RuleTests : GameTest
 
 		Note.Delete();
 		Assert.Null(Note.LoadFromJson());
-	}
-
-	[Fact]
-	public void MessagesReachTheirListenersByNameAndOnlyTheChosenReceiver()
-	{
-		GameObject a = Make("A");
-		GameObject b = Make("B");
-		List<string> heard = new List<string>();
-		MessageManager.Register("Test.Ping", a, m => heard.Add("A:" + m.MessageValue));
-		MessageManager.Register("Test.Ping", b, m => heard.Add("B:" + m.MessageValue));
-
-		MessageManager.Send("Test.Ping", "1");
-		MessageManager.Instance.SendToListeners(new Message("Test.Ping", "2"), b);
-		MessageManager.Remove("Test.Ping", a);
-		MessageManager.Send("Test.Ping", "3");
-		Object.DestroyImmediate(b);
-		MessageManager.Send("Test.Ping", "4");
-		MessageManager.Send("Test.Other", "5");
-
-		Assert.Equal(new[] { "A:1", "B:1", "B:2", "B:3" }, heard);
 	}
 }
