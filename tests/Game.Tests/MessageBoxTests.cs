@@ -8,11 +8,6 @@ using Xunit;
 /// <summary>The message boxes (from the pool's prefabs), their queue, the message-driven windows and the requests' network error box.</summary>
 public class MessageBoxTests : GameTest
 {
-	public MessageBoxTests() { Prefabs.Register(); Host.LogOutput = new System.IO.StreamWriter("/tmp/m3a_logs.txt", true) { AutoFlush = true }; }
-
-	/// <summary>The box on the screen, if any.</summary>
-	static MessageBoxView Box() { return Object.FindObjectOfType<MessageBoxView>(); }
-
 	static string Title() { MessageBoxView box = Box(); return box == null ? null : box.labelTitle.text; }
 
 	static string Label(UIButton button) { return button.GetComponentInChildren<UILabel>().text; }
