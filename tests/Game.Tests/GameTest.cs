@@ -76,14 +76,7 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// <summary>A button as NGUI scenes have it: a sprite, a collider and a UIButton.</summary>
-	protected static GameObject MakeButton(string name, GameObject parent = null)
-	{
-		GameObject go = Make(name, parent);
-		go.AddComponent<UISprite>();
-		go.AddComponent<BoxCollider>();
-		go.AddComponent<UIButton>();
-		return go;
-	}
+	protected static GameObject MakeButton(string name, GameObject parent = null) { return Scenes.MakeButton(name, parent); }
 
 	/// <summary>A touch on the object: NGUI sends it "OnClick" when its collider is on.</summary>
 	protected static void Tap(GameObject go)

@@ -25,6 +25,22 @@ namespace Velnelix.ServerAccess
 		}
 
 		/// <summary>
+		/// リクエストを送り、終わったら自分を消す一時オブジェクトで実行する
+		/// </summary>
+		protected static void CreateRequest<T>(BaseRequest.ExtendSucceededCallback succeededCallback) where T : APICrystalShop
+		{
+			T api = new GameObject(typeof(T).Name).AddComponent<T>();
+			api.extendSucceededCallBack = succeededCallback;
+			api.StartCoroutine(api.requestAndDestroy());
+		}
+
+		private IEnumerator requestAndDestroy()
+		{
+			yield return StartCoroutine(request());
+			Destroy(gameObject);
+		}
+
+		/// <summary>
 		/// サーバが返した会員情報(ダイヤ、上限数など)を反映する
 		/// </summary>
 		protected void updateMemberMe(ResponseData responseData)

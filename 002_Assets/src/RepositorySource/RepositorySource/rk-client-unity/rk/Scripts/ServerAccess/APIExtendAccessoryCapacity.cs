@@ -1,7 +1,6 @@
 namespace Velnelix.ServerAccess
 {
     using System.Collections;
-    using UnityEngine;
     using Velnelix.Settings;
 
     // アクセサリの所持上限を拡張する
@@ -9,15 +8,7 @@ namespace Velnelix.ServerAccess
     {
         public static void CreateRequest(BaseRequest.ExtendSucceededCallback succeededCallback)
         {
-            APIExtendAccessoryCapacity api = new GameObject("APIExtendAccessoryCapacity").AddComponent<APIExtendAccessoryCapacity>();
-            api.extendSucceededCallBack = succeededCallback;
-            api.StartCoroutine(api.requestAndDestroy());
-        }
-
-        private IEnumerator requestAndDestroy()
-        {
-            yield return StartCoroutine(request());
-            Destroy(gameObject);
+            CreateRequest<APIExtendAccessoryCapacity>(succeededCallback);
         }
 
         protected override IEnumerator sendRequest(params object[] args)

@@ -1,7 +1,6 @@
 namespace Velnelix.ServerAccess
 {
     using System.Collections;
-    using UnityEngine;
     using Velnelix.Settings;
 
     // 防具の所持上限を拡張する
@@ -9,15 +8,7 @@ namespace Velnelix.ServerAccess
     {
         public static void CreateRequest(BaseRequest.ExtendSucceededCallback succeededCallback)
         {
-            APIExtendArmorCapacity api = new GameObject("APIExtendArmorCapacity").AddComponent<APIExtendArmorCapacity>();
-            api.extendSucceededCallBack = succeededCallback;
-            api.StartCoroutine(api.requestAndDestroy());
-        }
-
-        private IEnumerator requestAndDestroy()
-        {
-            yield return StartCoroutine(request());
-            Destroy(gameObject);
+            CreateRequest<APIExtendArmorCapacity>(succeededCallback);
         }
 
         protected override IEnumerator sendRequest(params object[] args)

@@ -1,7 +1,6 @@
 namespace Velnelix.ServerAccess
 {
     using System.Collections;
-    using UnityEngine;
     using Velnelix.Settings;
 
     // 武器の所持上限を拡張する
@@ -9,15 +8,7 @@ namespace Velnelix.ServerAccess
     {
         public static void CreateRequest(BaseRequest.ExtendSucceededCallback succeededCallback)
         {
-            APIExtendWeaponCapacity api = new GameObject("APIExtendWeaponCapacity").AddComponent<APIExtendWeaponCapacity>();
-            api.extendSucceededCallBack = succeededCallback;
-            api.StartCoroutine(api.requestAndDestroy());
-        }
-
-        private IEnumerator requestAndDestroy()
-        {
-            yield return StartCoroutine(request());
-            Destroy(gameObject);
+            CreateRequest<APIExtendWeaponCapacity>(succeededCallback);
         }
 
         protected override IEnumerator sendRequest(params object[] args)
