@@ -190,7 +190,7 @@ public static partial class Scenes
 		return content;
 	}
 
-	/// <summary>sc_help: the help pages in a web view, in the player's language.</summary>
+	/// <summary>sc_help: the help pages in a web view, in the player's language, and the help list.</summary>
 	public static HelpController Help()
 	{
 		GameObject content = Content();
@@ -198,8 +198,24 @@ public static partial class Scenes
 		webView.loadOnStart = true;
 		HelpController help = content.AddComponent<HelpController>();
 		help.uniWebView = webView;
+		HelpList(content);
 		content.SetActive(true);
 		return help;
+	}
+
+	/// <summary>The help list: an entry per help that "HelpList.Init" carries, in a column; an entry sends "Help.Open" with its id.</summary>
+	static void HelpList(GameObject parent)
+	{
+		GameObject entry = Host.CreatePrefab("One Help");
+		entry.AddComponent<OneHelpController>().labelDesc = Make("Label Desc", entry).AddComponent<UILabel>();
+		entry.AddComponent<BoxCollider>();
+		entry.AddComponent<ButtonMessageHandler>().messageName = "Help.Open";
+		HelpListController list = Make("HelpList", parent).AddComponent<HelpListController>();
+		list.prefabOneHelp = entry;
+		list.listRoot = Make("Grid", list.gameObject);
+		UIGrid grid = list.listRoot.AddComponent<UIGrid>();
+		grid.arrangement = UIGrid.Arrangement.Vertical;
+		grid.cellHeight = 80f;
 	}
 
 	/// <summary>sc_maintain: the maintenance page that the server's answer named, in a web view.</summary>

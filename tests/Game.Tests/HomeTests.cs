@@ -213,21 +213,9 @@ public class HomeTests : GameTest
 	[Fact]
 	public void HelpListShowsOneEntryPerHelpAndAnEntrySendsItsId()
 	{
-		GameObject entry = Host.CreatePrefab("One Help");
-		entry.AddComponent<OneHelpController>().labelDesc = Make("Label Desc", entry).AddComponent<UILabel>();
-		entry.AddComponent<BoxCollider>();
-		entry.AddComponent<ButtonMessageHandler>().messageName = "Help.Open";
-		GameObject list = Make("HelpList");
-		list.SetActive(false);
-		HelpListController controller = list.AddComponent<HelpListController>();
-		controller.prefabOneHelp = entry;
-		controller.listRoot = Make("Grid", list);
-		UIGrid grid = controller.listRoot.AddComponent<UIGrid>();
-		grid.arrangement = UIGrid.Arrangement.Vertical;
-		grid.cellHeight = 80f;
-		list.SetActive(true);
+		HelpListController controller = Scenes.Help().GetComponentInChildren<HelpListController>();
 		string opened = null;
-		MessageManager.Register("Help.Open", list, m => opened = m.MessageValue);
+		MessageManager.Register("Help.Open", controller.gameObject, m => opened = m.MessageValue);
 
 		HelpDataList help = new HelpDataList();
 		foreach (int id in new[] { 3, 5, 8 }) help.Add(new HelpData { id = id, desc = "Help " + id });
