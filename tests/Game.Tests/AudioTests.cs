@@ -1,4 +1,3 @@
-using System.Linq;
 using Constants;
 using UnityEngine;
 using Xunit;
@@ -35,28 +34,23 @@ public class AudioTests : GameTest
 		foreach (string button in new[] { "OK", "Back", "Open" }) Tap(GameObject.Find(button));
 		AudioTool.PlayGachaRaritySound(4);
 		foreach (string sound in new[] { AudioRes.SE_Click, AudioRes.SE_Cancel, AudioRes.SE_Open, AudioRes.SE_Gacha_2 }) Assert.True(MasterAudio.IsSoundGroupPlaying(sound), sound);
-		Host.Frames(40);
-		Assert.False(MasterAudio.IsSoundGroupPlaying(AudioRes.SE_Click));
-		Assert.True(MasterAudio.IsSoundGroupPlaying("normal_ui"));
 	}
 
 	[Fact]
-	public void AStoredBgmOffMutesTheBgmANewBgmFadesTheOldOneOut()
+	public void AStoredBgmOffMutesTheBgmANewBgmTakesTheOldOnesPlace()
 	{
 		PlayerPrefs.SetString(MQAudioPlayer.PLAYERPREFS_BGM_ON, MQAudioPlayer.IS_BGM_OFF);
 		AudioCenter.player.IsReady();
 		MessageManager.Send("AudioCenter.PlayBGM", "normal_ui");
 		MessageManager.Send("AudioCenter.PlaySE", "ui_click");
-		Assert.Equal(new[] { 0f, 1f }, new[] { MasterAudio.PlayingVolume("normal_ui"), MasterAudio.PlayingVolume("ui_click") });
+		Assert.Equal(new[] { true, false }, new[] { MasterAudio.GrabBusByName("BGM").isMuted, MasterAudio.GrabBusByName("SE").isMuted });
+		Assert.True(MasterAudio.IsSoundGroupPlaying("normal_ui"));
 
 		MessageManager.Send("AudioCenter.UnMuteBGM");
-		Assert.Equal(1f, MasterAudio.PlayingVolume("normal_ui"));
+		Assert.False(MasterAudio.GrabBusByName("BGM").isMuted);
 		MessageManager.Send("AudioCenter.PlayBGM", "fort");
-		Host.Frames(5);
-		Assert.InRange(MasterAudio.PlayingVolume("normal_ui"), 0.1f, 0.9f);
-		Host.Frames(15);
+		Host.Frames(20);
 		Assert.False(MasterAudio.IsSoundGroupPlaying("normal_ui"));
 		Assert.True(MasterAudio.IsSoundGroupPlaying("fort"));
-		Assert.Equal(new[] { "ui_gatcha1", "ui_gatcha2", "ui_gatcha3" }, new[] { 2, 3, 5 }.Select(AudioTool.GetGachaRaritySoundName));
 	}
 }

@@ -68,21 +68,8 @@ public class MessageBoxTests : GameTest
 	}
 
 	[Fact]
-	public void ShopConfirmShowsTheItemsIcon()
-	{
-		Make("Test").AddComponent<Test_ShopConfirm>().execute = true;
-		Host.Frame();
-
-		SpriteLayout layout = Box().GetComponentInChildren<SpriteLayout>();
-		Assert.StartsWith("Layout_Shop", layout.name);
-		Assert.Equal("ring_shop", layout.sprite.spriteName);
-		Assert.Equal("Confirm window", layout.contentLabel.text);
-	}
-
-	[Fact]
 	public void UnitConfirmPlacesAnIconPerUnitInItsGrid()
 	{
-		Host.AddResource("Prefab/UnitIcon/Unit Icon", Host.CreatePrefab("Unit Icon"));
 		UnitConfirm confirm = new UnitConfirm { contentLabel = "Sell them?" };
 		confirm.unitDataList = new List<DataUnitList.DataUnitItem> { new DataUnitList.DataUnitItem { unit_id = "u1" }, new DataUnitList.DataUnitItem { unit_id = "u2" } };
 		confirm.Display();

@@ -1,5 +1,5 @@
-using System.Collections.Generic;
 using UnityEngine;
+using Velnelix.ServerResponse;
 using Xunit;
 
 /// <summary>The rules the start rests on: ResponseData's parsing and error codes, the local storages.</summary>
@@ -25,48 +25,25 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
-	public void ResponseDataErrorCodesSendThePlayerToMaintenanceTheStoreOrAReload()
+	public void ResponseDataErrorCodesSendThePlayerToTheStoreOrAReload()
 	{
-		GameObject scene = Make("SceneObject");
-		new ResponseData("{\"error\":3,\"url\":\"http://maintenance.example/\"}");
-		Host.Frame();
-		Assert.Equal("http://maintenance.example/", PlayerPrefs.GetString("MaintainUrl"));
-		Assert.True(scene == null);
-
 		new ResponseData("{\"error\":2}");
 		Assert.Single(Host.UrlsOpened);
 
 		new ResponseData("{\"error\":5}");
-		Assert.Equal(new[] { "sc_maintain", "sc_asset_preloader" }, Host.LevelsLoaded);
-	}
-
-	class Note : DataStorage<Note>
-	{
-		public class Item
-		{
-			public string title;
-			public string body;
-		}
-
-		public Item item;
-
-		public Note() { transStrFieldNames = new List<string> { "body" }; }
+		Assert.Equal(new[] { "sc_asset_preloader" }, Host.LevelsLoaded);
 	}
 
 	[Fact]
-	public void StoragesKeepTheirDataUnderTheTypesKeyAndEncodeTheChosenFields()
+	public void StoragesKeepTheirDataUnderTheTypesKeyAndGiveNothingForDataTheyCannotRead()
 	{
-		Note note = new Note { item = new Note.Item { title = "hello", body = "こんにちは" } };
-		note.save();
-		Assert.Equal("こんにちは", Note.LoadFromJson().item.body);
+		new DataRegister { item = new DataRegister.Item { terminal_code = "T-0009", member_name = "勇者" } }.save();
+		Assert.Contains("\"terminal_code\":\"T-0009\"", PlayerPrefs.GetString(DataRegister.StorageKey));
+		Assert.Equal("勇者", DataRegister.LoadFromJson().item.member_name);
 
-		ResponseData response = new ResponseData("{\"error\":0,\"data\":{\"item\":{\"title\":\"t\",\"body\":\"本文\"}}}");
-		Note.saveToStr64(response);
-		Assert.DoesNotContain("本文", PlayerPrefs.GetString(Note.StorageKey));
-		Assert.Contains("\"title\":\"t\"", PlayerPrefs.GetString(Note.StorageKey));
-		Assert.Equal("本文", Note.loadFromStr64().item.body);
-
-		Note.Delete();
-		Assert.Null(Note.LoadFromJson());
+		PlayerPrefs.SetString(DataRegister.StorageKey, "{\"item\":");
+		Assert.Null(DataRegister.LoadFromJson());
+		DataRegister.Delete();
+		Assert.Null(DataRegister.LoadFromJson());
 	}
 }

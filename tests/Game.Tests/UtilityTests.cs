@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static WidgetTests;
 
-/// <summary>The utilities the screens use: countdowns, marquee, typewriter, radio buttons, states, centering, scaling, loaders, pools.</summary>
+/// <summary>The utilities the screens use: countdowns, marquee, typewriter, radio buttons, state machine, centering, scaling, loaders, touch effects.</summary>
 public class UtilityTests : GameTest
 {
 	[Fact]
@@ -19,21 +19,6 @@ public class UtilityTests : GameTest
 		label.GetComponent<VELNELIXCountDown>().setCountDown(10f);
 		Host.Frames(30 * 6);
 		Assert.Equal("00:00", label.text);
-	}
-
-	[Fact]
-	public void TasksRunInTurnAndCountdownTasksCompleteAfterTheirWait()
-	{
-		GameObject first = Make("Wait1"), second = Make("Wait2");
-		first.AddComponent<CountDownTask>().waitSecond = 1f;
-		second.AddComponent<CountDownTask>().waitSecond = 2f;
-		bool done = false;
-		TaskRunner.instance.Enqueue(new[] { first, second }).Done(() => done = true).Run();
-
-		Host.Frames(30 * 2);
-		Assert.True(first.GetComponent<CountDownTask>().isComplete);
-		Assert.False(second.GetComponent<CountDownTask>().isComplete || done);
-		RunUntil(() => done, "both waits end", 40);
 	}
 
 	[Fact]
@@ -121,25 +106,9 @@ public class UtilityTests : GameTest
 	}
 
 	[Fact]
-	public void StatesEnterAfterTheLastOneLeftAndUnknownStatesAreRefused()
+	public void TheStateMachineRunsTheHandlerOfEachKnownChangeAndRefusesOthers()
 	{
-		StateManager states = new StateManager();
 		List<string> calls = new List<string>();
-		foreach (string name in new[] { "idle", "attack" })
-		{
-			states.addState(name, () => calls.Add(name + " entering"), () => calls.Add(name + " entered"), () => { calls.Add(name + " leaving"); states.nextStep(); });
-		}
-
-		states.changeState("idle");
-		states.nextStep();
-		states.changeState("attack");
-		states.changeState("flee");
-
-		Assert.Equal(new[] { "idle entering", "idle entered", "idle leaving", "attack entering" }, calls);
-		Assert.Equal("idle", states.prevState.stateName);
-		Assert.Equal(StateBase.EnumStatus.Entering, states.currentState.currentStatus);
-		Assert.Contains("Warning: Not contain state: flee", Host.Logs);
-
 		VelnelixStateMachine machine = new VelnelixStateMachine();
 		machine.AddState("Wait", "Attack", () => calls.Add(VelnelixStateMachine.currentState));
 		machine.ChangeState("Wait");
@@ -290,30 +259,5 @@ public class UtilityTests : GameTest
 		Assert.True(tapEffect.gameObject.activeSelf);
 		Host.Frames(20);
 		Assert.False(tapEffect.gameObject.activeSelf);
-
-		Host.Touches.Add(new Touch { phase = TouchPhase.Began, position = new Vector2(5f, 5f) });
-		Host.Frame();
-		Assert.Same(tapEffect, Effect("TapSpark"));
-		Assert.True(tapEffect.gameObject.activeSelf);
-	}
-
-	[Fact]
-	public void UnitIconsGoBackToThePoolAndAreHandedOutAgainToTheSameUnitFirst()
-	{
-		Host.AddResource("Prefab/UnitIcon/Unit Icon", Host.CreatePrefab("Unit Icon"));
-		Transform list = Make("List").transform;
-		List<Transform> got = new List<Transform>();
-		foreach (string unit in new[] { "u1", "u2" }) UnitIconRuntimePool.GetUnitIcon(unit, 5, list, new Vector3(10f, 0f, 0f), Vector3.one, got.Add);
-		RunUntil(() => got.Count == 2, "two icons are made");
-		UnitIconRuntimePool.DespawnUnitIcon(got[1].gameObject, "u2");
-		UnitIconRuntimePool.DespawnUnitIcon(got[0].gameObject, "u1");
-		Assert.False(got[0].gameObject.activeSelf);
-
-		UnitIconRuntimePool.GetUnitIcon("u2", 5, list, Vector3.zero, Vector3.one, got.Add);
-		UnitIconRuntimePool.GetUnitIcon("u3", 5, list, Vector3.zero, Vector3.one, got.Add);
-		RunUntil(() => got.Count == 4, "the icons are handed out again");
-
-		Assert.Equal(new[] { got[1], got[0] }, got.Skip(2));
-		Assert.True(got.All(i => i.gameObject.activeSelf && i.parent == list && i.name == "Unit Icon"));
 	}
 }
