@@ -10,27 +10,17 @@ public class UICamera : MonoBehaviour
 {
 	public class MouseOrTouch
 	{
-		public Vector2 pos;
 		public Vector2 delta;
-		public GameObject current;
-		public GameObject pressed;
-		public int clickCount;
 	}
 
 	public static MouseOrTouch currentTouch = new MouseOrTouch();
 	public static Vector2 lastTouchPosition = Vector2.zero;
-	public static UICamera current;
-	public static Camera currentCamera;
 	public static GameObject hoveredObject;
 	public static GameObject selectedObject;
 	public static GameObject genericEventHandler;
 
 	public bool useTouch = true;
 	public bool useMouse = true;
-	public bool useKeyboard = true;
-	public LayerMask eventReceiverMask = -1;
-
-	public Camera cachedCamera { get { return GetComponent<Camera>(); } }
 
 	/// <summary>Sends an NGUI event to the object, as a touch on it does.</summary>
 	public static void Notify(GameObject go, string funcName, object obj)
@@ -50,7 +40,6 @@ public class UIEventListener : MonoBehaviour
 	public delegate void ObjectDelegate(GameObject go, GameObject draggedObject);
 	public delegate void StringDelegate(GameObject go, string text);
 
-	public object parameter;
 	public VoidDelegate onSubmit;
 	public VoidDelegate onClick;
 	public VoidDelegate onDoubleClick;
@@ -86,7 +75,6 @@ public class UIButtonColor : MonoBehaviour
 	public GameObject tweenTarget;
 	public Color hover = new Color(225f / 255f, 200f / 255f, 150f / 255f, 1f);
 	public Color pressed = new Color(183f / 255f, 163f / 255f, 123f / 255f, 1f);
-	public float duration = 0.2f;
 	protected Color mColor = Color.white;
 	protected bool mStarted;
 
@@ -170,13 +158,7 @@ public class UIInput : MonoBehaviour
 
 	public UILabel label;
 	public int maxChars;
-	public int characterLimit { get { return maxChars; } set { maxChars = value; } }
 	public string defaultText = string.Empty;
-	public KeyboardType type;
-	public Validation validation;
-	public GameObject eventReceiver;
-	public string functionName = "OnSubmit";
-	public List<EventDelegate> onSubmit = new List<EventDelegate>();
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	[SerializeField] string mValue = string.Empty;
 
@@ -196,23 +178,10 @@ public class UIInput : MonoBehaviour
 		}
 	}
 
-	public string text { get { return value; } set { this.value = value; } }
-
 	public bool isSelected
 	{
 		get { return UICamera.selectedObject == gameObject; }
 		set { UICamera.selectedObject = value ? gameObject : (UICamera.selectedObject == gameObject ? null : UICamera.selectedObject); }
-	}
-
-	public bool selected { get { return isSelected; } set { isSelected = value; } }
-
-	/// <summary>Ends the typing, as the keyboard's return key does.</summary>
-	public void Submit()
-	{
-		current = this;
-		EventDelegate.Execute(onSubmit);
-		if (eventReceiver != null && !string.IsNullOrEmpty(functionName)) eventReceiver.SendMessage(functionName, value, SendMessageOptions.DontRequireReceiver);
-		current = null;
 	}
 }
 
@@ -223,7 +192,6 @@ public class UISlider : MonoBehaviour
 	public static UISlider current;
 
 	public Transform foreground;
-	public Transform thumb;
 	public Direction direction;
 	public GameObject eventReceiver;
 	public string functionName = "OnSliderChange";
@@ -248,8 +216,6 @@ public class UISlider : MonoBehaviour
 		}
 	}
 
-	public float sliderValue { get { return value; } set { this.value = value; } }
-
 	/// <summary>Shows the value on the foreground: a filled sprite's fill, else the foreground's scale.</summary>
 	public void ForceUpdate()
 	{
@@ -270,10 +236,8 @@ public class UIScrollBar : MonoBehaviour
 {
 	public enum Direction { Horizontal, Vertical }
 
-	public Direction direction;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	[SerializeField] float mValue;
-	[SerializeField] float mSize = 1f;
 
 	public float value
 	{
@@ -286,9 +250,6 @@ public class UIScrollBar : MonoBehaviour
 			EventDelegate.Execute(onChange);
 		}
 	}
-
-	public float scrollValue { get { return value; } set { this.value = value; } }
-	public float barSize { get { return mSize; } set { mSize = Mathf.Clamp01(value); } }
 }
 
 public class UIDraggablePanel : MonoBehaviour
@@ -297,13 +258,7 @@ public class UIDraggablePanel : MonoBehaviour
 	public enum ShowCondition { Always, OnlyIfNeeded, WhenDragging }
 	public delegate void OnDragFinished();
 
-	public DragEffect dragEffect = DragEffect.MomentumAndSpring;
-	public bool restrictWithinPanel = true;
-	public bool disableDragIfFits;
 	public Vector3 scale = Vector3.one;
-	public Vector2 relativePositionOnReset = Vector2.zero;
-	public UIScrollBar horizontalScrollBar;
-	public UIScrollBar verticalScrollBar;
 	public OnDragFinished onDragFinished;
 	public Vector3 currentMomentum = Vector3.zero;
 	public Vector2 dragStartOffset = Vector2.zero;
@@ -324,23 +279,11 @@ public class UIDraggablePanel : MonoBehaviour
 		}
 	}
 
-	public void MoveAbsolute(Vector3 absolute) { MoveRelative(transform.InverseTransformPoint(absolute) - transform.InverseTransformPoint(Vector3.zero)); }
-
 	public void DisableSpring()
 	{
 		SpringPanel spring = GetComponent<SpringPanel>();
 		if (spring != null) spring.enabled = false;
 	}
-
-	public void ResetPosition() { currentMomentum = Vector3.zero; }
-
-	public void SetDragAmount(float x, float y, bool updateScrollbars)
-	{
-		if (horizontalScrollBar != null) horizontalScrollBar.value = x;
-		if (verticalScrollBar != null) verticalScrollBar.value = y;
-	}
-
-	public void UpdateScrollbars(bool recalculateBounds) { }
 
 	public void Press(bool pressed)
 	{
@@ -357,11 +300,7 @@ public class UIDraggablePanel : MonoBehaviour
 
 public class UIDraggableCamera : MonoBehaviour
 {
-	public Transform rootForBounds;
 	public Vector2 scale = Vector2.one;
-	public float scrollWheelFactor;
-	public UIDraggablePanel.DragEffect dragEffect = UIDraggablePanel.DragEffect.MomentumAndSpring;
-	public float momentumAmount = 35f;
 
 	public Camera camera { get { return GetComponent<Camera>(); } }
 
@@ -371,8 +310,6 @@ public class UIDraggableCamera : MonoBehaviour
 	{
 		transform.localPosition -= new Vector3(delta.x * scale.x, delta.y * scale.y, 0f);
 	}
-
-	public bool ConstrainToBounds(bool immediate) { return false; }
 }
 
 public class UIDragCamera : MonoBehaviour

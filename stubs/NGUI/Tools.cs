@@ -16,7 +16,6 @@ public class UIGrid : MonoBehaviour
 	public int maxPerLine;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
-	public bool animateSmoothly;
 	public bool sorted;
 	public bool hideInactive = true;
 	public bool repositionNow;
@@ -123,10 +122,6 @@ public class UITable : MonoBehaviour
 
 public static class NGUITools
 {
-	public static bool GetActive(GameObject go) { return go != null && go.activeInHierarchy; }
-
-	public static void SetActiveSelf(GameObject go, bool state) { go.SetActive(state); }
-
 	/// <summary>Shows or hides the object; shown, it also shows its children when none of them is shown.</summary>
 	public static void SetActive(GameObject go, bool state)
 	{
@@ -156,8 +151,6 @@ public static class NGUITools
 		if (obj is GameObject go) go.transform.parent = null;
 		Object.Destroy(obj);
 	}
-
-	public static void DestroyImmediate(Object obj) { if (obj != null) Object.DestroyImmediate(obj); }
 
 	public static GameObject AddChild(GameObject parent)
 	{
@@ -191,15 +184,6 @@ public static class NGUITools
 		go.layer = parent.layer;
 	}
 
-	public static BoxCollider AddWidgetCollider(GameObject go)
-	{
-		BoxCollider box = go.GetComponent<BoxCollider>() ?? go.AddComponent<BoxCollider>();
-		Bounds b = NGUIMath.CalculateRelativeWidgetBounds(go.transform);
-		box.center = b.center;
-		box.size = new Vector3(b.size.x, b.size.y, 0f);
-		return box;
-	}
-
 	public static void SetLayer(GameObject go, int layer)
 	{
 		go.layer = layer;
@@ -207,8 +191,6 @@ public static class NGUITools
 	}
 
 	public static T FindInParents<T>(GameObject go) where T : Component { return go == null ? null : go.GetComponentInParent<T>(); }
-
-	public static AudioSource PlaySound(AudioClip clip, float volume = 1f, float pitch = 1f) { return null; }
 
 	public static string GetHierarchy(GameObject obj)
 	{
@@ -221,8 +203,6 @@ public static class NGUITools
 	{
 		foreach (GameObject go in Object.FindObjectsOfType<GameObject>()) go.SendMessage(funcName, param, SendMessageOptions.DontRequireReceiver);
 	}
-
-	public static void MarkParentAsChanged(GameObject go) { }
 }
 
 public static class NGUIMath

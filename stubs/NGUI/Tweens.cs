@@ -17,15 +17,9 @@ public class EventDelegate
 
 	public bool oneShot;
 
-	public EventDelegate() { }
 	public EventDelegate(Callback call) { Set(call); }
 	public EventDelegate(MonoBehaviour target, string methodName) { Set(target, methodName); }
 	public EventDelegate(MonoBehaviour target, string methodName, object context) : this(target, methodName) { mContext = context; }
-
-	public MonoBehaviour target { get { return mTarget; } set { mTarget = value; mCachedCallback = null; } }
-	public string methodName { get { return mMethodName; } set { mMethodName = value; mCachedCallback = null; } }
-	public bool isValid { get { return mCachedCallback != null || (mTarget != null && !string.IsNullOrEmpty(mMethodName)); } }
-	public bool isEnabled { get { return isValid && (mTarget == null || mTarget.enabled); } }
 
 	void Set(Callback call)
 	{
@@ -73,26 +67,11 @@ public class EventDelegate
 		}
 	}
 
-	public static bool IsValid(List<EventDelegate> list) { return list != null && list.Exists(d => d != null && d.isValid); }
-
-	public static void Set(List<EventDelegate> list, Callback callback)
-	{
-		if (list == null) return;
-		list.Clear();
-		list.Add(new EventDelegate(callback));
-	}
-
-	public static void Add(List<EventDelegate> list, Callback callback) { Add(list, callback, false); }
-
 	public static void Add(List<EventDelegate> list, Callback callback, bool oneShot)
 	{
 		if (list == null || list.Exists(d => d != null && d.Equals(callback))) return;
 		list.Add(new EventDelegate(callback) { oneShot = oneShot });
 	}
-
-	public static void Add(List<EventDelegate> list, EventDelegate ev) { if (list != null && ev != null) list.Add(ev); }
-
-	public static bool Remove(List<EventDelegate> list, Callback callback) { return list != null && list.RemoveAll(d => d != null && d.Equals(callback)) > 0; }
 }
 
 public abstract class UITweener : MonoBehaviour
@@ -107,7 +86,6 @@ public abstract class UITweener : MonoBehaviour
 	public bool ignoreTimeScale = true;
 	public float delay;
 	public float duration = 1f;
-	public int tweenGroup;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 	public GameObject eventReceiver;
 	public string callWhenFinished;
@@ -130,8 +108,6 @@ public abstract class UITweener : MonoBehaviour
 			return mAmountPerDelta;
 		}
 	}
-
-	public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
 
 	protected virtual void Start() { Update(); }
 
@@ -206,13 +182,6 @@ public abstract class UITweener : MonoBehaviour
 
 	public void ResetToBeginning() { Reset(); }
 
-	public void Toggle()
-	{
-		if (mFactor > 0f) mAmountPerDelta = -amountPerDelta;
-		else mAmountPerDelta = Mathf.Abs(amountPerDelta);
-		enabled = true;
-	}
-
 	protected abstract void OnUpdate(float factor, bool isFinished);
 
 	public static T Begin<T>(GameObject go, float duration) where T : UITweener
@@ -285,19 +254,6 @@ public class TweenRotation : UITweener
 	public Quaternion rotation { get { return transform.localRotation; } set { transform.localRotation = value; } }
 
 	protected override void OnUpdate(float factor, bool isFinished) { rotation = Quaternion.Euler(from * (1f - factor) + to * factor); }
-
-	public static TweenRotation Begin(GameObject go, float duration, Quaternion rot)
-	{
-		TweenRotation comp = Begin<TweenRotation>(go, duration);
-		comp.from = comp.rotation.eulerAngles;
-		comp.to = rot.eulerAngles;
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
-		return comp;
-	}
 }
 
 public class TweenAlpha : UITweener
@@ -351,17 +307,4 @@ public class TweenColor : UITweener
 	}
 
 	protected override void OnUpdate(float factor, bool isFinished) { color = Color.Lerp(from, to, factor); }
-
-	public static TweenColor Begin(GameObject go, float duration, Color color)
-	{
-		TweenColor comp = Begin<TweenColor>(go, duration);
-		comp.from = comp.color;
-		comp.to = color;
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
-		return comp;
-	}
 }

@@ -21,14 +21,7 @@ public class UIWidget : MonoBehaviour
 	public virtual int width { get { return mWidth; } set { mWidth = value; } }
 	public virtual int height { get { return mHeight; } set { mHeight = value; } }
 	public Pivot pivot { get { return mPivot; } set { mPivot = value; } }
-	public UIPanel panel { get { return GetComponentInParent<UIPanel>(); } }
 	public virtual Texture mainTexture { get; set; }
-	public virtual Material material { get; set; }
-	public float finalAlpha { get { UIPanel p = panel; return alpha * (p == null ? 1f : p.alpha); } }
-	public bool isVisible { get { return enabled && gameObject.activeInHierarchy && finalAlpha > 0.001f; } }
-	public Vector2 localSize { get { return new Vector2(width, height); } }
-
-	public void MarkAsChanged() { }
 	public virtual void MakePixelPerfect() { }
 }
 
@@ -62,16 +55,11 @@ public class UILabel : UIWidget
 		}
 	}
 	public UIFont bitmapFont { get; set; }
-	public UIFont font { get { return bitmapFont; } set { bitmapFont = value; } }
 	public int fontSize { get; set; } = 16;
 	public bool supportEncoding { get; set; } = true;
 	public UIFont.SymbolStyle symbolStyle { get; set; }
 	public int maxLineCount { get; set; }
-	public int lineWidth { get { return width; } set { width = value; } }
 	public Overflow overflowMethod { get; set; }
-	public Effect effectStyle { get; set; }
-	public Color effectColor { get; set; } = Color.black;
-	public string processedText { get { return text; } }
 
 	/// <summary>The printed size: each character is half of the font size wide, one line a font size high.</summary>
 	public Vector2 printedSize
@@ -95,12 +83,8 @@ public class UISprite : UIWidget
 	public UIAtlas atlas { get { return mAtlas; } set { mAtlas = value; } }
 	public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
 	public Type type { get; set; }
-	public FillDirection fillDirection { get; set; }
 	public float fillAmount { get; set; } = 1f;
-	public bool invert { get; set; }
 	public override Texture mainTexture { get { return atlas == null ? null : atlas.texture; } set { } }
-
-	public UIAtlas.Sprite GetAtlasSprite() { return atlas == null ? null : atlas.GetSprite(spriteName); }
 }
 
 public class UITexture : UIWidget
@@ -108,8 +92,6 @@ public class UITexture : UIWidget
 	[SerializeField] Texture mTexture;
 
 	public override Texture mainTexture { get { return mTexture; } set { mTexture = value; } }
-	public Rect uvRect { get; set; } = new Rect(0, 0, 1, 1);
-	public Shader shader { get; set; }
 }
 
 public class UIAtlas : MonoBehaviour
@@ -119,7 +101,6 @@ public class UIAtlas : MonoBehaviour
 	{
 		public string name = "Unity Bug";
 		public Rect outer = new Rect(0f, 0f, 1f, 1f);
-		public Rect inner = new Rect(0f, 0f, 1f, 1f);
 		public int width { get { return Mathf.RoundToInt(outer.width); } }
 		public int height { get { return Mathf.RoundToInt(outer.height); } }
 	}
@@ -127,19 +108,13 @@ public class UIAtlas : MonoBehaviour
 	[SerializeField] List<Sprite> sprites = new List<Sprite>();
 
 	public Texture texture { get; set; }
-	public Material spriteMaterial { get; set; }
-	public List<Sprite> spriteList { get { return sprites; } set { sprites = value; } }
 
 	public Sprite GetSprite(string name) { return sprites.FirstOrDefault(s => s.name == name); }
-
-	public List<string> GetListOfSprites() { return sprites.Select(s => s.name).ToList(); }
 }
 
 public class UIFont : MonoBehaviour
 {
 	public enum SymbolStyle { None, Uncolored, Colored }
-
-	public int size { get; set; } = 16;
 
 	/// <summary>Breaks the text into lines that fit the width (each character half of the font size wide); false when it does not all fit.</summary>
 	public bool WrapText(string text, int fontSize, out string finalText, int width, int height, int maxLines, bool encoding, SymbolStyle symbolStyle)
@@ -165,14 +140,8 @@ public class UIPanel : MonoBehaviour
 	[SerializeField] float mAlpha = 1f;
 
 	public float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
-	public int depth { get; set; }
-	public Clipping clipping { get; set; }
 	public Vector4 clipRange { get; set; }
-	public Vector2 clipSoftness { get; set; }
 	public bool widgetsAreStatic { get; set; }
-	public UIWidget[] widgets { get { return GetComponentsInChildren<UIWidget>(); } }
-
-	public void Refresh() { }
 }
 
 public class UIRoot : MonoBehaviour
@@ -192,18 +161,12 @@ public class UIRoot : MonoBehaviour
 			return Mathf.Clamp(Screen.height, minimumHeight, maximumHeight);
 		}
 	}
-
-	public float pixelSizeAdjustment { get { return (float)activeHeight / Screen.height; } }
 }
 
 public class UIAnchor : MonoBehaviour
 {
 	public enum Side { BottomLeft, Left, TopLeft, Top, TopRight, Right, BottomRight, Bottom, Center }
 
-	public Camera uiCamera;
-	public GameObject widgetContainer;
-	public Side side = Side.Center;
-	public Vector2 relativeOffset = Vector2.zero;
 	public Vector2 pixelOffset = Vector2.zero;
 }
 
@@ -212,5 +175,4 @@ public class UIViewport : MonoBehaviour
 	public Camera sourceCamera;
 	public Transform topLeft;
 	public Transform bottomRight;
-	public float fullSize = 1f;
 }
