@@ -14,19 +14,11 @@ namespace UnityEngine
 		public static int targetFrameRate { get; set; }
 		public static ThreadPriority backgroundLoadingPriority { get; set; }
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.Japanese;
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
-		public static bool runInBackground { get; set; }
-		public static string persistentDataPath { get { return System.IO.Path.GetTempPath(); } }
-		public static string temporaryCachePath { get { return System.IO.Path.GetTempPath(); } }
 
 		public static void LoadLevel(string name) { Host.LoadLevel(name, false); }
 		public static AsyncOperation LoadLevelAsync(string name) { return Host.LoadLevel(name, false); }
-		public static void LoadLevelAdditive(string name) { Host.LoadLevel(name, true); }
 		public static AsyncOperation LoadLevelAdditiveAsync(string name) { return Host.LoadLevel(name, true); }
 		public static void OpenURL(string url) { Host.UrlsOpened.Add(url); }
-		public static void Quit() { }
 	}
 
 	public static class Time
@@ -36,9 +28,7 @@ namespace UnityEngine
 		public static float unscaledTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		public static float timeSinceLevelLoad { get { return time; } }
 		public static float timeScale { get; set; } = 1f;
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static int frameCount { get; private set; }
 
 		internal static void Advance(float delta)
@@ -81,27 +71,15 @@ namespace UnityEngine
 	{
 		public static Object Load(string path) { return Host.GetResource(path); }
 		public static Object Load(string path, Type systemTypeInstance) { Object asset = Load(path); return systemTypeInstance.IsInstanceOfType(asset) ? asset : null; }
-		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
-		public static Object[] LoadAll(string path) { return Host.GetResources(path).ToArray(); }
-		public static Object[] LoadAll(string path, Type systemTypeInstance) { return Host.GetResources(path).Where(systemTypeInstance.IsInstanceOfType).ToArray(); }
-		public static T[] LoadAll<T>(string path) where T : Object { return Host.GetResources(path).OfType<T>().ToArray(); }
-		public static void UnloadAsset(Object assetToUnload) { }
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
 	}
 
 	public static class Debug
 	{
-		public static bool isDebugBuild { get { return true; } }
 		public static void Log(object message) { Host.WriteLog("Log", message); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Host.WriteLog("Warning", message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Host.WriteLog("Error", message); }
-		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception exception) { Host.WriteLog("Exception", exception); }
-		public static void LogException(Exception exception, Object context) { LogException(exception); }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f) { }
-		public static void Break() { }
 	}
 
 	public static class Screen
@@ -109,7 +87,6 @@ namespace UnityEngine
 		public static int width { get; set; } = 640;
 		public static int height { get; set; } = 960;
 		public static int sleepTimeout { get; set; }
-		public static float dpi { get { return 160f; } }
 	}
 
 	public static class Handheld
@@ -127,35 +104,25 @@ namespace UnityEngine
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	public static class SystemInfo
 	{
 		public static string deviceModel { get { return "stand-in"; } }
-		public static string deviceUniqueIdentifier { get { return "stand-in-device"; } }
 		public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
 	}
 
 	public static class Input
 	{
 		public static int touchCount { get { return Host.Touches.Count; } }
-		public static Vector3 mousePosition { get; set; }
 		public static Touch GetTouch(int index) { return index < Host.Touches.Count ? Host.Touches[index] : new Touch(); }
 		public static bool GetKeyUp(KeyCode key) { return false; }
-		public static bool GetKeyDown(KeyCode key) { return false; }
-		public static bool GetKey(KeyCode key) { return false; }
-		public static bool GetMouseButtonDown(int button) { return false; }
-		public static bool GetMouseButtonUp(int button) { return false; }
 	}
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
-		public int tapCount { get; set; }
 	}
 
 	public static class Caching
@@ -164,8 +131,6 @@ namespace UnityEngine
 		internal static void Add(string url, int version) { lock (cached) cached.Add(url + "#" + version); }
 		public static bool IsVersionCached(string url, int version) { lock (cached) return cached.Contains(url + "#" + version); }
 		public static bool MarkAsUsed(string url, int version) { return IsVersionCached(url, version); }
-		public static bool CleanCache() { lock (cached) cached.Clear(); return true; }
-		public static bool ready { get { return true; } }
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }

@@ -13,17 +13,13 @@ namespace UnityEngine
 		public virtual int width { get; set; }
 		public virtual int height { get; set; }
 		public FilterMode filterMode { get; set; }
-		public TextureWrapMode wrapMode { get; set; }
 	}
 
 	public class Texture2D : Texture
 	{
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 		public void SetPixel(int x, int y, Color color) { }
-		public Color GetPixel(int x, int y) { return Color.clear; }
 		public void Apply() { }
-		public bool LoadImage(byte[] data) { return data != null; }
 	}
 
 	public sealed class Sprite : Object
@@ -41,7 +37,6 @@ namespace UnityEngine
 
 	public class Shader : Object
 	{
-		public static Shader Find(string name) { return new Shader { name = name }; }
 	}
 
 	public class Material : Object
@@ -63,7 +58,6 @@ namespace UnityEngine
 		public Color32[] colors32 { get; set; }
 		public Vector3[] normals { get; set; }
 		public void Clear() { vertices = null; uv = null; triangles = null; colors = null; }
-		public void RecalculateNormals() { }
 		public void RecalculateBounds() { }
 	}
 
@@ -74,10 +68,8 @@ namespace UnityEngine
 
 	public class TextAsset : Object
 	{
-		public TextAsset() { }
 		public TextAsset(string text) { this.text = text; }
 		public string text { get; set; } = string.Empty;
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
 	}
 
 	public sealed class AssetBundle : Object
@@ -91,10 +83,7 @@ namespace UnityEngine
 		public Object Load(string assetName, Type type) { Object asset = Load(assetName); return type.IsInstanceOfType(asset) ? asset : null; }
 		public AssetBundleRequest LoadAsync(string assetName, Type type) { return new AssetBundleRequest(Load(assetName, type)); }
 		public Object[] LoadAll() { return assets.Values.ToArray(); }
-		public Object[] LoadAll(Type type) { return assets.Values.Where(type.IsInstanceOfType).ToArray(); }
-		public bool Contains(string assetName) { return assets.ContainsKey(assetName); }
 		public void Unload(bool unloadAllLoadedObjects) { }
-		public Object mainAsset { get { return assets.Values.FirstOrDefault(); } }
 	}
 
 	public sealed class AssetBundleRequest : AsyncOperation
@@ -106,20 +95,15 @@ namespace UnityEngine
 	public sealed class AnimationClip : Object
 	{
 		public float length { get; set; }
-		public WrapMode wrapMode { get; set; }
 	}
 
 	public sealed class AnimationState
 	{
 		internal AnimationState(AnimationClip clip) { this.clip = clip; }
 		public AnimationClip clip { get; private set; }
-		public string name { get { return clip.name; } }
 		public float length { get { return clip.length; } }
 		public float time { get; set; }
-		public float normalizedTime { get; set; }
 		public float speed { get; set; } = 1f;
-		public bool enabled { get; set; }
-		public WrapMode wrapMode { get; set; }
 
 		public static implicit operator bool(AnimationState state) { return state != null; }
 	}
@@ -128,13 +112,9 @@ namespace UnityEngine
 	{
 		[SerializeField] AnimationClip defaultClip;
 		[SerializeField] List<AnimationClip> clips = new List<AnimationClip>();
-		[SerializeField] bool autoPlay = true;
 		string playingName;
 		float playingUntil;
 
-		public AnimationClip clip { get { return defaultClip; } set { defaultClip = value; } }
-		public bool playAutomatically { get { return autoPlay; } set { autoPlay = value; } }
-		public WrapMode wrapMode { get; set; }
 		public bool isPlaying { get { return playingName != null && Time.time < playingUntil; } }
 
 		public AnimationState this[string name]
@@ -154,8 +134,6 @@ namespace UnityEngine
 			return clips.FirstOrDefault(c => c.name == name) ?? (defaultClip != null && defaultClip.name == name ? defaultClip : null);
 		}
 
-		public int GetClipCount() { return clips.Count; }
-
 		public bool Play() { return defaultClip != null && Play(defaultClip.name); }
 
 		public bool Play(string animation)
@@ -167,16 +145,8 @@ namespace UnityEngine
 			return true;
 		}
 
-		public bool Play(PlayMode mode) { return Play(); }
-		public bool Play(string animation, PlayMode mode) { return Play(animation); }
 		public AnimationState PlayQueued(string animation) { Play(animation); return this[animation]; }
-		public AnimationState PlayQueued(string animation, QueueMode queue) { return PlayQueued(animation); }
-		public void CrossFade(string animation) { Play(animation); }
-		public bool IsPlaying(string name) { return isPlaying && playingName == name; }
 		public void Stop() { playingName = null; }
-		public void Stop(string name) { if (playingName == name) playingName = null; }
-		public void Sample() { }
-		public void Rewind() { }
 		public IEnumerator GetEnumerator() { return clips.Select(c => new AnimationState(c)).GetEnumerator(); }
 	}
 
@@ -184,7 +154,6 @@ namespace UnityEngine
 	{
 		public bool enabled { get; set; } = true;
 		public Material material { get; set; }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 		public string sortingLayerName { get; set; }
 		public int sortingOrder { get; set; }
 	}
@@ -200,7 +169,6 @@ namespace UnityEngine
 	public sealed class MeshFilter : Component
 	{
 		public Mesh mesh { get; set; }
-		public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
 	}
 
 	public class Collider : Component
@@ -211,21 +179,13 @@ namespace UnityEngine
 
 	public sealed class BoxCollider : Collider
 	{
-		[field: SerializeField] public Vector3 center { get; set; }
 		[field: SerializeField] public Vector3 size { get; set; } = Vector3.one;
 	}
 
 	public sealed class Camera : Behaviour
 	{
 		public static Camera main { get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera") ?? Object.FindObjectOfType<Camera>(); } }
-		public float orthographicSize { get; set; } = 1f;
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
-		public bool orthographic { get; set; } = true;
-		public int cullingMask { get; set; } = -1;
-		public float depth { get; set; }
-		public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
-		public Color backgroundColor { get; set; }
-		public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
 		public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
 		public Ray ScreenPointToRay(Vector3 position) { return new Ray(position, Vector3.forward); }
 	}
@@ -235,12 +195,9 @@ namespace UnityEngine
 		bool playing;
 		public Renderer renderer { get { return GetComponent<Renderer>() ?? gameObject.AddComponent<ParticleSystemRenderer>(); } }
 		public bool isPlaying { get { return playing; } }
-		[field: SerializeField] public bool loop { get; set; }
 		[field: SerializeField] public float duration { get; set; } = 1f;
 		[field: SerializeField] public Color startColor { get; set; } = Color.white;
 		public void Play() { playing = true; }
-		public void Play(bool withChildren) { Play(); }
-		public void Stop() { playing = false; }
 		public void Clear() { }
 	}
 
@@ -250,11 +207,8 @@ namespace UnityEngine
 	{
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
-		public bool loop { get; set; }
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = clip != null; }
-		public void PlayOneShot(AudioClip clip) { }
-		public void Stop() { isPlaying = false; }
 	}
 
 	public struct Ray
@@ -267,7 +221,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider { get; set; }
-		public Vector3 point { get; set; }
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 
@@ -282,7 +235,6 @@ namespace UnityEngine
 
 	public class GUIContent
 	{
-		public GUIContent() { }
 		public GUIContent(string text) { this.text = text; }
 		public string text { get; set; }
 	}
@@ -319,7 +271,6 @@ namespace UnityEngine
 		public Type m_Type0, m_Type1, m_Type2;
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
 		public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
@@ -331,8 +282,6 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class TextAreaAttribute : Attribute
 	{
-		public TextAreaAttribute() { }
-		public TextAreaAttribute(int minLines, int maxLines) { }
 	}
 
 	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }

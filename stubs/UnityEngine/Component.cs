@@ -28,30 +28,14 @@ namespace UnityEngine
 		public Renderer renderer { get { return go.renderer; } }
 		public Collider collider { get { return go.collider; } }
 		public Camera camera { get { return go.camera; } }
-		public ParticleSystem particleSystem { get { return go.particleSystem; } }
-
-		public bool CompareTag(string tag) { return go.CompareTag(tag); }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
-		public Component GetComponent(string type) { return go.GetComponent(type); }
 		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-		public Component[] GetComponents(Type type) { return go.GetComponents(type); }
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
-		public Component GetComponentInChildren(Type type) { return go.GetComponentInChildren(type); }
 		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return go.GetComponentsInChildren(type, includeInactive); }
 		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
 		public void SendMessage(string methodName) { go.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName) { go.BroadcastMessage(methodName); }
-		public void BroadcastMessage(string methodName, object parameter) { go.BroadcastMessage(methodName, parameter); }
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { go.BroadcastMessage(methodName, options); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { go.BroadcastMessage(methodName, parameter, options); }
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.SendMessageUpwards(methodName, value, options); }
 
 		internal override void OnDestroyNow()
 		{
@@ -77,8 +61,6 @@ namespace UnityEngine
 		}
 
 		internal void SetEnabledRaw(bool value) { enabledFlag = value; }
-
-		public bool isActiveAndEnabled { get { return enabledFlag && go != null && go.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -86,10 +68,6 @@ namespace UnityEngine
 		internal readonly List<Coroutine> routines = new List<Coroutine>();
 		internal readonly List<Host.Invocation> invocations = new List<Host.Invocation>();
 		internal bool started;
-
-		public bool useGUILayout { get; set; }
-
-		public static void print(object message) { Debug.Log(message); }
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
@@ -120,11 +98,7 @@ namespace UnityEngine
 			return coroutine;
 		}
 
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
-
 		public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in routines.Where(c => c.root == routine).ToList()) c.Stop(); }
-
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
 
 		public void StopCoroutine(string methodName) { foreach (Coroutine c in routines.Where(c => c.methodName == methodName).ToList()) c.Stop(); }
 
@@ -137,9 +111,5 @@ namespace UnityEngine
 		public void CancelInvoke() { invocations.Clear(); }
 
 		public void CancelInvoke(string methodName) { invocations.RemoveAll(i => i.method == methodName); }
-
-		public bool IsInvoking() { return invocations.Count > 0; }
-
-		public bool IsInvoking(string methodName) { return invocations.Any(i => i.method == methodName); }
 	}
 }

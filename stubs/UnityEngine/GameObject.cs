@@ -26,16 +26,10 @@ namespace UnityEngine
 			Host.Register(this);
 		}
 
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type type in components) AddComponent(type);
-		}
-
 		public Transform transform { get; private set; }
 		public GameObject gameObject { get { return this; } }
 		public int layer { get; set; }
 		public string tag { get; set; } = "Untagged";
-		public bool isStatic { get; set; }
 
 		public bool activeSelf { get { return activeFlag; } }
 
@@ -48,8 +42,6 @@ namespace UnityEngine
 				return p == null ? !isAsset : p.gameObject.activeInHierarchy;
 			}
 		}
-
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
 		public void SetActive(bool value)
 		{
@@ -64,8 +56,6 @@ namespace UnityEngine
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-
-		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		/// <summary>Puts the object where the clip leaves it at the given time; clips hold no curves here.</summary>
 		public void SampleAnimation(AnimationClip clip, float time) { }
@@ -100,8 +90,6 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
 
-		public Component GetComponent(string type) { return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type); }
-
 		public T[] GetComponents<T>() { return components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray(); }
 
 		public Component[] GetComponents(Type type) { return components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray(); }
@@ -119,8 +107,6 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 
 		public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
-
-		public Component GetComponentInChildren(Type type) { return GetComponentsInChildren(type, false).FirstOrDefault(); }
 
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 
@@ -157,8 +143,6 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-
 		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
 
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
@@ -168,13 +152,6 @@ namespace UnityEngine
 			bool received = false;
 			foreach (GameObject g in SelfAndDescendants(false).ToList()) received |= Host.SendTo(g, methodName, parameter);
 			if (!received && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
-
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			bool received = false;
-			for (Transform t = transform; t != null; t = t.parent) received |= Host.SendTo(t.gameObject, methodName, value);
-			if (!received && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
 		}
 
 		public static GameObject Find(string name)

@@ -126,12 +126,6 @@ namespace UnityEngine
 			return resources.TryGetValue(path, out Object asset) ? asset : null;
 		}
 
-		internal static IEnumerable<Object> GetResources(string folder)
-		{
-			string prefix = folder.TrimEnd('/') + "/";
-			return resources.Where(r => r.Key.StartsWith(prefix)).Select(r => r.Value);
-		}
-
 		/// <summary>Clears every object, stored value, resource, log and the clock.</summary>
 		public static void Reset()
 		{

@@ -39,10 +39,6 @@ namespace UnityEngine
 
 		public WWW(string url, WWWForm form) : this(url, form.data, form.headers.Cast<DictionaryEntry>().ToDictionary(e => e.Key.ToString(), e => e.Value.ToString())) { }
 
-		public WWW(string url, byte[] postData) : this(url, postData, new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }) { }
-
-		public WWW(string url, byte[] postData, Hashtable headers) : this(url, postData, headers.Cast<DictionaryEntry>().ToDictionary(e => e.Key.ToString(), e => e.Value.ToString())) { }
-
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers) : this(url, postData, headers, -1) { }
 
 		WWW(string url, byte[] postData, Dictionary<string, string> headers, int cacheVersion)
@@ -93,21 +89,16 @@ namespace UnityEngine
 		public string url { get; private set; }
 		/// <summary>Done from the frame after the one that sent it, as the engine finishes a download between frames.</summary>
 		public bool isDone { get { return task.IsCompleted && Time.frameCount > startFrame; } }
-		public float progress { get { return isDone ? 1f : 0f; } }
 		public string error { get; private set; }
 		public byte[] bytes { get { return isDone ? responseBytes : new byte[0]; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 		public Dictionary<string, string> responseHeaders { get; private set; } = new Dictionary<string, string>();
-		public Texture2D texture { get { return new Texture2D(2, 2); } }
 		public AssetBundle assetBundle { get; internal set; }
 
 		public static WWW LoadFromCacheOrDownload(string url, int version)
 		{
 			return new WWW(url, null, null, version);
 		}
-
-		public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
-		public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }
 
 		public void Dispose() { }
 	}
