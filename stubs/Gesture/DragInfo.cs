@@ -5,6 +5,4 @@ public class DragInfo
 {
 	/// <summary>How far the drag moved, in screen pixels.</summary>
 	public Vector2 delta;
-
-	public DragInfo(Vector2 delta) { this.delta = delta; }
 }

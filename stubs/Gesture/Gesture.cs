@@ -5,10 +5,4 @@ public static class Gesture
 
 	/// <summary>Raised when a drag ends.</summary>
 	public static event DraggingEndHandler onDraggingEndE;
-
-	/// <summary>Called by the drag detector when a drag ends: tells every listener.</summary>
-	public static void DraggingEnd(DragInfo dragInfo)
-	{
-		if (onDraggingEndE != null) onDraggingEndE(dragInfo);
-	}
 }

@@ -9,7 +9,5 @@ public class GroupBus
 	public bool isMuted;
 	public bool isPaused;
 
-	public GroupBus() { }
-
 	public GroupBus(string busName) { this.busName = busName; }
 }

@@ -95,16 +95,6 @@ public class MasterAudio : MonoBehaviour
 		return instance != null && sType != null && instance.voices.ContainsKey(sType);
 	}
 
-	/// <summary>How loud the sound group plays now: its volume, fade and bus; 0 when it is not playing or its bus is muted.</summary>
-	public static float PlayingVolume(string sType)
-	{
-		Voice voice;
-		if (instance == null || sType == null || !instance.voices.TryGetValue(sType, out voice)) return 0f;
-		GroupBus bus = instance.FindBus(voice.group.busName);
-		float busVolume = bus == null ? 1f : (bus.isMuted ? 0f : bus.volume);
-		return voice.group.volume * voice.fade * busVolume;
-	}
-
 	public static GroupBus GrabBusByName(string busName) { return instance == null ? null : instance.FindBus(busName); }
 
 	public static void MuteBus(string busName) { ChangeBus(busName, b => b.isMuted = true); }

@@ -11,14 +11,10 @@ public class SoundGroup
 	/// <summary>The bus it plays through; empty for none.</summary>
 	public string busName;
 
-	public float volume = 1f;
-
 	/// <summary>The clip; a sound without a clip, or one that loops, plays until it is faded out.</summary>
 	public AudioClip clip;
 
 	public bool loop;
-
-	public SoundGroup() { }
 
 	public SoundGroup(string name, string busName)
 	{

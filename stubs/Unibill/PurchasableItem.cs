@@ -6,13 +6,6 @@ public class PurchasableItem
 {
 	public PurchasableItem() { }
 
-	public PurchasableItem(string id, string name, string localizedPriceString)
-	{
-		Id = id;
-		this.name = name;
-		this.localizedPriceString = localizedPriceString;
-	}
-
 	/// <summary>The item's id in the inventory.</summary>
 	public string Id { get; set; }
 

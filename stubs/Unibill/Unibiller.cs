@@ -69,7 +69,4 @@ public static class Unibiller
 		string json = item == null ? null : PlayerPrefs.GetString(ReceiptsKey + item.Id, null);
 		return string.IsNullOrEmpty(json) ? new string[0] : JsonConvert.DeserializeObject<string[]>(json);
 	}
-
-	/// <summary>Test hook: the next purchase of the item (by Id) is paid and completes with this receipt.</summary>
-	public static void MarkNextPurchasePaidForTest(string itemId, string receipt) { paidNext[itemId] = receipt; }
 }
