@@ -151,9 +151,6 @@ public class UIButton : UIButtonColor
 
 public class UIInput : MonoBehaviour
 {
-	public enum KeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
-	public enum Validation { None, Integer, Float, Alphanumeric, Username, Name }
-
 	public static UIInput current;
 
 	public UILabel label;
@@ -234,8 +231,6 @@ public class UISlider : MonoBehaviour
 
 public class UIScrollBar : MonoBehaviour
 {
-	public enum Direction { Horizontal, Vertical }
-
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	[SerializeField] float mValue;
 
@@ -254,8 +249,6 @@ public class UIScrollBar : MonoBehaviour
 
 public class UIDraggablePanel : MonoBehaviour
 {
-	public enum DragEffect { None, Momentum, MomentumAndSpring }
-	public enum ShowCondition { Always, OnlyIfNeeded, WhenDragging }
 	public delegate void OnDragFinished();
 
 	public Vector3 scale = Vector3.one;

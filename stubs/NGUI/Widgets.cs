@@ -27,7 +27,6 @@ public class UIWidget : MonoBehaviour
 
 public class UILabel : UIWidget
 {
-	public enum Effect { None, Shadow, Outline }
 	public enum Overflow { ShrinkContent, ClampContent, ResizeFreely, ResizeHeight }
 
 	[SerializeField] string mText = string.Empty;
@@ -75,7 +74,6 @@ public class UILabel : UIWidget
 public class UISprite : UIWidget
 {
 	public enum Type { Simple, Sliced, Tiled, Filled }
-	public enum FillDirection { Horizontal, Vertical, Radial90, Radial180, Radial360 }
 
 	[SerializeField] UIAtlas mAtlas;
 	[SerializeField] string mSpriteName;
@@ -135,8 +133,6 @@ public class UIFont : MonoBehaviour
 
 public class UIPanel : MonoBehaviour
 {
-	public enum Clipping { None, AlphaClip, SoftClip }
-
 	[SerializeField] float mAlpha = 1f;
 
 	public float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
