@@ -278,16 +278,5 @@ namespace UnityEngine
 	{
 		public RangeAttribute(float min, float max) { }
 	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class TextAreaAttribute : Attribute
-	{
-	}
-
-	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
-	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
 	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum TextureWrapMode { Repeat, Clamp }
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 }

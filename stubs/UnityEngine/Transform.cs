@@ -91,6 +91,4 @@ namespace UnityEngine
 			return new Vector3(Divide(d.x, localScale.x), Divide(d.y, localScale.y), Divide(d.z, localScale.z));
 		}
 	}
-
-	public enum Space { World, Self }
 }
