@@ -4,8 +4,6 @@ using Unibill.Impl;
 
 public class PurchasableItem
 {
-	public PurchasableItem() { }
-
 	/// <summary>The item's id in the inventory.</summary>
 	public string Id { get; set; }
 
