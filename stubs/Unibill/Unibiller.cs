@@ -50,12 +50,12 @@ public static class Unibiller
 		if (onPurchaseFailed != null) onPurchaseFailed(item);
 	}
 
-	/// <summary>The store's inventory: the items of the "unibillInventory" resource, a JSON list of {Id, name, localizedPriceString}.</summary>
+	/// <summary>The store's inventory: the items of the "unibillInventory.json" resource, a JSON list of {Id, name, localizedPriceString}.</summary>
 	public static PurchasableItem[] AllPurchasableItems
 	{
 		get
 		{
-			TextAsset inventory = Resources.Load("unibillInventory", typeof(TextAsset)) as TextAsset;
+			TextAsset inventory = Resources.Load("unibillInventory.json", typeof(TextAsset)) as TextAsset;
 			return inventory == null ? new PurchasableItem[0] : JsonConvert.DeserializeObject<PurchasableItem[]>(inventory.text);
 		}
 	}
