@@ -21,6 +21,9 @@ public static partial class Scenes
 		Queue<MyProfileShow>(queues, "MyProfileShow");
 		Queue<UnitList>(queues, "UnitList");
 		Queue<MemberPartyList>(queues, "MemberPartyList");
+		Queue<MasterHonorList>(queues, "MasterHonorList");
+		Queue<EquipmentList>(queues, "EquipmentList");
+		Queue<MemberEquipmentAll>(queues, "MemberEquipmentAll");
 		CheckDownloadsDataManager manager = root.AddComponent<CheckDownloadsDataManager>();
 		manager.assetListDownloadProcess = queues;
 		GameObject units = Make("UnitListManager");
@@ -182,7 +185,7 @@ public static partial class Scenes
 		userShop.sprite_background = shop.GetComponent<UISprite>();
 		userShop.label_btnName = Make("Label", shop).AddComponent<UILabel>();
 		userShop.sprite_equipType = Make("EquipType", shop).AddComponent<UITexture>();
-		userShop.sceneUserShopName = "sc_usershop";
+		userShop.sceneUserShopName = "sc_user_eqpt_store";
 		userShop.sceneCreateUserShopName = "sc_create_usershop";
 		MakeButton("BtnHelp", content).AddComponent<BtnChangeContent>().contentName = "sc_help";
 		MakeButton("BtnBack", content).AddComponent<BtnUnitNavigator>().messageName = "Scene.ChangeLastWithLeaveAnimation";

@@ -114,7 +114,7 @@ public class HomeTests : GameTest
 
 		Assert.Equal("fort_btn_equipment-shop_ring", GameObject.Find("Content/BtnUserShop").GetComponent<UISprite>().spriteName);
 		Assert.Equal("ico_element_2", GameObject.Find("Content/BtnUserShop/EquipType").GetComponent<UITexture>().mainTexture.name);
-		GoTo("Content/BtnUserShop", "sc_usershop");
+		GoTo("Content/BtnUserShop", "sc_user_eqpt_store");
 	}
 
 	[Fact]

@@ -9,6 +9,8 @@ public class ShopsTests : GameTest
 
 	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
+	static string Text(string path, System.Func<GameObject, string> read) { return read(GameObject.Find(path)); }
+
 	/// <summary>The player as the download check leaves them: logged in, landing on the preloader, then the news.</summary>
 	static void LandHome()
 	{
@@ -17,6 +19,40 @@ public class ShopsTests : GameTest
 		Application.LoadLevel("sc_asset_preloader");
 		RunUntil(() => Shown("Content/BtnClose"), "the home screen shows the news");
 		Host.Frames(2);
+	}
+
+	static void GoTo(string button, string level)
+	{
+		Tap(GameObject.Find(button));
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == level, level + " loads");
+		Host.Frames(2);
+	}
+
+	static UIButton Button(string path) { return GameObject.Find(path).GetComponent<UIButton>(); }
+
+	[Fact]
+	public void PlayerBuildsAShopOfTheElementAndTypePicked()
+	{
+		LandHome();
+		GoTo("CommonUI/BottomUI/BtnBasement", "sc_basement");
+		GoTo("Content/BtnUserShop", "sc_create_usershop");
+		// a type is picked only after an element, and the shop is built only with both
+		Assert.False(Button("Content/ShopTypes/BtnWeapon").isEnabled);
+		Assert.False(Button("Content/BtnSubmit").isEnabled);
+		Tap(GameObject.Find("Content/Elements/BtnWater"));
+		Tap(GameObject.Find("Content/ShopTypes/BtnArmor"));
+		Tap(GameObject.Find("Content/ShopTypes/BtnWeapon"));
+		Assert.Equal("btn_gray", Text("Content/ShopTypes/BtnArmor/Background", s => s.GetComponent<UISprite>().spriteName));
+		Tap(GameObject.Find("Content/BtnSubmit"));
+		Assert.Equal("sc_basement_water_weapon", Text("Content/ModalWindow/ConfirmWindow/Label ShopType"));
+
+		Tap(GameObject.Find("Content/ModalWindow/ConfirmWindow/BtnOK"));
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_basement", "the basement shows again\n" + string.Join("\n", Host.Logs.Skip(Host.Logs.Count - 30)));
+		Host.Frames(2);
+		Assert.Equal("shop_element_type=2&shop_type=1", string.Join("&", Server.Requests.Last(r => r.Path == "member/create_shop").Form.Select(f => f.Key + "=" + f.Value)));
+		Assert.Equal("fort_btn_equipment-shop_ring", GameObject.Find("Content/BtnUserShop").GetComponent<UISprite>().spriteName);
+		Assert.Equal("ico_element_2", GameObject.Find("Content/BtnUserShop/EquipType").GetComponent<UITexture>().mainTexture.name);
+		GoTo("Content/BtnUserShop", "sc_user_eqpt_store");
 	}
 
 	[Fact]
