@@ -36,3 +36,25 @@ public static partial class Prefabs
 		return cell;
 	}
 }
+
+public static partial class Prefabs
+{
+	/// <summary>A cell of the equipment shop: name, level, effect, description, icon, prices, and the buy button.</summary>
+	public static GameObject EquipmentShopCell()
+	{
+		GameObject cell = Host.CreatePrefab("EquipmentShopCell");
+		EquipmentShopCellHandler handler = cell.AddComponent<EquipmentShopCellHandler>();
+		handler.nameLabel = Child(cell, "Label Name").AddComponent<UILabel>();
+		handler.levelLabel = Child(cell, "Label Level").AddComponent<UILabel>();
+		handler.effectLabel = Child(cell, "Label Effect").AddComponent<UILabel>();
+		handler.descriptionLabel = Child(cell, "Label Description").AddComponent<UILabel>();
+		handler.iconHandler = Child(cell, "Icon").AddComponent<EqptImageHandler>();
+		handler.moneyIcon = Child(cell, "Money Icon").AddComponent<UISprite>();
+		handler.moneyPrice = Child(cell, "Label Money").AddComponent<UILabel>();
+		handler.crystalIcon = Child(cell, "Crystal Icon").AddComponent<UISprite>();
+		handler.crystalPrice = Child(cell, "Label Crystal").AddComponent<UILabel>();
+		handler.submitButton = Scenes.MakeButton("BtnBuy", cell).GetComponent<UIButton>();
+		cell.AddComponent<UIDragCamera>();
+		return cell;
+	}
+}

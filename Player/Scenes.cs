@@ -26,6 +26,8 @@ public static partial class Scenes
 			case "sc_register": Register(); break;
 			case "sc_tutorial": Tutorial(); break;
 			case "sc_create_usershop": CreateUserShop(); break;
+			case "sc_recreate_usershop": RecreateUserShop(); break;
+			case "sc_user_eqpt_store": UserEquipmentStore(); break;
 		}
 	}
 

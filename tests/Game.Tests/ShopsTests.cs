@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -53,6 +54,46 @@ public class ShopsTests : GameTest
 		Assert.Equal("fort_btn_equipment-shop_ring", GameObject.Find("Content/BtnUserShop").GetComponent<UISprite>().spriteName);
 		Assert.Equal("ico_element_2", GameObject.Find("Content/BtnUserShop/EquipType").GetComponent<UITexture>().mainTexture.name);
 		GoTo("Content/BtnUserShop", "sc_user_eqpt_store");
+	}
+
+	/// <summary>The player's data with a water weapon shop and the crystals given.</summary>
+	static void PlayerWithShop(int diamond)
+	{
+		Server.Answer("user/my/profile/show", System.IO.File.ReadAllText(DataFile("user/my/profile/show")).Replace("\"shop_element_type\":\"0\",\"shop_type\":\"0\"", "\"shop_element_type\":\"2\",\"shop_type\":\"1\""));
+		Server.Answer("member/me", System.IO.File.ReadAllText(DataFile("member/me")).Replace("\"diamond\":50", "\"diamond\":" + diamond));
+	}
+
+	static string DataFile(string path) { return System.IO.Path.Combine(AppContext.BaseDirectory, "GameServerData", path + ".json"); }
+
+	static void Rebuild(string element, string type)
+	{
+		GoTo("CommonUI/BottomUI/BtnBasement", "sc_basement");
+		GoTo("Content/BtnUserShop", "sc_user_eqpt_store");
+		GoTo("Content/Navigation/BtnRebuildShop", "sc_recreate_usershop");
+		Tap(GameObject.Find("Content/Elements/" + element));
+		Tap(GameObject.Find("Content/ShopTypes/" + type));
+		Tap(GameObject.Find("Content/BtnSubmit"));
+		Tap(GameObject.Find("Content/ModalWindow/ConfirmWindow/BtnOK"));
+	}
+
+	[Fact]
+	public void ShopIsRebuiltForCrystalsAndTooFewOfferTheStore()
+	{
+		PlayerWithShop(6);
+		LandHome();
+		Rebuild("BtnFlame", "BtnArmor");
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_basement", "the basement shows again");
+		Host.Frames(2);
+		Assert.Equal("shop_element_type=1&shop_type=2", string.Join("&", Server.Requests.Last(r => r.Path == "diamond_shop/recreate_shop").Form.Select(f => f.Key + "=" + f.Value)));
+		Assert.Equal(1, CommData.MemberMe.item.diamond);
+		Assert.Equal("fort_btn_equipment-shop_bracelet", GameObject.Find("Content/BtnUserShop").GetComponent<UISprite>().spriteName);
+
+		// one crystal left: the rebuild is not sent, the store is offered
+		Rebuild("BtnWater", "BtnWeapon");
+		Host.Frames(30);
+		Assert.Single(Server.Requests.Where(r => r.Path == "diamond_shop/recreate_shop"));
+		Tap(Box().confirmButton.gameObject);
+		RunUntil(() => Shown("Diamond Shop"), "the crystal store opens");
 	}
 
 	[Fact]
