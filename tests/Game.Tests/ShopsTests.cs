@@ -96,6 +96,42 @@ public class ShopsTests : GameTest
 		RunUntil(() => Shown("Diamond Shop"), "the crystal store opens");
 	}
 
+	static EquipmentShopCellHandler[] ShopCells()
+	{
+		RunUntil(() => GameObject.Find("Content/List/Grid").transform.childCount > 0, "the shop lists its equipment");
+		return GameObject.Find("Content/List/Grid").GetComponentsInChildren<EquipmentShopCellHandler>();
+	}
+
+	[Fact]
+	public void ShopListsItsEquipmentAndBuyingTakesThePriceAndRefreshesTheEquipment()
+	{
+		PlayerWithShop(3);
+		LandHome();
+		GoTo("CommonUI/BottomUI/BtnBasement", "sc_basement");
+		GoTo("Content/BtnUserShop", "sc_user_eqpt_store");
+		EquipmentShopCellHandler[] cells = ShopCells();
+		// the water weapons up to the player's level 4, highest first
+		Assert.Equal("sc_basement_water_weapon", Text("Content/Navigation/Label Title"));
+		Assert.Equal(new[] { "Tide Spear", "Aqua Blade" }, cells.Select(c => c.nameLabel.text));
+		Assert.Equal(new[] { "5", "300" }, new[] { cells[0].crystalPrice.text, cells[1].moneyPrice.text });
+		Assert.False(cells[0].moneyPrice.gameObject.activeSelf);
+
+		// three crystals do not pay five
+		Tap(cells[0].submitButton.gameObject);
+		Host.Frames(5);
+		Assert.Equal("not_enough_diamond", Box().GetComponentInChildren<MessageBox.Normal>().contentLabel.text);
+		RunUntil(() => Box() == null, "the notice leaves");
+
+		int before = Server.Requests.Count(r => r.Path == "member/equipment/all");
+		Tap(cells[1].submitButton.gameObject);
+		Host.Frames(5);
+		Tap(Box().confirmButton.gameObject);
+		RunUntil(() => Server.Requests.Count(r => r.Path == "member/equipment/all") > before, "the player's equipment is fetched again");
+		Assert.Equal(new[] { "user/my/equipment/weapon/w_water_01/buy" }, Paths().Where(p => p.EndsWith("/buy")));
+		Assert.Equal(29700, CommData.MemberMe.item.money);
+		Assert.Equal(3, CommData.MemberMe.item.diamond);
+	}
+
 	[Fact]
 	public void CrystalStoreFailsAnUnpaidPurchaseAndSendsAPaidOnesReceipt()
 	{
