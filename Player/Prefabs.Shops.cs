@@ -58,3 +58,45 @@ public static partial class Prefabs
 		return cell;
 	}
 }
+
+public static partial class Prefabs
+{
+	/// <summary>A piece of the player's equipment in the equipment list: its name, the equip button, or the icon of the unit wearing it.</summary>
+	public static GameObject EqptCell()
+	{
+		GameObject cell = Host.CreatePrefab("EqptCell");
+		EqptController eqpt = cell.AddComponent<EqptController>();
+		eqpt.btnEquip = Scenes.MakeButton("BtnEquip", cell);
+		eqpt.btnEquip.AddComponent<ButtonMessageHandler>();
+		eqpt.unitIconHandler = Child(cell, "Unit Icon").AddComponent<UnitIconHandler>();
+		eqpt.btnEquipUnit = Scenes.MakeButton("BtnEquipUnit", eqpt.unitIconHandler.gameObject);
+		eqpt.btnEquipUnit.AddComponent<ButtonMessageHandler>();
+		GameObject name = Child(cell, "Label Name");
+		name.AddComponent<UILabel>();
+		EqptObjListenerLabel label = name.AddComponent<EqptObjListenerLabel>();
+		label.messageName = "EquipmentList.UpdateData";
+		label.usingFieldName = "name";
+		eqpt.listMsgs.Add(new EqptController.UnityMsgListeners { listeners = new[] { name } });
+		return cell;
+	}
+}
+
+public static partial class Prefabs
+{
+	/// <summary>A piece of equipment in the warehouse: touched, it offers the equipment page; its sell button, or the mark that a unit wears it.</summary>
+	public static GameObject EquipListItem()
+	{
+		GameObject cell = Host.CreatePrefab("EquipListItem");
+		cell.AddComponent<BoxCollider>();
+		MilitaryDivision.EquipListItem item = cell.AddComponent<MilitaryDivision.EquipListItem>();
+		item.nameLabel = Child(cell, "Label Name").AddComponent<UILabel>();
+		item.levelLabel = Child(cell, "Label Level").AddComponent<UILabel>();
+		item.effectLabel = Child(cell, "Label Effect").AddComponent<UILabel>();
+		item.descriptionLabel = Child(cell, "Label Description").AddComponent<UILabel>();
+		item.iconHandler = Child(cell, "Icon").AddComponent<EqptImageHandler>();
+		item.equippedMark = Child(cell, "Equipped");
+		item.sellButton = Scenes.MakeButton("BtnSell", cell).GetComponent<UIButton>();
+		cell.AddComponent<UIDragCamera>();
+		return cell;
+	}
+}

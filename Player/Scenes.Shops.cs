@@ -102,4 +102,82 @@ public static partial class Scenes
 		content.SetActive(true);
 		return manager;
 	}
+
+	/// <summary>sc_equipment: a unit's weapon, armor and accessory with the unit's values, and the player's
+	/// equipment of a slot's type to choose from. The unit comes from the unit list ("UnitList.Clicked").</summary>
+	public static MQEquipmentController Equipment()
+	{
+		GameObject content = Content();
+		content.AddComponent<MemberEquip>();
+		MQEquipmentController equipment = content.AddComponent<MQEquipmentController>();
+		GameObject info = Make("UnitInfo", content);
+		foreach (string type in new[] { "Weapon", "Armor", "Accessory" }) EquipSlot(info, type);
+		EqptObjListenerAddValue values = Make("Values", info).AddComponent<EqptObjListenerAddValue>();
+		values.baseValueObj = new List<GameObject>();
+		values.addValueObj = new List<GameObject>();
+		foreach (string value in new[] { "HP", "ATK", "DEF", "SPD" })
+		{
+			values.baseValueObj.Add(Make("Label " + value, values.gameObject).AddComponent<UILabel>().gameObject);
+			values.addValueObj.Add(Make("Label " + value + " Add", values.gameObject).AddComponent<UILabel>().gameObject);
+		}
+
+		GameObject list = Make("EqptList", content);
+		GameObject grid = Make("Grid", list);
+		grid.AddComponent<UIGrid>().cellHeight = 120f;
+		EqptListController eqpts = grid.AddComponent<EqptListController>();
+		eqpts.listRoot = grid;
+		eqpts.prefabEqpt = Prefabs.EqptCell();
+		MakeMessageButton("BtnBack", "Equipment.OnClickBtnBack", list).GetComponent<ButtonMessageHandler>().messageValue = "UnitInfo";
+		content.SetActive(true);
+		return equipment;
+	}
+
+	/// <summary>A slot of the unit: equip or change opens the list of its type, unequip sends it empty; the name of what it wears.</summary>
+	static void EquipSlot(GameObject info, string type)
+	{
+		GameObject slot = Make(type, info);
+		EqptPosStatusController status = slot.AddComponent<EqptPosStatusController>();
+		status.messageName = "EquipPosStatus.Upate" + type;
+		status.btnEquipGameObj = MakeMessageButton("BtnEquip", "Equipment.Show" + type + "List", slot);
+		status.btnChangeGameObj = MakeMessageButton("BtnChange", "Equipment.Show" + type + "List", slot);
+		status.btnUnequipGameObj = MakeMessageButton("BtnUnequip", "Equipment.OnClickUnequip", slot);
+		status.btnUnequipGameObj.GetComponent<ButtonMessageHandler>().messageValue = type;
+		status.attributeBackgroundGameObj = Make("Attribute", slot);
+		GameObject name = Make("Label Name", status.attributeBackgroundGameObj);
+		name.AddComponent<UILabel>();
+		EqptObjListenerLabel label = name.AddComponent<EqptObjListenerLabel>();
+		label.messageName = status.messageName;
+		label.usingFieldName = "name";
+	}
+
+	/// <summary>sc_military_division: the warehouse: a tab per equipment type, the count and capacity, the list with its sell buttons.</summary>
+	public static MilitaryDivision.MilitaryDivisionController MilitaryDivision()
+	{
+		GameObject content = Content();
+		MilitaryDivision.TabController tabs = Make("Tabs", content).AddComponent<MilitaryDivision.TabController>();
+		tabs.weaponTab = MakeButton("TabWeapon", tabs.gameObject).GetComponent<UIButton>();
+		tabs.armorTab = MakeButton("TabArmor", tabs.gameObject).GetComponent<UIButton>();
+		tabs.accessoryTab = MakeButton("TabAccessory", tabs.gameObject).GetComponent<UIButton>();
+		MilitaryDivision.MilitaryDivisionView view = Make("Tip", content).AddComponent<MilitaryDivision.MilitaryDivisionView>();
+		view.tipTitleLabel = Make("Label Title", view.gameObject).AddComponent<UILabel>();
+		view.tipCountLabel = Make("Label Count", view.gameObject).AddComponent<UILabel>();
+
+		GameObject list = Make("List", content);
+		MilitaryDivision.ListView listView = list.AddComponent<MilitaryDivision.ListView>();
+		listView.draggableCamera = Make("Viewport", list).AddComponent<UIDraggableCamera>();
+		listView.listRoot = Make("Grid", list).transform;
+		listView.listGrid = listView.listRoot.gameObject.AddComponent<UIGrid>();
+		listView.listGrid.cellHeight = 120f;
+		MilitaryDivision.ListController listController = list.AddComponent<MilitaryDivision.ListController>();
+		listController.view = listView;
+		listController.sellController = list.AddComponent<MilitaryDivision.SellEquipmentController>();
+		listController.cellPrefab = Prefabs.EquipListItem();
+
+		MilitaryDivision.MilitaryDivisionController division = content.AddComponent<MilitaryDivision.MilitaryDivisionController>();
+		division.tabCtrl = tabs;
+		division.listCtrl = listController;
+		division.view = view;
+		content.SetActive(true);
+		return division;
+	}
 }

@@ -57,10 +57,10 @@ public class ShopsTests : GameTest
 	}
 
 	/// <summary>The player's data with a water weapon shop and the crystals given.</summary>
-	static void PlayerWithShop(int diamond)
+	static void PlayerWithShop(int diamond, int maxWeapons = 50)
 	{
 		Server.Answer("user/my/profile/show", System.IO.File.ReadAllText(DataFile("user/my/profile/show")).Replace("\"shop_element_type\":\"0\",\"shop_type\":\"0\"", "\"shop_element_type\":\"2\",\"shop_type\":\"1\""));
-		Server.Answer("member/me", System.IO.File.ReadAllText(DataFile("member/me")).Replace("\"diamond\":50", "\"diamond\":" + diamond));
+		Server.Answer("member/me", System.IO.File.ReadAllText(DataFile("member/me")).Replace("\"diamond\":50", "\"diamond\":" + diamond).Replace("\"max_weapon_count\":50", "\"max_weapon_count\":" + maxWeapons));
 	}
 
 	static string DataFile(string path) { return System.IO.Path.Combine(AppContext.BaseDirectory, "GameServerData", path + ".json"); }
@@ -130,6 +130,60 @@ public class ShopsTests : GameTest
 		Assert.Equal(new[] { "user/my/equipment/weapon/w_water_01/buy" }, Paths().Where(p => p.EndsWith("/buy")));
 		Assert.Equal(29700, CommData.MemberMe.item.money);
 		Assert.Equal(3, CommData.MemberMe.item.diamond);
+	}
+
+	/// <summary>With a full warehouse a purchase in the shop offers a larger warehouse or the warehouse; the player goes there.</summary>
+	static void BuyWithAFullWarehouse()
+	{
+		PlayerWithShop(50, 2);
+		LandHome();
+		GoTo("CommonUI/BottomUI/BtnBasement", "sc_basement");
+		GoTo("Content/BtnUserShop", "sc_user_eqpt_store");
+		Tap(ShopCells()[1].submitButton.gameObject);
+		Host.Frames(5);
+	}
+
+	static MilitaryDivision.EquipListItem[] WarehouseItems()
+	{
+		Host.Frames(2);
+		return GameObject.Find("Content/List/Grid").GetComponentsInChildren<MilitaryDivision.EquipListItem>();
+	}
+
+	[Fact]
+	public void UnitIsEquippedFromTheListsAndItsValuesFollow()
+	{
+		BuyWithAFullWarehouse();
+		Tap(Box().cancleButton.gameObject);
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_military_division", "the warehouse opens");
+		Tap(WarehouseItems()[0].gameObject);
+		Host.Frames(5);
+		Tap(Box().confirmButton.gameObject);
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_equipment", "the equipment page opens");
+		Host.Frames(2);
+		// the unit list names the unit touched
+		MessageManager.Instance.SendToListeners(new ObjectMessage("UnitList.Clicked", CommData.UnitList.unitItems["501"]));
+		RunUntil(() => Text("Content/UnitInfo/Values/Label ATK") != "", "the unit's values show");
+		string atk = Text("Content/UnitInfo/Values/Label ATK");
+
+		Tap(GameObject.Find("Content/UnitInfo/Weapon/BtnEquip"));
+		RunUntil(() => GameObject.Find("Content/EqptList/Grid").transform.childCount == 2, "the weapons are listed");
+		EqptController[] weapons = GameObject.Find("Content/EqptList/Grid").GetComponentsInChildren<EqptController>();
+		Assert.Equal(new[] { "Flame Sword", "Aqua Blade" }, weapons.Select(w => w.GetComponentInChildren<UILabel>().text));
+		// a water weapon does not suit a fire unit
+		Tap(weapons[1].btnEquip);
+		Host.Frames(5);
+		Assert.Equal("different_element", Box().GetComponentInChildren<MessageBox.Normal>().contentLabel.text);
+		Assert.DoesNotContain("member/unit/equip", Paths());
+		Tap(Box().confirmButton.gameObject);
+
+		Tap(weapons[0].btnEquip);
+		RunUntil(() => Paths().Contains("member/unit/equip"), "the equipment is sent");
+		Host.Frames(5);
+		Assert.Equal("member_unit_id=501&member_armor_id=0&member_weapon_id=701&member_accessory_id=0", string.Join("&", Server.Requests.Last(r => r.Path == "member/unit/equip").Form.Select(f => f.Key + "=" + f.Value)));
+		Assert.Equal("w_fire_01", CommData.UnitList.unitItems["501"].weapon_code);
+		Assert.Equal("501", CommData.memberEqptAll.getEqpt("701").member_unit_id);
+		Assert.Equal("[ffff00](+20)[-]", Text("Content/UnitInfo/Values/Label ATK Add"));
+		Assert.Equal(int.Parse(atk) + 20, int.Parse(Text("Content/UnitInfo/Values/Label ATK")));
 	}
 
 	[Fact]

@@ -37,6 +37,10 @@ public class EqptListController : MessageBehaviour {
 	}
 	
 	private IEnumerator msgInit(Message msg) {
+		// the player's equipment fetched again names a layout ("Selling"), not a list type: the list stays
+		if (!System.Enum.IsDefined(typeof(CommTypes.EnumEqptType), msg.MessageValue)) {
+			yield break;
+		}
 		
 		yield return StartCoroutine(clear());
 		

@@ -7,6 +7,14 @@ using static VELNELIX;
 /// </summary>
 public class MQEquipmentController : EquipmentController
 {
+    protected override void OnAwake()
+    {
+        base.OnAwake();
+        this.msgRegisterHelper.register ( new Listener ("Equipment.ChangeEqptUnitWeapon", this.gameObject, "msgChangeEqptWeapon"));
+        this.msgRegisterHelper.register ( new Listener ("Equipment.ChangeEqptUnitArmor", this.gameObject, "msgChangeEqptArmor"));
+        this.msgRegisterHelper.register ( new Listener ("Equipment.ChangeEqptUnitAccessory", this.gameObject, "msgChangeEqptAccessory"));
+    }
+
     protected override void showMessage(bool isSuccess, string errorCode)
     {
         MessageBox.OneClick messageBox = new MessageBox.OneClick ();

@@ -63,9 +63,6 @@ public class EquipmentController : PlayerUnitClickHandler
 		this.msgRegisterHelper.register ( new Listener ("Equipment.OnClickEquipAccessory", this.gameObject, "msgClickEquipAccessory"));
 		this.msgRegisterHelper.register ( new Listener ("Equipment.OnClickUnequip", this.gameObject, "msgOnClickUnequip"));
 		this.msgRegisterHelper.register ( new Listener ("Equipment.OnClickBtnBack", this.gameObject, "msgOnClickBtnBack"));
-		this.msgRegisterHelper.register ( new Listener ("Equipment.ChangeEqptUnitWeapon", this.gameObject, "msgChangeEqptWeapon"));
-		this.msgRegisterHelper.register ( new Listener ("Equipment.ChangeEqptUnitArmor", this.gameObject, "msgChangeEqptArmor"));
-		this.msgRegisterHelper.register ( new Listener ("Equipment.ChangeEqptUnitAccessory", this.gameObject, "msgChangeEqptAccessory"));
 		this.msgRegisterHelper.register ( new Listener ("CommonUI.DisplayNextContent", this.gameObject, "NextStateStep"));
 		this.msgRegisterHelper.register ( new Listener ("UnitList.AfterSetupViewport", this.gameObject, new Listener.Callback(AfterSetUpViewport))); // 表示更新後にアイコンステータスを再設定する
 		this.msgRegisterHelper.register ( new Listener ("UnitList.UpdateUnitCount", this.gameObject, new Listener.Callback(OnUpdateUnitCount))); // これ以下の階層でのアイコンステータス設定制御
