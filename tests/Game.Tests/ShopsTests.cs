@@ -187,6 +187,35 @@ public class ShopsTests : GameTest
 	}
 
 	[Fact]
+	public void WarehouseListsByTabAndSellingRaisesTheMoneyAndRemovesTheItem()
+	{
+		// the fire sword is worn by a unit
+		Server.Answer("member/equipment/all", System.IO.File.ReadAllText(DataFile("member/equipment/all")).Replace("\"701\",\"equipment_code\":\"w_fire_01\",\"member_unit_id\":\"0\"", "\"701\",\"equipment_code\":\"w_fire_01\",\"member_unit_id\":\"501\""));
+		BuyWithAFullWarehouse();
+		Tap(Box().cancleButton.gameObject);
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_military_division", "the warehouse opens");
+		MilitaryDivision.EquipListItem[] weapons = WarehouseItems();
+		Assert.Equal("2/2", Text("Content/Tip/Label Count"));
+		Assert.Equal(new[] { "Flame Sword", "Aqua Blade" }, weapons.Select(w => w.nameLabel.text));
+		// what a unit wears is not sold
+		Assert.Equal(new[] { false, true }, weapons.Select(w => w.sellButton.gameObject.activeSelf));
+		Assert.True(weapons[0].equippedMark.activeSelf);
+
+		Tap(GameObject.Find("Content/Tabs/TabArmor"));
+		MilitaryDivision.EquipListItem[] armors = WarehouseItems();
+		Assert.Equal("1/50", Text("Content/Tip/Label Count"));
+		Assert.Equal("Flame Mail", armors.Single().nameLabel.text);
+		Tap(armors[0].sellButton.gameObject);
+		Host.Frames(5);
+		Tap(Box().confirmButton.gameObject);
+		RunUntil(() => WarehouseItems().Length == 0, "the sold armor leaves the list");
+		Assert.Equal("member_equipment_id=702", string.Join("&", Server.Requests.Last(r => r.Path == "member/equipment/sell").Form.Select(f => f.Key + "=" + f.Value)));
+		Assert.Equal("0/50", Text("Content/Tip/Label Count"));
+		Assert.Equal(30083, CommData.MemberMe.item.money);
+		Assert.Equal("30083", Text("CommonUI/TopUI/Label Money"));
+	}
+
+	[Fact]
 	public void CrystalStoreFailsAnUnpaidPurchaseAndSendsAPaidOnesReceipt()
 	{
 		PlayerPrefs.SetString("Language", "English");
