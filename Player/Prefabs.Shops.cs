@@ -100,3 +100,19 @@ public static partial class Prefabs
 		return cell;
 	}
 }
+
+public static partial class Prefabs
+{
+	/// <summary>An item of the crystal shop: its icon, name, introduction and price; touched, it is bought.</summary>
+	public static GameObject MallListCommodity()
+	{
+		GameObject cell = Host.CreatePrefab("Mall List Commodity");
+		cell.AddComponent<BoxCollider>();
+		Mall.MallListHandler handler = cell.AddComponent<Mall.MallListHandler>();
+		handler.icon = Child(cell, "Icon").AddComponent<UISprite>();
+		handler.itemName = Child(cell, "Label Name").AddComponent<UILabel>();
+		handler.itemIntroduce = Child(cell, "Label Introduce").AddComponent<UILabel>();
+		handler.diamondCost = Child(cell, "Label Cost").AddComponent<UILabel>();
+		return cell;
+	}
+}

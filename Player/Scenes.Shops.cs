@@ -180,4 +180,23 @@ public static partial class Scenes
 		content.SetActive(true);
 		return division;
 	}
+
+	/// <summary>sc_crystal_shop: what crystals buy (recoveries, capacity extensions) from the pool "Shopping Mall",
+	/// the player's crystals, and the button to the crystal store.</summary>
+	public static Mall.ShoppingMallController CrystalShop()
+	{
+		GameObject content = Content();
+		PathologicalGames.SpawnPool pool = Make("Pool", content).AddComponent<PathologicalGames.SpawnPool>();
+		pool.poolName = "Shopping Mall";
+		pool.prefabList.Add(Prefabs.MallListCommodity().transform);
+		Mall.ShoppingMallController mall = content.AddComponent<Mall.ShoppingMallController>();
+		mall.listCamera = Make("Viewport", content).AddComponent<UIDraggableCamera>().transform;
+		mall.uiGrid = Make("Grid", content).AddComponent<UIGrid>();
+		mall.uiGrid.cellHeight = 120f;
+		mall.rootItemList = mall.uiGrid.transform;
+		mall.labelCrystal = Make("Label Crystal", content).AddComponent<UILabel>();
+		MakeButton("BtnCrystalStore", content).GetComponent<UIButton>().onClick.Add(new EventDelegate(mall, "DisplayCrystalShop"));
+		content.SetActive(true);
+		return mall;
+	}
 }

@@ -30,6 +30,7 @@ public static partial class Scenes
 			case "sc_user_eqpt_store": UserEquipmentStore(); break;
 			case "sc_equipment": Equipment(); break;
 			case "sc_military_division": MilitaryDivision(); break;
+			case "sc_crystal_shop": CrystalShop(); break;
 		}
 	}
 

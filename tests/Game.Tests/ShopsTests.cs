@@ -215,6 +215,70 @@ public class ShopsTests : GameTest
 		Assert.Equal("30083", Text("CommonUI/TopUI/Label Money"));
 	}
 
+	static Mall.MallListHandler MallItem(Mall.ShopType type)
+	{
+		return GameObject.Find("Content/Grid").GetComponentsInChildren<Mall.MallListHandler>().Single(h => h.shopItem.itemType == type);
+	}
+
+	static string BoxText() { return Box().GetComponentInChildren<MessageBox.MessageLayout>().GetComponentInChildren<UILabel>().text; }
+
+	/// <summary>Touches the item and, when a box asks, confirms it; returns what the box said.</summary>
+	static string BuyInMall(Mall.ShopType type)
+	{
+		Tap(MallItem(type).gameObject);
+		Host.Frames(5);
+		string said = BoxText();
+		if (Box().confirmButton != null) Tap(Box().confirmButton.gameObject);
+		Host.Frames(40);
+		return said;
+	}
+
+	[Fact]
+	public void CrystalShopRecoversAndExtendsForCrystalsAfterTheStoreAndSaysWhatIsFull()
+	{
+		// no crystals and a full warehouse: the shop offers the crystal store or the crystal shop
+		string me = System.IO.File.ReadAllText(DataFile("member/me")).Replace("\"stamina_at\":\"2014-01-01 00:00:00\"", "\"stamina_at\":\"" + DateTime.Now.AddMinutes(-25).ToString("yyyy-MM-dd HH:mm:ss") + "\"");
+		Server.Answer("user/my/profile/show", System.IO.File.ReadAllText(DataFile("user/my/profile/show")).Replace("\"shop_element_type\":\"0\",\"shop_type\":\"0\"", "\"shop_element_type\":\"2\",\"shop_type\":\"1\""));
+		Server.Answer("member/me", me.Replace("\"diamond\":50", "\"diamond\":0").Replace("\"max_weapon_count\":50", "\"max_weapon_count\":2"));
+		LandHome();
+		GoTo("CommonUI/BottomUI/BtnBasement", "sc_basement");
+		GoTo("Content/BtnUserShop", "sc_user_eqpt_store");
+		Tap(ShopCells()[1].submitButton.gameObject);
+		Host.Frames(5);
+		Tap(Box().confirmButton.gameObject);
+		RunUntil(() => Box() != null && Box().cancleButton != null && BoxText() == "msg_not_enough_Diamond_Content", "too few crystals to extend");
+		Tap(Box().cancleButton.gameObject);
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_crystal_shop", "the crystal shop opens");
+		Host.Frames(5);
+		Assert.Equal(7, GameObject.Find("Content/Grid").transform.childCount);
+		Assert.Equal("0", Text("Content/Label Crystal"));
+
+		// too few crystals: the store; crystals bought there come in when it closes
+		Assert.Equal("Sc_quest_story_ST_crystal_msg", BuyInMall(Mall.ShopType.StaminaRecovery));
+		RunUntil(() => Shown("Diamond Shop"), "the crystal store opens");
+		Server.Answer("member/me", me.Replace("\"diamond\":50", "\"diamond\":5"));
+		Tap(GameObject.Find("Diamond Shop/BtnClose"));
+		RunUntil(() => !Shown("Diamond Shop"), "the store closes");
+		Assert.Equal("5", Text("Content/Label Crystal"));
+		Assert.Equal(2, CommData.MemberMe.item.current_stamina);
+
+		Assert.Equal("crystal_shop_stamina_recovery_confirm_msg", BuyInMall(Mall.ShopType.StaminaRecovery));
+		RunUntil(() => Paths().Contains("diamond_shop/recover_stamina"), "the stamina recovery is sent");
+		Host.Frames(10);
+		Assert.Equal(20, CommData.MemberMe.item.current_stamina);
+		Assert.Equal("4", Text("Content/Label Crystal"));
+		// stamina full: said so, nothing sent
+		RunUntil(() => Box() == null, "the notice leaves");
+		Assert.Equal("crystal_shop_notice_stamina_is_full", BuyInMall(Mall.ShopType.StaminaRecovery));
+		Assert.Single(Paths().Where(p => p == "diamond_shop/recover_stamina"));
+
+		RunUntil(() => Box() == null, "the notice leaves");
+		BuyInMall(Mall.ShopType.ExtendWeaponCapacity);
+		RunUntil(() => Paths().Contains("diamond_shop/extend_item_limit/weapon"), "the extension is sent");
+		Host.Frames(10);
+		Assert.Equal(55, CommData.MemberMe.item.max_weapon_count);
+	}
+
 	[Fact]
 	public void CrystalStoreFailsAnUnpaidPurchaseAndSendsAPaidOnesReceipt()
 	{
