@@ -283,8 +283,12 @@ public class ShopsTests : GameTest
 	public void CrystalStoreFailsAnUnpaidPurchaseAndSendsAPaidOnesReceipt()
 	{
 		PlayerPrefs.SetString("Language", "English");
+		PlayerWithShop(0);
 		LandHome();
-		ViewDiamondItemList.ShowDiamondShow(false);
+		Rebuild("BtnFlame", "BtnArmor");
+		Host.Frames(5);
+		Tap(Box().confirmButton.gameObject);
+		RunUntil(() => Shown("Diamond Shop"), "the crystal store opens");
 		Host.Frames(2);
 		DiamondItemCellHandler[] cells = GameObject.Find("Diamond Shop/Grid").GetComponentsInChildren<DiamondItemCellHandler>();
 		Assert.Equal(new[] { "6", "12", "30" }, cells.Select(c => c.CountLabel.text));
@@ -300,10 +304,89 @@ public class ShopsTests : GameTest
 		RunUntil(() => Paths().Contains("member/android_payment/purchase"), "the receipt is sent");
 		Assert.Equal("receipt-12", Server.Requests.Last(r => r.Path == "member/android_payment/purchase").Form["receipt"]);
 
-		Server.Answer("member/me", "{\"error\":0,\"data\":{\"item\":{\"member_id\":1001,\"diamond\":62,\"coin\":1200,\"max_stamina\":20,\"stamina_at\":\"2014-01-01 00:00:00\",\"pvp_at\":\"2014-01-01 00:00:00\"}}}");
+		Assert.Equal(0, CommData.MemberMe.item.diamond);
+		Server.Answer("member/me", System.IO.File.ReadAllText(DataFile("member/me")).Replace("\"diamond\":50", "\"diamond\":12"));
 		Host.Frames(5);
 		Tap(GameObject.Find("Diamond Shop/BtnClose"));
 		RunUntil(() => !Shown("Diamond Shop"), "the store closes");
-		Assert.Equal("62", Text("CommonUI/TopUI/Label Crystal"));
+		Assert.Equal(12, CommData.MemberMe.item.diamond);
+	}
+
+	[Fact]
+	public void AFriendsShopChargesAFifthMoreAndTheBuyGoesToTheFriend()
+	{
+		LandHome();
+		DataEquipmentBase.EqptBase blade = CommData.eqptList.getWeaponByCode("w_water_01");
+		DataEquipmentBase.EqptBase spear = CommData.eqptList.getWeaponByCode("w_water_02");
+		EquipmentShop.EquipFromSelf self = new EquipmentShop.EquipFromSelf();
+		EquipmentShop.EquipFromFriend friend = new EquipmentShop.EquipFromFriend();
+		Assert.Equal(new[] { 300, 0, 0, 5 }, new[] { self.GetMoneyPrice(blade), self.GetDiamondPrice(blade), self.GetMoneyPrice(spear), self.GetDiamondPrice(spear) });
+		Assert.Equal(new[] { 360, 0, 0, 6 }, new[] { friend.GetMoneyPrice(blade), friend.GetDiamondPrice(blade), friend.GetMoneyPrice(spear), friend.GetDiamondPrice(spear) });
+
+		ProfileViewControl.currentProfileType = ProfileViewControl.ProfileType.Friend;
+		ProfileViewControl.currentFriendID = "2002";
+		try
+		{
+			MyEqptStoreBuy buy = Make("Buy").AddComponent<MyEqptStoreBuy>();
+			buy.StartCoroutine(buy.request(friend.GetRequestParam(blade)));
+			RunUntil(() => buy.success, "the friend's shop sells");
+			friend.OnBuyEquipSuccess(blade);
+		}
+		finally
+		{
+			ProfileViewControl.currentProfileType = ProfileViewControl.ProfileType.Self;
+			ProfileViewControl.currentFriendID = string.Empty;
+		}
+		Assert.Contains("user/friend/2002/equipment/weapon/w_water_01/buy", Paths());
+		Assert.Equal(29640, CommData.MemberMe.item.money);
+	}
+
+	[Fact]
+	public void SellingReturnsAThirdOfEachPriceRoundedDown()
+	{
+		LandHome();
+		EquipmentShop.EquipFromSelf self = new EquipmentShop.EquipFromSelf();
+		self.OnSellEquipSuccess(CommData.eqptList.getWeaponByCode("w_water_02"));
+		self.OnSellEquipSuccess(CommData.eqptList.getArmorByCode("a_water_01"));
+		Assert.Equal(new long[] { 30083, 51 }, new long[] { CommData.MemberMe.item.money, CommData.MemberMe.item.diamond });
+	}
+
+	[Fact]
+	public void AFullWarehouseIsExtendedForCrystalsThenTheBuyIsOffered()
+	{
+		BuyWithAFullWarehouse();
+		Assert.Equal("Sc_expand_equip_capacity_Content", BoxText());
+		Tap(Box().confirmButton.gameObject);
+		RunUntil(() => Box() != null && BoxText() == "crystal_shop_weapon_capacity_extension_confirm_msg", "the extension is offered");
+		Tap(Box().confirmButton.gameObject);
+		RunUntil(() => Paths().Contains("diamond_shop/extend_item_limit/weapon"), "the extension is sent");
+		RunUntil(() => Box() != null && BoxText() == "crystal_shop_weapon_capacity_extension_succeeded_msg", "the extension is done");
+		Assert.Equal(55, CommData.MemberMe.item.max_weapon_count);
+		RunUntil(() => Box() == null, "the notice leaves");
+		Tap(ShopCells()[1].submitButton.gameObject);
+		Host.Frames(5);
+		Assert.Equal("sc_present_message_window_lbl_content", BoxText().Split('\n')[0]);
+	}
+
+	[Fact]
+	public void CrystalShopRefusesWhatIsFullAndRecoversTickets()
+	{
+		// tickets come back one every half hour up to three; the unit capacity stops at its maximum
+		Server.Answer("member/me", System.IO.File.ReadAllText(DataFile("member/me")).Replace("\"max_unit_count\":100", "\"max_unit_count\":300"));
+		LandHome();
+		foreach (string[] refused in new[] { new[] { "PvpTicketRecovery", "crystal_shop_notice_pvp_ticket_is_full" }, new[] { "ExtendUnitCapacity", "crystal_shop_notice_unit_count_is_full" } })
+		{
+			ShoppingMall.Buy(refused[0]);
+			Host.Frames(5);
+			Assert.Equal(refused[1], BoxText());
+			RunUntil(() => Box() == null, "the notice leaves");
+		}
+		CommData.MemberMe.item.pvp_at = DateTime.Now.AddMinutes(-70).ToString("yyyy-MM-dd HH:mm:ss");
+		ShoppingMall.Buy(Mall.ShopType.PvpTicketRecovery);
+		Host.Frames(5);
+		Assert.Equal("crystal_shop_ticket_recovery_confirm_msg", BoxText());
+		Tap(Box().confirmButton.gameObject);
+		RunUntil(() => CommData.MemberMe.item.pvp_at == "2014-01-01 00:00:00", "the tickets are recovered");
+		Assert.Equal(new[] { "diamond_shop/recover_pvp_tickets" }, Paths().Where(p => p.StartsWith("diamond_shop/")));
 	}
 }
