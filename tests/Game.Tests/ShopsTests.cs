@@ -184,6 +184,14 @@ public class ShopsTests : GameTest
 		Assert.Equal("501", CommData.memberEqptAll.getEqpt("701").member_unit_id);
 		Assert.Equal("[ffff00](+20)[-]", Text("Content/UnitInfo/Values/Label ATK Add"));
 		Assert.Equal(int.Parse(atk) + 20, int.Parse(Text("Content/UnitInfo/Values/Label ATK")));
+		Assert.Equal("Flame Sword", Text("Content/UnitInfo/Weapon/Attribute/Label Name"));
+
+		// the player's equipment fetched again (as after a purchase) leaves the open list as it is
+		int fetched = Paths().Count(p => p == "member/equipment/all");
+		Velnelix.ServerAccess.MemberEquipmentAll.CreateRequest();
+		RunUntil(() => Paths().Count(p => p == "member/equipment/all") > fetched, "the player's equipment is fetched again");
+		Host.Frames(5);
+		Assert.Equal(2, GameObject.Find("Content/EqptList/Grid").transform.childCount);
 	}
 
 	[Fact]
