@@ -10,8 +10,6 @@ public class ShopsTests : GameTest
 
 	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
-	static string Text(string path, System.Func<GameObject, string> read) { return read(GameObject.Find(path)); }
-
 	/// <summary>The player as the download check leaves them: logged in, landing on the preloader, then the news.</summary>
 	static void LandHome()
 	{
@@ -43,12 +41,12 @@ public class ShopsTests : GameTest
 		Tap(GameObject.Find("Content/Elements/BtnWater"));
 		Tap(GameObject.Find("Content/ShopTypes/BtnArmor"));
 		Tap(GameObject.Find("Content/ShopTypes/BtnWeapon"));
-		Assert.Equal("btn_gray", Text("Content/ShopTypes/BtnArmor/Background", s => s.GetComponent<UISprite>().spriteName));
+		Assert.Equal("btn_gray", GameObject.Find("Content/ShopTypes/BtnArmor/Background").GetComponent<UISprite>().spriteName);
 		Tap(GameObject.Find("Content/BtnSubmit"));
 		Assert.Equal("sc_basement_water_weapon", Text("Content/ModalWindow/ConfirmWindow/Label ShopType"));
 
 		Tap(GameObject.Find("Content/ModalWindow/ConfirmWindow/BtnOK"));
-		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_basement", "the basement shows again\n" + string.Join("\n", Host.Logs.Skip(Host.Logs.Count - 30)));
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_basement", "the basement shows again");
 		Host.Frames(2);
 		Assert.Equal("shop_element_type=2&shop_type=1", string.Join("&", Server.Requests.Last(r => r.Path == "member/create_shop").Form.Select(f => f.Key + "=" + f.Value)));
 		Assert.Equal("fort_btn_equipment-shop_ring", GameObject.Find("Content/BtnUserShop").GetComponent<UISprite>().spriteName);
