@@ -1,7 +1,8 @@
 using UnityEngine;
 using Velnelix.ServerAccess;
 
-/// <summary>The shops' prefabs: the crystal store, opened from the quest, summon, PvP, battle and the shops.</summary>
+/// <summary>The shops' prefabs: the crystal store (opened from the quest, summon, PvP, battle and the shops), and the cells of
+/// the equipment shop, the equipment list, the warehouse and the crystal shop.</summary>
 public static partial class Prefabs
 {
 	static void RegisterShops()
@@ -35,10 +36,7 @@ public static partial class Prefabs
 		handler.buyButton = Scenes.MakeButton("BtnBuy", cell).GetComponent<UIButton>();
 		return cell;
 	}
-}
 
-public static partial class Prefabs
-{
 	/// <summary>A cell of the equipment shop: name, level, effect, description, icon, prices, and the buy button.</summary>
 	public static GameObject EquipmentShopCell()
 	{
@@ -57,10 +55,7 @@ public static partial class Prefabs
 		cell.AddComponent<UIDragCamera>();
 		return cell;
 	}
-}
 
-public static partial class Prefabs
-{
 	/// <summary>A piece of the player's equipment in the equipment list: its name, the equip button, or the icon of the unit wearing it.</summary>
 	public static GameObject EqptCell()
 	{
@@ -79,10 +74,7 @@ public static partial class Prefabs
 		eqpt.listMsgs.Add(new EqptController.UnityMsgListeners { listeners = new[] { name } });
 		return cell;
 	}
-}
 
-public static partial class Prefabs
-{
 	/// <summary>A piece of equipment in the warehouse: touched, it offers the equipment page; its sell button, or the mark that a unit wears it.</summary>
 	public static GameObject EquipListItem()
 	{
@@ -99,10 +91,7 @@ public static partial class Prefabs
 		cell.AddComponent<UIDragCamera>();
 		return cell;
 	}
-}
 
-public static partial class Prefabs
-{
 	/// <summary>An item of the crystal shop: its icon, name, introduction and price; touched, it is bought.</summary>
 	public static GameObject MallListCommodity()
 	{
