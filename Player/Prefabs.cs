@@ -9,11 +9,11 @@ public static partial class Prefabs
 	/// <summary>Registers every prefab at the Resources path the game loads it from.</summary>
 	public static void Register()
 	{
+		RegisterShops();
 		RegisterSummon();
 		RegisterMessageBox();
 		RegisterAudio();
 		RegisterHome();
-		RegisterShops();
 	}
 
 	/// <summary>A prefab: an object that is an asset, not a part of the scene, loadable at the path.</summary>
