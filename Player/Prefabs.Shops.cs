@@ -16,14 +16,19 @@ public static partial class Prefabs
 		view.purchaseController.api = store.AddComponent<APIPurchase>();
 		view.purchaseController.androidAPI = store.AddComponent<APIPurchaseAndroid>();
 		view.closeButton = Scenes.MakeButton("BtnClose", store);
-		// the billing service's failure, shown over the list
+		// the billing service's failure, faded in over the list
 		GameObject failed = Child(store, "Label PurchaseFailed");
-		failed.AddComponent<UILabel>().text = "Purchase failed.";
-		failed.SetActive(false);
-		GameObjectActiveHandler showFailed = store.AddComponent<GameObjectActiveHandler>();
+		UILabel failedLabel = failed.AddComponent<UILabel>();
+		failedLabel.text = "Purchase failed.";
+		failedLabel.alpha = 0f;
+		TweenAlpha fadeIn = failed.AddComponent<TweenAlpha>();
+		fadeIn.enabled = false;
+		fadeIn.from = 0f;
+		fadeIn.to = 1f;
+		fadeIn.duration = 0.3f;
+		TweenMessageHandler showFailed = failed.AddComponent<TweenMessageHandler>();
 		showFailed.messageName = "DiamondShop.PurchaseFailed";
-		showFailed.ifSwitch = true;
-		showFailed.gameObjs = new[] { failed };
+		showFailed.tweener = fadeIn;
 	}
 
 	/// <summary>A crystal pack's cell: its count, its price and the button that buys it.</summary>

@@ -300,9 +300,10 @@ public class ShopsTests : GameTest
 		Assert.Equal(new[] { "6", "12", "30" }, cells.Select(c => c.CountLabel.text));
 		Assert.Equal(new[] { "4.99", "8.99", "19.99" }, cells.Select(c => c.moneyLabel.text));
 
+		UILabel failed = GameObject.Find("Diamond Shop/Label PurchaseFailed").GetComponent<UILabel>();
+		Assert.Equal(0f, failed.alpha);
 		Tap(cells[0].buyButton.gameObject);
-		Host.Frames(5);
-		Assert.True(Shown("Diamond Shop/Label PurchaseFailed"));
+		RunUntil(() => failed.alpha == 1f, "the failure shows");
 		Assert.DoesNotContain("member/android_payment/purchase", Paths());
 
 		Unibiller.MarkNextPurchasePaidForTest("velnelix.crystal.12", "receipt-12");
