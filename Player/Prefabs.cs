@@ -9,6 +9,7 @@ public static partial class Prefabs
 	/// <summary>Registers every prefab at the Resources path the game loads it from.</summary>
 	public static void Register()
 	{
+		RegisterShops();
 		RegisterSummon();
 		RegisterMessageBox();
 		RegisterAudio();

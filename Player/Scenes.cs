@@ -25,6 +25,12 @@ public static partial class Scenes
 			case "sc_opening_scenario": OpeningScenario(); break;
 			case "sc_register": Register(); break;
 			case "sc_tutorial": Tutorial(); break;
+			case "sc_create_usershop": CreateUserShop(); break;
+			case "sc_recreate_usershop": RecreateUserShop(); break;
+			case "sc_user_eqpt_store": UserEquipmentStore(); break;
+			case "sc_equipment": Equipment(); break;
+			case "sc_military_division": MilitaryDivision(); break;
+			case "sc_crystal_shop": CrystalShop(); break;
 		}
 	}
 
