@@ -60,6 +60,9 @@ public static class Unibiller
 		}
 	}
 
+	/// <summary>A test's own call: the next purchase of the item is paid, with this receipt.</summary>
+	public static void MarkNextPurchasePaidForTest(string itemId, string receipt) { paidNext[itemId] = receipt; }
+
 	/// <summary>How many times the item was bought.</summary>
 	public static int GetPurchaseCount(PurchasableItem item) { return GetAllPurchaseReceipts(item).Length; }
 
