@@ -27,6 +27,8 @@ public static partial class Scenes
 		GameObject queues = Make("AssetListDownloadProcess", root);
 		queues.SetActive(false);
 		Make("AssetBundleList", queues).AddComponent<AssetBundleList>().loginRequired = false;
+		Queue<MasterHonorList>(queues, "MasterHonorList");
+		queues.transform.Find("MasterHonorList").GetComponent<MasterHonorList>().loginRequired = false;
 		root.AddComponent<PreDownloadSceneController>();
 		CheckDownloadsDataManager manager = root.AddComponent<CheckDownloadsDataManager>();
 		manager.assetListDownloadProcess = queues;

@@ -439,6 +439,7 @@ public class UICenterOnChild : MonoBehaviour
 
 	public void Recenter()
 	{
+		PanelCenter(); // finds the draggable panel first, as NGUI does
 		Transform closest = DetermineClosestChild();
 		if (closest != null) CenterOn(closest);
 	}

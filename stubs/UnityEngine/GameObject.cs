@@ -182,7 +182,8 @@ namespace UnityEngine
 			if (name.Contains("/"))
 			{
 				string[] parts = name.Trim('/').Split(new[] { '/' }, 2);
-				foreach (GameObject root in Host.SceneObjects().Where(g => g.transform.parent == null && g.activeInHierarchy && g.name == parts[0]))
+				// a path that does not start with '/' may start at any object, roots first
+				foreach (GameObject root in Host.SceneObjects().Where(g => (g.transform.parent == null || !name.StartsWith("/")) && g.activeInHierarchy && g.name == parts[0]).OrderBy(g => g.transform.parent != null))
 				{
 					if (parts.Length == 1) return root;
 					Transform found = root.transform.Find(parts[1]);

@@ -1,0 +1,97 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The Battle Tower: the entrance, the tickets, the fight and its replay, the result, the honor list and
+/// the rankings, each reached from the home screen.</summary>
+public class PvpTests : GameTest
+{
+	/// <summary>The player at level 5 (216 exp), with the tickets that came back since pvpAt.</summary>
+	static string Me(string pvpAt, int diamond = 50)
+	{
+		return "{\"error\":0,\"data\":{\"item\":{\"member_id\":1001,\"diamond\":" + diamond + ",\"coin\":1200,\"money\":30000,\"party_slot\":\"1\",\"max_unit_count\":100,\"max_stamina\":20,\"stamina_at\":\"2014-01-01 00:00:00\",\"member_exp\":216,\"pvp_at\":\"" + pvpAt + "\"}}}";
+	}
+
+	static string Ago(int minutes) { return DateTime.Now.AddMinutes(-minutes).ToString("yyyy-MM-dd HH:mm:ss"); }
+
+	/// <summary>Ten parties, led in turn by three units.</summary>
+	static void AnswerParties()
+	{
+		string[] leaders = { "501", "502", "503" };
+		string parties = string.Join(",", Enumerable.Range(1, 10).Select(i => "{\"party_slot\":\"" + i + "\",\"party_name\":\"Party " + i + "\",\"member_unit_1_id\":\"" + leaders[(i - 1) % 3] + "\",\"member_unit_2_id\":\"" + leaders[i % 3] + "\",\"member_unit_3_id\":\"0\",\"member_unit_4_id\":\"0\",\"member_unit_5_id\":\"0\"}"));
+		Server.Answer("member/party/list", "{\"error\":0,\"data\":{\"items\":[" + parties + "]}}");
+		string units = string.Join(",", Enumerable.Range(0, 3).Select(i => "{\"member_unit_id\":\"" + (501 + i) + "\",\"unit_id\":\"" + (10 + i) + "\",\"rarity\":3,\"unit_level\":" + (i + 1) + ",\"element_type\":1,\"cost\":5}"));
+		Server.Answer("member/unit/list", "{\"error\":0,\"data\":{\"items\":[" + units + "]}}");
+	}
+
+	static bool Shown(string path) { return GameObject.Find(path) != null; }
+
+	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+
+	/// <summary>A logged-in player through the download check (the master data) and the preloader to the top page.</summary>
+	static void LandTop(string me)
+	{
+		Server.Answer("member/me", me);
+		AnswerParties();
+		StoreLogin("token-1");
+		PlayerPrefs.SetString("RegisterFlowManager_Finish", string.Empty);
+		PlayerPrefs.SetInt("IsTutorialEnd", 1);
+		Host.BuildScene = Scenes.Build;
+		Application.LoadLevel("sc_check_download");
+		RunUntil(() => Shown("Content/BtnClose"), "the home screen shows the news");
+		Host.Frames(2);
+		GoTo("Content/BtnClose", "sc_top");
+	}
+
+	static void GoTo(string button, string level)
+	{
+		Tap(GameObject.Find(button));
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == level, level + " loads");
+		Host.Frames(2);
+	}
+
+	/// <summary>The Battle Tower button, centered by a swipe, then touched.</summary>
+	static void TapTower()
+	{
+		GameObject tower = GameObject.Find("Content/TopScroll/Grid/BtnBattleTower");
+		UICamera.currentTouch.delta = new Vector2(-300f, 0f);
+		UICamera.Notify(tower, "OnPress", true);
+		UICamera.Notify(tower, "OnDrag", UICamera.currentTouch.delta);
+		UICamera.currentTouch.delta = Vector2.zero;
+		UICamera.Notify(tower, "OnPress", false);
+		Host.Frames(30);
+		Tap(tower);
+	}
+
+	static void EnterTower()
+	{
+		TapTower();
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_battle_pvp_entrance", "the entrance loads");
+		Host.Frames(5);
+	}
+
+	static float ContentX(string path) { return GameObject.Find(path).transform.localPosition.x; }
+
+	[Fact]
+	public void BattleTowerLetsAPlayerWithATicketInAndSendsTooLowALevelBack()
+	{
+		LandTop(Me(Ago(100)));
+		EnterTower();
+		Assert.Equal(0f, ContentX("Content/Party"));
+		Assert.Equal(0f, ContentX("Content/Member Info"));
+		Assert.Null(Box());
+
+		// with the server's new data below the level, the entrance tells so and goes back to the top page
+		Server.Answer("member/me", Me(Ago(100)).Replace("\"member_exp\":216", "\"member_exp\":150"));
+		Task task = Task.RefreshMemberMe.GetComponent<Task>();
+		task.StartCoroutine(task.execute());
+		RunUntil(() => task.isComplete, "the player's data is fetched again");
+		MessageManager.Send("Scene.Change", "sc_battle_pvp_entrance");
+		RunUntil(() => UnityEngine.Object.FindObjectOfType<MessageBox.FairyNoticeView>() != null, "the level notice shows");
+		Assert.Equal(2700f, ContentX("Content/Party"));
+		Host.Frames(150);
+		Tap(Box().gameObject);
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_top", "back on the top page");
+	}
+}
