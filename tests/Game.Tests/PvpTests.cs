@@ -73,6 +73,34 @@ public class PvpTests : GameTest
 
 	static float ContentX(string path) { return GameObject.Find(path).transform.localPosition.x; }
 
+	/// <summary>The player's PvP standing: 150 battle points (rank 2, "Fighter"), 7 won, 3 lost.</summary>
+	const string Profile = "{\"error\":0,\"data\":{\"item\":{\"member\":{\"member_id\":\"1001\",\"member_name\":\"Aria\",\"pvp_exp\":150,\"pvp_won_count\":7,\"pvp_lost_count\":3,\"honor_level\":\"2\",\"highest_honor_level\":\"2\",\"shop_element_type\":\"0\",\"shop_type\":\"0\"},\"guild\":{}}}}";
+
+	[Fact]
+	public void EntranceShowsTheStandingAndThePartiesOneByOneAsThePlayerSwipes()
+	{
+		Server.Answer("user/my/profile/show", Profile);
+		LandTop(Me(Ago(100)));
+		EnterTower();
+
+		Assert.Equal("Fighter", Text("Content/Member Info/Honor Name/Label Value"));
+		Assert.Equal("7 won 3 lost", Text("Content/Member Info/Record/Label Value"));
+		Assert.Equal("50PT", Text("Content/Member Info/Pvp Exp/Label Value"));
+		Assert.Equal("150PT to the next rank", Text("Content/Member Info/Label Up To Rank Up"));
+		Assert.Equal(0.25f, GameObject.Find("Content/Member Info/Slider Pvp Exp").GetComponent<UISlider>().value);
+		Assert.Equal("Party - 1", Text("Content/Party/Label Party Index"));
+		Assert.Equal("Party 1", Text("Content/Party/Label Party Name"));
+
+		Tap(GameObject.Find("Content/Party/Arrow Right"));
+		RunUntil(() => Text("Content/Party/Label Party Index") == "Party - 2", "the next party shows", 120);
+		Assert.Equal("Party 2", Text("Content/Party/Label Party Name"));
+		Host.Frames(30);
+		Tap(GameObject.Find("Content/Party/Arrow Left"));
+		Host.Frames(30);
+		Tap(GameObject.Find("Content/Party/Arrow Left"));
+		RunUntil(() => Text("Content/Party/Label Party Index") == "Party - 10", "the parties wrap round to the last", 120);
+	}
+
 	[Fact]
 	public void BattleTowerLetsAPlayerWithATicketInAndSendsTooLowALevelBack()
 	{

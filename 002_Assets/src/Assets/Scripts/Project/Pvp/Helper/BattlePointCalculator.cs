@@ -14,7 +14,7 @@ public class BattlePointCalculator
 
 		level = GetLevel(this.exp);
 		expInLevel = this.exp - GetRequiredExp(level);
-		expRequired = GetRequiredExp(level + 1);
+		expRequired = GetRequiredExp(level + 1) - GetRequiredExp(level);
 
 		expShortage = expRequired - expInLevel;
 	}
