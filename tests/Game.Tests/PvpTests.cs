@@ -104,6 +104,41 @@ public class PvpTests : GameTest
 		RunUntil(() => Text("Content/Party/Label Party Index") == "Party - 10", "the parties wrap round to the last", 120);
 	}
 
+	static void RefreshMe(string me)
+	{
+		Server.Answer("member/me", me);
+		Task task = Task.RefreshMemberMe.GetComponent<Task>();
+		task.StartCoroutine(task.execute());
+		RunUntil(() => task.isComplete, "the player's data is fetched again");
+	}
+
+	static void Confirm()
+	{
+		RunUntil(() => Box() != null && Box().confirmButton.gameObject.activeInHierarchy, "a box asks");
+		Host.Frames(30);
+		Tap(Box().confirmButton.gameObject);
+		Host.Frames(60);
+	}
+
+	[Fact]
+	public void WithoutATicketThePlayerRecoversThemForCrystalsOrIsOfferedTheCrystalShop()
+	{
+		LandTop(Me(Ago(10), 0));
+		TapTower();
+		Confirm();
+		Assert.Contains(Host.Logs, l => l.Contains("ViewDiamondItemList.ShowDiamondShow"));
+		Assert.DoesNotContain("diamond_shop/recover_pvp_tickets", Paths());
+
+		RefreshMe(Me(Ago(10), 1));
+		TapTower();
+		Confirm();
+		Confirm();
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_battle_pvp_entrance", "the entrance loads");
+		Assert.Contains("diamond_shop/recover_pvp_tickets", Paths());
+		Assert.Equal(3, MemberMe.instance.pvpTicketCount);
+		Assert.Equal("49", GameObject.Find("CommonUI/TopUI/Label Crystal").GetComponent<UILabel>().text);
+	}
+
 	[Fact]
 	public void BattleTowerLetsAPlayerWithATicketInAndSendsTooLowALevelBack()
 	{
