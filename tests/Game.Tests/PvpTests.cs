@@ -140,6 +140,23 @@ public class PvpTests : GameTest
 	}
 
 	[Fact]
+	public void ConfirmingFightsWithTheChosenPartyRefreshesThePlayerAndLoadsTheBattle()
+	{
+		LandTop(Me(Ago(100)));
+		EnterTower();
+		Tap(GameObject.Find("Content/Party/Arrow Right"));
+		RunUntil(() => Text("Content/Party/Label Party Index") == "Party - 2", "the next party shows", 120);
+		int profiles = Paths().Count(p => p == "user/my/profile/show");
+
+		Tap(GameObject.Find("Content/Party/BtnConfirm"));
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_pvp_battle", "the battle loads");
+		Assert.Equal("2", Server.Requests.Single(r => r.Path == "member/pvp/fight").Form["party_slot"]);
+		Assert.Equal(profiles + 1, Paths().Count(p => p == "user/my/profile/show"));
+		Assert.Contains("member/me", Paths().SkipWhile(p => p != "member/pvp/fight"));
+		Assert.Equal("Borin", CommData.BattlePVP.item.rival_info.member_name);
+	}
+
+	[Fact]
 	public void BattleTowerLetsAPlayerWithATicketInAndSendsTooLowALevelBack()
 	{
 		LandTop(Me(Ago(100)));

@@ -117,7 +117,7 @@ namespace Pelsaza.Battle
 
         private void ChangeState(ObjectMessage m)
         {
-            ChangeState((BattleState)m.obj);
+            battleStateMachine.ChangeState(m.obj.ToString());
         }
 
         private void ChangeState(BattleState state)
