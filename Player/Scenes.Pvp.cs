@@ -1,3 +1,4 @@
+using Pelsaza.Battle;
 using UnityEngine;
 using Velnelix.ServerAccess;
 
@@ -74,5 +75,178 @@ public static partial class Scenes
 		Make("Label Title", line).AddComponent<UILabel>();
 		Make("Sprite Arrow", line).AddComponent<UISprite>();
 		return Make("Label Value", line).AddComponent<UILabel>();
+	}
+	/// <summary>sc_pvp_battle: both parties' views (the rival's named "Enemy Party View", as the replay looks for it),
+	/// the party intro with its skip button, the replay of the record, the win or lose mark.</summary>
+	public static PVPBattleManager PvpBattle()
+	{
+		GameObject content = Content();
+		GameObject managerObject = Make("PVPBattleManager", content);
+		PVPBattleManager manager = managerObject.AddComponent<PVPBattleManager>();
+		manager.actionDispatcher = managerObject.AddComponent<ObmeRioDispatcher>();
+		SkillCutSceneController cutScene = Make("Skill Cut Scene", content).AddComponent<SkillCutSceneController>();
+		cutScene.cutSceneGameObject = Make("Cut Scene", cutScene.gameObject);
+		cutScene.spriteRenderer = Make("Caster", cutScene.cutSceneGameObject).AddComponent<SpriteRenderer>();
+		cutScene.skillName = Make("Label Skill Name", cutScene.cutSceneGameObject).AddComponent<UILabel>();
+		cutScene.cutSceneGameObject.SetActive(false);
+		manager.playerPartyController = BattleParty(content, "Player Party View", cutScene);
+		manager.enemyPartyController = BattleParty(content, "Enemy Party View", cutScene);
+
+		GameObject info = Make("Party Info", content);
+		PartyInfoController infoController = info.AddComponent<PartyInfoController>();
+		infoController.rootGO = info;
+		infoController.backgroundGO = Make("Background", info);
+		infoController.backgroundGO.AddComponent<TweenAlpha>().enabled = false;
+		infoController.battleStartGO = Make("Battle Start", info);
+		infoController.playerPartyInfoGO = Make("Player", info);
+		infoController.playerPartyInfoView = PartyInfo(infoController.playerPartyInfoGO);
+		infoController.enemyPartyInfoGO = Make("Rival", info);
+		infoController.rivalPartyInfoView = PartyInfo(infoController.enemyPartyInfoGO);
+		infoController.buttonSkipBattleGO = MakeButton("BtnSkip", content);
+		infoController.buttonSkipBattleGO.AddComponent<ButtonPVPSkipBattle>();
+		infoController.buttonSkipBattleGO.SetActive(false);
+		manager.partyInfoUIController = infoController;
+
+		GameObject log = Make("Battle Log", content);
+		PVPBattleLogController logController = log.AddComponent<PVPBattleLogController>();
+		logController.log = Make("Label Log", log).AddComponent<UILabel>();
+		logController.turnView = Make("Turn", log).AddComponent<TurnView>();
+		logController.turnView.label = Make("Label Turn", logController.turnView.gameObject).AddComponent<UILabel>();
+		logController.turnView.tweener = logController.turnView.gameObject.AddComponent<TweenAlpha>();
+		logController.turnView.tweener.enabled = false;
+		GameObject result = Make("Result", content);
+		PVPResultController resultController = result.AddComponent<PVPResultController>();
+		resultController.spriteWin = BlankSprite("pvp_win");
+		resultController.spriteLose = BlankSprite("pvp_lose");
+		resultController.spriteRendererResult = Make("Result Mark", result).AddComponent<SpriteRenderer>();
+		TweenScale resultTween = resultController.spriteRendererResult.gameObject.AddComponent<TweenScale>();
+		resultTween.enabled = false;
+		resultTween.from = Vector3.zero;
+		resultTween.to = Vector3.one;
+		logController.resultController = resultController;
+		manager.battleLogController = logController;
+		content.SetActive(true);
+		return manager;
+	}
+
+	/// <summary>A party's five slots, each with its unit view, and the party's controller.</summary>
+	static PlayerPartyController BattleParty(GameObject parent, string name, SkillCutSceneController cutScene)
+	{
+		GameObject view = Make(name, parent);
+		PlayerUnitPartyView partyView = view.AddComponent<PlayerUnitPartyView>();
+		partyView.partyEffectPosition = Make("Party Effect Position", view);
+		partyView.unitViews = new UnitView[5];
+		Pelsaza.Battle.UnitController[] controllers = new Pelsaza.Battle.UnitController[5];
+		for (int i = 0; i < 5; i++)
+		{
+			GameObject slot = Make((i + 1).ToString(), view);
+			controllers[i] = slot.AddComponent<PlayerUnitController>();
+			partyView.unitViews[i] = BattleUnitView(slot);
+		}
+		PlayerPartyController party = view.AddComponent<PlayerPartyController>();
+		party.partyView = partyView;
+		party.unitControllers = controllers;
+		party.skillCutSceneController = cutScene;
+		return party;
+	}
+
+	/// <summary>A unit's view in a slot: its card and picture, element and frame, status icons, health bar, the
+	/// numbers of what it takes.</summary>
+	static PlayerUnitView BattleUnitView(GameObject slot)
+	{
+		GameObject unit = Make("Unit", slot);
+		unit.AddComponent<BoxCollider>();
+		unit.AddComponent<DragDropContainer>();
+		PlayerUnitView view = unit.AddComponent<PlayerUnitView>();
+		view.dragDropItemSwitch = unit.AddComponent<DragDropItemSwitch>();
+		view.unitCard = Make("Unit Card", unit);
+		GameObject picture = Make("Unit Sprite", view.unitCard);
+		view.unitSprite = picture.AddComponent<SpriteRenderer>();
+		view.unitSpriteLoader = picture.AddComponent<BattleSpriteBundleLoader>();
+		view.unitSpriteLoader.bundlePath = "units";
+		view.elementView = MakeElementView(unit, "Element", Pelsaza.Battle.ElementView.FrameStyle.Quest);
+		view.elementView.labelIndex = Make("Label Index", view.elementView.gameObject).AddComponent<UILabel>();
+		view.elementFrameSpriteLoader = MakeElementView(unit, "Element Frame", Pelsaza.Battle.ElementView.FrameStyle.PVP);
+		view.elementFrameSpriteLoader.gameObject.AddComponent<TweenRotation>().enabled = false;
+		GameObject status = Make("Status", unit);
+		view.statusView = status.AddComponent<StatusfView>();
+		view.statusView.buffCarousel = Carousel(status, "Buff");
+		view.statusView.deBuffCarousel = Carousel(status, "Debuff");
+		view.statusView.statusIcons = new Sprite[13];
+		for (int i = 0; i < 13; i++) view.statusView.statusIcons[i] = BlankSprite("Status_" + (i + 1).ToString("D2"));
+		GameObject hp = Make("HP Bar", unit);
+		hp.AddComponent<UISlider>();
+		view.healthBarHandler = hp.AddComponent<SliderHandler>();
+		view.damageValueView = DamageValue(unit, "Damage Value");
+		view.actionView = Make("Action", unit).AddComponent<ActionView>();
+		view.actionView.damageValueView = DamageValue(view.actionView.gameObject, "Damage Value");
+		view.brokenGlassRenderer = Make("Broken Glass", unit).AddComponent<SpriteRenderer>();
+		view.skillReady = Make("Skill Ready", unit);
+		view.skillReadyClickable = Make("Skill Ready Clickable", unit);
+		view.labelUnitId = Make("Label Unit Id", unit).AddComponent<UILabel>();
+		return view;
+	}
+
+	static ElementView MakeElementView(GameObject parent, string name, ElementView.FrameStyle style)
+	{
+		GameObject go = Make(name, parent);
+		go.AddComponent<SpriteRenderer>();
+		ElementView element = go.AddComponent<ElementView>();
+		element.frameStyle = style;
+		element.frameForSkillReadyEffect = Make("Skill Ready Frame", go).AddComponent<SpriteRenderer>();
+		return element;
+	}
+
+	static SpriteCarousel Carousel(GameObject parent, string name)
+	{
+		GameObject go = Make(name, parent);
+		SpriteCarousel carousel = go.AddComponent<SpriteCarousel>();
+		carousel.iconSpriteRenderer = go.AddComponent<SpriteRenderer>();
+		go.SetActive(false);
+		return carousel;
+	}
+
+	/// <summary>A number that pops up: the label and its tween.</summary>
+	static DamageValueView DamageValue(GameObject parent, string name)
+	{
+		GameObject go = Make(name, parent);
+		DamageValueView view = go.AddComponent<DamageValueView>();
+		view.labelValue = Make("Label Value", go).AddComponent<UILabel>();
+		TweenScale tween = go.AddComponent<TweenScale>();
+		tween.enabled = false;
+		tween.from = Vector3.one * 2f;
+		tween.to = Vector3.one;
+		go.SetActive(false);
+		return view;
+	}
+
+	/// <summary>A side of the party intro: the player's name, level, honor and its mark, record, the leader's icon.</summary>
+	static PartyInfoView PartyInfo(GameObject side)
+	{
+		PartyInfoView view = side.AddComponent<PartyInfoView>();
+		TweenPosition tween = side.AddComponent<TweenPosition>();
+		tween.enabled = false;
+		view.memberName = Make("Label Name", side).AddComponent<UILabel>();
+		view.memberLevel = Make("Label Level", side).AddComponent<UILabel>();
+		view.honor = Make("Label Honor", side).AddComponent<UILabel>();
+		view.record = Make("Label Record", side).AddComponent<UILabel>();
+		GameObject icon = (GameObject)Object.Instantiate(Resources.Load("Prefab/UnitIcon/Unit Icon"));
+		icon.name = "Leader Icon";
+		icon.transform.parent = side.transform;
+		view.unitIconHandler = icon.GetComponent<UnitIconHandler>();
+		HonerMarkView mark = Make("Honor Mark", side).AddComponent<HonerMarkView>();
+		mark.spriteRenderer = mark.gameObject.AddComponent<SpriteRenderer>();
+		mark.honerSprites = new Sprite[10];
+		for (int i = 0; i < mark.honerSprites.Length; i++) mark.honerSprites[i] = BlankSprite("rank_" + (i + 1));
+		view.honorMarkView = mark;
+		return view;
+	}
+
+	/// <summary>A blank placeholder sprite of the name.</summary>
+	static Sprite BlankSprite(string name)
+	{
+		Sprite sprite = Sprite.Create(new Texture2D(2, 2) { name = name }, new Rect(0, 0, 2, 2), new Vector2(0.5f, 0.5f));
+		sprite.name = name;
+		return sprite;
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Pelsaza.Battle;
 using UnityEngine;
 using Xunit;
 
@@ -154,6 +155,56 @@ public class PvpTests : GameTest
 		Assert.Equal(profiles + 1, Paths().Count(p => p == "user/my/profile/show"));
 		Assert.Contains("member/me", Paths().SkipWhile(p => p != "member/pvp/fight"));
 		Assert.Equal("Borin", CommData.BattlePVP.item.rival_info.member_name);
+	}
+
+	/// <summary>From the top page into the battle with the first party.</summary>
+	static void Fight()
+	{
+		EnterTower();
+		Tap(GameObject.Find("Content/Party/BtnConfirm"));
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_pvp_battle", "the battle loads");
+		Host.Frame();
+	}
+
+	/// <summary>The last number the unit took (its pop-up hides when played).</summary>
+	static string Damage(string party, int slot) { return GameObject.Find("Content/" + party + " Party View").transform.Find(slot + "/Unit/Action/Damage Value/Label Value").GetComponent<UILabel>().text; }
+
+	[Fact]
+	public void ReplayIntroducesBothPartiesPlaysTheLogAndShowsTheResult()
+	{
+		LandTop(Me(Ago(100)));
+		Fight();
+
+		Assert.Equal("Aria", Text("Content/Party Info/Player/Label Name"));
+		Assert.Equal("Borin", Text("Content/Party Info/Rival/Label Name"));
+		Assert.Equal("Knight", Text("Content/Party Info/Rival/Label Honor"));
+		Assert.Equal("12W 4L", Text("Content/Party Info/Rival/Label Record"));
+		Assert.Equal(new[] { "10", "11", "", "", "" }, Enumerable.Range(1, 5).Select(i => GameObject.Find("Content/Player Party View/" + i + "/Unit").GetComponent<PlayerUnitView>().labelUnitId.text));
+		RunUntil(() => GameObject.Find("Content/BtnSkip") != null, "the intro closes");
+		Assert.False(Shown("Content/Party Info"));
+
+		RunUntil(() => Shown("Content/Enemy Party View/2/Unit/Action/Damage Value"), "the first attack lands", 200);
+		Assert.Equal("120", Damage("Enemy", 2));
+		RunUntil(() => Shown("Content/Player Party View/2/Unit/Action/Damage Value"), "the rival's skill hits both", 300);
+		Assert.Equal(new[] { "60", "50" }, new[] { Damage("Player", 1), Damage("Player", 2) });
+		RunUntil(() => Damage("Enemy", 1) == "280", "the last blow lands", 600);
+		Assert.Equal("80", Damage("Enemy", 2));
+		Assert.Contains("Status_05", GameObject.Find("Content/Enemy Party View/2/Unit/Status/Debuff").GetComponent<SpriteCarousel>().carouselSprites.Keys);
+		Assert.Contains("Status_01", GameObject.Find("Content/Player Party View/2/Unit/Status/Debuff").GetComponent<SpriteCarousel>().carouselSprites.Keys);
+		RunUntil(() => GameObject.Find("Content/Result/Result Mark").GetComponent<SpriteRenderer>().sprite != null, "the result shows", 300);
+		Assert.Equal("pvp_win", GameObject.Find("Content/Result/Result Mark").GetComponent<SpriteRenderer>().sprite.name);
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_battle_pvp_result", "the result level loads", 600);
+	}
+
+	[Fact]
+	public void SkipGoesToTheResultAtOnce()
+	{
+		LandTop(Me(Ago(100)));
+		Fight();
+		RunUntil(() => Shown("Content/BtnSkip"), "the intro closes");
+		Tap(GameObject.Find("Content/BtnSkip"));
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_battle_pvp_result", "the result level loads", 10);
+		Assert.True(Shown("CommonUI"));
 	}
 
 	[Fact]
