@@ -129,6 +129,47 @@ public static partial class Scenes
 		return manager;
 	}
 
+	/// <summary>sc_battle_pvp_result: both players' info, the battle points with their slider, the rewards and the
+	/// rank-up in turn, then leave and again. The manager sends its first states as it wakes, so it wakes last.</summary>
+	public static BattlePvpResultManager PvpResult()
+	{
+		GameObject content = Content();
+		GameObject ui = Make("UI", content);
+		BattlePvpResult.UIView uiView = ui.AddComponent<BattlePvpResult.UIView>();
+		uiView.screenBlockerEventListener = UIEventListener.Get(MakeButton("Screen Blocker", ui));
+		ui.AddComponent<BattlePvpResult.UIController>().view = uiView;
+
+		GameObject members = Make("Member Info List", content);
+		BattlePvpResult.MemberInfoListView membersView = members.AddComponent<BattlePvpResult.MemberInfoListView>();
+		membersView.prefabMemberInfoView = Prefabs.PvpResultMemberInfo();
+		members.AddComponent<BattlePvpResult.MemberInfoListController>().view = membersView;
+
+		GameObject rewards = Make("Reward Info", content);
+		BattlePvpResult.RewardInfoView rewardsView = rewards.AddComponent<BattlePvpResult.RewardInfoView>();
+		GameObject slider = Make("Battle Point", rewards);
+		rewardsView.battlePointSliderView = slider.AddComponent<BattlePvpResult.BattlePointSliderView>();
+		rewardsView.battlePointSliderView.labelCurrent = Make("Label Current", slider).AddComponent<UILabel>();
+		rewardsView.battlePointSliderView.labelUpToRankUp = Make("Label Up To Rank Up", slider).AddComponent<UILabel>();
+		rewardsView.battlePointSliderView.sliderPercentage = Make("Slider", slider).AddComponent<UISlider>();
+		BattlePvpResult.BattlePointSliderController sliderController = slider.AddComponent<BattlePvpResult.BattlePointSliderController>();
+		sliderController.view = rewardsView.battlePointSliderView;
+		rewardsView.rewardView = Make("Rewards", rewards).AddComponent<BattlePvpResult.RewardView>();
+		rewardsView.rewardView.prefabRewardTitle = Prefabs.PvpRewardTitle();
+		rewardsView.rewardView.prefabRewardDetail = Prefabs.PvpRewardDetail();
+		GameObject buttons = Make("Buttons", rewards);
+		rewardsView.buttonListView = buttons.AddComponent<BattlePvpResult.ButtonListView>();
+		rewardsView.buttonListView.btnLeaveEventListener = UIEventListener.Get(MakeButton("BtnLeave", buttons));
+		rewardsView.buttonListView.btnTryAgainEventListener = UIEventListener.Get(MakeButton("BtnAgain", buttons));
+		buttons.SetActive(false);
+		BattlePvpResult.RewardInfoController rewardsController = rewards.AddComponent<BattlePvpResult.RewardInfoController>();
+		rewardsController.view = rewardsView;
+		rewardsController.battlePointSliderCtrl = sliderController;
+
+		BattlePvpResultManager manager = Make("Manager", content).AddComponent<BattlePvpResultManager>();
+		content.SetActive(true);
+		return manager;
+	}
+
 	/// <summary>A party's five slots, each with its unit view, and the party's controller.</summary>
 	static PlayerPartyController BattleParty(GameObject parent, string name, SkillCutSceneController cutScene)
 	{

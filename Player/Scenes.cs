@@ -27,6 +27,7 @@ public static partial class Scenes
 			case "sc_tutorial": Tutorial(); break;
 			case "sc_battle_pvp_entrance": PvpEntrance(); break;
 			case "sc_pvp_battle": PvpBattle(); break;
+			case "sc_battle_pvp_result": PvpResult(); break;
 		}
 	}
 

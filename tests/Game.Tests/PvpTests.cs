@@ -160,7 +160,7 @@ public class PvpTests : GameTest
 	/// <summary>From the top page into the battle with the first party.</summary>
 	static void Fight()
 	{
-		EnterTower();
+		if (Host.LevelsLoaded.LastOrDefault() != "sc_battle_pvp_entrance") EnterTower();
 		Tap(GameObject.Find("Content/Party/BtnConfirm"));
 		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_pvp_battle", "the battle loads");
 		Host.Frame();
@@ -205,6 +205,41 @@ public class PvpTests : GameTest
 		Tap(GameObject.Find("Content/BtnSkip"));
 		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_battle_pvp_result", "the result level loads", 10);
 		Assert.True(Shown("CommonUI"));
+	}
+
+	/// <summary>A fight skipped to its result.</summary>
+	static void FightToResult()
+	{
+		Fight();
+		RunUntil(() => Shown("Content/BtnSkip"), "the intro closes");
+		Tap(GameObject.Find("Content/BtnSkip"));
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_battle_pvp_result", "the result level loads", 10);
+		Host.Frame();
+	}
+
+	[Fact]
+	public void ResultStepsThroughBothPlayersThePointsTheRewardsAndTheRankUpThenLeavesOrGoesAgain()
+	{
+		LandTop(Me(Ago(100)));
+		FightToResult();
+
+		RunUntil(() => Shown("Content/Member Info List/rival info"), "the players' info shows", 120);
+		Assert.Equal(new[] { "Aria", "Knight", "8 won 3 lost" }, new[] { "Label Name", "Label Honor", "Label Record" }.Select(l => Text("Content/Member Info List/member info/" + l)));
+		Assert.Equal(new[] { "Borin", "Knight", "12 won 5 lost" }, new[] { "Label Name", "Label Honor", "Label Record" }.Select(l => Text("Content/Member Info List/rival info/" + l)));
+		Assert.Equal("50PT", Text("Content/Reward Info/Battle Point/Label Current"));
+		Assert.Equal("150PT to the next rank", Text("Content/Reward Info/Battle Point/Label Up To Rank Up"));
+
+		RunUntil(() => Shown("Content/Reward Info/Buttons/BtnAgain"), "the buttons show", 1200);
+		Assert.Equal("50PT", Text("Content/Reward Info/Battle Point/Label Current"));
+		Assert.Equal("250PT to the next rank", Text("Content/Reward Info/Battle Point/Label Up To Rank Up"));
+		Assert.Equal(50f / 300f, GameObject.Find("Content/Reward Info/Battle Point/Slider").GetComponent<UISlider>().value, 3);
+		Transform rewards = GameObject.Find("Content/Reward Info/Rewards").transform;
+		Assert.Equal(new[] { "pvp_reward", "5 crystals", "pvp_rank", "New honor: Knight" }, rewards.Cast<Transform>().Select(r => r.GetComponent<BattlePvpResult.RewardDetailView>() != null ? r.GetComponent<BattlePvpResult.RewardDetailView>().labelText.text : r.Find("Clear_Image").GetComponent<UISprite>().spriteName));
+
+		GoTo("Content/Reward Info/Buttons/BtnAgain", "sc_battle_pvp_entrance");
+		FightToResult();
+		RunUntil(() => Shown("Content/Reward Info/Buttons/BtnLeave"), "the buttons show", 1200);
+		GoTo("Content/Reward Info/Buttons/BtnLeave", "sc_top");
 	}
 
 	[Fact]
