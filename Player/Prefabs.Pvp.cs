@@ -1,9 +1,9 @@
-using BattlePvpResult;
+using BattlePvpHonorList;
 using UnityEngine;
 
 /// <summary>
 /// The PvP levels' prefabs that their scenes hand their scripts in the inspector: the result's member info, reward
-/// title and reward line with their marks.
+/// title and reward line with their marks; the honor list's honor level with its rewards.
 /// </summary>
 public static partial class Prefabs
 {
@@ -11,7 +11,7 @@ public static partial class Prefabs
 	public static GameObject PvpResultMemberInfo()
 	{
 		GameObject info = Host.CreatePrefab("Member Info");
-		MemberInfoView view = info.AddComponent<MemberInfoView>();
+		BattlePvpResult.MemberInfoView view = info.AddComponent<BattlePvpResult.MemberInfoView>();
 		view.labelMemberName = Child(info, "Label Name").AddComponent<UILabel>();
 		view.labelHonorName = Child(info, "Label Honor").AddComponent<UILabel>();
 		view.labelRecord = Child(info, "Label Record").AddComponent<UILabel>();
@@ -26,7 +26,7 @@ public static partial class Prefabs
 	public static GameObject PvpRewardTitle()
 	{
 		GameObject title = Host.CreatePrefab("Reward Title");
-		title.AddComponent<RewardTitleView>();
+		title.AddComponent<BattlePvpResult.RewardTitleView>();
 		title.AddComponent<AnimGroupHandler>();
 		Child(title, "Clear_Image").AddComponent<UISprite>();
 		Child(title, "Clear_Glow").AddComponent<UISprite>();
@@ -37,7 +37,7 @@ public static partial class Prefabs
 	public static GameObject PvpRewardDetail()
 	{
 		GameObject detail = Host.CreatePrefab("Reward Detail");
-		RewardDetailView view = detail.AddComponent<RewardDetailView>();
+		BattlePvpResult.RewardDetailView view = detail.AddComponent<BattlePvpResult.RewardDetailView>();
 		detail.AddComponent<AnimGroupHandler>();
 		view.labelText = Child(detail, "Label Text").AddComponent<UILabel>();
 		view.gameObjIcon = Child(detail, "Icon");
@@ -47,5 +47,40 @@ public static partial class Prefabs
 		view.prefabSpriteHonorName.AddComponent<UISprite>();
 		view.prefabUnitIcon = Resources.Load("Prefab/UnitIcon/Unit Icon") as GameObject;
 		return detail;
+	}
+
+	/// <summary>An honor level of the honor list: its name, the battle points it needs, its rewards one under another.</summary>
+	public static GameObject PvpHonorReward()
+	{
+		GameObject reward = Host.CreatePrefab("Reward");
+		BattlePvpHonorList.RewardView view = reward.AddComponent<BattlePvpHonorList.RewardView>();
+		view.labelHonorName = Child(reward, "Label Honor Name").AddComponent<UILabel>();
+		view.labelNeededBattlePoint = Child(reward, "Label Needed Battle Point").AddComponent<UILabel>();
+		view.spriteBackground = Child(reward, "Background").AddComponent<UISprite>();
+		view.spriteMainLine = Child(reward, "Main Line").AddComponent<UISprite>();
+		view.contentArea = Child(reward, "Content Area");
+		ContentListView contents = Child(view.contentArea, "Content List").AddComponent<ContentListView>();
+		view.contentListView = contents;
+
+		contents.prefabContentCrystal = Host.CreatePrefab("Content Crystal");
+		ContentDiamondView crystal = contents.prefabContentCrystal.AddComponent<ContentDiamondView>();
+		crystal.labelName = Child(contents.prefabContentCrystal, "Label Name").AddComponent<UILabel>();
+		crystal.spriteIcon = Child(contents.prefabContentCrystal, "Icon").AddComponent<UISprite>();
+
+		contents.prefabContentUnit = Host.CreatePrefab("Content Unit");
+		ContentUnitView unit = contents.prefabContentUnit.AddComponent<ContentUnitView>();
+		unit.labelName = Child(contents.prefabContentUnit, "Label Name").AddComponent<UILabel>();
+		GameObject rarity = Child(contents.prefabContentUnit, "Rarity");
+		rarity.AddComponent<UIGrid>().cellWidth = 20f;
+		unit.rarityView = rarity.AddComponent<RarityView>();
+		unit.rarityView.prefabSpriteStar = Host.CreatePrefab("Star");
+		unit.rarityView.prefabSpriteStar.AddComponent<UISprite>();
+
+		contents.prefabContentEqpt = Host.CreatePrefab("Content Equipment");
+		ContentEqptView eqpt = contents.prefabContentEqpt.AddComponent<ContentEqptView>();
+		eqpt.labelName = Child(contents.prefabContentEqpt, "Label Name").AddComponent<UILabel>();
+		contents.prefabSpriteSeperateLine = Host.CreatePrefab("Line");
+		contents.prefabSpriteSeperateLine.AddComponent<UISprite>();
+		return reward;
 	}
 }

@@ -170,6 +170,25 @@ public static partial class Scenes
 		return manager;
 	}
 
+	/// <summary>sc_battle_pvp_honor_list: each honor level with its name, the points it needs and its rewards; back
+	/// to the entrance.</summary>
+	public static BattlePvpHonorListManager PvpHonorList()
+	{
+		GameObject content = Content();
+		GameObject list = Make("Reward List", content);
+		list.AddComponent<ShowUnit>();
+		BattlePvpHonorList.RewardListView listView = list.AddComponent<BattlePvpHonorList.RewardListView>();
+		listView.prefabReward = Prefabs.PvpHonorReward();
+		list.AddComponent<BattlePvpHonorList.RewardListController>().view = listView;
+		GameObject others = Make("Others", content);
+		BattlePvpHonorList.OthersView othersView = others.AddComponent<BattlePvpHonorList.OthersView>();
+		othersView.btnBackEventListener = UIEventListener.Get(MakeButton("BtnBack", others));
+		others.AddComponent<BattlePvpHonorList.OthersController>().view = othersView;
+		BattlePvpHonorListManager manager = Make("Manager", content).AddComponent<BattlePvpHonorListManager>();
+		content.SetActive(true);
+		return manager;
+	}
+
 	/// <summary>A party's five slots, each with its unit view, and the party's controller.</summary>
 	static PlayerPartyController BattleParty(GameObject parent, string name, SkillCutSceneController cutScene)
 	{

@@ -22,7 +22,7 @@ public class PvpTests : GameTest
 		string[] leaders = { "501", "502", "503" };
 		string parties = string.Join(",", Enumerable.Range(1, 10).Select(i => "{\"party_slot\":\"" + i + "\",\"party_name\":\"Party " + i + "\",\"member_unit_1_id\":\"" + leaders[(i - 1) % 3] + "\",\"member_unit_2_id\":\"" + leaders[i % 3] + "\",\"member_unit_3_id\":\"0\",\"member_unit_4_id\":\"0\",\"member_unit_5_id\":\"0\"}"));
 		Server.Answer("member/party/list", "{\"error\":0,\"data\":{\"items\":[" + parties + "]}}");
-		string units = string.Join(",", Enumerable.Range(0, 3).Select(i => "{\"member_unit_id\":\"" + (501 + i) + "\",\"unit_id\":\"" + (10 + i) + "\",\"rarity\":3,\"unit_level\":" + (i + 1) + ",\"element_type\":1,\"cost\":5}"));
+		string units = string.Join(",", Enumerable.Range(0, 3).Select(i => "{\"member_unit_id\":\"" + (501 + i) + "\",\"unit_id\":\"" + (10 + i) + "\",\"unit_name\":\"" + new[] { "Momona", "Rin", "Sora" }[i] + "\",\"rarity\":3,\"unit_level\":" + (i + 1) + ",\"element_type\":1,\"cost\":5}"));
 		Server.Answer("member/unit/list", "{\"error\":0,\"data\":{\"items\":[" + units + "]}}");
 	}
 
@@ -240,6 +240,32 @@ public class PvpTests : GameTest
 		FightToResult();
 		RunUntil(() => Shown("Content/Reward Info/Buttons/BtnLeave"), "the buttons show", 1200);
 		GoTo("Content/Reward Info/Buttons/BtnLeave", "sc_top");
+	}
+
+	[Fact]
+	public void HonorListShowsEachLevelWithItsPointsAndRewardsAndGoesBack()
+	{
+		LandTop(Me(Ago(100)));
+		EnterTower();
+		Server.Answer("unit/show", "{\"error\":0,\"data\":{\"items\":[{\"unit_id\":\"20\",\"unit_name\":\"Terra\",\"skin_code\":\"20\",\"rarity\":4,\"element_type\":3}]}}");
+		GoTo("Content/Others/BtnHonorList", "sc_battle_pvp_honor_list");
+		RunUntil(() => Shown("Content/Reward List/RewardView 4"), "the honor levels show");
+
+		string[] Line(int level)
+		{
+			Transform reward = GameObject.Find("Content/Reward List/RewardView " + level).transform;
+			return new[] { reward.Find("Label Honor Name").GetComponent<UILabel>().text, reward.Find("Label Needed Battle Point").GetComponent<UILabel>().text }
+				.Concat(reward.GetComponentsInChildren<UILabel>().Where(l => l.transform.parent.GetComponent<BattlePvpHonorList.ContentBaseView>() != null).Select(l => l.text)).ToArray();
+		}
+		Assert.Equal(new[] { "Novice", "0PT needed" }, Line(1));
+		Assert.False(Shown("Content/Reward List/RewardView 1/Content Area"));
+		Assert.Equal(new[] { "Fighter", "100PT needed", "5 crystals", "1000 money" }, Line(2));
+		Assert.Equal(new[] { "Knight", "300PT needed", "3000 money", "Terra" }, Line(3));
+		Assert.Equal(4, GameObject.Find("Content/Reward List/RewardView 3").GetComponentInChildren<BattlePvpHonorList.RarityView>().transform.childCount);
+		Assert.Equal(new[] { "Champion", "600PT needed", "10 crystals", "5000 money" }, Line(4));
+		Assert.Equal("20", Server.Requests.Last(r => r.Path == "unit/show").Form["unit_id"]);
+
+		GoTo("Content/Others/BtnBack", "sc_battle_pvp_entrance");
 	}
 
 	[Fact]
