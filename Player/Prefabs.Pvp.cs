@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The PvP levels' prefabs that their scenes hand their scripts in the inspector: the result's member info, reward
-/// title and reward line with their marks; the honor list's honor level with its rewards.
+/// title and reward line with their marks; the honor list's honor level with its rewards; a line of the rankings.
 /// </summary>
 public static partial class Prefabs
 {
@@ -82,5 +82,24 @@ public static partial class Prefabs
 		contents.prefabSpriteSeperateLine = Host.CreatePrefab("Line");
 		contents.prefabSpriteSeperateLine.AddComponent<UISprite>();
 		return reward;
+	}
+
+	/// <summary>A line of the rankings: rank (or its medal for the top three), the player's name, level, honor, wins
+	/// and losses, the leader's icon.</summary>
+	public static GameObject PvpRankingRecord()
+	{
+		GameObject record = Host.CreatePrefab("Person Record");
+		Child(record, "member_name").AddComponent<UILabel>();
+		Child(record, "rank").AddComponent<UILabel>();
+		GameObject result = Child(record, "battle_result");
+		Child(result, "won_count").AddComponent<UILabel>();
+		Child(result, "lost_count").AddComponent<UILabel>();
+		Child(Child(record, "level"), "member_level").AddComponent<UILabel>();
+		Child(Child(record, "honor"), "honor_name").AddComponent<UILabel>();
+		Child(record, "rank_img").AddComponent<UISprite>();
+		GameObject icon = Child(record, "ranking_unit_icon");
+		foreach (string part in new[] { "Icon", "Sprite Background", "Sprite Element Type" }) Child(icon, part).AddComponent<SpriteRenderer>();
+		icon.AddComponent<UnitIconHandler>();
+		return record;
 	}
 }

@@ -57,6 +57,7 @@ public static partial class Scenes
 		BattlePvpEntrance.OthersView othersView = others.AddComponent<BattlePvpEntrance.OthersView>();
 		othersView.btnBackEventListener = UIEventListener.Get(MakeButton("BtnBack", others));
 		othersView.btnHonorListEventListener = UIEventListener.Get(MakeButton("BtnHonorList", others));
+		MakeButton("BtnRanking", others).AddComponent<BtnChangeContent>().contentName = "sc_ranking";
 		others.AddComponent<BattlePvpEntrance.OthersController>().view = othersView;
 
 		GameObject managerObject = Make("Manager", content);
@@ -185,6 +186,46 @@ public static partial class Scenes
 		othersView.btnBackEventListener = UIEventListener.Get(MakeButton("BtnBack", others));
 		others.AddComponent<BattlePvpHonorList.OthersController>().view = othersView;
 		BattlePvpHonorListManager manager = Make("Manager", content).AddComponent<BattlePvpHonorListManager>();
+		content.SetActive(true);
+		return manager;
+	}
+
+	/// <summary>sc_ranking: the tabs (weekly, friends, total), the weekly bar with this week's and last week's
+	/// buttons and the player's own line, the grid of players.</summary>
+	public static RankingManager Ranking()
+	{
+		GameObject content = Content();
+		GameObject tabs = Make("Tabs", content);
+		UISprite[] tabBgs = new UISprite[3];
+		string[] names = { "Weekly", "Friend", "Total" };
+		for (int i = 0; i < tabBgs.Length; i++)
+		{
+			GameObject tab = MakeMessageButton("Tab " + names[i], "Ranking.Tab", tabs);
+			tab.GetComponent<ButtonMessageHandler>().messageValue = i.ToString();
+			tabBgs[i] = tab.GetComponent<UISprite>();
+		}
+		GameObject weekly = Make("Weekly Bar", content);
+		Make("Date Title", weekly).AddComponent<UILabel>();
+		GameObject title = Make("Title Bar", weekly);
+		Make("King Name", title).AddComponent<UILabel>();
+		Make("Score Title", title).AddComponent<UILabel>();
+		GameObject result = Make("Battle Result", title);
+		Make("Won Count", result).AddComponent<UILabel>();
+		Make("Lost Count", result).AddComponent<UILabel>();
+		MakeMessageButton("Curr Week Button", "Ranking.CurrWeekClick", weekly);
+		MakeMessageButton("Prev Week Button", "Ranking.PrevWeekClick", weekly);
+		GameObject persons = Make("Persons", content);
+		persons.AddComponent<UIGrid>().cellHeight = 120f;
+		persons.GetComponent<UIGrid>().arrangement = UIGrid.Arrangement.Vertical;
+
+		RankingManager manager = Make("RankingManager", content).AddComponent<RankingManager>();
+		manager.tabBgs = tabBgs;
+		manager.weeklyBar = weekly;
+		manager.cameraTopLeft = Make("Camera Top Left", content);
+		manager.api = manager.gameObject.AddComponent<Ranking>();
+		manager.prefPersionRecord = Prefabs.PvpRankingRecord();
+		manager.rootPersons = persons;
+		manager.dragCamera = Make("Drag Camera", content).transform;
 		content.SetActive(true);
 		return manager;
 	}

@@ -29,6 +29,7 @@ public static partial class Scenes
 			case "sc_pvp_battle": PvpBattle(); break;
 			case "sc_battle_pvp_result": PvpResult(); break;
 			case "sc_battle_pvp_honor_list": PvpHonorList(); break;
+			case "sc_ranking": Ranking(); break;
 		}
 	}
 

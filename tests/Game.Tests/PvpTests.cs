@@ -268,6 +268,45 @@ public class PvpTests : GameTest
 		GoTo("Content/Others/BtnBack", "sc_battle_pvp_entrance");
 	}
 
+	/// <summary>The rankings' rows: rank (or medal), name, level, honor, wins and losses.</summary>
+	static string[] Rows()
+	{
+		return GameObject.Find("Content/Persons").transform.Cast<Transform>().OrderBy(t => t.name).Select(t =>
+			(t.Find("rank_img").gameObject.activeSelf ? t.Find("rank_img").GetComponent<UISprite>().spriteName : t.Find("rank").GetComponent<UILabel>().text)
+			+ " " + string.Join(" ", new[] { "member_name", "level/member_level", "honor/honor_name", "battle_result/won_count", "battle_result/lost_count" }.Select(l => t.Find(l).GetComponent<UILabel>().text))).ToArray();
+	}
+
+	static void TapAndShow(string button, int rows)
+	{
+		Tap(GameObject.Find(button));
+		RunUntil(() => GameObject.Find("Content/Persons").transform.childCount == rows, rows + " rows show", 120);
+	}
+
+	[Fact]
+	public void RankingTabsShowTotalFriendsAndWeeklyRankingsWithMedalsAndThePlayersOwnLine()
+	{
+		LandTop(Me(Ago(100)));
+		EnterTower();
+		GoTo("Content/Others/BtnRanking", "sc_ranking");
+		RunUntil(() => GameObject.Find("Content/Persons").transform.childCount == 3, "the friends' ranking shows");
+		Assert.Equal(new[] { "ranking_1 Borin 9 Knight 12 4", "ranking_2 Aria 5 Fighter 7 3", "ranking_3 Nell 3 Novice 1 1" }, Rows());
+		Assert.False(Shown("Content/Weekly Bar"));
+
+		TapAndShow("Content/Tabs/Tab Total", 5);
+		Assert.Equal(new[] { "ranking_1 Zed 40 Champion 120 10", "ranking_2 Yara 35 Champion 98 20", "ranking_3 Borin 9 Knight 12 4", "4 Aria 5 Fighter 7 3", "5 Vex 4 Novice 2 9" }, Rows());
+
+		TapAndShow("Content/Tabs/Tab Weekly", 4);
+		Assert.Equal("2026/12/07 ~ 2026/12/13", Text("Content/Weekly Bar/Date Title"));
+		Assert.Equal(new[] { "Aria", "4", "1" }, new[] { "King Name", "Battle Result/Won Count", "Battle Result/Lost Count" }.Select(l => Text("Content/Weekly Bar/Title Bar/" + l)));
+		Assert.Equal("ranking_2 Aria 5 Fighter 4 1", Rows()[1]);
+
+		Server.Answer("pvp_ranking/weekly", "{\"error\":0,\"data\":{\"item\":{\"persons\":[{\"rank\":1,\"member_name\":\"Zed\",\"member_level\":40,\"honor_level\":4,\"unit_id\":20,\"won_count\":21,\"lost_count\":2},{\"rank\":2,\"member_name\":\"Yara\",\"member_level\":35,\"honor_level\":4,\"unit_id\":21,\"won_count\":18,\"lost_count\":5}],\"first_day\":\"2026-11-30\",\"last_day\":\"2026-12-06\",\"my_info\":{\"won_count\":\"0\",\"lost_count\":\"0\"}}}}");
+		TapAndShow("Content/Weekly Bar/Prev Week Button", 2);
+		Assert.Equal("1", Server.Requests.Last().Form["want_prev"]);
+		Assert.Equal("2026/11/30 ~ 2026/12/06", Text("Content/Weekly Bar/Date Title"));
+		Assert.Equal(new[] { "ranking_1 Zed 40 Champion 21 2", "ranking_2 Yara 35 Champion 18 5" }, Rows());
+	}
+
 	[Fact]
 	public void BattleTowerLetsAPlayerWithATicketInAndSendsTooLowALevelBack()
 	{
