@@ -183,12 +183,17 @@ public class PvpTests : GameTest
 		RunUntil(() => GameObject.Find("Content/BtnSkip") != null, "the intro closes");
 		Assert.False(Shown("Content/Party Info"));
 
-		RunUntil(() => Shown("Content/Enemy Party View/2/Unit/Action/Damage Value"), "the first attack lands", 200);
-		Assert.Equal("120", Damage("Enemy", 2));
-		RunUntil(() => Shown("Content/Player Party View/2/Unit/Action/Damage Value"), "the rival's skill hits both", 300);
-		Assert.Equal(new[] { "60", "50" }, new[] { Damage("Player", 1), Damage("Player", 2) });
-		RunUntil(() => Damage("Enemy", 1) == "280", "the last blow lands", 600);
-		Assert.Equal("80", Damage("Enemy", 2));
+		// the log plays turn by turn, each turn's frames in order, each hit's number on its target
+		System.Collections.Generic.List<string> hits = new System.Collections.Generic.List<string>();
+		string[] last = new string[4];
+		RunUntil(() =>
+		{
+			string[] now = { Damage("Player", 1), Damage("Player", 2), Damage("Enemy", 1), Damage("Enemy", 2) };
+			for (int i = 0; i < 4; i++) if (now[i] != last[i] && now[i] != "") hits.Add((i < 2 ? "Player" : "Enemy") + (i % 2 + 1) + ":" + now[i]);
+			last = now;
+			return Damage("Enemy", 1) == "280";
+		}, "the last blow lands", 1200);
+		Assert.Equal(new[] { "Enemy2:120", "Player1:60", "Player2:50", "Enemy2:80", "Enemy1:280" }, hits);
 		Assert.Contains("Status_05", GameObject.Find("Content/Enemy Party View/2/Unit/Status/Debuff").GetComponent<SpriteCarousel>().carouselSprites.Keys);
 		Assert.Contains("Status_01", GameObject.Find("Content/Player Party View/2/Unit/Status/Debuff").GetComponent<SpriteCarousel>().carouselSprites.Keys);
 		RunUntil(() => GameObject.Find("Content/Result/Result Mark").GetComponent<SpriteRenderer>().sprite != null, "the result shows", 300);
@@ -305,6 +310,56 @@ public class PvpTests : GameTest
 		Assert.Equal("1", Server.Requests.Last().Form["want_prev"]);
 		Assert.Equal("2026/11/30 ~ 2026/12/06", Text("Content/Weekly Bar/Date Title"));
 		Assert.Equal(new[] { "ranking_1 Zed 40 Champion 21 2", "ranking_2 Yara 35 Champion 18 5" }, Rows());
+	}
+
+	[Fact]
+	public void TicketsComeBackOneEveryHalfHourUpToThree()
+	{
+		Assert.Equal(new[] { 0, 0, 1, 2, 3, 3 }, new[] { 0, 29, 31, 65, 95, 600 }.Select(m => VELNELIX.FORMULA.getTicketCount(Ago(m))));
+	}
+
+	[Fact]
+	public void BattlePointsGiveTheRankThePointsWithinItAndThoseToTheNext()
+	{
+		StoreLogin("token-1");
+		Velnelix.ServerAccess.MasterHonorList honor = Make("MasterHonorList").AddComponent<Velnelix.ServerAccess.MasterHonorList>();
+		honor.StartCoroutine(honor.StartDownload());
+		RunUntil(() => PlayerPrefs.HasKey(DataMasterHonorList.StorageKey), "the honor master comes in");
+
+		// ranks start at 0, 100, 300 and 600 points
+		int[][] expected = { new[] { 1, 0, 100, 100 }, new[] { 1, 99, 100, 1 }, new[] { 2, 0, 200, 200 }, new[] { 2, 150, 200, 50 }, new[] { 3, 0, 300, 300 }, new[] { 3, 299, 300, 1 } };
+		int[] points = { 0, 99, 100, 250, 300, 599 };
+		for (int i = 0; i < points.Length; i++)
+		{
+			BattlePointCalculator calculator = new BattlePointCalculator(points[i]);
+			Assert.Equal(expected[i], new[] { calculator.level, calculator.expInLevel, calculator.expRequired, calculator.expShortage });
+		}
+	}
+
+	[Fact]
+	public void RankingsAreKeptForFiveMinutesThenFetchedAgain()
+	{
+		LandTop(Me(Ago(100)));
+		EnterTower();
+		GoTo("Content/Others/BtnRanking", "sc_ranking");
+		RunUntil(() => GameObject.Find("Content/Persons").transform.childCount == 3, "the friends' ranking shows");
+		TapAndShow("Content/Tabs/Tab Total", 5);
+		TapAndShow("Content/Tabs/Tab Friend", 3);
+
+		// home and in again: the kept rankings show without asking the server
+		GoTo("CommonUI/BottomUI/BtnHome", "sc_top");
+		EnterTower();
+		GoTo("Content/Others/BtnRanking", "sc_ranking");
+		RunUntil(() => GameObject.Find("Content/Persons").transform.childCount == 3, "the friends' ranking shows again");
+		Assert.Equal(1, Paths().Count(p => p == "pvp_ranking/friend"));
+		Assert.Equal(1, Paths().Count(p => p == "pvp_ranking/total"));
+
+		// kept more than five minutes ago: asked again
+		PlayerPrefs.SetString("RankingChkTime_2", (Environment.TickCount - 5 * 60 * 1000 - 1).ToString());
+		GoTo("CommonUI/BottomUI/BtnHome", "sc_top");
+		EnterTower();
+		GoTo("Content/Others/BtnRanking", "sc_ranking");
+		RunUntil(() => Paths().Count(p => p == "pvp_ranking/friend") == 2, "the friends' ranking is fetched again");
 	}
 
 	[Fact]
