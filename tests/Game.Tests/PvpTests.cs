@@ -371,12 +371,11 @@ public class PvpTests : GameTest
 		Assert.Equal(0f, ContentX("Content/Member Info"));
 		Assert.Null(Box());
 
-		// with the server's new data below the level, the entrance tells so and goes back to the top page
-		Server.Answer("member/me", Me(Ago(100)).Replace("\"member_exp\":216", "\"member_exp\":150"));
-		Task task = Task.RefreshMemberMe.GetComponent<Task>();
-		task.StartCoroutine(task.execute());
-		RunUntil(() => task.isComplete, "the player's data is fetched again");
-		MessageManager.Send("Scene.Change", "sc_battle_pvp_entrance");
+		// with the server's new data below the level, the entrance (back from the honor list) tells so and goes
+		// back to the top page
+		GoTo("Content/Others/BtnHonorList", "sc_battle_pvp_honor_list");
+		RefreshMe(Me(Ago(100)).Replace("\"member_exp\":216", "\"member_exp\":150"));
+		GoTo("Content/Others/BtnBack", "sc_battle_pvp_entrance");
 		RunUntil(() => UnityEngine.Object.FindObjectOfType<MessageBox.FairyNoticeView>() != null, "the level notice shows");
 		Assert.Equal(2700f, ContentX("Content/Party"));
 		Host.Frames(150);
