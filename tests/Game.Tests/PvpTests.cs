@@ -91,6 +91,7 @@ public class PvpTests : GameTest
 		Assert.Equal(0.25f, GameObject.Find("Content/Member Info/Slider Pvp Exp").GetComponent<UISlider>().value);
 		Assert.Equal("Party - 1", Text("Content/Party/Label Party Index"));
 		Assert.Equal("Party 1", Text("Content/Party/Label Party Name"));
+		Assert.Equal("None", Text("Content/Party/Label Leader Skill Name"));
 		Transform icons = GameObject.Find("Content/Party/Party List/0/Unit Icon List").transform;
 		RunUntil(() => icons.childCount == 5, "the party's icons show");
 		Assert.Equal(new[] { "00:10", "01:11", "02:", "03:", "04:" }, icons.Cast<Transform>().Select(t => t.name + ":" + t.GetComponent<UnitIconHandler>().unitId).OrderBy(n => n));
