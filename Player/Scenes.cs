@@ -31,6 +31,11 @@ public static partial class Scenes
 			case "sc_equipment": Equipment(); break;
 			case "sc_military_division": MilitaryDivision(); break;
 			case "sc_crystal_shop": CrystalShop(); break;
+			case "sc_battle_pvp_entrance": PvpEntrance(); break;
+			case "sc_pvp_battle": PvpBattle(); break;
+			case "sc_battle_pvp_result": PvpResult(); break;
+			case "sc_battle_pvp_honor_list": PvpHonorList(); break;
+			case "sc_ranking": Ranking(); break;
 		}
 	}
 
