@@ -21,6 +21,8 @@ public static partial class Scenes
 		Queue<MyProfileShow>(queues, "MyProfileShow");
 		Queue<UnitList>(queues, "UnitList");
 		Queue<MemberPartyList>(queues, "MemberPartyList");
+		Queue<APIStoryProcess>(queues, "APIStoryProcess");
+		Make("APIQuestStory", queues).AddComponent<APIQuestStory>();
 		CheckDownloadsDataManager manager = root.AddComponent<CheckDownloadsDataManager>();
 		manager.assetListDownloadProcess = queues;
 		GameObject units = Make("UnitListManager");

@@ -27,6 +27,9 @@ public static partial class Scenes
 		GameObject queues = Make("AssetListDownloadProcess", root);
 		queues.SetActive(false);
 		Make("AssetBundleList", queues).AddComponent<AssetBundleList>().loginRequired = false;
+		APIBasicInfo info = Make("APIBasicInfo", queues).AddComponent<APIBasicInfo>();
+		info.addToQueue = true;
+		info.loginRequired = false;
 		root.AddComponent<PreDownloadSceneController>();
 		CheckDownloadsDataManager manager = root.AddComponent<CheckDownloadsDataManager>();
 		manager.assetListDownloadProcess = queues;

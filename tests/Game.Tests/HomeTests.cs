@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using Velnelix.ServerResponse;
 using Xunit;
 
 /// <summary>The home screen: the player's info, the navigation, the notices, the help, the maintenance page.</summary>
@@ -16,6 +17,8 @@ public class HomeTests : GameTest
 	static void LandHome()
 	{
 		StoreLogin("token-1");
+		// the game's basic info, which the download check stores
+		PlayerPrefs.SetString(LocalStorage<DataBasicInfo>.StorageKey, "{\"item\":{\"master_version\":1,\"version\":{\"story_settings\":1},\"story_settings\":[]}}");
 		Host.BuildScene = Scenes.Build;
 		Application.LoadLevel("sc_asset_preloader");
 		RunUntil(() => Shown("Content/BtnClose"), "the home screen shows the news");

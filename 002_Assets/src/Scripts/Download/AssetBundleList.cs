@@ -50,5 +50,7 @@ public class AssetBundleList : BaseRequest, IDownloadQueue {
 		// JSON気がするので JSONとして扱う.
 		JObject obj = JObject.Parse( responseData.json );
 		bundleList.add( downloadBundleName, obj );
+		// the last list's answer completes the download check, which leaves the level before the loop's end
+		bundleList.save();
 	}
 }

@@ -1,0 +1,85 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Velnelix.ServerAccess;
+
+/// <summary>
+/// The quest's prefabs: the story's frame and the bonus icon (Resources), the areas of the story and the scenario's
+/// and event banners' art (bundles, blank placeholders), and the list entries the quest levels clone.
+/// </summary>
+public static partial class Prefabs
+{
+	/// <summary>The bundles the quest levels load, by bundle list.</summary>
+	public static readonly Dictionary<string, string[]> QuestBundles = new Dictionary<string, string[]>
+	{
+		{ "story", new[] { "Story_01_Area_01", "Story_01_Area_02", "Story_01_Area_03" } },
+		{ "scenario_character", new[] { "momona_normal", "momona_smile" } },
+		{ "missionbg", new[] { "bg_ridge" } },
+		{ "eventquest_banner", new[] { "eventquest_banner_en_US", "eventquest_banner_ja_JP" } },
+	};
+
+	static void RegisterQuest()
+	{
+		GameObject story = Prefab("Prefab/quest/Story");
+		story.AddComponent<APIQuestBonus>();
+		GameObject areas = Child(story, "Area_List");
+		areas.AddComponent<UIPanel>();
+		UIGrid grid = areas.AddComponent<UIGrid>();
+		grid.arrangement = UIGrid.Arrangement.Vertical;
+		grid.cellHeight = 600f;
+
+		Prefab("Prefab/quest/Bonus").AddComponent<UISprite>();
+
+		for (int area = 1; area <= 3; area++)
+		{
+			string name = "Story_01_Area_" + area.ToString("D2");
+			Host.AddBundleAsset(BundleUrl("story", name), name, Area(name));
+		}
+		foreach (string image in QuestBundles["scenario_character"]) Host.AddBundleAsset(BundleUrl("scenario_character", image), image, new Texture2D(2, 2) { name = image });
+		Host.AddBundleAsset(BundleUrl("missionbg", "bg_ridge"), "bg_ridge", new Texture2D(2, 2) { name = "bg_ridge" });
+		foreach (string banner in QuestBundles["eventquest_banner"])
+		{
+			foreach (string stage in new[] { "101", "102", "103" }) Host.AddBundleAsset(BundleUrl("eventquest_banner", banner), stage, new Texture2D(2, 2) { name = "event_" + stage });
+		}
+	}
+
+	static string BundleUrl(string list, string bundle)
+	{
+		return string.Format(Constants.AssetBundle.BundlePaths[list], bundle);
+	}
+
+	/// <summary>An area of the map: its title and its stage buttons, each with its name and CLEAR / NEW marks.</summary>
+	static GameObject Area(string name)
+	{
+		GameObject area = Host.CreatePrefab(name);
+		GameObject stages = Child(area, "Stages");
+		for (int stage = 1; stage <= 2; stage++)
+		{
+			GameObject button = Child(stages, "Button_Stage_" + stage.ToString("D2"));
+			button.AddComponent<UISprite>();
+			button.AddComponent<BoxCollider>();
+			button.AddComponent<ButtonStageHandler>();
+			Child(button, "Stage_Name").AddComponent<UILabel>();
+			Child(button, "Text_CLEAR!").AddComponent<UISprite>().enabled = false;
+			Child(button, "Text_NEW").AddComponent<UISprite>().enabled = false;
+		}
+		area.AddComponent<AreaContentHandler>().areaTitle = Child(area, "Title").AddComponent<UILabel>();
+		return area;
+	}
+
+	/// <summary>A mission of the list: name, stamina cost, battle count, description, element, CLEAR / NEW marks.</summary>
+	public static GameObject Mission()
+	{
+		GameObject mission = Host.CreatePrefab("Mission");
+		mission.AddComponent<UISprite>();
+		mission.AddComponent<BoxCollider>();
+		MissionContentHandler content = mission.AddComponent<MissionContentHandler>();
+		content.labelMissionName = Child(mission, "Label Name").AddComponent<UILabel>();
+		content.labelStaminaCost = Child(mission, "Label Stamina").AddComponent<UILabel>();
+		content.labelBattleRound = Child(mission, "Label Battles").AddComponent<UILabel>();
+		content.labelMissionDescription = Child(mission, "Label Description").AddComponent<UILabel>();
+		content.spriteElementTip = Child(mission, "Element").AddComponent<UISprite>();
+		Child(mission, "Sprite_Clear").AddComponent<UISprite>().enabled = false;
+		Child(mission, "Sprite_New").AddComponent<UISprite>().enabled = false;
+		return mission;
+	}
+}

@@ -1,0 +1,120 @@
+using QuestStory;
+using UnityEngine;
+using Velnelix.ServerAccess;
+
+/// <summary>
+/// The quest levels: the story map (areas as pages, stages, missions, the scenario, the supporter and party choice
+/// before a mission), the supporter list it adds, and the event quests.
+/// </summary>
+public static partial class Scenes
+{
+	/// <summary>sc_quest_story: the current story's areas as pages with their stage buttons, the mission list that a
+	/// stage opens, the scenario of the current stage, the navigation between the pages and the marquee.</summary>
+	public static QuestStoryManager QuestStory()
+	{
+		GameObject content = Content();
+		QuestStoryNavigationManager navigation = Navigation(content);
+		navigation.toStoryButton = null;
+		Marquee<QuestStoryMarqueeController>(content);
+
+		QuestStoryAreas areas = Make("Areas", content).AddComponent<QuestStoryAreas>();
+		areas.rootAreas = Make("Root", areas.gameObject).transform;
+		areas.prefabBundleLoader = areas.gameObject.AddComponent<PrefabBundleLoader>();
+		QuestStoryAreasPage page = Make("AreasPage", content).AddComponent<QuestStoryAreasPage>();
+		page.dragDetector = page.gameObject.AddComponent<DragDetector>();
+		page.pageNavigatorArea = Make("PageNavigator", page.gameObject).AddComponent<PageNavigator>();
+		page.storyTitle = Make("Label Title", page.gameObject).AddComponent<UILabel>();
+		StoriesSelectorController stories = Make("Stories", content).AddComponent<StoriesSelectorController>();
+
+		MissionList(content);
+
+		GameObject scenarioRoot = Make("Scenario", content);
+		ScenarioManager scenario = scenarioRoot.AddComponent<ScenarioManager>();
+		scenario.scenarioObject = ScenarioObject(scenarioRoot);
+		scenario.apiScenario = scenarioRoot.AddComponent<APIScenario>();
+		scenarioRoot.AddComponent<QuestStoryScenario>().scenarioManager = scenario;
+
+		QuestStoryManager manager = Make("QuestStoryManager", content).AddComponent<QuestStoryManager>();
+		manager.areasController = areas;
+		manager.areasPageController = page;
+		manager.storiesSelectorController = stories;
+		manager.storiesGObj = stories.gameObject;
+		manager.supporterPoint = Make("SupporterPoint", content).AddComponent<SupporterListPoint>();
+		content.SetActive(true);
+		return manager;
+	}
+
+	/// <summary>The buttons between the quest's pages: back to the top, to the map, to the missions, to the
+	/// supporters, to the events or the story, with the content's and the stage's names.</summary>
+	static QuestStoryNavigationManager Navigation(GameObject content)
+	{
+		GameObject root = Make("Navigation", content);
+		QuestStoryNavigationManager navigation = root.AddComponent<QuestStoryNavigationManager>();
+		navigation.backToTop = MakeButton("BtnBackToTop", root);
+		navigation.backToTop.AddComponent<BtnChangeContent>().contentName = "sc_top";
+		navigation.toEventButton = MakeButton("BtnEvent", root);
+		navigation.toStoryButton = MakeButton("BtnStory", root);
+		navigation.backToMap = MakeButton("BtnBackToMap", root);
+		navigation.backToMission = MakeButton("BtnBackToMission", root);
+		navigation.backToSupporter = MakeButton("BtnBackToSupporter", root);
+		navigation.labelCurrentContentName = Make("Label Content", root).AddComponent<UILabel>();
+		navigation.labelCurrentStageNamge = Make("Label Stage", root).AddComponent<UILabel>();
+		navigation.labelCurrentStageNamge.gameObject.AddComponent<UILabelHandler>().messageName = "QuestStory.UpdateStageName";
+		navigation.storyBlocker = Make("StoryBlocker", root);
+		return navigation;
+	}
+
+	static void Marquee<T>(GameObject content) where T : QuestStoryMarqueeController
+	{
+		GameObject marquee = Make("Marquee", content);
+		QuestStoryMarqueeView view = marquee.AddComponent<QuestStoryMarqueeView>();
+		view.marqueeLabel = Make("Label", marquee).AddComponent<UILabel>();
+		view.marqueeLabel.gameObject.AddComponent<UILocalize>().key = "marquee_stage";
+		marquee.AddComponent<T>().view = view;
+	}
+
+	/// <summary>The stage's missions: slides in when shown, out (then the supporters show) when hidden.</summary>
+	static MissionListHandler MissionList(GameObject content)
+	{
+		GameObject list = Make("MissionList", content);
+		Slide(list, "QuestStory.DisplayMissionList", "false", new Vector3(1000f, 0f, 0f));
+		Slide(list, "QuestStory.DisplayMissionList", "true", Vector3.zero);
+		MissionListHandler missions = list.AddComponent<MissionListHandler>();
+		missions.missionPrefab = Prefabs.Mission();
+		GameObject panel = Make("Panel", list);
+		missions.springPanel = panel.AddComponent<SpringPanel>();
+		missions.springPanel.enabled = false;
+		missions.rootOfList = Make("Grid", panel).transform;
+		missions.gridController = missions.rootOfList.gameObject.AddComponent<UIGrid>();
+		missions.gridController.arrangement = UIGrid.Arrangement.Vertical;
+		missions.gridController.cellHeight = 120f;
+		return missions;
+	}
+
+	/// <summary>A tween that moves its object to the position when the message carries the value.</summary>
+	static void Slide(GameObject go, string message, string value, Vector3 to)
+	{
+		TweenPosMsgOption tween = go.AddComponent<TweenPosMsgOption>();
+		tween.messageName = message;
+		tween.messageValue = value;
+		tween.to = to;
+		tween.duration = 0.3f;
+		tween.enabled = false;
+	}
+
+	/// <summary>The scenario's lines: performer, background, name and dialog; a touch goes on.</summary>
+	static GameObject ScenarioObject(GameObject parent)
+	{
+		GameObject scenario = Make("ScenarioContent", parent);
+		ScenarioContentHandler content = scenario.AddComponent<ScenarioContentHandler>();
+		content.performerLoader = Make("Performer", scenario).AddComponent<ScenarioTextureLoader>();
+		content.performerLoader.imageType = ScenarioTextureLoader.TextureType.Preformer;
+		content.performerLoader.uiTexture = content.performerLoader.gameObject.AddComponent<UITexture>();
+		content.backgroundLoader = Make("Background", scenario).AddComponent<ScenarioTextureLoader>();
+		content.backgroundLoader.uiTexture = content.backgroundLoader.gameObject.AddComponent<UITexture>();
+		content.performerNameLabel = Make("Name", scenario).AddComponent<UILabel>();
+		content.dialogLabel = Make("Dialog", scenario).AddComponent<UILabel>();
+		MakeMessageButton("TouchArea", "QuestStory.PlayScenario", scenario);
+		return scenario;
+	}
+}

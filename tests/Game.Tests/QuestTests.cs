@@ -1,0 +1,86 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The quest: the story map, its scenario, a mission's start, the event quests, and the return after a battle.</summary>
+public class QuestTests : GameTest
+{
+	sealed class Downloader : MonoBehaviour { }
+
+	/// <summary>A returning player, whose quest bundles an earlier session downloaded, through the download check to
+	/// the home screen, then the quest button.</summary>
+	static void OpenQuest()
+	{
+		StoreLogin("token-1");
+		PlayerPrefs.SetString("RegisterFlowManager_Finish", string.Empty);
+		PlayerPrefs.SetInt("IsTutorialEnd", 1);
+		Downloader downloader = Make("Downloader").AddComponent<Downloader>();
+		int downloading = 0;
+		foreach (KeyValuePair<string, string[]> list in Prefabs.QuestBundles)
+		{
+			Server.Answer("bundles/" + list.Key + "/bundleControlJSONFile.json", "{\"error\":0,\"data\":{\"items\":[" + string.Join(",", list.Value.Select(b => "{\"BundleName\":\"" + b + "\",\"VersionNumber\":1}")) + "]}}");
+			foreach (string bundle in list.Value)
+			{
+				downloading++;
+				downloader.StartCoroutine(Download(string.Format(Constants.AssetBundle.BundlePaths[list.Key], bundle), () => downloading--));
+			}
+		}
+		RunUntil(() => downloading == 0, "the bundles are in the cache");
+		Host.BuildScene = Scenes.Build;
+		Application.LoadLevel("sc_check_download");
+		RunUntil(() => GameObject.Find("Content/BtnClose") != null, "the home screen shows the news");
+		Host.Frames(2);
+		Tap(GameObject.Find("Content/BtnClose"));
+		RunUntil(() => GameObject.Find("Content/TopScroll") != null, "the top page");
+		Host.Frames(2);
+		Tap(GameObject.Find("Content/TopScroll/Grid/BtnQuest"));
+		RunUntil(() => Area(2) != null, "the story map shows its areas");
+		Host.Frames(30);
+	}
+
+	static IEnumerator Download(string url, System.Action done)
+	{
+		yield return AssetBundleManager.downloadAssetBundle(url, 1);
+		done();
+	}
+
+	static Transform Area(int area) { return Transform("Content/Areas/Root/Story_01/Area_List/Story_01_Area_0" + area); }
+
+	static Transform Transform(string path) { GameObject go = GameObject.Find(path); return go == null ? null : go.transform; }
+
+	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+
+	static bool Marked(Transform parent, string mark) { return parent.Find(mark).GetComponent<UISprite>().enabled; }
+
+	[Fact]
+	public void TheMapShowsTheUnlockedAreasWithTheirStagesAndAStageListsItsMissions()
+	{
+		OpenQuest();
+
+		Assert.Contains("sc_quest_story", Host.LevelsLoaded);
+		Assert.Equal(2, Transform("Content/Areas/Root/Story_01/Area_List").childCount);
+		Assert.Equal("Ashen Ridge", Text("Content/AreasPage/Label Title"));
+		Assert.Equal("Choose a stage.", Text("Content/Marquee/Label"));
+		Transform cleared = Area(1).Find("Stages/Button_Stage_02");
+		Assert.True(cleared.gameObject.activeSelf && Marked(cleared, "Text_CLEAR!"));
+		Transform current = Area(2).Find("Stages/Button_Stage_01");
+		Assert.Equal("Ridge Path", current.Find("Stage_Name").GetComponent<UILabel>().text);
+		Assert.True(Marked(current, "Text_NEW"));
+		Assert.False(Marked(current, "Text_CLEAR!"));
+		Assert.Equal("quest_icon_expup", current.GetComponentsInChildren<UISprite>().Last().spriteName);
+		Assert.False(Area(2).Find("Stages/Button_Stage_02").gameObject.activeSelf);
+
+		Tap(current.gameObject);
+		Host.Frames(30);
+		Transform list = Transform("Content/MissionList/Panel/Grid");
+		Assert.Equal(2, list.childCount);
+		Assert.Equal("Choose a mission.", Text("Content/Marquee/Label"));
+		Assert.Equal("Ridge Path", Text("Content/Navigation/Label Stage"));
+		MissionContentHandler next = list.GetChild(0).GetComponent<MissionContentHandler>();
+		Assert.Equal(new[] { "Lava Gate", "5", "3" }, new[] { next.labelMissionName.text, next.labelStaminaCost.text, next.labelBattleRound.text });
+		Assert.True(Marked(next.transform, "Sprite_New"));
+		Assert.True(Marked(list.GetChild(1), "Sprite_Clear"));
+	}
+}
