@@ -83,4 +83,28 @@ public class QuestTests : GameTest
 		Assert.True(Marked(next.transform, "Sprite_New"));
 		Assert.True(Marked(list.GetChild(1), "Sprite_Clear"));
 	}
+
+	[Fact]
+	public void OpeningTheMapPlaysTheCurrentStagesScenarioAndMarksItRead()
+	{
+		OpenQuest();
+
+		GameObject scenario = GameObject.Find("Content/Scenario/ScenarioContent");
+		string[] asked = Server.Requests.Where(r => r.Path == "scenario/quest").Select(r => r.Form["mission_id"] + r.Form["scenario_timing"]).ToArray();
+		Assert.Equal(new[] { "1z", "2a" }, asked);
+		Assert.Equal("The ridge is burning.", Text("Content/Scenario/ScenarioContent/Dialog"));
+		Assert.Equal("Momona", Text("Content/Scenario/ScenarioContent/Name"));
+		Assert.Equal("momona_normal", GameObject.Find("Content/Scenario/ScenarioContent/Performer").GetComponent<UITexture>().mainTexture.name);
+		for (int line = 1; line < 4; line++)
+		{
+			Tap(GameObject.Find("Content/Scenario/ScenarioContent/TouchArea"));
+			Host.Frames(5);
+		}
+		Assert.Equal("Let us go on.", Text("Content/Scenario/ScenarioContent/Dialog"));
+		Tap(GameObject.Find("Content/Scenario/ScenarioContent/TouchArea"));
+		Host.Frames(5);
+		Assert.False(scenario.activeSelf);
+		Assert.Contains("\"01020101\":{\"z\":1}", PlayerPrefs.GetString("ScenarioKey"));
+		Assert.Contains("\"01020102\":{\"a\":1}", PlayerPrefs.GetString("ScenarioKey"));
+	}
 }

@@ -65,7 +65,7 @@ namespace QuestStory {
             bool hasScenario = false;
             if (timing == "z") {
                 if (missionID > 0) {
-                    hasScenario = this.dataQuest.stories[storyID].item.areas[areaID - 1].stages[stageID - 1].missions[missionID - 1].has_scenario_z == 1 ? true : false;
+                    hasScenario = this.dataQuest.stories[storyID].item.areas[areaID - 1].stages[stageID - 1].missions.Find(m => m.mission_id == missionID).has_scenario_z == 1 ? true : false;
                 }
                 else if (stageID > 0) {
                     hasScenario = this.dataQuest.stories[storyID].item.areas[areaID - 1].stages[stageID - 1].has_scenario_z == 1 ? true : false;
@@ -77,7 +77,7 @@ namespace QuestStory {
 
             if (timing == "a") {
                 if (missionID > 0) {
-                    hasScenario = this.dataQuest.stories[storyID].item.areas[areaID - 1].stages[stageID - 1].missions[missionID - 1].has_scenario_a == 1 ? true : false;
+                    hasScenario = this.dataQuest.stories[storyID].item.areas[areaID - 1].stages[stageID - 1].missions.Find(m => m.mission_id == missionID).has_scenario_a == 1 ? true : false;
                 }
                 else if (stageID > 0) {
                     hasScenario = this.dataQuest.stories[storyID].item.areas[areaID - 1].stages[stageID - 1].has_scenario_a == 1 ? true : false;
