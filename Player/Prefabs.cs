@@ -13,6 +13,7 @@ public static partial class Prefabs
 		RegisterMessageBox();
 		RegisterAudio();
 		RegisterHome();
+		RegisterUnits();
 		RegisterQuest();
 	}
 
