@@ -82,4 +82,44 @@ public static partial class Prefabs
 		Child(mission, "Sprite_New").AddComponent<UISprite>().enabled = false;
 		return mission;
 	}
+
+	/// <summary>A supporter of the list: name, level, leader skill, the coins the choice brings, the friend mark;
+	/// touching the background chooses them.</summary>
+	public static GameObject SupporterEntry()
+	{
+		GameObject entry = Host.CreatePrefab("Supporter");
+		SupporterContentHandler content = entry.AddComponent<SupporterContentHandler>();
+		content.labelSupporterName = Child(entry, "Label Name").AddComponent<UILabel>();
+		content.labelSupporterLevel = Child(entry, "Label Level").AddComponent<UILabel>();
+		content.labelLeaderSkillTitle = Child(entry, "Label Skill Title").AddComponent<UILabel>();
+		content.labelLeaderSkill = Child(entry, "Label Skill").AddComponent<UILabel>();
+		content.labelLeaderSkillDescription = Child(entry, "Label Skill Description").AddComponent<UILabel>();
+		content.labelMegamiCoin = Child(entry, "Label Coin").AddComponent<UILabel>();
+		content.spriteFriend = Child(entry, "Friend").AddComponent<UISprite>();
+		GameObject background = Child(entry, "Background");
+		content.spriteBackground = background.AddComponent<UISprite>();
+		background.AddComponent<BoxCollider>();
+		content.dragCameraControl = background.AddComponent<UIDragCamera>();
+		return entry;
+	}
+
+	/// <summary>A party's page before the battle: its name, the leader's and the supporter's skills, its units'
+	/// icons and the start button.</summary>
+	public static GameObject BattleCheckUnit()
+	{
+		GameObject page = Host.CreatePrefab("Party");
+		BattleCheckUnit unit = page.AddComponent<BattleCheckUnit>();
+		unit.labelPartyName = Child(page, "Label Party").AddComponent<UILabel>();
+		unit.labelLeaderSkillName = Child(page, "Label Leader Skill").AddComponent<UILabel>();
+		unit.labelLeaderSkillDescription = Child(page, "Label Leader Skill Description").AddComponent<UILabel>();
+		unit.labelFriendSkillName = Child(page, "Label Friend Skill").AddComponent<UILabel>();
+		unit.labelFriendSkillDescription = Child(page, "Label Friend Skill Description").AddComponent<UILabel>();
+		unit.labelBattleOffTip = Child(page, "Label Battle Off").AddComponent<UILabel>();
+		GameObject start = Child(page, "BtnBattleStart");
+		start.AddComponent<UISprite>();
+		start.AddComponent<BoxCollider>();
+		unit.buttonBattleStart = start.AddComponent<UIButton>();
+		unit.unitIconRoot = Child(page, "Units").transform;
+		return page;
+	}
 }

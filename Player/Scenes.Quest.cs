@@ -34,6 +34,10 @@ public static partial class Scenes
 		scenario.apiScenario = scenarioRoot.AddComponent<APIScenario>();
 		scenarioRoot.AddComponent<QuestStoryScenario>().scenarioManager = scenario;
 
+		BattleCheck(content);
+		APIMissionStart start = Make("APIMissionStart", content).AddComponent<APIMissionStart>();
+		start.apiSupporters = start.gameObject.AddComponent<APISupporters>();
+
 		QuestStoryManager manager = Make("QuestStoryManager", content).AddComponent<QuestStoryManager>();
 		manager.areasController = areas;
 		manager.areasPageController = page;
@@ -116,5 +120,49 @@ public static partial class Scenes
 		content.dialogLabel = Make("Dialog", scenario).AddComponent<UILabel>();
 		MakeMessageButton("TouchArea", "QuestStory.PlayScenario", scenario);
 		return scenario;
+	}
+
+	/// <summary>The parties before the battle, one page each with the chosen supporter; a page's start button starts
+	/// the mission with its party.</summary>
+	static BattleCheckHandler BattleCheck(GameObject content)
+	{
+		GameObject root = Make("BattleCheck", content);
+		root.AddComponent<BoxCollider>();
+		BattleCheckHandler check = root.AddComponent<BattleCheckHandler>();
+		check.unitListRoot = Make("Parties", root).transform;
+		check.battleCheckUnitPrefab = Prefabs.BattleCheckUnit();
+		check.buttonNextParty = MakeButton("BtnNext", root).GetComponent<UIButton>();
+		check.buttonPrevParty = MakeButton("BtnPrev", root).GetComponent<UIButton>();
+		return check;
+	}
+
+	/// <summary>sc_supporter, added over the quest: the supporters (friends first), filtered by element and sorted
+	/// by level, each chosen by a touch.</summary>
+	public static SupporterListHandler Supporter()
+	{
+		GameObject root = Make("Supporter");
+		root.SetActive(false);
+		GameObject cameraObject = Make("Camera", root);
+		UIDraggableCamera draggable = cameraObject.AddComponent<UIDraggableCamera>();
+		GameObject list = Make("List", cameraObject);
+		SupporterListHandler supporters = Make("SupporterList", root).AddComponent<SupporterListHandler>();
+		supporters.supporterPrefab = Prefabs.SupporterEntry();
+		supporters.rootOfList = list.transform;
+		supporters.tableController = list.AddComponent<UITable>();
+		supporters.draggableCamera = draggable;
+		supporters.viewportCamera = cameraObject.AddComponent<UIViewport>();
+		supporters.apiSupporter = supporters.gameObject.AddComponent<APISupporters>();
+		supporters.apiSupporter.apiShowUnit = supporters.gameObject.AddComponent<ShowUnit>();
+
+		GameObject filter = Make("Filter", root);
+		filter.AddComponent<SupporterFilterAandSortHandler>();
+		foreach (string element in new[] { "None", "Flame", "Water" })
+		{
+			GameObject button = MakeMessageButton("BtnFilter" + element, "DialogFilterAndSort.SetFilterName", filter);
+			button.GetComponent<ButtonMessageHandler>().messageValue = element;
+		}
+		MakeMessageButton("BtnConfirm", "DialogFilterAndSort.OnClickConfirm", filter);
+		root.SetActive(true);
+		return supporters;
 	}
 }

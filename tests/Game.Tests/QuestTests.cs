@@ -40,6 +40,33 @@ public class QuestTests : GameTest
 		Host.Frames(30);
 	}
 
+	/// <summary>The supporters' units, as the unit master answers them.</summary>
+	const string SupporterUnits = "{\"error\":0,\"data\":{\"items\":[{\"unit_id\":\"11\",\"element_type\":1,\"rarity\":3},{\"unit_id\":\"12\",\"element_type\":2,\"rarity\":3},{\"unit_id\":\"13\",\"element_type\":1,\"rarity\":4}]}}";
+
+	/// <summary>On the map: the current stage's missions, then the mission (by its place in the list) chosen.</summary>
+	static void ChooseMission(int place)
+	{
+		Tap(Area(2).Find("Stages/Button_Stage_01").gameObject);
+		Host.Frames(30);
+		Tap(Transform("Content/MissionList/Panel/Grid").GetChild(place).gameObject);
+		Host.Frames(5);
+	}
+
+	/// <summary>The supporters shown, in the list's order.</summary>
+	static string[] Supporters()
+	{
+		Transform list = Transform("Content/Supporter/Camera/List");
+		if (list == null) return new string[0];
+		return list.GetComponentsInChildren<SupporterContentHandler>().OrderBy(s => s.transform.localPosition.y * -1).Select(s => s.labelSupporterName.text).ToArray();
+	}
+
+	static void ChooseSupporter(string name)
+	{
+		Tap(Transform("Content/Supporter/Camera/List").GetComponentsInChildren<SupporterContentHandler>().Single(s => s.labelSupporterName.text == name).spriteBackground.gameObject);
+		RunUntil(() => GameObject.Find("Content/BattleCheck/Parties/1") != null, "the parties show");
+		Host.Frames(5);
+	}
+
 	static IEnumerator Download(string url, System.Action done)
 	{
 		yield return AssetBundleManager.downloadAssetBundle(url, 1);
@@ -106,5 +133,27 @@ public class QuestTests : GameTest
 		Assert.False(scenario.activeSelf);
 		Assert.Contains("\"01020101\":{\"z\":1}", PlayerPrefs.GetString("ScenarioKey"));
 		Assert.Contains("\"01020102\":{\"a\":1}", PlayerPrefs.GetString("ScenarioKey"));
+	}
+
+	[Fact]
+	public void AMissionStartsWithTheChosenSupporterAndPartyAndGoesToTheBattle()
+	{
+		Server.Answer("unit/show", SupporterUnits);
+		OpenQuest();
+		ChooseMission(0);
+		RunUntil(() => Supporters().Length == 3, "the supporters show");
+		Assert.Equal("Choose a supporter.", Text("Content/Marquee/Label"));
+
+		ChooseSupporter("Kai");
+		Assert.Equal("Party 1", Text("Content/BattleCheck/Parties/1/Label Party"));
+		Assert.Equal("Only a friend's leader skill works.", Text("Content/BattleCheck/Parties/1/Label Friend Skill Description"));
+		Tap(GameObject.Find("Content/BattleCheck/Parties/1/BtnBattleStart"));
+		RunUntil(() => Host.LevelsLoaded.Contains("sc_battle_quest"), "the battle loads");
+
+		GameServerStandIn.Request start = Server.Requests.Single(r => r.Path == "member/quest/mission_start");
+		Assert.Equal(new[] { "1", "2", "1", "2", "1", "803" }, new[] { "story_id", "area_id", "stage_id", "mission_id", "party_slot", "supporter_unit_id" }.Select(f => start.Form[f]));
+		Assert.Equal(7001, CommData.MissionStart.item.member_quest_mission_battle_log_id);
+		Assert.Equal("2003", CommData.MissionStart.supporter.member_id);
+		Assert.Equal(1205, CommData.MemberMe.item.coin);
 	}
 }
