@@ -98,6 +98,8 @@ public static partial class Prefabs
 		content.spriteFriend = Child(entry, "Friend").AddComponent<UISprite>();
 		GameObject background = Child(entry, "Background");
 		content.spriteBackground = background.AddComponent<UISprite>();
+		content.spriteBackground.width = 600;
+		content.spriteBackground.height = 120;
 		background.AddComponent<BoxCollider>();
 		content.dragCameraControl = background.AddComponent<UIDragCamera>();
 		return entry;

@@ -156,4 +156,57 @@ public class QuestTests : GameTest
 		Assert.Equal("2003", CommData.MissionStart.supporter.member_id);
 		Assert.Equal(1205, CommData.MemberMe.item.coin);
 	}
+
+	[Fact]
+	public void TooLittleStaminaOffersARecoveryOrWithoutCrystalsTheCrystalShop()
+	{
+		string me = System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "GameServerData/member/me.json"));
+		Server.Answer("member/me", me.Replace("2014-01-01 00:00:00\",\"member_exp", System.DateTime.Now.AddMinutes(-30).ToString("yyyy-MM-dd HH:mm:ss") + "\",\"member_exp"));
+		OpenQuest();
+		Assert.Equal(3, CommData.MemberMe.item.current_stamina);
+
+		// the stage's next mission costs 5
+		Tap(Area(2).Find("Stages/Button_Stage_01").gameObject);
+		Host.Frames(30);
+		Tap(Transform("Content/MissionList/Panel/Grid").GetChild(0).gameObject);
+		RunUntil(() => Box() != null, "the stamina box");
+		Assert.Equal("Not enough stamina", Box().labelTitle.text);
+		Assert.Equal("Recover your stamina with a crystal?", Box().GetComponentInChildren<MessageBox.SpriteLayout>().contentLabel.text);
+		Assert.NotNull(GameObject.Find("ShoppingMall").GetComponent<Mall.StaminaRecovery>());
+		while (Box() != null)
+		{
+			Tap(Box().cancleButton.gameObject);
+			Host.Frames(60);
+		}
+
+		CommCtrl.memberMe.diamond = 0;
+		Tap(Transform("Content/MissionList/Panel/Grid").GetChild(0).gameObject);
+		RunUntil(() => Box() != null, "the stamina box");
+		Assert.EndsWith("You have no crystals.", Box().GetComponentInChildren<MessageBox.SpriteLayout>().contentLabel.text);
+		Tap(Box().confirmButton.gameObject);
+		RunUntil(() => Host.LevelsLoaded.Contains("sc_crystal_shop"), "the crystal shop loads");
+		Assert.DoesNotContain("member/supporters", Paths());
+	}
+
+	[Fact]
+	public void SupportersShowFriendsFirstThenByLevelAndTheFilterKeepsAnElement()
+	{
+		Server.Answer("unit/show", SupporterUnits);
+		OpenQuest();
+		ChooseMission(0);
+		RunUntil(() => Supporters().Length == 3, "the supporters show");
+		Host.Frames(2);
+		Assert.Equal(new[] { "Lio", "Kai", "Mira" }, Supporters());
+		Transform lio = Transform("Content/Supporter/Camera/List").GetComponentsInChildren<SupporterContentHandler>().First().transform;
+		// a friend's choice brings more coins and their leader skill works
+		Assert.Equal(new[] { "10", "Fire units attack up" }, new[] { lio.Find("Label Coin").GetComponent<UILabel>().text, lio.Find("Label Skill Description").GetComponent<UILabel>().text });
+
+		foreach (string[] filter in new[] { new[] { "Water", "Mira" }, new[] { "Flame", "Lio,Kai" }, new[] { "None", "Lio,Kai,Mira" } })
+		{
+			Tap(GameObject.Find("Content/Supporter/Filter/BtnFilter" + filter[0]));
+			Tap(GameObject.Find("Content/Supporter/Filter/BtnConfirm"));
+			Host.Frames(2);
+			Assert.Equal(filter[1], string.Join(",", Supporters()));
+		}
+	}
 }
