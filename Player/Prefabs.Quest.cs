@@ -124,4 +124,29 @@ public static partial class Prefabs
 		unit.unitIconRoot = Child(page, "Units").transform;
 		return page;
 	}
+
+	/// <summary>An event of the list: its banner, from the event banners' bundle; a touch lists its missions.</summary>
+	public static GameObject EventEntry()
+	{
+		GameObject entry = Host.CreatePrefab("Event");
+		entry.AddComponent<UITexture>();
+		entry.AddComponent<BoxCollider>();
+		entry.AddComponent<EventQuestStageBackgroundHandler>();
+		entry.AddComponent<EventQuestContentHandler>();
+		return entry;
+	}
+
+	/// <summary>An event mission: name, stamina cost, description, element.</summary>
+	public static GameObject EventMission()
+	{
+		GameObject mission = Host.CreatePrefab("EventMission");
+		mission.AddComponent<UISprite>();
+		mission.AddComponent<BoxCollider>();
+		EventMissionContentHandler content = mission.AddComponent<EventMissionContentHandler>();
+		content.labelMissionName = Child(mission, "Label Name").AddComponent<UILabel>();
+		content.labelStaminaCost = Child(mission, "Label Stamina").AddComponent<UILabel>();
+		content.labelMissionDescription = Child(mission, "Label Description").AddComponent<UILabel>();
+		content.spriteElementTip = Child(mission, "Element").AddComponent<UISprite>();
+		return mission;
+	}
 }

@@ -13,8 +13,7 @@ public static partial class Scenes
 	public static QuestStoryManager QuestStory()
 	{
 		GameObject content = Content();
-		QuestStoryNavigationManager navigation = Navigation(content);
-		navigation.toStoryButton = null;
+		Navigation(content, "BtnEvent");
 		Marquee<QuestStoryMarqueeController>(content);
 
 		QuestStoryAreas areas = Make("Areas", content).AddComponent<QuestStoryAreas>();
@@ -50,14 +49,14 @@ public static partial class Scenes
 
 	/// <summary>The buttons between the quest's pages: back to the top, to the map, to the missions, to the
 	/// supporters, to the events or the story, with the content's and the stage's names.</summary>
-	static QuestStoryNavigationManager Navigation(GameObject content)
+	static QuestStoryNavigationManager Navigation(GameObject content, string other)
 	{
 		GameObject root = Make("Navigation", content);
 		QuestStoryNavigationManager navigation = root.AddComponent<QuestStoryNavigationManager>();
 		navigation.backToTop = MakeButton("BtnBackToTop", root);
 		navigation.backToTop.AddComponent<BtnChangeContent>().contentName = "sc_top";
-		navigation.toEventButton = MakeButton("BtnEvent", root);
-		navigation.toStoryButton = MakeButton("BtnStory", root);
+		if (other == "BtnEvent") navigation.toEventButton = MakeButton(other, root);
+		else navigation.toStoryButton = MakeButton(other, root);
 		navigation.backToMap = MakeButton("BtnBackToMap", root);
 		navigation.backToMission = MakeButton("BtnBackToMission", root);
 		navigation.backToSupporter = MakeButton("BtnBackToSupporter", root);
@@ -66,6 +65,41 @@ public static partial class Scenes
 		navigation.labelCurrentStageNamge.gameObject.AddComponent<UILabelHandler>().messageName = "QuestStory.UpdateStageName";
 		navigation.storyBlocker = Make("StoryBlocker", root);
 		return navigation;
+	}
+
+	/// <summary>sc_event_quest: the open events with their banners, the missions of the chosen event, then the same
+	/// supporter and party choice as the story's.</summary>
+	public static EventQuestManager EventQuest()
+	{
+		GameObject content = Content();
+		Navigation(content, "BtnStory");
+		Marquee<EventQuestMarqueeController>(content);
+
+		GameObject events = Make("Events", content);
+		EventQuestStageHandler stages = events.AddComponent<EventQuestStageHandler>();
+		stages.draggablePanel = events.AddComponent<UIDraggablePanel>();
+		stages.buttonsGrid = Make("Grid", events).AddComponent<UIGrid>();
+		stages.buttonsGrid.arrangement = UIGrid.Arrangement.Vertical;
+		stages.buttonsGrid.cellHeight = 160f;
+		stages.eventListPrefab = Prefabs.EventEntry();
+
+		GameObject list = Make("MissionList", content);
+		Slide(list, "QuestStory.DisplayMissionList", "false", new Vector3(1000f, 0f, 0f));
+		Slide(list, "QuestStory.DisplayMissionList", "true", Vector3.zero);
+		EventMissionListHandler missions = list.AddComponent<EventMissionListHandler>();
+		missions.draggableCam = list.AddComponent<UIDraggableCamera>();
+		missions.listGrid = Make("Grid", list).AddComponent<UIGrid>();
+		missions.listGrid.arrangement = UIGrid.Arrangement.Vertical;
+		missions.listGrid.cellHeight = 120f;
+		missions.listPrefab = Prefabs.EventMission();
+
+		BattleCheck(content);
+		APIEventMissionStart start = Make("APIEventMissionStart", content).AddComponent<APIEventMissionStart>();
+		start.apiSupporters = start.gameObject.AddComponent<APISupporters>();
+		EventQuestManager manager = Make("EventQuestManager", content).AddComponent<EventQuestManager>();
+		manager.supporterPoint = Make("SupporterPoint", content).AddComponent<SupporterListPoint>();
+		content.SetActive(true);
+		return manager;
 	}
 
 	static void Marquee<T>(GameObject content) where T : QuestStoryMarqueeController

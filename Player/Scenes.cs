@@ -27,6 +27,7 @@ public static partial class Scenes
 			case "sc_tutorial": Tutorial(); break;
 			case "sc_quest_story": QuestStory(); break;
 			case "sc_supporter": Supporter(); break;
+			case "sc_event_quest": EventQuest(); break;
 		}
 	}
 

@@ -209,4 +209,35 @@ public class QuestTests : GameTest
 			Assert.Equal(filter[1], string.Join(",", Supporters()));
 		}
 	}
+
+	[Fact]
+	public void TheOpenEventsListTheirMissionsAndOneStartsWithASupporterAndAParty()
+	{
+		Server.Answer("unit/show", SupporterUnits);
+		OpenQuest();
+		Tap(GameObject.Find("Content/Navigation/BtnEvent"));
+		RunUntil(() => GameObject.Find("Content/Events/Grid") != null && GameObject.Find("Content/Events/Grid").transform.childCount > 0, "the events show");
+		Host.Frames(5);
+
+		// of four events, the ended one and the one to come are not listed
+		Transform events = Transform("Content/Events/Grid");
+		Assert.Equal(new[] { "event_101", "event_102" }, events.Cast<Transform>().Select(e => e.GetComponent<UITexture>().mainTexture.name));
+		Tap(events.GetChild(0).gameObject);
+		RunUntil(() => Transform("Content/MissionList/Grid").childCount == 2, "the event's missions show");
+		Host.Frames(5);
+		Transform missions = Transform("Content/MissionList/Grid");
+		Assert.Equal(new[] { "Moon Wolves", "3" }, new[] { Text("Content/MissionList/Grid/0_mission/Label Name"), Text("Content/MissionList/Grid/0_mission/Label Stamina") });
+		// a mission that costs more than the player's most stamina cannot be chosen
+		Assert.False(missions.Find("1_mission").GetComponent<Collider>().enabled);
+
+		Tap(missions.Find("0_mission").gameObject);
+		RunUntil(() => Supporters().Length == 3, "the supporters show");
+		ChooseSupporter("Lio");
+		Tap(GameObject.Find("Content/BattleCheck/Parties/1/BtnBattleStart"));
+		RunUntil(() => Host.LevelsLoaded.Contains("sc_battle_quest"), "the battle loads");
+
+		GameServerStandIn.Request start = Server.Requests.Single(r => r.Path == "member/event_quest/mission_start");
+		Assert.Equal(new[] { "11", "101", "1", "801" }, new[] { "event_quest_id", "stage_id", "mission_id", "supporter_unit_id" }.Select(f => start.Form[f]));
+		Assert.Equal(9001, CommData.MissionStart.item.member_event_quest_mission_battle_log_id);
+	}
 }
