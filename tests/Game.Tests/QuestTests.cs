@@ -24,7 +24,7 @@ public class QuestTests : GameTest
 			foreach (string bundle in list.Value)
 			{
 				downloading++;
-				downloader.StartCoroutine(Download(string.Format(Constants.AssetBundle.BundlePaths[list.Key], bundle), () => downloading--));
+				downloader.StartCoroutine(Then(AssetBundleManager.downloadAssetBundle(string.Format(Constants.AssetBundle.BundlePaths[list.Key], bundle), 1), () => downloading--));
 			}
 		}
 		RunUntil(() => downloading == 0, "the bundles are in the cache");
@@ -67,9 +67,24 @@ public class QuestTests : GameTest
 		Host.Frames(5);
 	}
 
-	static IEnumerator Download(string url, System.Action done)
+	/// <summary>The won battle's result screen reports the result, as it does on its start, and waits for its answer.</summary>
+	static void ReportSuccess(long logId, bool eventQuest)
 	{
-		yield return AssetBundleManager.downloadAssetBundle(url, 1);
+		GameObject result = Make("BattleResult");
+		Velnelix.ServerAccess.APIMissionSuccess success = result.AddComponent<Velnelix.ServerAccess.APIMissionSuccess>();
+		success.apiStoryProcress = result.AddComponent<Velnelix.ServerAccess.APIStoryProcess>();
+		success.apiMemberMe = result.AddComponent<Velnelix.ServerAccess.APIMemberMe>();
+		success.apiQuestStory = result.AddComponent<Velnelix.ServerAccess.APIQuestStory>();
+		bool reported = false;
+		MessageManager.Register("BattleReward.Update", result, m => reported = true);
+		DaemonManager.SetAllDaemonsActive(true);
+		success.StartCoroutine(success.request(new object[] { logId, eventQuest.ToString(), 0 }));
+		RunUntil(() => reported, "the result is reported");
+	}
+
+	static IEnumerator Then(IEnumerator routine, System.Action done)
+	{
+		yield return routine;
 		done();
 	}
 
@@ -239,5 +254,63 @@ public class QuestTests : GameTest
 		GameServerStandIn.Request start = Server.Requests.Single(r => r.Path == "member/event_quest/mission_start");
 		Assert.Equal(new[] { "11", "101", "1", "801" }, new[] { "event_quest_id", "stage_id", "mission_id", "supporter_unit_id" }.Select(f => start.Form[f]));
 		Assert.Equal(9001, CommData.MissionStart.item.member_event_quest_mission_battle_log_id);
+
+		ReportSuccess(9001, true);
+		Assert.Equal("9001", Server.Requests.Single(r => r.Path == "member/event_quest/mission_success").Form["member_event_quest_mission_battle_log_id"]);
+	}
+
+	[Fact]
+	public void AfterTheBattleTheResultIsReportedAndTheMapShowsTheProgressAndItsScenario()
+	{
+		Server.Answer("unit/show", SupporterUnits);
+		OpenQuest();
+		ChooseMission(0);
+		RunUntil(() => Supporters().Length == 3, "the supporters show");
+		ChooseSupporter("Kai");
+		Tap(GameObject.Find("Content/BattleCheck/Parties/1/BtnBattleStart"));
+		RunUntil(() => Host.LevelsLoaded.Contains("sc_battle_quest"), "the battle loads");
+
+		// the battle is won; the server moves the progress on to the stage's third mission
+		Server.Answer("member/quest/all_process", "{\"error\":0,\"data\":{\"items\":[{\"current_mission_id\":3,\"area_id\":2,\"on_story_clear\":0,\"stage_id\":1}]}}");
+		ReportSuccess(CommData.MissionStart.item.member_quest_mission_battle_log_id, false);
+		Assert.Equal("7001", Server.Requests.Single(r => r.Path == "member/quest/mission_success").Form["member_quest_mission_battle_log_id"]);
+		Assert.Equal(2, Paths().Count(p => p == "member/quest/all_process"));
+		Assert.Equal(3, CommData.StoryProcess.items[0].current_mission_id);
+
+		// the result screen's close takes the player back to the map: the third mission is there, and its scenario
+		// plays though the mission list was sorted when the stage was opened
+		MessageManager.Send("Scene.Change", "sc_quest_story");
+		RunUntil(() => Area(2) != null, "the map shows again");
+		Host.Frames(30);
+		Assert.Equal("3a", Server.Requests.Where(r => r.Path == "scenario/quest").Select(r => r.Form["mission_id"] + r.Form["scenario_timing"]).Last());
+		Tap(Area(2).Find("Stages/Button_Stage_01").gameObject);
+		Host.Frames(30);
+		Assert.Equal("Fire Drake", Transform("Content/MissionList/Panel/Grid").GetChild(0).GetComponent<MissionContentHandler>().labelMissionName.text);
+	}
+
+	[Fact]
+	public void AGivenUpMissionIsReportedInTheStoryOrTheEventFormAndARefusalShowsTheServersReason()
+	{
+		StoreLogin("token-1");
+		Velnelix.ServerAccess.APIMissionFail fail = Make("Battle").AddComponent<Velnelix.ServerAccess.APIMissionFail>();
+		System.Func<Velnelix.ServerAccess.APIMissionFail.ParamMissionFail, GameServerStandIn.Request> giveUp = param =>
+		{
+			bool done = false;
+			fail.StartCoroutine(Then(fail.MissionRetry(param), () => done = true));
+			RunUntil(() => done, "the result is sent");
+			return Server.Requests.Last();
+		};
+
+		GameServerStandIn.Request story = giveUp(new Velnelix.ServerAccess.APIMissionFail.ParamMissionFail { member_quest_mission_battle_log_id = 7001 });
+		Assert.Equal(new[] { "member/quest/mission_fail", "7001" }, new[] { story.Path, story.Form["member_quest_mission_battle_log_id"] });
+		Assert.True(fail.succeeded);
+		GameServerStandIn.Request eventForm = giveUp(new Velnelix.ServerAccess.APIMissionFail.ParamMissionFail { member_event_quest_mission_battle_log_id = 9001, diamond = 1 });
+		Assert.Equal(new[] { "member/event_quest/mission_fail", "9001", "1" }, new[] { eventForm.Path, eventForm.Form["member_event_quest_mission_battle_log_id"], eventForm.Form["diamond"] });
+
+		Server.Answer("member/quest/mission_fail", "{\"error\":1,\"error_code\":\"battle_log_not_found\"}");
+		giveUp(new Velnelix.ServerAccess.APIMissionFail.ParamMissionFail { member_quest_mission_battle_log_id = 7002 });
+		Assert.False(fail.succeeded);
+		RunUntil(() => Box() != null, "the server's reason shows");
+		Assert.Equal("battle_log_not_found", Box().GetComponentInChildren<MessageBox.Normal>().contentLabel.text);
 	}
 }
