@@ -20,6 +20,7 @@ public static partial class Scenes
 		areas.rootAreas = Make("Root", areas.gameObject).transform;
 		areas.prefabBundleLoader = areas.gameObject.AddComponent<PrefabBundleLoader>();
 		QuestStoryAreasPage page = Make("AreasPage", content).AddComponent<QuestStoryAreasPage>();
+		page.gameObject.AddComponent<BoxCollider>();
 		page.dragDetector = page.gameObject.AddComponent<DragDetector>();
 		page.pageNavigatorArea = Make("PageNavigator", page.gameObject).AddComponent<PageNavigator>();
 		page.storyTitle = Make("Label Title", page.gameObject).AddComponent<UILabel>();
@@ -162,6 +163,7 @@ public static partial class Scenes
 	{
 		GameObject root = Make("BattleCheck", content);
 		root.AddComponent<BoxCollider>();
+		root.AddComponent<DragDetector>();
 		BattleCheckHandler check = root.AddComponent<BattleCheckHandler>();
 		check.unitListRoot = Make("Parties", root).transform;
 		check.battleCheckUnitPrefab = Prefabs.BattleCheckUnit();

@@ -113,6 +113,12 @@ public class QuestTests : GameTest
 		Assert.False(Marked(current, "Text_CLEAR!"));
 		Assert.Equal("quest_icon_expup", current.GetComponentsInChildren<UISprite>().Last().spriteName);
 		Assert.False(Area(2).Find("Stages/Button_Stage_02").gameObject.activeSelf);
+		// a drag down the map pages back to the first area
+		GameObject page = GameObject.Find("Content/AreasPage");
+		UICamera.Notify(page, "OnPress", true);
+		UICamera.Notify(page, "OnDrag", new Vector2(0f, 300f));
+		UICamera.Notify(page, "OnPress", false);
+		Assert.Equal("Verdant Plains", Text("Content/AreasPage/Label Title"));
 
 		Tap(current.gameObject);
 		Host.Frames(30);
