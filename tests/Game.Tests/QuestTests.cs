@@ -129,6 +129,7 @@ public class QuestTests : GameTest
 		MissionContentHandler next = list.GetChild(0).GetComponent<MissionContentHandler>();
 		Assert.Equal(new[] { "Lava Gate", "5", "3" }, new[] { next.labelMissionName.text, next.labelStaminaCost.text, next.labelBattleRound.text });
 		Assert.True(Marked(next.transform, "Sprite_New"));
+		Assert.Contains(next.GetComponentsInChildren<UISprite>(), s => s.spriteName == "quest_icon_expup");
 		Assert.True(Marked(list.GetChild(1), "Sprite_Clear"));
 	}
 
