@@ -12,7 +12,7 @@ public class DragDetector : MonoBehaviour
 	void OnPress(bool pressed)
 	{
 		if (pressed) moved = Vector2.zero;
-		else if (moved.magnitude >= minDragDistance) Gesture.DraggingEnd(new DragInfo(moved));
+		else if (moved.sqrMagnitude >= minDragDistance * minDragDistance) Gesture.DraggingEnd(new DragInfo(moved));
 	}
 
 	void OnDrag(Vector2 delta) { moved += delta; }
