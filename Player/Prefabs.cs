@@ -15,6 +15,7 @@ public static partial class Prefabs
 		RegisterAudio();
 		RegisterHome();
 		RegisterUnits();
+		RegisterQuest();
 	}
 
 	/// <summary>A prefab: an object that is an asset, not a part of the scene, loadable at the path.</summary>

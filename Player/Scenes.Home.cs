@@ -21,9 +21,10 @@ public static partial class Scenes
 		Queue<MyProfileShow>(queues, "MyProfileShow");
 		Queue<UnitList>(queues, "UnitList");
 		Queue<MemberPartyList>(queues, "MemberPartyList");
-		Queue<MasterHonorList>(queues, "MasterHonorList");
 		Queue<EquipmentList>(queues, "EquipmentList");
 		Queue<MemberEquipmentAll>(queues, "MemberEquipmentAll");
+		Queue<APIStoryProcess>(queues, "APIStoryProcess");
+		Make("APIQuestStory", queues).AddComponent<APIQuestStory>();
 		CheckDownloadsDataManager manager = root.AddComponent<CheckDownloadsDataManager>();
 		manager.assetListDownloadProcess = queues;
 		GameObject units = Make("UnitListManager");
@@ -34,9 +35,11 @@ public static partial class Scenes
 		return manager;
 	}
 
-	static void Queue<T>(GameObject parent, string name) where T : BaseRequest
+	static T Queue<T>(GameObject parent, string name) where T : BaseRequest
 	{
-		Make(name, parent).AddComponent<T>().addToQueue = true;
+		T request = Make(name, parent).AddComponent<T>();
+		request.addToQueue = true;
+		return request;
 	}
 
 	/// <summary>sc_common: the common UI, kept across contents: the player's info on top, the navigation below.</summary>

@@ -36,6 +36,9 @@ public static partial class Scenes
 			case "sc_battle_pvp_result": PvpResult(); break;
 			case "sc_battle_pvp_honor_list": PvpHonorList(); break;
 			case "sc_ranking": Ranking(); break;
+			case "sc_quest_story": QuestStory(); break;
+			case "sc_supporter": Supporter(); break;
+			case "sc_event_quest": EventQuest(); break;
 		}
 	}
 

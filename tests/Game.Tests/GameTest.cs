@@ -91,6 +91,19 @@ public abstract class GameTest : IDisposable
 		PlayerPrefs.SetString(LocalStorage<DataLogin>.StorageKey, "{\"item\":{\"access_token\":\"" + token + "\",\"in_review\":0}}");
 	}
 
+	/// <summary>A returning player, registered and past the tutorial, starts the game at the download check, which
+	/// fetches the masters; the preloader fetches the player's data and the news shows.</summary>
+	protected static void LandHome()
+	{
+		StoreLogin("token-1");
+		PlayerPrefs.SetString("RegisterFlowManager_Finish", string.Empty);
+		PlayerPrefs.SetInt("IsTutorialEnd", 1);
+		Host.BuildScene = Scenes.Build;
+		Application.LoadLevel("sc_check_download");
+		RunUntil(() => GameObject.Find("Content/BtnClose") != null, "the home screen shows the news");
+		Host.Frames(2);
+	}
+
 	protected static void RunUntil(Func<bool> condition, string what, int maxFrames = 3000)
 	{
 		Assert.True(Host.RunUntil(condition, maxFrames), "never happened: " + what + "\n" + string.Join("\n", Host.Logs.Where(l => !l.StartsWith("Log:")).Take(20)));

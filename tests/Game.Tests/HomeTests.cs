@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using Velnelix.ServerResponse;
 using Xunit;
 
 /// <summary>The home screen: the player's info, the navigation, the notices, the help, the maintenance page.</summary>
@@ -13,15 +14,6 @@ public class HomeTests : GameTest
 	static bool Shown(string path) { return GameObject.Find(path) != null; }
 
 	/// <summary>The player as the download check leaves them: logged in, landing on the preloader, then the news.</summary>
-	static void LandHome()
-	{
-		StoreLogin("token-1");
-		Host.BuildScene = Scenes.Build;
-		Application.LoadLevel("sc_asset_preloader");
-		RunUntil(() => Shown("Content/BtnClose"), "the home screen shows the news");
-		Host.Frames(2);
-	}
-
 	static void GoTo(string button, string level)
 	{
 		Tap(GameObject.Find(button));
@@ -54,8 +46,8 @@ public class HomeTests : GameTest
 	{
 		LandHome();
 
-		Assert.Equal(new[] { "member/me", "member/party/list", "member/unit/list", "user/my/profile/show" }, Paths().Take(4).OrderBy(p => p));
-		Assert.Equal(new[] { "sc_asset_preloader", "sc_common", "sc_news" }, Host.LevelsLoaded);
+		Assert.Subset(Paths().ToHashSet(), new[] { "member/me", "member/party/list", "member/unit/list", "user/my/profile/show" }.ToHashSet());
+		Assert.Equal(new[] { "sc_check_download", "sc_asset_preloader", "sc_common", "sc_news" }, Host.LevelsLoaded);
 		Assert.Equal("Aria", Text("CommonUI/TopUI/Label Name"));
 		Assert.Equal("4", Text("CommonUI/TopUI/Label Level"));
 		Assert.Equal("25/91", Text("CommonUI/TopUI/Label Exp"));

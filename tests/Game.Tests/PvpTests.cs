@@ -35,13 +35,7 @@ public class PvpTests : GameTest
 	{
 		Server.Answer("member/me", me);
 		AnswerParties();
-		StoreLogin("token-1");
-		PlayerPrefs.SetString("RegisterFlowManager_Finish", string.Empty);
-		PlayerPrefs.SetInt("IsTutorialEnd", 1);
-		Host.BuildScene = Scenes.Build;
-		Application.LoadLevel("sc_check_download");
-		RunUntil(() => Shown("Content/BtnClose"), "the home screen shows the news");
-		Host.Frames(2);
+		LandHome();
 		GoTo("Content/BtnClose", "sc_top");
 	}
 

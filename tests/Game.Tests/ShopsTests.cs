@@ -11,15 +11,6 @@ public class ShopsTests : GameTest
 	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
 	/// <summary>The player as the download check leaves them: logged in, landing on the preloader, then the news.</summary>
-	static void LandHome()
-	{
-		StoreLogin("token-1");
-		Host.BuildScene = Scenes.Build;
-		Application.LoadLevel("sc_asset_preloader");
-		RunUntil(() => Shown("Content/BtnClose"), "the home screen shows the news");
-		Host.Frames(2);
-	}
-
 	static void GoTo(string button, string level)
 	{
 		Tap(GameObject.Find(button));
@@ -260,7 +251,7 @@ public class ShopsTests : GameTest
 		Assert.Equal("0", Text("Content/Label Crystal"));
 
 		// too few crystals: the store; crystals bought there come in when it closes
-		Assert.Equal("Sc_quest_story_ST_crystal_msg", BuyInMall(Mall.ShopType.StaminaRecovery));
+		Assert.Equal("You have no crystals.", BuyInMall(Mall.ShopType.StaminaRecovery));
 		RunUntil(() => Shown("Diamond Shop"), "the crystal store opens");
 		Server.Answer("member/me", me.Replace("\"diamond\":50", "\"diamond\":5"));
 		Tap(GameObject.Find("Diamond Shop/BtnClose"));
