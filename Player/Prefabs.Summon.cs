@@ -1,8 +1,12 @@
 using UnityEngine;
 
-/// <summary>The summon's prefabs: the effect a player taps to open, and the summoned units shown one by one.</summary>
+/// <summary>The summon's prefabs: the effect a player taps to open, and the summoned units shown one by one; the
+/// summon screen's banners and line-up units, and the pictures its bundles hold (blank placeholders).</summary>
 public static partial class Prefabs
 {
+	static readonly int[] LotteryBoxes = { 1, 2, 201, 202 };
+	static readonly string[] SummonUnits = { "11", "12", "13" };
+
 	static void RegisterSummon()
 	{
 		GameObject control = Prefab("Prefab/Summon/GachaEffectPrefab");
@@ -20,6 +24,48 @@ public static partial class Prefabs
 		GameObject tap = Child(detail, "TapArea");
 		tap.AddComponent<BoxCollider>();
 		tap.AddComponent<TapScreenSender>().mode = TapScreenSender.Mode.Summon;
+		UnitDataItemLabel unitName = Child(detail, "Label Name").AddComponent<UnitDataItemLabel>();
+		unitName.gameObject.AddComponent<UILabel>();
+		unitName.messageName = "UnitList.Summon";
+		unitName.usingFieldName = "unit_name";
+
+		foreach (string lang in new[] { "en_US", "ja_JP" })
+		{
+			foreach (int box in LotteryBoxes)
+			{
+				BundlePicture("banner", "summon_banner_" + lang, "summon_banner_" + box + "_" + lang);
+				BundlePicture("adbanner", "ad_banner_" + lang, "ad_banner_" + box + "_" + lang);
+			}
+		}
+		foreach (string unit in SummonUnits)
+		{
+			BundlePicture("units", unit, unit + "_middle");
+			BundlePicture("units", unit, unit + "_large");
+		}
+	}
+
+	/// <summary>A blank picture in the bundle of that list (bundle lists: stubs/GameServer/data/bundles).</summary>
+	static void BundlePicture(string list, string bundle, string name)
+	{
+		Host.AddBundleAsset(string.Format(Constants.AssetBundle.BundlePaths[list], bundle), name, new Texture2D(2, 2) { name = name });
+	}
+
+	/// <summary>A lottery's banner in the carousel, with its line-up button.</summary>
+	public static GameObject LotteryBanner()
+	{
+		GameObject banner = Host.CreatePrefab("Banner");
+		Summon.BannerList list = banner.AddComponent<Summon.BannerList>();
+		list.banner = banner.AddComponent<UITexture>();
+		list.lineUpButton = Scenes.MakeButton("BtnLineUp", banner);
+		return banner;
+	}
+
+	/// <summary>A unit of the line-up: its picture.</summary>
+	public static GameObject LineUpUnit()
+	{
+		GameObject unit = Host.CreatePrefab("Unit");
+		Child(unit, "Image").AddComponent<UITexture>();
+		return unit;
 	}
 
 	/// <summary>An effect: touched, it plays its tween, then shows the summoned units.</summary>

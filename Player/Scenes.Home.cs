@@ -21,6 +21,7 @@ public static partial class Scenes
 		Queue<MyProfileShow>(queues, "MyProfileShow");
 		Queue<UnitList>(queues, "UnitList");
 		Queue<MemberPartyList>(queues, "MemberPartyList");
+		Queue<LotteryList>(queues, "LotteryList");
 		CheckDownloadsDataManager manager = root.AddComponent<CheckDownloadsDataManager>();
 		manager.assetListDownloadProcess = queues;
 		GameObject units = Make("UnitListManager");
