@@ -306,6 +306,7 @@ public class UIDraggablePanel : MonoBehaviour
 	public UIScrollBar verticalScrollBar;
 	public OnDragFinished onDragFinished;
 	public Vector3 currentMomentum = Vector3.zero;
+	public float momentumAmount = 35f;
 	public Vector2 dragStartOffset = Vector2.zero;
 
 	public UIPanel panel { get { return GetComponent<UIPanel>(); } }
@@ -418,10 +419,15 @@ public class UICenterOnChild : MonoBehaviour
 		return mDrag.transform.TransformPoint(new Vector3(clip.x, clip.y, 0f));
 	}
 
-	/// <summary>The active child nearest to the panel's center.</summary>
+	/// <summary>The active child nearest to the panel's center, offset by the panel's momentum (which it uses up).</summary>
 	protected virtual Transform DetermineClosestChild()
 	{
 		Vector3 center = PanelCenter();
+		if (mDrag != null)
+		{
+			center -= mDrag.currentMomentum * (mDrag.momentumAmount * 0.1f);
+			mDrag.currentMomentum = Vector3.zero;
+		}
 		Transform closest = null;
 		float min = float.MaxValue;
 		foreach (Transform child in transform)

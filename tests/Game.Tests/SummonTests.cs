@@ -12,23 +12,16 @@ public class SummonTests : GameTest
 
 	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
-	/// <summary>A player who has the summon banners of the bundle lists cached lands on the home screen through
-	/// the download check and opens the summons.</summary>
+	/// <summary>A player who keeps the bundle list of an earlier download check (the summon banners and the units'
+	/// pictures) lands on the home screen and opens the summons.</summary>
 	static void OpenSummons(bool visitedBefore = true)
 	{
 		StoreLogin("token-1");
-		PlayerPrefs.SetString("RegisterFlowManager_Finish", string.Empty);
-		PlayerPrefs.SetInt("IsTutorialEnd", 1);
 		if (visitedBefore) PlayerPrefs.SetString("First_To_Summon", "true");
-		foreach (string list in new[] { "banner", "adbanner" })
-		{
-			string bundle = (list == "banner" ? "summon_banner" : "ad_banner") + "_en_US";
-			Server.Answer("bundles/" + list + "/bundleControlJSONFile.json", "{\"error\":0,\"data\":{\"items\":[{\"BundleName\":\"" + bundle + "\",\"VersionNumber\":1}]}}");
-			WWW cached = WWW.LoadFromCacheOrDownload(string.Format(Constants.AssetBundle.BundlePaths[list], bundle), 1);
-			RunUntil(() => cached.isDone, "the banners are cached");
-		}
+		string units = string.Join(",", new[] { 11, 12, 13 }.Select(u => Bundle(u.ToString())));
+		PlayerPrefs.SetString(LocalStorage<DataAssetBundleList>.StorageKey, "{\"assets\":{\"banner\":{" + Bundle("summon_banner_en_US") + "},\"adbanner\":{" + Bundle("ad_banner_en_US") + "},\"units\":{" + units + "}}}");
 		Host.BuildScene = Scenes.Build;
-		Application.LoadLevel("sc_check_download");
+		Application.LoadLevel("sc_asset_preloader");
 		RunUntil(() => Shown("Content/BtnClose"), "the home screen shows the news");
 		Tap(GameObject.Find("Content/BtnClose"));
 		RunUntil(() => Shown("Content/TopScroll/Grid/BtnSummon"), "the top page shows");
@@ -43,6 +36,8 @@ public class SummonTests : GameTest
 		RunUntil(() => Shown(View + "SelectType") || Shown("Content/BtnNext"), "the summons open");
 		Host.Frames(2);
 	}
+
+	static string Bundle(string name) { return "\"" + name + "\":{\"BundleName\":\"" + name + "\",\"VersionNumber\":1}"; }
 
 	static string[] Boxes() { return GameObject.Find(View + "Lottery/List/Grid").transform.Cast<Transform>().Select(t => t.name).ToArray(); }
 
@@ -61,5 +56,39 @@ public class SummonTests : GameTest
 		Tap(GameObject.Find(View + "SelectType/BtnBrand"));
 		Assert.Equal(new[] { "201", "202" }, Boxes());
 		Assert.Equal("marquee_summon_lottery", Text(View + "Marquee/Label"));
+	}
+
+	static string Centered() { return GameObject.Find(View + "Lottery/List/Grid").GetComponent<VELNELIXCenterOnChild>().centeredObject.name; }
+
+	static bool[] Arrows() { return new[] { Shown(View + "Lottery/BtnLeft"), Shown(View + "Lottery/BtnRight") }; }
+
+	[Fact]
+	public void BoxesShowTheirBannersTheArrowsMoveAndTheAdBannerTurnsAndOpensItsBox()
+	{
+		OpenSummons();
+		UITexture ad = GameObject.Find(View + "ADBanner/View/Banner").GetComponent<UITexture>();
+		RunUntil(() => ad.mainTexture != null, "the banners are loaded");
+		Assert.Equal("ad_banner_201_en_US", ad.mainTexture.name);
+		Tap(GameObject.Find(View + "SelectType/BtnBrand"));
+		Host.Frames(2);
+		Assert.Equal("summon_banner_202_en_US", GameObject.Find(View + "Lottery/List/Grid/202").GetComponent<UITexture>().mainTexture.name);
+		Assert.Equal("201", Centered());
+		Assert.Equal(new[] { false, true }, Arrows());
+
+		Tap(GameObject.Find(View + "Lottery/BtnRight"));
+		Host.Frames(30);
+		Assert.Equal("202", Centered());
+		Assert.Equal(new[] { true, false }, Arrows());
+		Tap(GameObject.Find(View + "Lottery/BtnLeft"));
+		Host.Frames(30);
+		Assert.Equal("201", Centered());
+
+		// the brand boxes with an ad banner take turns, eight seconds each
+		RunUntil(() => ad.mainTexture != null && ad.mainTexture.name == "ad_banner_202_en_US", "the second ad shows", 600);
+		Tap(GameObject.Find(View + "Lottery/BtnBack"));
+		Tap(ad.gameObject);
+		Host.Frames(30);
+		Assert.True(Shown(View + "Lottery"));
+		Assert.Equal("202", Centered());
 	}
 }

@@ -43,7 +43,7 @@ namespace Summon
                 return;
             }
 
-            int index = int.Parse(go.name);
+            int index = go.transform.GetSiblingIndex();
             if (index == 0)
             {
                 SendDirectionTipDelegate(EnumDirection.Right);
