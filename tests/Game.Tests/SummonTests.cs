@@ -91,4 +91,36 @@ public class SummonTests : GameTest
 		Assert.True(Shown(View + "Lottery"));
 		Assert.Equal("202", Centered());
 	}
+
+	static string Sprite(string button, string money) { return GameObject.Find(View + "Lottery/" + button + "/" + money).GetComponent<UISprite>().spriteName; }
+
+	[Fact]
+	public void PanelShowsTheBoxsCostsInItsMoneyAndTheBalanceAsItChanges()
+	{
+		OpenSummons();
+		Tap(GameObject.Find(View + "SelectType/BtnMix"));
+		Host.Frames(2);
+		Assert.Equal(new[] { "crystal_5_en_US", "crystal_50_en_US" }, new[] { Sprite("BtnOne", "Crystal"), Sprite("BtnTen", "Crystal") });
+		Assert.Equal("summon_gacha_eleventime_button_name", Text(View + "Lottery/BtnTen/Label"));
+		Assert.Equal("50", Text(View + "Lottery/Label Money"));
+		Assert.True(Shown(View + "Lottery/MoneyDiamond") && Shown(View + "Lottery/BtnIncome"));
+
+		Tap(GameObject.Find(View + "Lottery/BtnRight"));
+		Host.Frames(30);
+		Assert.Equal(new[] { "fp_200_en_US", "fp_2000_en_US" }, new[] { Sprite("BtnOne", "FriendPoint"), Sprite("BtnTen", "FriendPoint") });
+		Assert.Equal(0f, GameObject.Find(View + "Lottery/BtnOne/Crystal").GetComponent<UISprite>().color.a);
+		Assert.Equal("summon_gacha_tentime_button_name", Text(View + "Lottery/BtnTen/Label"));
+		Assert.Equal("1200", Text(View + "Lottery/Label Money"));
+		Assert.False(Shown(View + "Lottery/MoneyDiamond") || Shown(View + "Lottery/BtnIncome"));
+		CommCtrl.memberMe.coin -= 200;
+		Assert.Equal("1000", Text(View + "Lottery/Label Money"));
+
+		Tap(GameObject.Find(View + "Lottery/BtnLeft"));
+		Host.Frames(30);
+		CommCtrl.memberMe.diamond = 10;
+		Assert.Equal("10", Text(View + "Lottery/Label Money"));
+		// "+" asks for the crystal store
+		Tap(GameObject.Find(View + "Lottery/BtnIncome"));
+		Assert.True(Shown("Diamond Shop") || Host.Logs.Any(l => l.Contains("ViewDiamondItemList.ShowDiamondShow")));
+	}
 }
