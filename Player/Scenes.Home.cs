@@ -22,6 +22,7 @@ public static partial class Scenes
 		Queue<UnitList>(queues, "UnitList");
 		Queue<MemberPartyList>(queues, "MemberPartyList");
 		Queue<LotteryList>(queues, "LotteryList");
+		Queue<CollectionUnitList>(queues, "CollectionUnitList");
 		CheckDownloadsDataManager manager = root.AddComponent<CheckDownloadsDataManager>();
 		manager.assetListDownloadProcess = queues;
 		GameObject units = Make("UnitListManager");

@@ -39,7 +39,7 @@ public static partial class Scenes
 		manager.selectSummonType = select.AddComponent<SelectSummonTypeController>();
 		manager.selectSummonType.view = selectView;
 
-		manager.summonLottery = SummonLottery(view);
+		manager.summonLottery = SummonLottery(view, content);
 		manager.adBanner = Make("ADBanner", view).AddComponent<ADBannerController>();
 		manager.adBanner.view = Make("View", manager.adBanner.gameObject).AddComponent<AdBannerView>();
 		manager.adBanner.view.banner = MakeButton("Banner", manager.adBanner.view.gameObject).AddComponent<UITexture>();
@@ -58,8 +58,9 @@ public static partial class Scenes
 		return manager;
 	}
 
-	/// <summary>The lottery panel: the carousel of the type's boxes, the buttons to draw one or ten, the balance.</summary>
-	static SummonLotteryController SummonLottery(GameObject parent)
+	/// <summary>The lottery panel: the carousel of the type's boxes, the buttons to draw one or ten, the balance;
+	/// the draw's requests stand beside the view, which the draw hides while its effect plays.</summary>
+	static SummonLotteryController SummonLottery(GameObject parent, GameObject content)
 	{
 		GameObject panel = Make("Lottery", parent);
 		SummonLotteryView view = panel.AddComponent<SummonLotteryView>();
@@ -92,7 +93,7 @@ public static partial class Scenes
 		controller.view = view;
 		controller.listController = panel.AddComponent<LotteryListController>();
 		controller.listController.view = list;
-		GameObject draw = Make("APIDraw", panel);
+		GameObject draw = Make("APIDraw", content);
 		draw.SetActive(false);
 		Summon.PurchaseController purchase = draw.AddComponent<Summon.PurchaseController>();
 		purchase.summonAtlas = draw.AddComponent<UIAtlas>();

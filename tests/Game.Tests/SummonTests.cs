@@ -123,4 +123,65 @@ public class SummonTests : GameTest
 		Tap(GameObject.Find(View + "Lottery/BtnIncome"));
 		Assert.True(Shown("Diamond Shop") || Host.Logs.Any(l => l.Contains("ViewDiamondItemList.ShowDiamondShow")));
 	}
+
+	/// <summary>Draws from the box the panel shows: the button, then the confirmation.</summary>
+	static void Draw(string button)
+	{
+		Tap(GameObject.Find(View + "Lottery/" + button));
+		RunUntil(() => Box() != null, "the draw asks to confirm", 60);
+		Tap(Box().confirmButton.gameObject);
+	}
+
+	/// <summary>Opens the draw's effect, taps through the drawn units' details; the names shown, and the effect's name.</summary>
+	static string[] WatchEffect(int units)
+	{
+		RunUntil(() => Shown("GachaEffectPrefab(Clone)"), "the effect shows");
+		GameObject effect = GameObject.Find("GachaEffectPrefab(Clone)").GetComponentInChildren<ButtonMessageHandler>().gameObject;
+		Tap(effect);
+		RunUntil(() => Shown("GachaEffectPrefab(Clone)/UnitDetail/TapArea"), "the first unit shows");
+		string[] names = new string[units + 1];
+		names[0] = effect.name;
+		for (int i = 1; i <= units; i++)
+		{
+			names[i] = Text("GachaEffectPrefab(Clone)/UnitDetail/Label Name");
+			Tap(GameObject.Find("GachaEffectPrefab(Clone)/UnitDetail/TapArea"));
+		}
+		RunUntil(() => Shown(View + "Lottery") && !Shown("GachaEffectPrefab(Clone)"), "the panel comes back");
+		return names;
+	}
+
+	static System.Collections.Generic.List<string> UnitsAdded()
+	{
+		System.Collections.Generic.List<string> added = new System.Collections.Generic.List<string>();
+		MessageManager.Register("UnitList.AddUnit", Make("UnitListListener"), m => added.Add(((DataUnitList.DataUnitItem)((ObjectMessage)m).obj).member_unit_id));
+		return added;
+	}
+
+	[Fact]
+	public void TenUnitsAreDrawnForFiftyCrystalsThenTooFewCrystalsOfferTheShop()
+	{
+		OpenSummons();
+		System.Collections.Generic.List<string> added = UnitsAdded();
+		Tap(GameObject.Find(View + "SelectType/BtnMix"));
+		Host.Frames(2);
+
+		UILabel money = GameObject.Find(View + "Lottery/Label Money").GetComponent<UILabel>();
+		Draw("BtnTen");
+		RunUntil(() => money.text == "0", "the crystals are spent");
+		Assert.Equal("1", Server.Requests.Single(r => r.Path == "member/unit_lottery/draw_box_pack").Form["unit_lottery_box_id"]);
+		// the balance goes down once the drawn units' data have come back
+		Assert.Equal(new[] { "unit/show", "member/unit/list" }, Paths().SkipWhile(p => p != "member/unit_lottery/draw_box_pack").Skip(1).Where(p => !p.StartsWith("bundles")));
+		Assert.Equal("611", Server.Requests.Last(r => r.Path == "member/unit/list").Form["member_unit_id"]);
+		Assert.Equal(Enumerable.Range(602, 10).Select(i => i.ToString()), added);
+		Assert.True(Shown("GachaEffectPrefab(Clone)"));
+		Assert.False(Shown(View + "Lottery"));
+
+		WatchEffect(10);
+		Tap(GameObject.Find(View + "Lottery/BtnOne"));
+		RunUntil(() => Box() != null, "a box shows", 60);
+		Assert.Equal("msg_not_enough_Diamond_Title", Box().labelTitle.text);
+		Tap(Box().confirmButton.gameObject);
+		Assert.True(Shown("Diamond Shop") || Host.Logs.Any(l => l.Contains("ViewDiamondItemList.ShowDiamondShow")));
+		Assert.Single(Paths(), p => p.StartsWith("member/unit_lottery/draw"));
+	}
 }

@@ -44,10 +44,6 @@ namespace Velnelix.ServerAccess
 			this.listLotteryUnit.Add (res.item);
 			
 			StartCoroutine (SuccessProcess ());
-			if (OnSuccess != null) {
-				OnSuccess ();
-			}
-			
 		}
 	}
 }

@@ -44,6 +44,9 @@ namespace Velnelix.ServerAccess
 			yield return StartCoroutine (UpdateUnit ());
 			yield return StartCoroutine (AddUnits ());
 			yield return StartCoroutine (RequestDataUnitLite ());
+			if (OnSuccess != null) {
+				OnSuccess ();
+			}
 		}
 
 		protected virtual IEnumerator AddUnits ()

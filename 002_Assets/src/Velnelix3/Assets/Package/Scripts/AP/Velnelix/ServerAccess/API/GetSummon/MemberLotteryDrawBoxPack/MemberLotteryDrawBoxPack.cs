@@ -40,9 +40,6 @@ namespace Velnelix.ServerAccess
 			DataMemberLotteryDrawBoxPack res = JsonConvert.DeserializeObject<DataMemberLotteryDrawBoxPack> (responseData.json);
 			this.listLotteryUnit = res.items;
 			StartCoroutine (SuccessProcess ());
-			if (OnSuccess != null) {
-				OnSuccess ();
-			}
 		}
 
 		protected override void wwwFailedCallBack (ResponseData responseData)
