@@ -135,12 +135,12 @@ public class SummonTests : GameTest
 	/// <summary>Opens the draw's effect, taps through the drawn units' details; the names shown, and the effect's name.</summary>
 	static string[] WatchEffect(int units)
 	{
-		RunUntil(() => Shown("GachaEffectPrefab(Clone)"), "the effect shows");
-		GameObject effect = GameObject.Find("GachaEffectPrefab(Clone)").GetComponentInChildren<ButtonMessageHandler>().gameObject;
-		Tap(effect);
-		RunUntil(() => Shown("GachaEffectPrefab(Clone)/UnitDetail/TapArea"), "the first unit shows");
+		ButtonMessageHandler effect = null;
+		RunUntil(() => Shown("GachaEffectPrefab(Clone)") && (effect = GameObject.Find("GachaEffectPrefab(Clone)").GetComponentInChildren<ButtonMessageHandler>()) != null, "the effect shows");
 		string[] names = new string[units + 1];
 		names[0] = effect.name;
+		Tap(effect.gameObject);
+		RunUntil(() => Shown("GachaEffectPrefab(Clone)/UnitDetail/TapArea"), "the first unit shows");
 		for (int i = 1; i <= units; i++)
 		{
 			names[i] = Text("GachaEffectPrefab(Clone)/UnitDetail/Label Name");
@@ -183,5 +183,27 @@ public class SummonTests : GameTest
 		Tap(Box().confirmButton.gameObject);
 		Assert.True(Shown("Diamond Shop") || Host.Logs.Any(l => l.Contains("ViewDiamondItemList.ShowDiamondShow")));
 		Assert.Single(Paths(), p => p.StartsWith("member/unit_lottery/draw"));
+	}
+
+	[Fact]
+	public void TheEffectFitsTheDrawAndEachTapShowsTheNextDrawnUnit()
+	{
+		OpenSummons();
+		System.Collections.Generic.List<string> shown = new System.Collections.Generic.List<string>();
+		MessageManager.Register("UnitList.Summon", Make("DetailListener"), m => shown.Add(((DataUnitList.DataUnitItem)((ObjectMessage)m).obj).member_unit_id));
+		Tap(GameObject.Find(View + "SelectType/BtnMix"));
+		Host.Frames(2);
+		Tap(GameObject.Find(View + "Lottery/BtnRight"));
+		Host.Frames(30);
+
+		Draw("BtnOne");
+		Assert.Equal(new[] { "GachaEffect_money(Clone)", "Selene" }, WatchEffect(1));
+		Assert.Equal(new[] { "601" }, shown);
+
+		Tap(GameObject.Find(View + "Lottery/BtnLeft"));
+		Host.Frames(30);
+		Draw("BtnTen");
+		Assert.Equal(new[] { "GachaEffectTenTime(Clone)", "Selene", "Rook", "Ivy", "Selene" }, WatchEffect(10).Take(5));
+		Assert.Equal(Enumerable.Range(602, 10).Select(i => i.ToString()), shown.Skip(1));
 	}
 }

@@ -115,7 +115,6 @@ public class GachaEffectControl : MessageBehaviour
 
         unitDetill.StartShowDetail(currentGachaUnits);
 
-        MessageManager.Instance.SendToListeners(new ObjectMessage("UnitList.Summon", currentGachaUnits[0]));
         Destroy(createdGachaEffect.gameObject);
         createdGachaEffect = null;
     }
