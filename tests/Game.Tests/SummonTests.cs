@@ -206,4 +206,35 @@ public class SummonTests : GameTest
 		Assert.Equal(new[] { "GachaEffectTenTime(Clone)", "Selene", "Rook", "Ivy", "Selene" }, WatchEffect(10).Take(5));
 		Assert.Equal(Enumerable.Range(602, 10).Select(i => i.ToString()), shown.Skip(1));
 	}
+
+	static string[] LineUpPictures()
+	{
+		return GameObject.Find(View + "LineUp/List/Grid").GetComponentsInChildren<UITexture>().Select(t => t.mainTexture == null ? null : t.mainTexture.name).ToArray();
+	}
+
+	[Fact]
+	public void ABrandBoxsLineUpShowsItsUnitsByRarity()
+	{
+		OpenSummons();
+		Tap(GameObject.Find(View + "SelectType/BtnBrand"));
+		Host.Frames(2);
+		Tap(GameObject.Find(View + "Lottery/List/Grid/201/BtnLineUp"));
+		RunUntil(() => Shown(View + "LineUp/List/Grid/0") && !Shown(View + "LineUp/Loading"), "the line-up shows");
+		Host.Frames(30);
+		Assert.False(Shown(View + "Lottery") || Shown(View + "ADBanner/View"));
+		Assert.Equal("unit_lottery/201/lineup", Paths().Single(p => p.EndsWith("/lineup")));
+		Assert.Equal(new[] { "11_middle" }, LineUpPictures());
+		Assert.Equal("Selene", Text(View + "UnitDetail/Label Name"));
+		Assert.Equal(5, Enumerable.Range(1, 5).Count(i => Shown(View + "LineUp/Star" + i)));
+
+		Tap(GameObject.Find(View + "LineUp/4"));
+		RunUntil(() => Shown(View + "LineUp/List/Grid/1") && !Shown(View + "LineUp/Loading"), "the rarity four units show");
+		Assert.Equal(new[] { "12_middle", "13_middle" }, LineUpPictures());
+		Assert.Equal(4, Enumerable.Range(1, 5).Count(i => Shown(View + "LineUp/Star" + i)));
+		Assert.False(GameObject.Find(View + "LineUp/4").GetComponent<UIButton>().isEnabled);
+		Assert.Single(Paths(), p => p.EndsWith("/lineup"));
+
+		Tap(GameObject.Find(View + "LineUp/BtnBack"));
+		Assert.True(Shown(View + "Lottery"));
+	}
 }
