@@ -237,4 +237,28 @@ public class SummonTests : GameTest
 		Tap(GameObject.Find(View + "LineUp/BtnBack"));
 		Assert.True(Shown(View + "Lottery"));
 	}
+
+	[Fact]
+	public void TheBoxsDetailPageOpensInTheWebViewAndClosesBackToThePanel()
+	{
+		OpenSummons();
+		Tap(GameObject.Find(View + "SelectType/BtnMix"));
+		Host.Frames(2);
+		Assert.False(Shown(View + "Lottery/BtnDetail"));
+		Tap(GameObject.Find(View + "Lottery/BtnBack"));
+		Tap(GameObject.Find(View + "SelectType/BtnBrand"));
+		Host.Frames(2);
+
+		Tap(GameObject.Find(View + "Lottery/BtnDetail"));
+		UniWebView webView = GameObject.Find(View + "Detail/WebView").GetComponent<UniWebView>();
+		Assert.True(webView.isShown);
+		Assert.False(Shown(View + "Lottery") || Shown(View + "ADBanner/View"));
+		// the page's address is the box's article in the player's language
+		RunUntil(() => Host.Logs.Any(l => l.Contains("http://game-portal.example/webview/en_US/article/brand/1/")), "the page is asked for");
+
+		Tap(GameObject.Find(View + "Detail/BtnBack"));
+		Assert.False(webView.isShown);
+		Assert.True(Shown(View + "Lottery") && Shown(View + "ADBanner/View"));
+		Assert.False(Shown(View + "Detail"));
+	}
 }
