@@ -87,4 +87,14 @@ public static partial class Prefabs
 		player.sendDisplayNextContentMessage = true;
 		return effect;
 	}
+
+	/// <summary>A piece of the step sheet: its reward's star, and the animation that takes an opened piece away.</summary>
+	public static GameObject PuzzlePiece()
+	{
+		GameObject piece = Host.CreatePrefab("Piece");
+		piece.AddComponent<UISprite>();
+		piece.AddComponent<Animation>().AddClip(new AnimationClip { length = 0.5f }, "puzzle_disappear");
+		piece.AddComponent<LotteryPuzzle>();
+		return piece;
+	}
 }

@@ -77,6 +77,7 @@ public static partial class Scenes
 		view.leftTip = MakeButton("BtnLeft", panel);
 		view.rightTip = MakeButton("BtnRight", panel);
 		view.memberMoneyLabel = Make("Label Money", panel).AddComponent<UILabel>();
+		MakeButton("BtnStepSheet", panel).AddComponent<BtnNextScene>().nextSceneName = "sc_summon_puzzle";
 
 		GameObject scroll = Make("List", panel);
 		scroll.AddComponent<UIPanel>().clipRange = new Vector4(0f, 0f, 550f, 300f);
@@ -158,5 +159,19 @@ public static partial class Scenes
 		MakeButton("BtnNext", content).AddComponent<BtnNextScene>().nextSceneName = "sc_summon_list";
 		content.SetActive(true);
 		return content;
+	}
+
+	/// <summary>sc_summon_puzzle: the event step sheet as the last draw left it, four by four; back to the summons.</summary>
+	public static SummonPuzzleController SummonPuzzle()
+	{
+		GameObject content = Content();
+		GameObject sheet = Make("StepSheet", content);
+		sheet.AddComponent<MemberLotteryDrawBox>();
+		SummonPuzzleController puzzle = sheet.AddComponent<SummonPuzzleController>();
+		puzzle.puzzleRoot = Make("Pieces", sheet);
+		puzzle.prefabPuzzle = Prefabs.PuzzlePiece();
+		MakeButton("BtnBack", content).AddComponent<BtnNextScene>().nextSceneName = "sc_summon_list";
+		content.SetActive(true);
+		return puzzle;
 	}
 }

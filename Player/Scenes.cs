@@ -27,6 +27,7 @@ public static partial class Scenes
 			case "sc_tutorial": Tutorial(); break;
 			case "sc_summon_list": SummonList(); break;
 			case "sc_tipof_summon": TipOfSummon(); break;
+			case "sc_summon_puzzle": SummonPuzzle(); break;
 		}
 	}
 

@@ -261,4 +261,25 @@ public class SummonTests : GameTest
 		Assert.True(Shown(View + "Lottery") && Shown(View + "ADBanner/View"));
 		Assert.False(Shown(View + "Detail"));
 	}
+
+	[Fact]
+	public void TheStepSheetShowsTheStepsDrawnSoFarAndTheNextRewards()
+	{
+		OpenSummons();
+		Tap(GameObject.Find(View + "SelectType/BtnBrand"));
+		Host.Frames(2);
+		Draw("BtnOne");
+		WatchEffect(1);
+		Tap(GameObject.Find(View + "Lottery/BtnStepSheet"));
+		RunUntil(() => Shown("Content/StepSheet/Pieces"), "the step sheet shows");
+		Host.Frames(2);
+
+		Transform[] pieces = GameObject.Find("Content/StepSheet/Pieces").transform.Cast<Transform>().ToArray();
+		Assert.Equal(16, pieces.Length);
+		// the draw opened the third step; the fourth's reward is four stars, the last row's five
+		Assert.Equal(new[] { 0f, 0f, 0f, 1f, 1f }, pieces.Take(5).Select(p => p.localScale.x));
+		Assert.Equal(new[] { "summon_puzzle_four_star", "summon_puzzle_five_star" }, new[] { 3, 15 }.Select(i => pieces[i].GetComponent<UISprite>().spriteName));
+		Assert.Equal(new[] { false, false, true, false }, pieces.Take(4).Select(p => p.GetComponent<Animation>().IsPlaying("puzzle_disappear")));
+		Assert.Equal(new Vector3(127f, -94f, 0f), pieces[5].localPosition);
+	}
 }

@@ -38,6 +38,7 @@ namespace Velnelix.ServerAccess
 
 		protected override void succeedCallBack (ResponseData responseData)
 		{
+			responseData.save (DataMemberLotteryDrawBox.StorageKey);
 			DataMemberLotteryDrawBox res = JsonConvert.DeserializeObject<DataMemberLotteryDrawBox> (responseData.json);
 			
 			this.listLotteryUnit = new List<DataEventStepSheet> ();
