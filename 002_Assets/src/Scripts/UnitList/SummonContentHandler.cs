@@ -11,7 +11,6 @@ public class SummonContentHandler : MessageBehaviour
 
     protected override void OnAwake()
     {
-        Messenger.RegisterListener(new Listener("Summon.UpdateSummonContent", gameObject, "updateSummonContent"));
         gachaImageLoader = transform.Find("Gacha Banner").GetComponent<GachaUITextureLoader>();
     }
 
