@@ -282,4 +282,69 @@ public class SummonTests : GameTest
 		Assert.Equal(new[] { false, false, true, false }, pieces.Take(4).Select(p => p.GetComponent<Animation>().IsPlaying("puzzle_disappear")));
 		Assert.Equal(new Vector3(127f, -94f, 0f), pieces[5].localPosition);
 	}
+
+	static string BoxText() { return Box().GetComponentInChildren<MessageBox.MessageLayout>().GetComponentInChildren<UILabel>().text; }
+
+	[Fact]
+	public void ADrawNeedsTheMoneyForItsCountAndRoomInTheUnitBox()
+	{
+		Server.Answer("member/me", "{\"error\":0,\"data\":{\"item\":{\"member_id\":1001,\"diamond\":50,\"coin\":1200,\"money\":30000,\"party_slot\":\"1\",\"max_stamina\":20,\"stamina_at\":\"2014-01-01 00:00:00\",\"member_exp\":150,\"max_unit_count\":1,\"pvp_at\":\"2014-01-01 00:00:00\"}}}");
+		OpenSummons();
+		Tap(GameObject.Find(View + "SelectType/BtnMix"));
+		Host.Frames(2);
+		Tap(GameObject.Find(View + "Lottery/BtnRight"));
+		Host.Frames(30);
+
+		// ten draws cost ten times the box's count: 2000 friend points, more than the player's 1200
+		Tap(GameObject.Find(View + "Lottery/BtnTen"));
+		RunUntil(() => Box() != null, "a notice shows", 60);
+		Assert.Equal("not_enough_friendPoint", BoxText());
+		Tap(Box().gameObject);
+		RunUntil(() => Box() == null, "the notice leaves");
+
+		// one draw's 200 are there, but the unit box is full: extend it, or go to the deck
+		Tap(GameObject.Find(View + "Lottery/BtnOne"));
+		RunUntil(() => Box() != null, "the full box shows", 60);
+		Assert.Equal("Sc_quest_story_expand_unit_capacity_Title", Box().labelTitle.text);
+		Tap(Box().confirmButton.gameObject);
+		RunUntil(() => Box() == null || Box().labelTitle.text != "Sc_quest_story_expand_unit_capacity_Title", "the box leaves");
+		Assert.NotNull(GameObject.Find("ShoppingMall").GetComponent<Mall.ExtendUnitCapacity>());
+		RunUntil(() => Box() != null && Box().cancleButton != null, "the extension's price shows");
+		Tap(Box().cancleButton.gameObject);
+		RunUntil(() => Box() == null, "the price leaves");
+
+		Tap(GameObject.Find(View + "Lottery/BtnOne"));
+		RunUntil(() => Box() != null, "the full box shows again", 60);
+		Tap(Box().cancleButton.gameObject);
+		RunUntil(() => Host.LevelsLoaded.Last() == "sc_deck", "the deck opens");
+		Assert.DoesNotContain(Paths(), p => p.StartsWith("member/unit_lottery/draw"));
+	}
+
+	[Fact]
+	public void TheEffectFollowsTheNumberOfUnitsAndTheMoney()
+	{
+		DataUnitList.DataUnitItem unit = new DataUnitList.DataUnitItem { unit_id = "11" };
+		foreach (var draw in new[] { (1, 1, "GachaEffect"), (1, 3, "GachaEffect_money"), (10, 1, "GachaEffectTenTime"), (10, 3, "GachaEffectTenTime_money"), (11, 1, "GachaEffectElevenTime"), (11, 3, "GachaEffectElevenTime_money") })
+		{
+			GachaEffectControl.CreateGachaEffectControl(Enumerable.Repeat(unit, draw.Item1).ToArray(), new DataLotteryList.DataLottery { exchange_item_type = draw.Item2 });
+			Host.Frame();
+			GameObject control = GameObject.Find("GachaEffectPrefab(Clone)");
+			Assert.Equal(draw.Item3 + "(Clone)", control.GetComponentInChildren<ButtonMessageHandler>().name);
+			Object.DestroyImmediate(control);
+		}
+	}
+
+	[Fact]
+	public void BoxesUnder100AreMixAndHaveNoLineUp()
+	{
+		Server.Answer("member/unit_lottery/list", "{\"error\":0,\"data\":{\"items\":[{\"unit_lottery_box_id\":99,\"exchange_item_type\":1,\"exchange_item_count\":5,\"event_stepsheet\":{}},{\"unit_lottery_box_id\":100,\"exchange_item_type\":1,\"exchange_item_count\":5,\"event_stepsheet\":{}}]}}");
+		OpenSummons();
+		Tap(GameObject.Find(View + "SelectType/BtnMix"));
+		Assert.Equal(new[] { "99" }, Boxes());
+		Assert.False(Shown(View + "Lottery/List/Grid/99/BtnLineUp"));
+		Tap(GameObject.Find(View + "Lottery/BtnBack"));
+		Tap(GameObject.Find(View + "SelectType/BtnBrand"));
+		Assert.Equal(new[] { "100" }, Boxes());
+		Assert.True(Shown(View + "Lottery/List/Grid/100/BtnLineUp"));
+	}
 }
