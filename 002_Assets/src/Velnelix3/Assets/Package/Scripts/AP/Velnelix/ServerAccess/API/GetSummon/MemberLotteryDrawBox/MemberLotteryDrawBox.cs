@@ -45,6 +45,7 @@ namespace Velnelix.ServerAccess
 			this.listLotteryUnit.Add (res.item);
 			
 			StartCoroutine (SuccessProcess ());
+			
 		}
 	}
 }
