@@ -25,6 +25,8 @@ public static partial class Scenes
 		Queue<MemberEquipmentAll>(queues, "MemberEquipmentAll");
 		Queue<APIStoryProcess>(queues, "APIStoryProcess");
 		Make("APIQuestStory", queues).AddComponent<APIQuestStory>();
+		Queue<LotteryList>(queues, "LotteryList");
+		Queue<CollectionUnitList>(queues, "CollectionUnitList");
 		CheckDownloadsDataManager manager = root.AddComponent<CheckDownloadsDataManager>();
 		manager.assetListDownloadProcess = queues;
 		GameObject units = Make("UnitListManager");

@@ -144,15 +144,7 @@ public static partial class Scenes
 	/// <summary>The scenario's lines: performer, background, name and dialog; a touch goes on.</summary>
 	static GameObject ScenarioObject(GameObject parent)
 	{
-		GameObject scenario = Make("ScenarioContent", parent);
-		ScenarioContentHandler content = scenario.AddComponent<ScenarioContentHandler>();
-		content.performerLoader = Make("Performer", scenario).AddComponent<ScenarioTextureLoader>();
-		content.performerLoader.imageType = ScenarioTextureLoader.TextureType.Preformer;
-		content.performerLoader.uiTexture = content.performerLoader.gameObject.AddComponent<UITexture>();
-		content.backgroundLoader = Make("Background", scenario).AddComponent<ScenarioTextureLoader>();
-		content.backgroundLoader.uiTexture = content.backgroundLoader.gameObject.AddComponent<UITexture>();
-		content.performerNameLabel = Make("Name", scenario).AddComponent<UILabel>();
-		content.dialogLabel = Make("Dialog", scenario).AddComponent<UILabel>();
+		GameObject scenario = Scenario(parent, "ScenarioContent");
 		MakeMessageButton("TouchArea", "QuestStory.PlayScenario", scenario);
 		return scenario;
 	}

@@ -116,19 +116,42 @@ public static partial class Scenes
 	{
 		GameObject root = Make("Tutorial");
 		root.SetActive(false);
-		GameObject scenario = Make("Scenario", root);
-		ScenarioContentHandler content = scenario.AddComponent<ScenarioContentHandler>();
-		content.performerLoader = Make("Performer", scenario).AddComponent<ScenarioTextureLoader>();
-		content.performerLoader.uiTexture = content.performerLoader.gameObject.AddComponent<UITexture>();
-		content.backgroundLoader = Make("Background", scenario).AddComponent<ScenarioTextureLoader>();
-		content.backgroundLoader.uiTexture = content.backgroundLoader.gameObject.AddComponent<UITexture>();
-		content.performerNameLabel = Make("Name", scenario).AddComponent<UILabel>();
-		content.dialogLabel = Make("Dialog", scenario).AddComponent<UILabel>();
+		GameObject scenario = Scenario(root);
 		MakeMessageButton("TouchArea", "QuestStory.PlayScenario", scenario);
 		TutorialManager manager = root.AddComponent<TutorialManager>();
 		manager.scenarioObject = scenario;
 		manager.actionDispatcher = root.AddComponent<ObmeRioDispatcher>();
 		root.SetActive(true);
 		return manager;
+	}
+
+	/// <summary>A scenario's view: the performer over the background, the performer's name and the line.</summary>
+	static GameObject Scenario(GameObject root, string name = "Scenario")
+	{
+		GameObject scenario = Make(name, root);
+		ScenarioContentHandler content = scenario.AddComponent<ScenarioContentHandler>();
+		content.performerLoader = Make("Performer", scenario).AddComponent<ScenarioTextureLoader>();
+		content.performerLoader.imageType = ScenarioTextureLoader.TextureType.Preformer;
+		content.performerLoader.uiTexture = content.performerLoader.gameObject.AddComponent<UITexture>();
+		content.backgroundLoader = Make("Background", scenario).AddComponent<ScenarioTextureLoader>();
+		content.backgroundLoader.uiTexture = content.backgroundLoader.gameObject.AddComponent<UITexture>();
+		content.performerNameLabel = Make("Name", scenario).AddComponent<UILabel>();
+		content.dialogLabel = Make("Dialog", scenario).AddComponent<UILabel>();
+		return scenario;
+	}
+
+	/// <summary>sc_download: the fairy's tip while the bundles that the download check found missing download,
+	/// then on as the download check goes on.</summary>
+	public static DownloadManager Download()
+	{
+		GameObject root = Make("Download");
+		root.SetActive(false);
+		DownloadTipManager tip = root.AddComponent<DownloadTipManager>();
+		tip.scenarioObject = Scenario(root);
+		tip.actionDispatcher = root.AddComponent<ObmeRioDispatcher>();
+		root.AddComponent<PreDownloadSceneController>();
+		DownloadManager download = root.AddComponent<DownloadManager>();
+		root.SetActive(true);
+		return download;
 	}
 }

@@ -14,6 +14,7 @@ public static partial class Scenes
 		{
 			case "sc_opening_screen": Title(); break;
 			case "sc_check_download": CheckDownload(); break;
+			case "sc_download": Download(); break;
 			case "sc_asset_preloader": AssetPreloader(); break;
 			case "sc_common": Common(); break;
 			case "sc_news": News(); break;
@@ -39,6 +40,9 @@ public static partial class Scenes
 			case "sc_quest_story": QuestStory(); break;
 			case "sc_supporter": Supporter(); break;
 			case "sc_event_quest": EventQuest(); break;
+			case "sc_summon_list": SummonList(); break;
+			case "sc_tipof_summon": TipOfSummon(); break;
+			case "sc_summon_puzzle": SummonPuzzle(); break;
 		}
 	}
 

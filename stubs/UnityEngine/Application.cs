@@ -129,6 +129,7 @@ namespace UnityEngine
 	{
 		static readonly HashSet<string> cached = new HashSet<string>();
 		internal static void Add(string url, int version) { lock (cached) cached.Add(url + "#" + version); }
+		internal static void Clear() { lock (cached) cached.Clear(); }
 		public static bool IsVersionCached(string url, int version) { lock (cached) return cached.Contains(url + "#" + version); }
 		public static bool MarkAsUsed(string url, int version) { return IsVersionCached(url, version); }
 	}

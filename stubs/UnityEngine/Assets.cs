@@ -147,6 +147,7 @@ namespace UnityEngine
 
 		public AnimationState PlayQueued(string animation) { Play(animation); return this[animation]; }
 		public void Stop() { playingName = null; }
+		public bool IsPlaying(string name) { return isPlaying && playingName == name; }
 		public IEnumerator GetEnumerator() { return clips.Select(c => new AnimationState(c)).GetEnumerator(); }
 	}
 

@@ -145,6 +145,7 @@ namespace UnityEngine
 			pendingLevel = null;
 			BuildScene = null;
 			PlayerPrefs.DeleteAll();
+			Caching.Clear();
 			Time.Reset();
 			Application.loadedLevelName = string.Empty;
 		}

@@ -47,7 +47,7 @@ public class HomeTests : GameTest
 		LandHome();
 
 		Assert.Subset(Paths().ToHashSet(), new[] { "member/me", "member/party/list", "member/unit/list", "user/my/profile/show" }.ToHashSet());
-		Assert.Equal(new[] { "sc_check_download", "sc_asset_preloader", "sc_common", "sc_news" }, Host.LevelsLoaded);
+		Assert.Equal(new[] { "sc_check_download", "sc_download", "sc_asset_preloader", "sc_common", "sc_news" }, Host.LevelsLoaded);
 		Assert.Equal("Aria", Text("CommonUI/TopUI/Label Name"));
 		Assert.Equal("4", Text("CommonUI/TopUI/Label Level"));
 		Assert.Equal("25/91", Text("CommonUI/TopUI/Label Exp"));

@@ -7,24 +7,9 @@ using Xunit;
 /// <summary>The quest: the story map, its scenario, a mission's start, the event quests, and the return after a battle.</summary>
 public class QuestTests : GameTest
 {
-	sealed class Downloader : MonoBehaviour { }
-
-	/// <summary>A returning player, whose quest bundles an earlier session downloaded, through the download check to
-	/// the home screen, then the quest button.</summary>
+	/// <summary>A returning player through the download check to the home screen, then the quest button.</summary>
 	static void OpenQuest()
 	{
-		Downloader downloader = Make("Downloader").AddComponent<Downloader>();
-		int downloading = 0;
-		foreach (KeyValuePair<string, string[]> list in Prefabs.QuestBundles)
-		{
-			Server.Answer("bundles/" + list.Key + "/bundleControlJSONFile.json", "{\"error\":0,\"data\":{\"items\":[" + string.Join(",", list.Value.Select(b => "{\"BundleName\":\"" + b + "\",\"VersionNumber\":1}")) + "]}}");
-			foreach (string bundle in list.Value)
-			{
-				downloading++;
-				downloader.StartCoroutine(Then(AssetBundleManager.downloadAssetBundle(string.Format(Constants.AssetBundle.BundlePaths[list.Key], bundle), 1), () => downloading--));
-			}
-		}
-		RunUntil(() => downloading == 0, "the bundles are in the cache");
 		LandHome();
 		Tap(GameObject.Find("Content/BtnClose"));
 		RunUntil(() => GameObject.Find("Content/TopScroll") != null, "the top page");

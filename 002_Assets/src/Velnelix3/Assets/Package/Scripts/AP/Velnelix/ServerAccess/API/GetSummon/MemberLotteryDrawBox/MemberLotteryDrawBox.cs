@@ -38,15 +38,13 @@ namespace Velnelix.ServerAccess
 
 		protected override void succeedCallBack (ResponseData responseData)
 		{
+			responseData.save (DataMemberLotteryDrawBox.StorageKey);
 			DataMemberLotteryDrawBox res = JsonConvert.DeserializeObject<DataMemberLotteryDrawBox> (responseData.json);
 			
 			this.listLotteryUnit = new List<DataEventStepSheet> ();
 			this.listLotteryUnit.Add (res.item);
 			
 			StartCoroutine (SuccessProcess ());
-			if (OnSuccess != null) {
-				OnSuccess ();
-			}
 			
 		}
 	}
