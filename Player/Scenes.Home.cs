@@ -28,6 +28,7 @@ public static partial class Scenes
 		unitList.unitListPreloader = units.AddComponent<UnitListPreloader>();
 		unitList.apiShowUnit = units.AddComponent<ShowUnit>();
 		unitList.apiUnitList = units.AddComponent<UnitList>();
+		unitList.unitListController = UnitListController(units);
 		return manager;
 	}
 
@@ -169,6 +170,7 @@ public static partial class Scenes
 	{
 		GameObject content = Content();
 		content.AddComponent<DeckController>();
+		MakeButton("BtnUnit", content).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.UNIT_LIST;
 		content.SetActive(true);
 		return content;
 	}

@@ -18,6 +18,7 @@ public class UnitListManager : UnityEngine.MonoBehaviour
 	private void Awake()
 	{
 		UnitListManager.Instance = this;
+		DaemonManager.Add(this.gameObject);
 		MessageManager.Instance.RegisterListener(new Listener("DownloadManager.DownloadCompleted", this.gameObject, "MessageEventInit"));
 		MessageManager.Instance.RegisterListener(new Listener("UnitList.RequestCertainUnitInList", this.gameObject, "MessageEventRequestCertainUnitInList"));
 	}

@@ -1,0 +1,78 @@
+using GALVOVAN.ViewUnitList;
+using UnityEngine;
+
+/// <summary>
+/// The unit pages: the unit list with its sort and filter dialog and the unit's detail. The player's units are
+/// shown by the unit list manager's list (made with the preloader, kept for the whole game) through the viewport
+/// that each unit page marks with its two corners.
+/// </summary>
+public static partial class Scenes
+{
+	/// <summary>The unit list manager's list: the view that places the icons and the viewport it shows them in.</summary>
+	static UnitListController UnitListController(GameObject manager)
+	{
+		GameObject list = Make("UnitList", manager);
+		UnitListView view = list.AddComponent<UnitListView>();
+		view.rootUnitList = Make("Root", list).transform;
+		view.preparationRoot = Make("Preparation", list).transform;
+		view.partyRemoveIconPrefab = MakeButton("PartyRemoveIcon", list);
+		view.partyRemoveIconPrefab.SetActive(false);
+		UnitListViewportSetup viewport = list.AddComponent<UnitListViewportSetup>();
+		viewport.uiViewport = list.AddComponent<UIViewport>();
+		viewport.viewCamera = list.AddComponent<Camera>();
+		viewport.uiCamera = list.AddComponent<UICamera>();
+		viewport.draggableCamera = list.AddComponent<NEDUIDraggableCamera>();
+		UnitListController controller = list.AddComponent<UnitListController>();
+		controller.view = view;
+		return controller;
+	}
+
+	/// <summary>The corners of the place where a unit page shows the unit list.</summary>
+	static void Viewport(GameObject content)
+	{
+		Make("ViewportTopLeft", content).tag = "ViewportTopLeft";
+		Make("ViewportBottomRight", content).tag = "ViewportBottomRight";
+	}
+
+	/// <summary>A label that shows what the message carries.</summary>
+	static UILabel MessageLabel(GameObject parent, string name, string message)
+	{
+		GameObject go = Make(name, parent);
+		UILabel label = go.AddComponent<UILabel>();
+		go.AddComponent<UILabelHandler>().messageName = message;
+		return label;
+	}
+
+	/// <summary>sc_unit: the player's units, their count, the sort and filter dialog, the unit's detail.</summary>
+	public static GameObject UnitList()
+	{
+		GameObject content = Content();
+		Viewport(content);
+		MessageLabel(content, "Label Count", "UnitList.UpdateUnitCount");
+		FilterAndSortDialog(content);
+		content.AddComponent<UnitListSceneController>().apiShowUnit = content.AddComponent<ShowUnit>();
+		MakeButton("BtnBack", content).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.DECK;
+		content.SetActive(true);
+		return content;
+	}
+
+	/// <summary>The sort and filter dialog: a button per element and per field; the choice is applied on confirm.</summary>
+	static void FilterAndSortDialog(GameObject parent)
+	{
+		GameObject dialog = Make("DialogFilterAndSort", parent);
+		dialog.AddComponent<DialogFilterAndSortHandler>();
+		foreach (string element in new[] { "None", "Flame", "Water", "Wind", "Earth", "Rainbow", "Dark" })
+		{
+			MakeMessageButton("Filter " + element, "DialogFilterAndSort.SetFilterName", dialog).GetComponent<ButtonMessageHandler>().messageValue = element;
+		}
+		foreach (string field in new[] { "member_unit_id", "unit_level", "rarity", "cost", "hp", "attack", "defense", "speed" })
+		{
+			MakeMessageButton("Sort " + field, "DialogFilterAndSort.SetSortName", dialog).GetComponent<ButtonMessageHandler>().messageValue = field;
+		}
+		MakeMessageButton("BtnConfirm", "DialogFilterAndSort.OnClickConfirm", dialog);
+		MakeMessageButton("BtnCancel", "DialogFilterAndSort.Cancel", dialog);
+		BtnFilterAndSortHandler status = MakeButton("BtnFilterAndSort", parent).AddComponent<BtnFilterAndSortHandler>();
+		status.spriteFilter = status.GetComponent<UISprite>();
+		status.labelSort = Make("Label Sort", status.gameObject).AddComponent<UILabel>();
+	}
+}

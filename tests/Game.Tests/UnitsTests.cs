@@ -1,0 +1,69 @@
+using System.Linq;
+using GALVOVAN.ViewUnitList;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The unit pages, reached from the home screen's deck page.</summary>
+public class UnitsTests : GameTest
+{
+	static GameObject Find(string path) { return GameObject.Find(path); }
+
+	static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
+
+	/// <summary>The player lands home, opens the deck page, then the page its button names.</summary>
+	static void OpenFromDeck(string button, string level)
+	{
+		StoreLogin("token-1");
+		Host.BuildScene = Scenes.Build;
+		Application.LoadLevel("sc_asset_preloader");
+		RunUntil(() => Find("Content/BtnClose") != null, "the home screen shows the news");
+		Host.Frames(2);
+		Tap(Find("CommonUI/BottomUI/BtnDeck"));
+		RunUntil(() => Find("Content/" + button) != null, "the deck page shows");
+		Host.Frames(2);
+		Tap(Find("Content/" + button));
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == level, level + " loads");
+		Host.Frames(5);
+	}
+
+	/// <summary>The member unit ids of the icons the list shows, in their order on the grid.</summary>
+	static string[] Shown()
+	{
+		return UnitListManager.Instance.unitListController.view.unitCellList.Where(c => c.gameObject.activeSelf)
+			.OrderBy(c => -c.transform.localPosition.y).ThenBy(c => c.transform.localPosition.x).Select(c => c.UnitData.member_unit_id).ToArray();
+	}
+
+	static void Choose(string button)
+	{
+		Tap(Find("Content/DialogFilterAndSort/" + button));
+		Host.Frame();
+	}
+
+	[Fact]
+	public void UnitListShowsTheUnitsWithIconsSortsFiltersAndRemembers()
+	{
+		OpenFromDeck("BtnUnit", "sc_unit");
+
+		Assert.Equal(new[] { "505", "504", "503", "502", "501" }, Shown());
+		Assert.Equal("5/100", Text("Content/Label Count"));
+		Assert.All(UnitListManager.Instance.unitListController.view.unitCellList, c => Assert.NotNull(c.GetComponentInChildren<UnitIconHandler>()));
+
+		Choose("Sort unit_level");
+		Choose("BtnConfirm");
+		Assert.Equal(new[] { "504", "502", "503", "505", "501" }, Shown());
+
+		Choose("Filter Water");
+		Choose("BtnConfirm");
+		Assert.Equal(new[] { "502", "505" }, Shown());
+		Assert.Equal("2/100", Text("Content/Label Count"));
+
+		Tap(Find("Content/BtnBack"));
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_deck", "the deck page loads");
+		Host.Frames(2);
+		Tap(Find("Content/BtnUnit"));
+		RunUntil(() => Find("Content/Label Count") != null, "the unit list loads again");
+		Host.Frames(5);
+		Assert.Equal(new[] { "502", "505" }, Shown());
+		Assert.Equal("Water", PlayerPrefs.GetString("UnitFilterField"));
+	}
+}
