@@ -137,6 +137,8 @@ public static partial class Scenes
 		}
 		party.AddComponent<TopPartyCharIconListHandler>().charIconGameObjects = icons;
 		MakeButton("BtnPartySelect", party).AddComponent<BtnAddScene>();
+		UnitDetail(content);
+		content.AddComponent<UnitController>().apiShowUnit = content.AddComponent<ShowUnit>();
 
 		Make("NoticeInfo", content).AddComponent<NoticeInfo>();
 		Badge(content, "BadgePresent", "NoticeInfo.UpdateInfo");

@@ -50,6 +50,7 @@ public static partial class Scenes
 		Viewport(content);
 		MessageLabel(content, "Label Count", "UnitList.UpdateUnitCount");
 		FilterAndSortDialog(content);
+		UnitDetail(content);
 		content.AddComponent<UnitListSceneController>().apiShowUnit = content.AddComponent<ShowUnit>();
 		MakeButton("BtnBack", content).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.DECK;
 		content.SetActive(true);
@@ -74,5 +75,40 @@ public static partial class Scenes
 		BtnFilterAndSortHandler status = MakeButton("BtnFilterAndSort", parent).AddComponent<BtnFilterAndSortHandler>();
 		status.spriteFilter = status.GetComponent<UISprite>();
 		status.labelSort = Make("Label Sort", status.gameObject).AddComponent<UILabel>();
+	}
+
+	/// <summary>A unit's detail, as the unit page and the top page hold it: the values that "UnitList.Selected" carries,
+	/// the stats with the equipment's additions, the protect button; shown and closed by "UnitList.DisplayProfile".</summary>
+	static GameObject UnitDetail(GameObject parent)
+	{
+		GameObject detail = Make("UnitDetail", parent);
+		foreach (string field in new[] { "unit_name", "unit_level", "max_unit_level", "rarity", "cost", "skill_name", "skill_level", "leader_skill_name" })
+		{
+			UnitDataItemLabel label = Make("Label " + field, detail).AddComponent<UnitDataItemLabel>();
+			label.messageName = "UnitList.Selected";
+			label.usingFieldName = field;
+		}
+		UnitDataItemEqptAddValue stats = detail.AddComponent<UnitDataItemEqptAddValue>();
+		stats.baseValueObj = new System.Collections.Generic.List<GameObject>();
+		stats.addValueObj = new System.Collections.Generic.List<GameObject>();
+		foreach (string stat in new[] { "HP", "Attack", "Defense", "Speed" })
+		{
+			stats.baseValueObj.Add(Make("Label " + stat, detail));
+			stats.baseValueObj[stats.baseValueObj.Count - 1].AddComponent<UILabel>();
+			stats.addValueObj.Add(Make("Label " + stat + " Add", detail));
+			stats.addValueObj[stats.addValueObj.Count - 1].AddComponent<UILabel>();
+		}
+		GameObject protect = MakeButton("BtnProtect", detail);
+		protect.AddComponent<UnitProtectBtnHandler>();
+		SetProtectedButtonState state = protect.AddComponent<SetProtectedButtonState>();
+		state.buttonSprite = protect.GetComponent<UISprite>();
+		state.spriteNamePrefix = "btn_protect_";
+		MessageLabel(protect, "Label", "UnitList.UpdateProtectedState");
+		Make("APISetUnitProtected", detail).AddComponent<Velnelix.ServerAccess.APISetUnitProtected>();
+		MakeMessageButton("BtnClose", "UnitList.DisplayProfile", detail).GetComponent<ButtonMessageHandler>().messageValue = "false";
+		GameObjectActiveHandler display = Make("DetailDisplay", parent).AddComponent<GameObjectActiveHandler>();
+		display.messageName = "UnitList.DisplayProfile";
+		display.gameObjs = new[] { detail };
+		return detail;
 	}
 }

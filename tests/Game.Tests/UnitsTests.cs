@@ -66,4 +66,46 @@ public class UnitsTests : GameTest
 		Assert.Equal(new[] { "502", "505" }, Shown());
 		Assert.Equal("Water", PlayerPrefs.GetString("UnitFilterField"));
 	}
+
+	static UnitListCell Cell(string memberUnitId)
+	{
+		return UnitListManager.Instance.unitListController.view.unitCellList.Single(c => c.UnitData.member_unit_id == memberUnitId);
+	}
+
+	[Fact]
+	public void TappedUnitShowsItsDetailAndProtectionFollowsTheServer()
+	{
+		OpenFromDeck("BtnUnit", "sc_unit");
+
+		Tap(Cell("503").gameObject);
+		RunUntil(() => Find("Content/UnitDetail") != null, "the detail shows");
+		Assert.Equal("Kaede", Text("Content/UnitDetail/Label unit_name"));
+		Assert.Equal("3", Text("Content/UnitDetail/Label unit_level"));
+		Assert.Equal("4", Text("Content/UnitDetail/Label rarity"));
+		Assert.Equal("71", Text("Content/UnitDetail/Label Attack"));
+		Assert.Equal("btn_protect_off", Find("Content/UnitDetail/BtnProtect").GetComponent<UISprite>().spriteName);
+
+		Tap(Find("Content/UnitDetail/BtnProtect"));
+		RunUntil(() => Paths().Contains("member/unit/protect"), "the protection is sent");
+		Host.Frames(3);
+		Assert.Equal("member_unit_id=503", Server.Requests.Last().ToString().Split(' ').Last());
+		Assert.Equal("Protected", Text("Content/UnitDetail/BtnProtect/Label"));
+		Assert.NotNull(Cell("503").transform.GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name.StartsWith("Icon OnProtected")));
+
+		Tap(Find("Content/UnitDetail/BtnProtect"));
+		RunUntil(() => Paths().Contains("member/unit/unprotect"), "the protection is lifted");
+		Host.Frames(3);
+		Assert.Equal("Protect", Text("Content/UnitDetail/BtnProtect/Label"));
+		Assert.Null(Cell("503").transform.GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name.StartsWith("Icon OnProtected")));
+
+		Tap(Find("Content/UnitDetail/BtnClose"));
+		Assert.Null(Find("Content/UnitDetail"));
+
+		// the top page's party icon opens the detail of its unit
+		Tap(Find("CommonUI/BottomUI/BtnHome"));
+		RunUntil(() => Find("Content/PartyIcons") != null, "the top page shows");
+		Host.Frames(3);
+		Tap(Find("Content/PartyIcons/Unit1"));
+		RunUntil(() => Find("Content/UnitDetail") != null && Text("Content/UnitDetail/Label unit_name") == "Momona", "the party unit's detail shows");
+	}
 }
