@@ -173,6 +173,7 @@ public static partial class Scenes
 		GameObject content = Content();
 		content.AddComponent<DeckController>();
 		MakeButton("BtnUnit", content).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.UNIT_LIST;
+		MakeButton("BtnSell", content).AddComponent<BtnChangeContent>().contentName = "sc_sell";
 		content.SetActive(true);
 		return content;
 	}

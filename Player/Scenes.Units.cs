@@ -111,4 +111,21 @@ public static partial class Scenes
 		display.gameObjs = new[] { detail };
 		return detail;
 	}
+
+	/// <summary>sc_sell: the units to sell are chosen on the list; the total price and the count of chosen units show.</summary>
+	public static GameObject Sell()
+	{
+		GameObject content = Content();
+		Viewport(content);
+		MessageLabel(content, "Label Count", "UnitList.UpdateUnitCount");
+		MessageLabel(content, "Label Total Price", "UnitSell.UpdateTotalPrice");
+		MessageLabel(content, "Label Selling Count", "UnitSell.UpdateSellingUnitCount");
+		MakeMessageButton("BtnSell", "UnitSell.Sell", content).AddComponent<BtnEnableHandler>().messageName = "UnitSell.EnableSellButton";
+		MakeMessageButton("BtnCancel", "UnitSell.Cancel", content);
+		content.AddComponent<Velnelix.ServerAccess.Sell>();
+		content.AddComponent<UnitSellController>().apiShowUnit = content.AddComponent<ShowUnit>();
+		MakeButton("BtnBack", content).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.DECK;
+		content.SetActive(true);
+		return content;
+	}
 }

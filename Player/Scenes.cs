@@ -26,6 +26,7 @@ public static partial class Scenes
 			case "sc_register": Register(); break;
 			case "sc_tutorial": Tutorial(); break;
 			case "sc_unit": UnitList(); break;
+			case "sc_sell": Sell(); break;
 		}
 	}
 

@@ -123,7 +123,10 @@ namespace GameServerStandIn
 			foreach (string pair in body.Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries))
 			{
 				string[] kv = pair.Split(new[] { '=' }, 2);
-				form[Uri.UnescapeDataString(kv[0].Replace('+', ' '))] = kv.Length > 1 ? Uri.UnescapeDataString(kv[1].Replace('+', ' ')) : string.Empty;
+				string key = Uri.UnescapeDataString(kv[0].Replace('+', ' '));
+				string value = kv.Length > 1 ? Uri.UnescapeDataString(kv[1].Replace('+', ' ')) : string.Empty;
+				// a field sent more than once keeps every value, in order
+				form[key] = form.ContainsKey(key) ? form[key] + "," + value : value;
 			}
 			return form;
 		}

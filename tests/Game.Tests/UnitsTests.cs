@@ -108,4 +108,31 @@ public class UnitsTests : GameTest
 		Tap(Find("Content/PartyIcons/Unit1"));
 		RunUntil(() => Find("Content/UnitDetail") != null && Text("Content/UnitDetail/Label unit_name") == "Momona", "the party unit's detail shows");
 	}
+
+	[Fact]
+	public void SellTakesTheChosenUnitsAsksForRareOnesAndPaysTheirPrice()
+	{
+		OpenFromDeck("BtnSell", "sc_sell");
+
+		// the party's unit and the protected one cannot be chosen
+		foreach (string id in new[] { "502", "501", "505", "503" }) { Tap(Cell(id).gameObject); Host.Frame(); }
+		Assert.Equal("2596", Text("Content/Label Total Price"));
+		Assert.Equal("2/10", Text("Content/Label Selling Count"));
+
+		// a rare unit is among them: a warning first, then the price
+		Tap(Find("Content/BtnSell"));
+		RunUntil(() => Box() != null, "the warning shows");
+		Assert.Equal("unit_sell_warning_title", Box().labelTitle.text);
+		Tap(Box().confirmButton.gameObject);
+		RunUntil(() => Box() != null && Box().labelTitle.text == "unit_sell_result_title", "the price is asked for");
+		Tap(Box().confirmButton.gameObject);
+		RunUntil(() => Paths().Contains("member/unit/sell"), "the sale is sent");
+		Host.Frames(5);
+
+		Assert.Equal("member_unit_id=502,503", Server.Requests.Last(r => r.Path == "member/unit/sell").ToString().Split(' ').Last());
+		Assert.Equal(32596, CommData.MemberMe.item.money);
+		Assert.Equal(new[] { "501", "504", "505" }, CommData.UnitList.unitItems.Keys.OrderBy(k => k));
+		Assert.Equal(new[] { "505", "504", "501" }, Shown());
+		Assert.Equal("0", Text("Content/Label Total Price"));
+	}
 }
