@@ -41,4 +41,43 @@ public static partial class Prefabs
 		sprite.name = name;
 		return sprite;
 	}
+
+	/// <summary>A party's slide on the party page (a prefab the page holds): its five slots, the cost, the leader skill.</summary>
+	public static GameObject PartySlide()
+	{
+		GameObject slide = Host.CreatePrefab("Party Slide");
+		for (int i = 1; i <= 5; i++)
+		{
+			GameObject slot = Child(slide, "Unit" + i);
+			slot.AddComponent<UISprite>();
+			slot.AddComponent<BoxCollider>();
+			slot.AddComponent<UIButton>();
+			PartyIconHandler icon = slot.AddComponent<PartyIconHandler>();
+			icon.blank = Child(slot, "Blank").AddComponent<UILabel>();
+			icon.cost = Child(slot, "Cost").AddComponent<UILabel>();
+			icon.elementType = Child(slot, "Element").AddComponent<UITexture>();
+			icon.icon = Child(slot, "Icon").AddComponent<UITexture>();
+			icon.level = Child(slot, "Level").AddComponent<UILabel>();
+			icon.selectedMark = Child(slot, "Selected").AddComponent<UISprite>();
+		}
+		MQPartySlideHandler handler = slide.AddComponent<MQPartySlideHandler>();
+		handler.mainPartyMark = Child(slide, "Main Party").AddComponent<UILabel>();
+		handler.costLabel = Child(slide, "Label Cost").AddComponent<UILabel>();
+		handler.costBackground = Child(slide, "Cost Background").AddComponent<UISprite>();
+		handler.leaderSkillName = Child(slide, "Label Leader Skill").AddComponent<UILabel>();
+		handler.leaderSkillDescription = Child(slide, "Label Leader Skill Description").AddComponent<UILabel>();
+		handler.skillMarquee = handler.leaderSkillDescription.gameObject.AddComponent<PartySkillMarquee>();
+		handler.skillMarquee.label = handler.leaderSkillDescription;
+		return slide;
+	}
+
+	/// <summary>The icon at the head of the unit list on the party page that takes the chosen slot's unit out.</summary>
+	public static GameObject PartyRemoveIcon()
+	{
+		GameObject icon = Host.CreatePrefab("Party Remove Icon");
+		icon.AddComponent<UISprite>();
+		icon.AddComponent<BoxCollider>();
+		icon.AddComponent<UIButton>();
+		return icon;
+	}
 }

@@ -174,6 +174,7 @@ public static partial class Scenes
 		content.AddComponent<DeckController>();
 		MakeButton("BtnUnit", content).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.UNIT_LIST;
 		MakeButton("BtnSell", content).AddComponent<BtnChangeContent>().contentName = "sc_sell";
+		MakeButton("BtnParty", content).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.PARTY;
 		content.SetActive(true);
 		return content;
 	}

@@ -15,8 +15,7 @@ public static partial class Scenes
 		UnitListView view = list.AddComponent<UnitListView>();
 		view.rootUnitList = Make("Root", list).transform;
 		view.preparationRoot = Make("Preparation", list).transform;
-		view.partyRemoveIconPrefab = MakeButton("PartyRemoveIcon", list);
-		view.partyRemoveIconPrefab.SetActive(false);
+		view.partyRemoveIconPrefab = Prefabs.PartyRemoveIcon();
 		UnitListViewportSetup viewport = list.AddComponent<UnitListViewportSetup>();
 		viewport.uiViewport = list.AddComponent<UIViewport>();
 		viewport.viewCamera = list.AddComponent<Camera>();
@@ -127,5 +126,40 @@ public static partial class Scenes
 		MakeButton("BtnBack", content).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.DECK;
 		content.SetActive(true);
 		return content;
+	}
+
+	/// <summary>sc_party: the parties, one slide each, the units to put in the chosen slot below; leaving saves them.</summary>
+	public static MQPartyEditor Party()
+	{
+		GameObject content = Content();
+		Viewport(content);
+		MessageLabel(content, "Label Count", "UnitList.UpdateUnitCount");
+		GameObject main = Make("MainPanel", content);
+		GameObject slider = Make("Slider", main);
+		MQPartySliderHandler sliderHandler = slider.AddComponent<MQPartySliderHandler>();
+		sliderHandler.partySlidePrefab = Prefabs.PartySlide();
+		content.AddComponent<Velnelix.ServerAccess.APIPartiesUpdate>();
+		MQPartyEditor editor = content.AddComponent<MQPartyEditor>();
+		editor.apiShowUnit = content.AddComponent<ShowUnit>();
+		editor.mainPanel = main;
+		editor.partySliderHandler = sliderHandler;
+		editor.targetPartySlotLabel = Make("Label Slot", main).AddComponent<UILabel>();
+		editor.targetPartyNameLabel = Make("Label Name", main).AddComponent<UILabel>();
+		sliderHandler.nextButton = MakeButton("BtnNext", main).GetComponent<UIButton>();
+		sliderHandler.nextButton.onClick.Add(new EventDelegate(editor, "LoadNextTarget"));
+		sliderHandler.prevButton = MakeButton("BtnPrev", main).GetComponent<UIButton>();
+		sliderHandler.prevButton.onClick.Add(new EventDelegate(editor, "LoadPrevTarget"));
+
+		GameObject name = Make("BtnPartyName", main);
+		name.AddComponent<UILabel>();
+		name.AddComponent<BoxCollider>();
+		editor.nameHldr = name.AddComponent<ButtonPartyNameHandler>();
+		editor.nameHldr.partyEdit = editor;
+		GameObject input = Make("NameInput", main);
+		editor.nameHldr.nameInput = input.AddComponent<UIInput>();
+		editor.nameHldr.nameInput.label = editor.targetPartyNameLabel;
+		MakeButton("BtnBack", content).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.DECK;
+		content.SetActive(true);
+		return editor;
 	}
 }

@@ -27,6 +27,7 @@ public static partial class Scenes
 			case "sc_tutorial": Tutorial(); break;
 			case "sc_unit": UnitList(); break;
 			case "sc_sell": Sell(); break;
+			case "sc_party": Party(); break;
 		}
 	}
 

@@ -135,4 +135,61 @@ public class UnitsTests : GameTest
 		Assert.Equal(new[] { "505", "504", "501" }, Shown());
 		Assert.Equal("0", Text("Content/Label Total Price"));
 	}
+
+	static GameObject Slot(int index)
+	{
+		return Object.FindObjectOfType<MQPartyEditor>().partySliderHandler.currentSlide.transform.Find("Unit" + index).gameObject;
+	}
+
+	[Fact]
+	public void PartyEditPutsUnitsInSlotsRenamesSwipesAndSavesWithRetry()
+	{
+		OpenFromDeck("BtnParty", "sc_party");
+		Host.Frames(30);
+		Assert.Equal("PARTY - 1", Text("Content/MainPanel/Label Slot"));
+		Assert.Equal("Party 1", Text("Content/MainPanel/Label Name"));
+
+		// a unit already in the party is refused; another goes into the chosen slot
+		Tap(Slot(2));
+		Tap(Cell("501").gameObject);
+		RunUntil(() => Box() != null, "the party's unit is refused");
+		Tap(Cell("503").gameObject);
+		Host.Frames(5);
+		Assert.Equal("COST: 8", Slot(2).transform.Find("Cost").GetComponent<UILabel>().text);
+		Assert.Equal("13/50", Object.FindObjectOfType<MQPartyEditor>().partySliderHandler.currentSlide.transform.Find("Label Cost").GetComponent<UILabel>().text);
+
+		// the cursor went on to the third slot; the second slot's unit is taken out with the list's remove icon, the leader cannot be
+		Tap(Cell("502").gameObject);
+		Host.Frames(5);
+		GameObject remove = UnitListManager.Instance.unitListController.view.rootUnitList.Find("-1").gameObject;
+		Tap(Slot(1));
+		Assert.False(remove.GetComponent<Collider>().enabled);
+		Tap(Slot(2));
+		Tap(remove);
+		Host.Frames(10);
+		Assert.True(Slot(2).transform.Find("Blank").gameObject.activeSelf);
+		Assert.Equal("COST: 3", Slot(3).transform.Find("Cost").GetComponent<UILabel>().text);
+
+		Tap(Find("Content/MainPanel/BtnPartyName"));
+		Find("Content/MainPanel/NameInput").GetComponent<UIInput>().value = "Vanguard";
+		Tap(Find("Content/MainPanel/BtnPartyName"));
+
+		Tap(Find("Content/MainPanel/BtnNext"));
+		Host.Frames(30);
+		Assert.Equal("PARTY - 2", Text("Content/MainPanel/Label Slot"));
+
+		// leaving saves every party; a failure offers a retry
+		Server.Answer("member/party/bundle_update", "{\"error\":1}");
+		Tap(Find("Content/BtnBack"));
+		RunUntil(() => Box() != null, "the failure offers a retry");
+		Server.Answer("member/party/bundle_update", "{\"error\":0,\"data\":{\"items\":[]}}");
+		Tap(Box().confirmButton.gameObject);
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_deck", "the deck page loads after the save");
+		string data = Server.Requests.Last(r => r.Path == "member/party/bundle_update").Form["data"];
+		Newtonsoft.Json.Linq.JToken first = Newtonsoft.Json.Linq.JObject.Parse(data)["parties"].Single(p => (int)p["party_slot"] == 1);
+		Assert.Equal("Vanguard", (string)first["party_name"]);
+		Assert.Equal(new[] { 501, 0, 502, 0, 0 }, Enumerable.Range(1, 5).Select(n => (int)first["member_unit_" + n + "_id"]));
+		Assert.Equal(10, Newtonsoft.Json.Linq.JObject.Parse(data)["parties"].Count());
+		Assert.Equal(2, Server.Requests.Count(r => r.Path == "member/party/bundle_update"));
+	}
 }
