@@ -175,6 +175,7 @@ public static partial class Scenes
 		MakeButton("BtnUnit", content).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.UNIT_LIST;
 		MakeButton("BtnSell", content).AddComponent<BtnChangeContent>().contentName = "sc_sell";
 		MakeButton("BtnParty", content).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.PARTY;
+		MakeButton("BtnPowerUp", content).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.POWERUP;
 		content.SetActive(true);
 		return content;
 	}

@@ -162,4 +162,64 @@ public static partial class Scenes
 		content.SetActive(true);
 		return editor;
 	}
+
+	/// <summary>An object that the message shows or hides.</summary>
+	static GameObject Shown(GameObject parent, string name, string message, bool active)
+	{
+		GameObject go = Make(name, parent);
+		go.SetActive(active);
+		GameObjectActiveHandler display = Make(name + " Display", parent).AddComponent<GameObjectActiveHandler>();
+		display.messageName = message;
+		display.gameObjs = new[] { go };
+		return go;
+	}
+
+	/// <summary>sc_powerup: a base unit, then its materials are chosen on the list; the new level and the experience
+	/// still needed show; the synthesis plays its animation, then the result until the player taps.</summary>
+	public static MQPowerUpController PowerUp()
+	{
+		GameObject content = Content();
+		Viewport(content);
+		MessageLabel(content, "Label Count", "UnitList.UpdateUnitCount");
+
+		GameObject detail = Shown(content, "DetailPanel", "UnitPowerUp.DisplayPowerUpPanel", false);
+		GameObject level = Make("Label Level", detail);
+		level.AddComponent<UILabel>();
+		level.AddComponent<CurMaxLabelHandler>().messageName = "UnitPowerUp.UpdateLevelCurMax";
+		MessageLabel(detail, "Label Short Exp", "UnitPowerUp.UpdateShortExp");
+		MakeMessageButton("BtnSynthesize", "UnitPowerUp.Synthesize", detail).AddComponent<BtnEnableHandler>().messageName = "UnitPowerUp.UpdateBtnSynthesizeStatus";
+		MakeMessageButton("BtnCancel", "UnitPowerUp.Cancel", detail);
+
+		GameObject anim = Make("PowerUpAnim", content);
+		GameObject baseUnit = Make("BaseUnit", anim);
+		PowerUpAnimController animController = anim.AddComponent<PowerUpAnimController>();
+		animController.baseUnit = baseUnit;
+		for (int i = 0; i < 5; i++)
+		{
+			GameObject material = Make("Material" + (i + 1), anim);
+			material.transform.localPosition = new Vector3(-240f + 120f * i, -200f, 0f);
+			animController.listMaterials.Add(material);
+		}
+
+		GameObject result = Make("Result", content);
+		UnitDataItemLabel newLevel = Make("Label Level", result).AddComponent<UnitDataItemLabel>();
+		newLevel.messageName = "UnitList.Selected";
+		newLevel.usingFieldName = "unit_level";
+		MakeMessageButton("TapArea", "UnitPowerUp.Tap", Shown(result, "Touch", "UnitPowerUp.DisplaySynthesizeResult", false));
+
+		GameObject camera = Make("UnitListCamera", content);
+		MQPowerUpController powerUp = content.AddComponent<MQPowerUpController>();
+		powerUp.apiShowUnit = content.AddComponent<ShowUnit>();
+		powerUp.apiCombineHandler = content.AddComponent<PowerUpApiCombineHandler>();
+		powerUp.marqueeSelectBase = Make("MarqueeSelectBase", content);
+		powerUp.marqueeSelectMaterial = Make("MarqueeSelectMaterial", content);
+		powerUp.unitListCamera = camera.AddComponent<NEDUIDraggableCamera>();
+		powerUp.tweenUnitListCamera = camera.AddComponent<TweenPosition>();
+		powerUp.tweenUnitListCamera.enabled = false;
+		powerUp.tweenDetailPanelCamera = Make("DetailPanelCamera", content).AddComponent<TweenPosition>();
+		powerUp.tweenDetailPanelCamera.enabled = false;
+		MakeButton("BtnBack", content).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.DECK;
+		content.SetActive(true);
+		return powerUp;
+	}
 }

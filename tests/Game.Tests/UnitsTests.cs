@@ -44,13 +44,13 @@ public class UnitsTests : GameTest
 	{
 		OpenFromDeck("BtnUnit", "sc_unit");
 
-		Assert.Equal(new[] { "505", "504", "503", "502", "501" }, Shown());
-		Assert.Equal("5/100", Text("Content/Label Count"));
+		Assert.Equal(new[] { "507", "506", "505", "504", "503", "502", "501" }, Shown());
+		Assert.Equal("7/100", Text("Content/Label Count"));
 		Assert.All(UnitListManager.Instance.unitListController.view.unitCellList, c => Assert.NotNull(c.GetComponentInChildren<UnitIconHandler>()));
 
 		Choose("Sort unit_level");
 		Choose("BtnConfirm");
-		Assert.Equal(new[] { "504", "502", "503", "505", "501" }, Shown());
+		Assert.Equal(new[] { "504", "502", "503", "505", "507", "501", "506" }, Shown());
 
 		Choose("Filter Water");
 		Choose("BtnConfirm");
@@ -131,8 +131,8 @@ public class UnitsTests : GameTest
 
 		Assert.Equal("member_unit_id=502,503", Server.Requests.Last(r => r.Path == "member/unit/sell").ToString().Split(' ').Last());
 		Assert.Equal(32596, CommData.MemberMe.item.money);
-		Assert.Equal(new[] { "501", "504", "505" }, CommData.UnitList.unitItems.Keys.OrderBy(k => k));
-		Assert.Equal(new[] { "505", "504", "501" }, Shown());
+		Assert.Equal(new[] { "501", "504", "505", "506", "507" }, CommData.UnitList.unitItems.Keys.OrderBy(k => k));
+		Assert.Equal(new[] { "507", "506", "505", "504", "501" }, Shown());
 		Assert.Equal("0", Text("Content/Label Total Price"));
 	}
 
@@ -191,5 +191,30 @@ public class UnitsTests : GameTest
 		Assert.Equal(new[] { 501, 0, 502, 0, 0 }, Enumerable.Range(1, 5).Select(n => (int)first["member_unit_" + n + "_id"]));
 		Assert.Equal(10, Newtonsoft.Json.Linq.JObject.Parse(data)["parties"].Count());
 		Assert.Equal(2, Server.Requests.Count(r => r.Path == "member/party/bundle_update"));
+	}
+
+	[Fact]
+	public void PowerUpCombinesTheMaterialsIntoTheBaseAndShowsTheResult()
+	{
+		PlayerPrefs.SetString("First_To_Upgrade", "true");
+		OpenFromDeck("BtnPowerUp", "sc_powerup");
+
+		// the base, then its materials; the protected unit is refused
+		foreach (string id in new[] { "503", "502", "505", "506", "507" }) { Tap(Cell(id).gameObject); Host.Frame(); }
+		Assert.Equal("5/30", Text("Content/DetailPanel/Label Level"));
+		Assert.Equal("910", Text("Content/DetailPanel/Label Short Exp"));
+
+		Tap(Find("Content/DetailPanel/BtnSynthesize"));
+		RunUntil(() => Find("Content/Result/Touch") != null, "the animation ends and the result shows");
+		Assert.Equal("member_unit_id=503&sozai_member_unit_id=502,506,507", Server.Requests.Last(r => r.Path == "member/unit/combine").ToString().Split(' ').Last());
+		Assert.Equal("5", Text("Content/Result/Label Level"));
+		Assert.Equal(29500, CommData.MemberMe.item.money);
+		Assert.Equal(new[] { "501", "503", "504", "505" }, CommData.UnitList.unitItems.Keys.OrderBy(k => k));
+		Assert.Equal(5, CommData.UnitList.unitItems["503"].unit_level);
+
+		Tap(Find("Content/Result/Touch/TapArea"));
+		Host.Frames(2);
+		Assert.Null(Find("Content/Result/Touch"));
+		Assert.Equal(new[] { "505", "504", "503", "501" }, Shown());
 	}
 }

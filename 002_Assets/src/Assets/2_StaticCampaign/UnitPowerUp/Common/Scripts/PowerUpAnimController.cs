@@ -28,6 +28,13 @@ public class PowerUpAnimController : MessageBehaviour
 		base.OnAwake ();
 		
 		msgRegHelper = new MessageRegisterHelper (Messenger);
+		msgRegHelper.register (new Listener ("UnitPowerUp.InitPowerUpAnim", gameObject, "msgInitPowerUpAnim"));
+		msgRegHelper.register (new Listener ("UnitPowerUp.StartPowerUpAnim", gameObject, "msgStartPowerUpAnim"));
+		
+		foreach (GameObject material in listMaterials)
+		{
+			listPosBackup.Add (material.transform.localPosition);
+		}
 		
 		initStateManager();
 	}
@@ -207,6 +214,7 @@ public class PowerUpAnimController : MessageBehaviour
 	
 	private void msgStartPowerUpAnim(Message msg)
 	{
+		stateManager.changeState (STATE_INIT);
 	}
 	#endregion
 	
