@@ -211,6 +211,7 @@ public class UnitsTests : GameTest
 		Assert.Equal(29500, CommData.MemberMe.item.money);
 		Assert.Equal(new[] { "501", "503", "504", "505" }, CommData.UnitList.unitItems.Keys.OrderBy(k => k));
 		Assert.Equal(5, CommData.UnitList.unitItems["503"].unit_level);
+		Assert.Equal(5, CommData.CachedUnits["12"].unit_level);
 
 		Tap(Find("Content/Result/Touch/TapArea"));
 		Host.Frames(2);

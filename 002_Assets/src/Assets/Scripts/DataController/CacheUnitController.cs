@@ -14,8 +14,14 @@ public class CacheUnitController
 	{
 	}
 	
-	public void Add (DataUnitList.DataUnitItem dataUnit, bool doSave = true)
+	public void Add (DataUnitList.DataUnitItem dataUnit, bool doSave = true, bool isUpdateExpire = false)
 	{
+		// an entry that has expired gives way to the newer data
+		if (isUpdateExpire)
+		{
+			this.data.Remove (dataUnit.unit_id);
+		}
+		
 		if (!IsContains (dataUnit.unit_id))
 		{
 			this.data.Add (dataUnit.unit_id, dataUnit);

@@ -243,7 +243,7 @@ public class UnitListManager : UnityEngine.MonoBehaviour
     public static void UpdateUnitItemData(DataUnitList.DataUnitItem item)
 	{
 		Debug.Log("enter Unit List Manager -> Update Unit Item Data");
-        CommCtrl.cacheUnit.Add(item, true);
+        CommCtrl.cacheUnit.Add(item, isUpdateExpire:true);
 		
 		DataUnitList.DataUnitItem oldUnit = CommData.UnitList.unitItems[item.member_unit_id];
 		item.gameObject = oldUnit.gameObject;

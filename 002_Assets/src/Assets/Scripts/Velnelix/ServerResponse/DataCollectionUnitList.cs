@@ -19,11 +19,14 @@ public class DataCollectionUnitList : LocalStorage<DataCollectionUnitList>
         items = null;
     }
 
-    public void Add(string unitId, bool autoSave = true)
+    public void Add(string unitId, bool autoSave = true, bool isFetchedDetail = false)
     {
-        if (! (dataItems.ContainsKey(unitId)))
+        // 1: the unit is in the collection; 2: its detail has been fetched too
+        int state = isFetchedDetail ? 2 : 1;
+        int current;
+        if (!dataItems.TryGetValue(unitId, out current) || current < state)
         {
-            dataItems.Add(unitId, 1);
+            dataItems[unitId] = state;
             if (autoSave)
                 save();
         }

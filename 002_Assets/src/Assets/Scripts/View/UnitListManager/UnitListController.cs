@@ -119,7 +119,7 @@ namespace GALVOVAN.ViewUnitList
 			DataUnitList.DataUnitItem item = (DataUnitList.DataUnitItem)msg.obj;
 
 			DataCollectionUnitList unitList = LocalStorage<DataCollectionUnitList>.LoadFromJson();
-			unitList.Add(item.unit_id, true);
+			unitList.Add(item.unit_id, isFetchedDetail: true);
 
 			CommData.UnitList.Add(item);
 			this.view.AddUnit(item);

@@ -41,7 +41,7 @@ public class DisplayOperatingUnitIcon : MonoBehaviour
 		foreach(DataUnitBase item in items) {
 			GameObject icon = Instantiate(iconPrefab) as GameObject;
 			UnitIconHandler iconHandler = icon.GetComponent<UnitIconHandler>();
-			iconHandler.setUnitIcon(item.unit_id, item.unit_level.ToString());
+			StartCoroutine(iconHandler.setUnitIcon(item.unit_id, item.unit_level.ToString()));
 		}
 		
 		yield return new WaitForEndOfFrame();
@@ -55,7 +55,7 @@ public class DisplayOperatingUnitIcon : MonoBehaviour
 		foreach(RewardUnit item in items) {
 			GameObject icon = Instantiate(iconPrefab) as GameObject;
 			UnitIconHandler iconHandler = icon.GetComponent<UnitIconHandler>();
-			iconHandler.setUnitIcon(item.unit_id, item.unit_level.ToString());
+			StartCoroutine(iconHandler.setUnitIcon(item.unit_id, item.unit_level.ToString()));
 		}
 		
 		yield return new WaitForEndOfFrame();
