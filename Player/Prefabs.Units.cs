@@ -25,6 +25,8 @@ public static partial class Prefabs
 			Host.AddResource("img/unit/frame_icon_" + element, Blank("frame_icon_" + element));
 		}
 		Host.AddResource("img/common/icon_loading", Blank("icon_loading"));
+		EvolutionDetailPanel();
+		Prefab("Prefab/Evolution/Evolution Model MQ");
 	}
 
 	/// <summary>A number made of digit sprites, each sprite named by its digit.</summary>
@@ -79,5 +81,36 @@ public static partial class Prefabs
 		icon.AddComponent<BoxCollider>();
 		icon.AddComponent<UIButton>();
 		return icon;
+	}
+
+	/// <summary>The evolution page's detail, loaded when a unit is chosen: the unit and its evolved form, the required
+	/// materials with the count owned, the money left after, the evolve and cancel buttons.</summary>
+	static void EvolutionDetailPanel()
+	{
+		GameObject panel = Prefab("Prefab/Evolution/Evolution Detail Panel");
+		GameObject detail = Child(panel, "Unit Detail");
+		Child(Child(Child(detail, "After"), "Unit_Icon_Bg_Elem"), "Icon").AddComponent<SpriteRenderer>();
+		foreach (string field in new[] { "unit_name", "unit_level", "max_unit_level" }) DataLabel(Child(detail, "Before"), field, "Evolution.UnitSelected");
+		foreach (string field in new[] { "unit_name", "rarity", "max_unit_level" }) DataLabel(detail.transform.Find("After").gameObject, field, "Evolution.UpdateBreakUnitDetail");
+		GameObject required = Child(panel, "Required Units");
+		for (int i = 0; i < 5; i++)
+		{
+			GameObject unit = Child(required, i.ToString());
+			foreach (string part in new[] { "Icon", "Sprite Background", "Sprite Element Type" }) Child(unit, part).AddComponent<SpriteRenderer>();
+			Child(Child(unit, "Required Number"), "Label Number").AddComponent<UILabel>();
+		}
+		required.AddComponent<EvolutionRequiredUnitHandler>();
+		GameObject money = Child(panel, "Label New Money");
+		money.AddComponent<UILabel>();
+		money.AddComponent<UILabelHandler>().messageName = "Evolution.UpdateNewMoney";
+		Scenes.MakeMessageButton("BtnEvolve", "Evolution.Break", panel).AddComponent<BtnEnableHandler>().messageName = "Evolution.UpdateBtnBreakStatus";
+		Scenes.MakeMessageButton("BtnCancel", "Evolution.Cancel", panel);
+	}
+
+	static void DataLabel(GameObject parent, string field, string message)
+	{
+		UnitDataItemLabel label = Child(parent, "Label " + field).AddComponent<UnitDataItemLabel>();
+		label.messageName = message;
+		label.usingFieldName = field;
 	}
 }

@@ -176,6 +176,7 @@ public static partial class Scenes
 		MakeButton("BtnSell", content).AddComponent<BtnChangeContent>().contentName = "sc_sell";
 		MakeButton("BtnParty", content).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.PARTY;
 		MakeButton("BtnPowerUp", content).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.POWERUP;
+		MakeButton("BtnEvolution", content).AddComponent<BtnChangeContent>().contentName = "sc_evolution";
 		content.SetActive(true);
 		return content;
 	}

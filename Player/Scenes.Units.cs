@@ -222,4 +222,49 @@ public static partial class Scenes
 		content.SetActive(true);
 		return powerUp;
 	}
+
+	/// <summary>A panel's slide: the message plays it in or out, and when it ends the page goes on to its next content.</summary>
+	static void Slide(GameObject parent, string name, string message)
+	{
+		GameObject slide = Make(name, parent);
+		TweenPosition tween = slide.AddComponent<TweenPosition>();
+		tween.enabled = false;
+		tween.from = new Vector3(900f, 0f, 0f);
+		tween.to = Vector3.zero;
+		tween.duration = 0.3f;
+		TweenMessageHandler player = slide.AddComponent<TweenMessageHandler>();
+		player.messageName = message;
+		player.tweener = tween;
+		player.sendDisplayNextContentMessage = true;
+	}
+
+	/// <summary>sc_evolution: a unit that can evolve is chosen on the list; its detail (loaded then) shows the evolved
+	/// form and the materials; the evolution plays its animation and the unit is replaced.</summary>
+	public static MQEvolutionController Evolution()
+	{
+		GameObject content = Content();
+		Viewport(content);
+		MessageLabel(content, "Label Count", "UnitList.UpdateUnitCount");
+		Slide(content, "UnitListSlide", "UnitList.DisplayList");
+		Slide(content, "EvolutionPanelSlide", "Evolution.DisplayEvolutionPanel");
+		foreach (string part in new[] { "DetailPanel", "MovieModel" })
+		{
+			CreateResPrefabHandler loader = Make("Load" + part, content).AddComponent<CreateResPrefabHandler>();
+			loader.messageName = part == "DetailPanel" ? "EvolutionSubLoading.LoadDetailPanel" : "EvolutionSubLoading.LoadMovieModel";
+			loader.resFilePath = part == "DetailPanel" ? "Prefab/Evolution/Evolution Detail Panel" : "Prefab/Evolution/Evolution Model MQ";
+			loader.parent = content;
+		}
+		GameObject anim = Make("3.Anim Panel", content);
+		EvolutionAnimController animController = anim.AddComponent<EvolutionAnimController>();
+		animController.baseUnit = Make("BaseUnit", anim);
+
+		MQEvolutionController evolution = content.AddComponent<MQEvolutionController>();
+		evolution.apiShowUnit = content.AddComponent<ShowUnit>();
+		evolution.apiEvolution = content.AddComponent<Velnelix.ServerAccess.Evolution>();
+		evolution.marqueeSelectBase = Make("MarqueeSelectBase", content);
+		evolution.marqueeSelectMaterial = Make("MarqueeSelectMaterial", content);
+		MakeButton("BtnBack", content).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.DECK;
+		content.SetActive(true);
+		return evolution;
+	}
 }

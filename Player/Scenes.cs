@@ -29,6 +29,7 @@ public static partial class Scenes
 			case "sc_sell": Sell(); break;
 			case "sc_party": Party(); break;
 			case "sc_powerup": PowerUp(); break;
+			case "sc_evolution": Evolution(); break;
 		}
 	}
 

@@ -218,4 +218,41 @@ public class UnitsTests : GameTest
 		Assert.Null(Find("Content/Result/Touch"));
 		Assert.Equal(new[] { "505", "504", "503", "501" }, Shown());
 	}
+
+	const string Evolved = "{\"unit_id\":\"14\",\"unit_name\":\"Suzu Bloom\",\"skin_code\":\"14\",\"rarity\":3,\"element_type\":2,\"max_unit_level\":40,\"hp\":150,\"max_hp\":150,\"attack\":60,\"defense\":40,\"speed\":45,\"evolution_tree\":{\"max_rarity\":\"5\"}}";
+
+	[Fact]
+	public void EvolutionShowsTheEvolvedFormAndMaterialsThenReplacesTheUnit()
+	{
+		PlayerPrefs.SetString("First_To_Evolution", "true");
+		OpenFromDeck("BtnEvolution", "sc_evolution");
+		Server.Answer("unit/show", "{\"error\":0,\"data\":{\"items\":[" + Evolved + "]}}");
+
+		// a unit below its maximum level may not evolve yet
+		Tap(Cell("505").gameObject);
+		RunUntil(() => Find("Content/Evolution Detail Panel/Unit Detail/After/Label unit_name") != null, "the detail shows");
+		Host.Frames(10);
+		Assert.Equal("Suzu Bloom", Text("Content/Evolution Detail Panel/Unit Detail/After/Label unit_name"));
+		Assert.Equal("22000", Text("Content/Evolution Detail Panel/Label New Money"));
+		Assert.False(Find("Content/Evolution Detail Panel/BtnEvolve").GetComponent<Collider>().enabled);
+		Tap(Find("Content/Evolution Detail Panel/BtnCancel"));
+		Host.Frames(10);
+
+		// at its maximum level, with the material owned, it evolves
+		Tap(Cell("502").gameObject);
+		RunUntil(() => Find("Content/Evolution Detail Panel/BtnEvolve").GetComponent<Collider>().enabled, "the evolution may be asked for");
+		Assert.Equal("evolution_material_own", Text("Content/Evolution Detail Panel/Required Units/0/Required Number/Label Number"));
+		Server.Answer("member/unit/list", "{\"error\":0,\"data\":{\"items\":[{\"member_unit_id\":\"502\",\"unit_id\":\"14\",\"skin_code\":\"14\",\"rarity\":3,\"unit_level\":1,\"unit_exp\":0,\"skill_exp\":0,\"element_type\":2,\"unit_growth_type\":1,\"cost\":6}]}}");
+		Tap(Find("Content/Evolution Detail Panel/BtnEvolve"));
+		RunUntil(() => Paths().Contains("member/unit/evolution"), "the evolution is sent");
+		RunUntil(() => Find("Content/Evolution Model MQ") != null, "the animation's model is loaded");
+		// the animation plays to its end: the panel slides away
+		RunUntil(() => Find("Content/3.Anim Panel").transform.localPosition.x == 900f, "the animation ends");
+
+		Assert.Equal("member_unit_id=502", Server.Requests.Last(r => r.Path == "member/unit/evolution").ToString().Split(' ').Last());
+		Assert.Equal("14", CommData.UnitList.unitItems["502"].unit_id);
+		Assert.Equal(22000, CommData.MemberMe.item.money);
+		Assert.Single(CommData.UnitList.unitItems.Values, u => u.unit_id == "13");
+		Assert.Equal("3", Text("Content/Evolution Detail Panel/Unit Detail/After/Label rarity"));
+	}
 }
