@@ -255,4 +255,82 @@ public class UnitsTests : GameTest
 		Assert.Single(CommData.UnitList.unitItems.Values, u => u.unit_id == "13");
 		Assert.Equal("3", Text("Content/Evolution Detail Panel/Unit Detail/After/Label rarity"));
 	}
+
+	static DataUnitList.DataUnitItem Unit(string memberUnitId, string unitId, int level = 1, int maxLevel = 30)
+	{
+		return new DataUnitList.DataUnitItem { member_unit_id = memberUnitId, unit_id = unitId, unit_level = level, max_unit_level = maxLevel, base_combine_unit_exp = 100, on_protect = "0" };
+	}
+
+	[Fact]
+	public void SortFilterAndPriceRules()
+	{
+		// the filter's element names become the element's number; "None" shows all
+		Assert.Equal("ALL", DialogFilterAndSortHandler.FilterNameToConditionName("None"));
+		Assert.Equal("2", DialogFilterAndSortHandler.FilterNameToConditionName("Water"));
+		Assert.Equal("6", DialogFilterAndSortHandler.FilterNameToConditionName("Dark"));
+
+		// a unit sells for its base price, more the higher its level and rarity
+		Assert.Equal(300, VELNELIX.FORMULA.calc_unit_selling_price(1, 2, 300));
+		Assert.Equal(524, VELNELIX.FORMULA.calc_unit_selling_price(5, 2, 300));
+		Assert.Equal(620, VELNELIX.FORMULA.calc_unit_selling_price(5, 5, 300));
+	}
+
+	[Fact]
+	public void CombineAndEvolutionRequirements()
+	{
+		CommData.UnitList = new DataUnitList { unitItems = new System.Collections.Generic.Dictionary<string, DataUnitList.DataUnitItem>() };
+		DataUnitList.DataUnitItem baseUnit = Unit("1", "10");
+		CommData.CachedUnits["10"] = baseUnit;
+		Assert.True(PowerUpUnitIconStatusHandler.CheckCanBeBaseUnit(baseUnit));
+		Assert.False(PowerUpUnitIconStatusHandler.CheckCanBeBaseUnit(Unit("2", "99")));
+		Assert.False(PowerUpUnitIconStatusHandler.CheckCanBeBaseUnit(Unit("3", "10", 30, 30)));
+
+		Assert.True(PowerUpUnitIconStatusHandler.CheckCanBeMaterial(baseUnit, Unit("4", "11")));
+		Assert.False(PowerUpUnitIconStatusHandler.CheckCanBeMaterial(baseUnit, baseUnit));
+		DataUnitList.DataUnitItem equipped = Unit("5", "11");
+		equipped.member_weapon_id = "77";
+		Assert.False(PowerUpUnitIconStatusHandler.CheckCanBeMaterial(baseUnit, equipped));
+		DataUnitList.DataUnitItem inParty = Unit("6", "11");
+		inParty.inParty = true;
+		Assert.False(PowerUpUnitIconStatusHandler.CheckCanBeMaterial(baseUnit, inParty));
+		DataUnitList.DataUnitItem noExp = Unit("7", "11");
+		noExp.base_combine_unit_exp = 0;
+		Assert.False(PowerUpUnitIconStatusHandler.CheckCanBeMaterial(baseUnit, noExp));
+		// a base at its maximum level takes only what raises its skill: the same unit
+		DataUnitList.DataUnitItem maxed = Unit("8", "10", 30, 30);
+		Assert.False(PowerUpUnitIconStatusHandler.CheckCanBeMaterial(maxed, Unit("9", "11")));
+		Assert.True(PowerUpUnitIconStatusHandler.CheckCanBeMaterial(maxed, Unit("10", "10")));
+
+		DataUnitList.DataUnitItem evolving = Unit("11", "11");
+		Assert.False(EvolutionController.CheckEvolutionAble(evolving));
+		evolving.evolution = new DataUnitBase.Evolution { evolution_to = "0" };
+		Assert.False(EvolutionController.CheckEvolutionAble(evolving));
+		evolving.evolution.evolution_to = "14";
+		Assert.True(EvolutionController.CheckEvolutionAble(evolving));
+		evolving.is_material = "1";
+		Assert.False(EvolutionController.CheckEvolutionAble(evolving));
+		Assert.Equal(8000, VELNELIX.FORMULA.calc_money_for_evolution(2));
+	}
+
+	[Fact]
+	public void PartyTakesEachUnitOnceAndCountsItsCost()
+	{
+		CommData.UnitList = new DataUnitList { unitItems = new System.Collections.Generic.Dictionary<string, DataUnitList.DataUnitItem>() };
+		foreach (string id in new[] { "501", "502" })
+		{
+			DataUnitList.DataUnitItem unit = Unit(id, "1" + id);
+			unit.cost = id == "501" ? 5 : 3;
+			CommData.UnitList.unitItems.Add(id, unit);
+		}
+		PlayerPrefs.SetString(LocalStorage<DataMemberPartyList>.StorageKey, "{\"parties\":{\"1\":{\"party_slot\":\"1\",\"party_name\":\"A\",\"member_unit_1_id\":\"501\",\"member_unit_2_id\":\"0\",\"member_unit_3_id\":\"0\",\"member_unit_4_id\":\"0\",\"member_unit_5_id\":\"0\"}}}");
+		Party party = Party.Create(1);
+		Assert.Equal(5, party.totalCost);
+		Assert.False(party.SetUnit(2, MemberUnit.Find(501)));
+		Assert.True(party.SetUnit(2, MemberUnit.Find(502)));
+		Assert.Equal(8, party.totalCost);
+		party.RemoveUnit(0);
+		Assert.False(party.HasUnit("501"));
+		Assert.Equal(3, party.totalCost);
+		Assert.Null(MemberUnit.Find(999));
+	}
 }
