@@ -267,4 +267,41 @@ public static partial class Scenes
 		content.SetActive(true);
 		return evolution;
 	}
+
+	/// <summary>sc_party_select: added over the top page; each party's units in a row, and the button to edit them.</summary>
+	public static GameObject PartySelect()
+	{
+		GameObject root = Make("PartySelect");
+		root.SetActive(false);
+		for (int slot = 1; slot <= 10; slot++)
+		{
+			GameObject row = Make("Party" + slot, root);
+			TextureUnitPartySelect[] texs = new TextureUnitPartySelect[5];
+			for (int i = 0; i < 5; i++)
+			{
+				GameObject unit = Make("Unit" + (i + 1), row);
+				TextureUnitPartySelect tex = unit.AddComponent<TextureUnitPartySelect>();
+				tex.index = (DataMemberParty.Item.MemberUnitIndex)i;
+				tex.icon = Make("Icon", unit).AddComponent<VELNELIXUnitLoadToTexture>();
+				tex.icon.self = tex.icon.gameObject.AddComponent<UITexture>();
+				tex.TextureElementFR = Make("Frame", unit).AddComponent<UITexture>();
+				tex.TextureElementBG = Make("Background", unit).AddComponent<UITexture>();
+				GameObject level = Make("Level", unit);
+				tex.level = level.AddComponent<LevelDisplay>();
+				tex.level.obj_level = Make("Number", level);
+				tex.level.sp_Level_Max = Make("Max", level).AddComponent<UISprite>();
+				tex.level.sp_Level_digit_1 = Make("Digit1", tex.level.obj_level).AddComponent<UISprite>();
+				tex.level.sp_Level_digit_2 = Make("Digit2", tex.level.obj_level).AddComponent<UISprite>();
+				tex.level.sp_Level_digit_3 = Make("Digit3", tex.level.obj_level).AddComponent<UISprite>();
+				tex.level.grid = tex.level.obj_level.AddComponent<UIGrid>();
+				texs[i] = tex;
+			}
+			PanelUnitPartySelect panel = row.AddComponent<PanelUnitPartySelect>();
+			panel.party_slot = slot;
+			panel.texs = texs;
+		}
+		MakeButton("BtnEdit", root).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.PARTY;
+		root.SetActive(true);
+		return root;
+	}
 }

@@ -28,6 +28,7 @@ public static partial class Scenes
 			case "sc_unit": UnitList(); break;
 			case "sc_sell": Sell(); break;
 			case "sc_party": Party(); break;
+			case "sc_party_select": PartySelect(); break;
 			case "sc_powerup": PowerUp(); break;
 			case "sc_evolution": Evolution(); break;
 		}

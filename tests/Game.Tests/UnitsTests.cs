@@ -107,6 +107,16 @@ public class UnitsTests : GameTest
 		Host.Frames(3);
 		Tap(Find("Content/PartyIcons/Unit1"));
 		RunUntil(() => Find("Content/UnitDetail") != null && Text("Content/UnitDetail/Label unit_name") == "Momona", "the party unit's detail shows");
+
+		// the party select shows each party's units over the top page and leads to the party page
+		Tap(Find("Content/PartyIcons/BtnPartySelect"));
+		RunUntil(() => Find("PartySelect/Party1/Unit1/Level/Number") != null, "the parties show");
+		Host.Frames(3);
+		Assert.True(Find("PartySelect/Party1/Unit1/Frame").GetComponent<UITexture>().enabled);
+		Assert.False(Find("PartySelect/Party1/Unit2/Frame").GetComponent<UITexture>().enabled);
+		Assert.True(Find("PartySelect/Party2/Unit1/Frame").GetComponent<UITexture>().enabled);
+		Tap(Find("PartySelect/BtnEdit"));
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_party", "the party page loads");
 	}
 
 	[Fact]
