@@ -180,6 +180,7 @@ public static partial class Scenes
 		MakeButton("BtnParty", content).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.PARTY;
 		MakeButton("BtnPowerUp", content).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.POWERUP;
 		MakeButton("BtnEvolution", content).AddComponent<BtnChangeContent>().contentName = "sc_evolution";
+		MakeButton("BtnEquipment", content).AddComponent<BtnChangeContent>().contentName = "sc_equipment";
 		content.SetActive(true);
 		return content;
 	}

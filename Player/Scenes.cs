@@ -34,7 +34,7 @@ public static partial class Scenes
 			case "sc_create_usershop": CreateUserShop(); break;
 			case "sc_recreate_usershop": RecreateUserShop(); break;
 			case "sc_user_eqpt_store": UserEquipmentStore(); break;
-			case "sc_equipment": Equipment(); break;
+			case "sc_equipment": Viewport(Equipment().gameObject); break;
 			case "sc_military_division": MilitaryDivision(); break;
 			case "sc_crystal_shop": CrystalShop(); break;
 		}

@@ -272,6 +272,27 @@ public class UnitsTests : GameTest
 	}
 
 	[Fact]
+	public void EquipmentWornByAnotherUnitIsMovedToTheTappedOne()
+	{
+		// the fire sword is worn by unit 507
+		Server.Answer("member/equipment/all", System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "GameServerData", "member/equipment/all.json")).Replace("\"member_unit_id\":\"0\",\"equipment_type\":1}", "\"member_unit_id\":\"507\",\"equipment_type\":1}"));
+		OpenFromDeck("BtnEquipment", "sc_equipment");
+
+		Tap(Cell("501").gameObject);
+		RunUntil(() => Find("Content/UnitInfo/Weapon/BtnEquip").activeInHierarchy, "the unit's slots show");
+		Tap(Find("Content/UnitInfo/Weapon/BtnEquip"));
+		RunUntil(() => Find("Content/EqptList/Grid").transform.childCount == 2, "the weapons are listed");
+		EqptController sword = Find("Content/EqptList/Grid").GetComponentsInChildren<EqptController>()[0];
+		Assert.False(sword.btnEquip.activeSelf);
+		Tap(sword.btnEquipUnit);
+		RunUntil(() => Paths().Count(p => p == "member/unit/equip") == 2, "the sword is taken off and put on");
+		Host.Frames(5);
+		Assert.Equal(new[] { "507;0", "501;701" }, Server.Requests.Where(r => r.Path == "member/unit/equip").Select(r => r.Form["member_unit_id"] + ";" + r.Form["member_weapon_id"]));
+		Assert.Equal("501", CommData.memberEqptAll.getEqpt("701").member_unit_id);
+		Assert.Equal("Flame Sword", Text("Content/UnitInfo/Weapon/Attribute/Label Name"));
+	}
+
+	[Fact]
 	public void SortFilterAndPriceRules()
 	{
 		// the filter's element names become the element's number; "None" shows all
