@@ -257,6 +257,14 @@ public static partial class Scenes
 		GameObject anim = Make("3.Anim Panel", content);
 		EvolutionAnimController animController = anim.AddComponent<EvolutionAnimController>();
 		animController.baseUnit = Make("BaseUnit", anim);
+		GameObject result = Make("Result", content);
+		foreach (string field in new[] { "unit_level", "rarity" })
+		{
+			UnitDataItemLabel label = Make("Label " + field, result).AddComponent<UnitDataItemLabel>();
+			label.messageName = "UnitList.Selected";
+			label.usingFieldName = field;
+		}
+		MakeMessageButton("TapArea", "CommonUI.DisplayNextContent", Shown(result, "Touch", "Evolution.ShowResult", false));
 
 		MQEvolutionController evolution = content.AddComponent<MQEvolutionController>();
 		evolution.apiShowUnit = content.AddComponent<ShowUnit>();

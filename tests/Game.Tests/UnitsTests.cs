@@ -264,6 +264,11 @@ public class UnitsTests : GameTest
 		Assert.Equal(22000, CommData.MemberMe.item.money);
 		Assert.Single(CommData.UnitList.unitItems.Values, u => u.unit_id == "13");
 		Assert.Equal("3", Text("Content/Evolution Detail Panel/Unit Detail/After/Label rarity"));
+		// the result shows the evolved unit until the player taps, then the list again
+		Assert.True(Find("Content/Result/Touch").activeSelf);
+		Assert.Equal("1 3", Text("Content/Result/Label unit_level") + " " + Text("Content/Result/Label rarity"));
+		Tap(Find("Content/Result/Touch/TapArea"));
+		RunUntil(() => Cell("502").gameObject.activeInHierarchy, "the unit list shows again");
 	}
 
 	static DataUnitList.DataUnitItem Unit(string memberUnitId, string unitId, int level = 1, int maxLevel = 30)

@@ -191,6 +191,7 @@ public class EvolutionAnimController : MessageBehaviour {
 		nextStateStep();
 	}
 	private void enteredStateFadeOut() {
+		Messenger.SendToListeners(new Message("EvolutionAnim.FirstScreenFinished", string.Empty), null);
 		Messenger.SendToListeners(new Message("Evolution.AnimFinished", string.Empty), null);
 	}
 	private void leavingStateFadeOut() {
