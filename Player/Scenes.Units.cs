@@ -276,6 +276,21 @@ public static partial class Scenes
 		return evolution;
 	}
 
+	/// <summary>sc_tipof_upgrade, sc_tipof_evolution: the page's tip, shown on the first visit, in a web view in the
+	/// player's language; closing it goes back to the page.</summary>
+	public static HelpController TipOf(string page, string backScene)
+	{
+		GameObject content = Content();
+		UniWebView webView = Make("WebView", content).AddComponent<UniWebView>();
+		webView.loadOnStart = true;
+		HelpController tip = content.AddComponent<HelpController>();
+		tip.uniWebView = webView;
+		tip.url = "http://help.example/webview/{0}/" + page + "/";
+		tip.backSceneName = backScene;
+		content.SetActive(true);
+		return tip;
+	}
+
 	/// <summary>sc_party_select: added over the top page; each party's units in a row, and the button to edit them.</summary>
 	public static GameObject PartySelect()
 	{

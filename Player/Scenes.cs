@@ -31,6 +31,8 @@ public static partial class Scenes
 			case "sc_party_select": PartySelect(); break;
 			case "sc_powerup": PowerUp(); break;
 			case "sc_evolution": Evolution(); break;
+			case "sc_tipof_upgrade": TipOf("tipof_upgrade", VELNELIX.SCENE.POWERUP); break;
+			case "sc_tipof_evolution": TipOf("tipof_evolution", "sc_evolution"); break;
 			case "sc_create_usershop": CreateUserShop(); break;
 			case "sc_recreate_usershop": RecreateUserShop(); break;
 			case "sc_user_eqpt_store": UserEquipmentStore(); break;

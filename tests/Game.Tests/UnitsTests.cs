@@ -26,6 +26,18 @@ public class UnitsTests : GameTest
 		Host.Frames(5);
 	}
 
+	/// <summary>A first visit shows the page's tip; closing it goes back to the page, which a later visit shows at once.</summary>
+	static void CloseTip(string tip, string level)
+	{
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == tip, "the tip shows");
+		Host.Frames(2);
+		UniWebView webView = Find("Content/WebView").GetComponent<UniWebView>();
+		Assert.Equal("http://help.example/webview/en_US/" + tip.Substring(3) + "/", webView.loadedUrl);
+		webView.ReceiveMessageFromPage("uniwebview://close");
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == level, level + " loads again");
+		Host.Frames(5);
+	}
+
 	/// <summary>The member unit ids of the icons the list shows, in their order on the grid.</summary>
 	static string[] Shown()
 	{
@@ -206,8 +218,8 @@ public class UnitsTests : GameTest
 	[Fact]
 	public void PowerUpCombinesTheMaterialsIntoTheBaseAndShowsTheResult()
 	{
-		PlayerPrefs.SetString("First_To_Upgrade", "true");
 		OpenFromDeck("BtnPowerUp", "sc_powerup");
+		CloseTip("sc_tipof_upgrade", "sc_powerup");
 
 		// the base, then its materials; the protected unit is refused
 		foreach (string id in new[] { "503", "502", "505", "506", "507" }) { Tap(Cell(id).gameObject); Host.Frame(); }
@@ -234,8 +246,8 @@ public class UnitsTests : GameTest
 	[Fact]
 	public void EvolutionShowsTheEvolvedFormAndMaterialsThenReplacesTheUnit()
 	{
-		PlayerPrefs.SetString("First_To_Evolution", "true");
 		OpenFromDeck("BtnEvolution", "sc_evolution");
+		CloseTip("sc_tipof_evolution", "sc_evolution");
 		Server.Answer("unit/show", "{\"error\":0,\"data\":{\"items\":[" + Evolved + "]}}");
 
 		// a unit below its maximum level may not evolve yet
