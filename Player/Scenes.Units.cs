@@ -12,6 +12,7 @@ public static partial class Scenes
 	static UnitListController UnitListController(GameObject manager)
 	{
 		GameObject list = Make("UnitList", manager);
+		list.SetActive(false);
 		UnitListView view = list.AddComponent<UnitListView>();
 		view.rootUnitList = Make("Root", list).transform;
 		view.preparationRoot = Make("Preparation", list).transform;
@@ -23,6 +24,8 @@ public static partial class Scenes
 		viewport.draggableCamera = list.AddComponent<NEDUIDraggableCamera>();
 		UnitListController controller = list.AddComponent<UnitListController>();
 		controller.view = view;
+		manager.GetComponent<UnitListManager>().unitListController = controller;
+		list.SetActive(true);
 		return controller;
 	}
 
