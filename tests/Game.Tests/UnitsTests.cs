@@ -307,6 +307,10 @@ public class UnitsTests : GameTest
 		Assert.Equal(new[] { "507;0", "501;701" }, Server.Requests.Where(r => r.Path == "member/unit/equip").Select(r => r.Form["member_unit_id"] + ";" + r.Form["member_weapon_id"]));
 		Assert.Equal("501", CommData.memberEqptAll.getEqpt("701").member_unit_id);
 		Assert.Equal("Flame Sword", Text("Content/UnitInfo/Weapon/Attribute/Label Name"));
+		// the unit already wears it: nothing is sent
+		Tap(sword.btnEquipUnit);
+		Host.Frames(5);
+		Assert.Equal(2, Paths().Count(p => p == "member/unit/equip"));
 	}
 
 	[Fact]
