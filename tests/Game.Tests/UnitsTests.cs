@@ -235,6 +235,7 @@ public class UnitsTests : GameTest
 		Assert.Equal(5, CommData.UnitList.unitItems["503"].unit_level);
 		Assert.Equal(5, CommData.CachedUnits["12"].unit_level);
 
+		Assert.Null(Find("Content/MarqueeSelectBase"));
 		Tap(Find("Content/Result/Touch/TapArea"));
 		Host.Frames(2);
 		Assert.Null(Find("Content/Result/Touch"));
@@ -279,8 +280,9 @@ public class UnitsTests : GameTest
 		// the result shows the evolved unit until the player taps, then the list again
 		Assert.True(Find("Content/Result/Touch").activeSelf);
 		Assert.Equal("1 3", Text("Content/Result/Label unit_level") + " " + Text("Content/Result/Label rarity"));
+		Assert.Null(Find("Content/MarqueeSelectBase"));
 		Tap(Find("Content/Result/Touch/TapArea"));
-		RunUntil(() => Cell("502").gameObject.activeInHierarchy, "the unit list shows again");
+		RunUntil(() => Find("Content/MarqueeSelectBase") != null, "the unit list page is back");
 	}
 
 	static DataUnitList.DataUnitItem Unit(string memberUnitId, string unitId, int level = 1, int maxLevel = 30)
