@@ -97,9 +97,7 @@ public static partial class Prefabs
 		Child(Child(record, "level"), "member_level").AddComponent<UILabel>();
 		Child(Child(record, "honor"), "honor_name").AddComponent<UILabel>();
 		Child(record, "rank_img").AddComponent<UISprite>();
-		GameObject icon = Child(record, "ranking_unit_icon");
-		foreach (string part in new[] { "Icon", "Sprite Background", "Sprite Element Type" }) Child(icon, part).AddComponent<SpriteRenderer>();
-		icon.AddComponent<UnitIconHandler>();
+		UnitIcon(Child(record, "ranking_unit_icon"));
 		return record;
 	}
 }

@@ -68,7 +68,7 @@ public static partial class Prefabs
 		EqptController eqpt = cell.AddComponent<EqptController>();
 		eqpt.btnEquip = Scenes.MakeButton("BtnEquip", cell);
 		eqpt.btnEquip.AddComponent<ButtonMessageHandler>();
-		eqpt.unitIconHandler = Child(cell, "Unit Icon").AddComponent<UnitIconHandler>();
+		eqpt.unitIconHandler = UnitIcon(Child(cell, "Unit Icon"));
 		eqpt.btnEquipUnit = Scenes.MakeButton("BtnEquipUnit", eqpt.unitIconHandler.gameObject);
 		eqpt.btnEquipUnit.AddComponent<ButtonMessageHandler>();
 		GameObject name = Child(cell, "Label Name");

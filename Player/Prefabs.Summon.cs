@@ -5,7 +5,7 @@ using UnityEngine;
 public static partial class Prefabs
 {
 	static readonly int[] LotteryBoxes = { 1, 2, 201, 202 };
-	static readonly string[] SummonUnits = { "11", "12", "13" };
+	static readonly string[] SummonUnits = { "21", "22", "23" };
 
 	static void RegisterSummon()
 	{

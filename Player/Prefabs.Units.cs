@@ -9,9 +9,7 @@ public static partial class Prefabs
 {
 	static void RegisterUnits()
 	{
-		GameObject icon = Prefab("Prefab/UnitIcon/Unit Icon");
-		foreach (string part in new[] { "Icon", "Sprite Background", "Sprite Element Type" }) Child(icon, part).AddComponent<SpriteRenderer>();
-		icon.AddComponent<UnitIconHandler>();
+		UnitIcon(Prefab("Prefab/UnitIcon/Unit Icon"));
 
 		foreach (string mark in new[] { "Icon OnProtected", "Icon Equiped", "Icon Party", "Skill Exp Up" }) Prefab("Prefab/UnitIcon/" + mark).AddComponent<SpriteRenderer>();
 		GameObject selected = Prefab("Prefab/UnitIcon/Selected Number");
@@ -25,6 +23,15 @@ public static partial class Prefabs
 			Host.AddResource("img/unit/frame_icon_" + element, Blank("frame_icon_" + element));
 		}
 		Host.AddResource("img/common/icon_loading", Blank("icon_loading"));
+		EvolutionDetailPanel();
+		Prefab("Prefab/Evolution/Evolution Model MQ");
+	}
+
+	/// <summary>A unit icon: the unit's picture over its element's frame and mark.</summary>
+	static UnitIconHandler UnitIcon(GameObject icon)
+	{
+		foreach (string part in new[] { "Icon", "Sprite Background", "Sprite Element Type" }) Child(icon, part).AddComponent<SpriteRenderer>();
+		return icon.AddComponent<UnitIconHandler>();
 	}
 
 	/// <summary>A number made of digit sprites, each sprite named by its digit.</summary>
@@ -40,5 +47,75 @@ public static partial class Prefabs
 		Sprite sprite = Sprite.Create(new Texture2D(2, 2) { name = name }, new Rect(0, 0, 2, 2), new Vector2(0.5f, 0.5f));
 		sprite.name = name;
 		return sprite;
+	}
+
+	/// <summary>A party's slide on the party page (a prefab the page holds): its five slots, the cost, the leader skill.</summary>
+	public static GameObject PartySlide()
+	{
+		GameObject slide = Host.CreatePrefab("Party Slide");
+		for (int i = 1; i <= 5; i++)
+		{
+			GameObject slot = Child(slide, "Unit" + i);
+			slot.AddComponent<UISprite>();
+			slot.AddComponent<BoxCollider>();
+			slot.AddComponent<UIButton>();
+			PartyIconHandler icon = slot.AddComponent<PartyIconHandler>();
+			icon.blank = Child(slot, "Blank").AddComponent<UILabel>();
+			icon.cost = Child(slot, "Cost").AddComponent<UILabel>();
+			icon.elementType = Child(slot, "Element").AddComponent<UITexture>();
+			icon.icon = Child(slot, "Icon").AddComponent<UITexture>();
+			icon.level = Child(slot, "Level").AddComponent<UILabel>();
+			icon.selectedMark = Child(slot, "Selected").AddComponent<UISprite>();
+		}
+		MQPartySlideHandler handler = slide.AddComponent<MQPartySlideHandler>();
+		handler.mainPartyMark = Child(slide, "Main Party").AddComponent<UILabel>();
+		handler.costLabel = Child(slide, "Label Cost").AddComponent<UILabel>();
+		handler.costBackground = Child(slide, "Cost Background").AddComponent<UISprite>();
+		handler.leaderSkillName = Child(slide, "Label Leader Skill").AddComponent<UILabel>();
+		handler.leaderSkillDescription = Child(slide, "Label Leader Skill Description").AddComponent<UILabel>();
+		handler.skillMarquee = handler.leaderSkillDescription.gameObject.AddComponent<PartySkillMarquee>();
+		handler.skillMarquee.label = handler.leaderSkillDescription;
+		return slide;
+	}
+
+	/// <summary>The icon at the head of the unit list on the party page that takes the chosen slot's unit out.</summary>
+	public static GameObject PartyRemoveIcon()
+	{
+		GameObject icon = Host.CreatePrefab("Party Remove Icon");
+		icon.AddComponent<UISprite>();
+		icon.AddComponent<BoxCollider>();
+		icon.AddComponent<UIButton>();
+		return icon;
+	}
+
+	/// <summary>The evolution page's detail, loaded when a unit is chosen: the unit and its evolved form, the required
+	/// materials with the count owned, the money left after, the evolve and cancel buttons.</summary>
+	static void EvolutionDetailPanel()
+	{
+		GameObject panel = Prefab("Prefab/Evolution/Evolution Detail Panel");
+		GameObject detail = Child(panel, "Unit Detail");
+		UnitIcon(Child(Child(detail, "After"), "Unit_Icon_Bg_Elem"));
+		foreach (string field in new[] { "unit_name", "unit_level", "max_unit_level" }) DataLabel(Child(detail, "Before"), field, "Evolution.UnitSelected");
+		foreach (string field in new[] { "unit_name", "rarity", "max_unit_level" }) DataLabel(detail.transform.Find("After").gameObject, field, "Evolution.UpdateBreakUnitDetail");
+		GameObject required = Child(panel, "Required Units");
+		for (int i = 0; i < 5; i++)
+		{
+			GameObject unit = Child(required, i.ToString());
+			foreach (string part in new[] { "Icon", "Sprite Background", "Sprite Element Type" }) Child(unit, part).AddComponent<SpriteRenderer>();
+			Child(Child(unit, "Required Number"), "Label Number").AddComponent<UILabel>();
+		}
+		required.AddComponent<EvolutionRequiredUnitHandler>();
+		GameObject money = Child(panel, "Label New Money");
+		money.AddComponent<UILabel>();
+		money.AddComponent<UILabelHandler>().messageName = "Evolution.UpdateNewMoney";
+		Scenes.MakeMessageButton("BtnEvolve", "Evolution.Break", panel).AddComponent<BtnEnableHandler>().messageName = "Evolution.UpdateBtnBreakStatus";
+		Scenes.MakeMessageButton("BtnCancel", "Evolution.Cancel", panel);
+	}
+
+	static void DataLabel(GameObject parent, string field, string message)
+	{
+		UnitDataItemLabel label = Child(parent, "Label " + field).AddComponent<UnitDataItemLabel>();
+		label.messageName = message;
+		label.usingFieldName = field;
 	}
 }

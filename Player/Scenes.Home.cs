@@ -34,6 +34,7 @@ public static partial class Scenes
 		unitList.unitListPreloader = units.AddComponent<UnitListPreloader>();
 		unitList.apiShowUnit = units.AddComponent<ShowUnit>();
 		unitList.apiUnitList = units.AddComponent<UnitList>();
+		unitList.unitListController = UnitListController(units);
 		return manager;
 	}
 
@@ -144,6 +145,8 @@ public static partial class Scenes
 		}
 		party.AddComponent<TopPartyCharIconListHandler>().charIconGameObjects = icons;
 		MakeButton("BtnPartySelect", party).AddComponent<BtnAddScene>();
+		UnitDetail(content);
+		content.AddComponent<UnitController>().apiShowUnit = content.AddComponent<ShowUnit>();
 
 		Make("NoticeInfo", content).AddComponent<NoticeInfo>();
 		Badge(content, "BadgePresent", "NoticeInfo.UpdateInfo");
@@ -177,6 +180,12 @@ public static partial class Scenes
 	{
 		GameObject content = Content();
 		content.AddComponent<DeckController>();
+		MakeButton("BtnUnit", content).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.UNIT_LIST;
+		MakeButton("BtnSell", content).AddComponent<BtnChangeContent>().contentName = "sc_sell";
+		MakeButton("BtnParty", content).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.PARTY;
+		MakeButton("BtnPowerUp", content).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.POWERUP;
+		MakeButton("BtnEvolution", content).AddComponent<BtnChangeContent>().contentName = "sc_evolution";
+		MakeButton("BtnEquipment", content).AddComponent<BtnChangeContent>().contentName = "sc_equipment";
 		content.SetActive(true);
 		return content;
 	}

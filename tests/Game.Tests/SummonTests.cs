@@ -162,8 +162,8 @@ public class SummonTests : GameTest
 		RunUntil(() => money.text == "0", "the crystals are spent");
 		Assert.Equal("1", Server.Requests.Single(r => r.Path == "member/unit_lottery/draw_box_pack").Form["unit_lottery_box_id"]);
 		// the balance goes down once the drawn units' data have come back
-		Assert.Equal(new[] { "unit/show", "member/unit/list" }, Paths().SkipWhile(p => p != "member/unit_lottery/draw_box_pack").Skip(1).Where(p => !p.StartsWith("bundles")));
-		Assert.Equal("611", Server.Requests.Last(r => r.Path == "member/unit/list").Form["member_unit_id"]);
+		Assert.Equal(new[] { "member/unit/list" }, Paths().SkipWhile(p => p != "member/unit_lottery/draw_box_pack").Skip(1).Where(p => !p.StartsWith("bundles")));
+		Assert.Equal(string.Join(",", Enumerable.Range(602, 10)), Server.Requests.Last(r => r.Path == "member/unit/list").Form["member_unit_id"]);
 		Assert.Equal(Enumerable.Range(602, 10).Select(i => i.ToString()), added);
 		Assert.True(Shown("GachaEffectPrefab(Clone)"));
 		Assert.False(Shown(View + "Lottery"));
@@ -215,13 +215,13 @@ public class SummonTests : GameTest
 		Host.Frames(30);
 		Assert.False(Shown(View + "Lottery") || Shown(View + "ADBanner/View"));
 		Assert.Equal("unit_lottery/201/lineup", Paths().Single(p => p.EndsWith("/lineup")));
-		Assert.Equal(new[] { "11_middle" }, LineUpPictures());
+		Assert.Equal(new[] { "21_middle" }, LineUpPictures());
 		Assert.Equal("Selene", Text(View + "UnitDetail/Label Name"));
 		Assert.Equal(5, Enumerable.Range(1, 5).Count(i => Shown(View + "LineUp/Star" + i)));
 
 		Tap(GameObject.Find(View + "LineUp/4"));
 		RunUntil(() => Shown(View + "LineUp/List/Grid/1") && !Shown(View + "LineUp/Loading"), "the rarity four units show");
-		Assert.Equal(new[] { "12_middle", "13_middle" }, LineUpPictures());
+		Assert.Equal(new[] { "22_middle", "23_middle" }, LineUpPictures());
 		Assert.Equal(4, Enumerable.Range(1, 5).Count(i => Shown(View + "LineUp/Star" + i)));
 		Assert.False(GameObject.Find(View + "LineUp/4").GetComponent<UIButton>().isEnabled);
 		Assert.Single(Paths(), p => p.EndsWith("/lineup"));
@@ -315,7 +315,7 @@ public class SummonTests : GameTest
 	[Fact]
 	public void TheEffectFollowsTheNumberOfUnitsAndTheMoney()
 	{
-		DataUnitList.DataUnitItem unit = new DataUnitList.DataUnitItem { unit_id = "11" };
+		DataUnitList.DataUnitItem unit = new DataUnitList.DataUnitItem { unit_id = "21" };
 		foreach (var draw in new[] { (1, 1, "GachaEffect"), (1, 3, "GachaEffect_money"), (10, 1, "GachaEffectTenTime"), (10, 3, "GachaEffectTenTime_money"), (11, 1, "GachaEffectElevenTime"), (11, 3, "GachaEffectElevenTime_money") })
 		{
 			GachaEffectControl.CreateGachaEffectControl(Enumerable.Repeat(unit, draw.Item1).ToArray(), new DataLotteryList.DataLottery { exchange_item_type = draw.Item2 });
