@@ -10,7 +10,8 @@ using UnityEngine;
 /// The program's start. It does the host's part and no more: starts the server stand-in and points the game's
 /// settings at it, hands the game its resources and prefabs, makes each level's objects when the game loads it,
 /// runs the frames, taps where a player would, and prints what the game does. It plays a new player's first
-/// launch: the title, the download check, the opening, the registration with the first summon, the tutorial.
+/// launch: the title, the download check, the opening, the registration with the first summon, the tutorial, its
+/// battle, and the home screen.
 /// </summary>
 public static class Program
 {
@@ -63,8 +64,60 @@ public static class Program
 				Run(2);
 			}
 			Console.WriteLine("token stored: " + CommData.Login.item.access_token);
+
+			Battle();
+			RunUntil(() => (dialog = Label("Tutorial/Scenario/Dialog")) != null && dialog.text != string.Empty);
+			while (Application.loadedLevelName == "sc_tutorial")
+			{
+				Console.WriteLine("tutorial: " + Label("Tutorial/Scenario/Name").text + ": " + dialog.text);
+				Tap("Tutorial/Scenario/TouchArea");
+				Run(2);
+			}
+			RunUntil(() => Host.LevelsLoaded.Contains("sc_news"));
+			Run(2);
+			Console.WriteLine("home: " + Label("CommonUI/TopUI/Label Name").text + ", level " + Label("CommonUI/TopUI/Label Level").text);
 		}
 		return 0;
+	}
+
+	/// <summary>The tutorial battle: the player taps where its dialog points (fight, help, fever, a ready skill) until it ends.</summary>
+	static void Battle()
+	{
+		string shown = null;
+		Func<GameObject> fight = () => GameObject.Find("Battle/Fight Button");
+		RunUntil(() => fight() != null);
+		Console.WriteLine("battle: wave " + Label("Battle/Waves/Wave View/Label").text);
+		Tap(fight());
+		while (Application.loadedLevelName == "sc_battle_quest")
+		{
+			Run(1);
+			UILabel dialog = Label("Battle/Tutorial/Dialog/Label");
+			if (dialog != null && dialog.text != shown)
+			{
+				shown = dialog.text;
+				Console.WriteLine("battle tutorial: " + shown + (shown.EndsWith("Step_3") || shown.EndsWith("Step_4") || shown.EndsWith("Step_7") ? string.Empty : ShowParties()));
+				if (shown.EndsWith("Turn_1_Step_6")) Tap("Battle/System UI/Menu/Help/Background");
+				if (shown.EndsWith("Turn_4_Step_1"))
+				{
+					RunUntil(() => fight() != null);
+					Tap("Battle/Player Party/1/Unit/Skill");
+				}
+				continue;
+			}
+			if (fight() == null) continue;
+			Console.WriteLine("battle: wave " + Label("Battle/Waves/Wave View/Label").text);
+			Tap(GameObject.Find("Battle/Fever/Ready") != null ? GameObject.Find("Battle/Fever") : fight());
+		}
+	}
+
+	/// <summary>The units' HP as their bars show it.</summary>
+	static string ShowParties()
+	{
+		string text = "\n  party:";
+		foreach (Pelsaza.Battle.UnitController unit in UnityEngine.Object.FindObjectOfType<Pelsaza.Battle.BattleManager>().playerPartyController.unitControllers.Where(u => u.battleUnit != null)) text += " " + unit.battleUnit.hp + "/" + unit.battleUnit.maxHp;
+		text += "\n  enemies:";
+		foreach (Pelsaza.Battle.UnitController unit in UnityEngine.Object.FindObjectOfType<Pelsaza.Battle.BattleManager>().enemyPartyController.unitControllers.Where(u => u.battleUnit != null)) text += " " + unit.battleUnit.hp + "/" + unit.battleUnit.maxHp;
+		return text;
 	}
 
 	static MessageBoxView Box() { return UnityEngine.Object.FindObjectOfType<MessageBoxView>(); }

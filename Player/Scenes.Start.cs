@@ -27,6 +27,9 @@ public static partial class Scenes
 		GameObject queues = Make("AssetListDownloadProcess", root);
 		queues.SetActive(false);
 		Make("AssetBundleList", queues).AddComponent<AssetBundleList>().loginRequired = false;
+		MasterEffectList effects = Make("MasterEffectList", queues).AddComponent<MasterEffectList>();
+		effects.loginRequired = false;
+		effects.addToQueue = true;
 		root.AddComponent<PreDownloadSceneController>();
 		CheckDownloadsDataManager manager = root.AddComponent<CheckDownloadsDataManager>();
 		manager.assetListDownloadProcess = queues;

@@ -105,6 +105,7 @@ namespace Pelsaza.Battle {
 
             this.AddBattleState(BattleState.PrepareFirstEnemyWave, BattleState.InitSceneObjects, () => {
                 this.StartCoroutine(this.backgroundController.SetBackground(this.dataMissionStart.paramMissionStart));
+                this.StartCoroutine(this.enemyWaveController.DisplayEnemyWave(1));
 
                 this.enemyPartyController.InitPartyUnits(this.dataMissionStart.item.enemy_patterns[currentEnemyWaveIndex]);
                 this.enemyPartyController.DeployPartyView(true);

@@ -1,0 +1,59 @@
+using Pelsaza.Battle;
+using UnityEngine;
+
+/// <summary>The battle's prefabs: the enemy patterns (a layout of slots for each row of sizes) and the enemy of each size.</summary>
+public static partial class Prefabs
+{
+	static void RegisterBattle()
+	{
+		for (int count = 1; count <= Scenes.EnemySlots; count++)
+		{
+			GameObject layout = Prefab("Enemy Patterns/" + new string('1', count));
+			for (int i = 1; i <= count; i++)
+			{
+				GameObject slot = Child(layout, i.ToString());
+				slot.transform.localPosition = new Vector3((i - (count + 1) / 2f) * 120f, 0f, 0f);
+				GameObject drop = Child(slot, "Drop Item");
+				DropItemView dropView = drop.AddComponent<DropItemView>();
+				dropView.crystalRenderer = drop.AddComponent<SpriteRenderer>();
+				dropView.crystals = new Sprite[5];
+				for (int rarity = 0; rarity < 5; rarity++) dropView.crystals[rarity] = new Sprite { name = "crystal_" + (rarity + 1) };
+				drop.SetActive(false);
+				GameObject health = Child(slot, "Health Point");
+				health.AddComponent<UISlider>();
+				Child(health, "Foreground").AddComponent<UISprite>();
+				health.AddComponent<SliderHandler>();
+				health.SetActive(false);
+			}
+		}
+
+		GameObject enemy = Prefab("Enemy Patterns/Enemy Sizes/1");
+		EnemyUnitView view = enemy.AddComponent<EnemyUnitView>();
+		GameObject card = view.unitCard = Child(enemy, "Unit Card");
+		GameObject sprite = Child(card, "Sprite");
+		view.unitSprite = sprite.AddComponent<SpriteRenderer>();
+		view.unitSpriteLoader = sprite.AddComponent<BattleSpriteBundleLoader>();
+		view.unitSpriteLoader.bundlePath = "units";
+		GameObject element = Child(card, "Element");
+		element.AddComponent<SpriteRenderer>();
+		view.elementView = element.AddComponent<ElementView>();
+		StatusfView status = view.statusView = Child(card, "Status").AddComponent<StatusfView>();
+		status.statusIcons = new Sprite[0];
+		status.buffCarousel = Carousel(status.gameObject, "Buff");
+		status.deBuffCarousel = Carousel(status.gameObject, "Debuff");
+		GameObject focus = Child(enemy, "Focus");
+		focus.AddComponent<BoxCollider>();
+		view.setFocusTargetEvent = UIEventListener.Get(focus);
+		view.forcusTargetIcon = Child(focus, "Icon");
+		view.forcusTargetIcon.AddComponent<SpriteRenderer>();
+		view.forcusTargetIcon.SetActive(false);
+		view.actionView = Child(enemy, "Action").AddComponent<ActionView>();
+	}
+
+	static SpriteCarousel Carousel(GameObject parent, string name)
+	{
+		GameObject go = Child(parent, name);
+		go.AddComponent<SpriteRenderer>();
+		return go.AddComponent<SpriteCarousel>();
+	}
+}
