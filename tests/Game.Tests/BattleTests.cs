@@ -1,6 +1,8 @@
 using System.Linq;
 using Pelsaza.Battle;
 using UnityEngine;
+using Velnelix.RequestParameter.QuestStory;
+using Velnelix.ServerAccess;
 using Velnelix.ServerResponse;
 using Xunit;
 
@@ -21,6 +23,28 @@ public class BattleTests : GameTest
 		RunUntil(() => Host.LevelsLoaded.Count > 0, "the download check is done");
 		Host.LevelsLoaded.Clear();
 		Host.BuildScene = Scenes.Build;
+	}
+
+	/// <summary>The bundles the game asked for, in order (the server lists none, so each is logged as missing).</summary>
+	static string[] BundlesAsked(string path)
+	{
+		return Host.Logs.Where(l => l.Contains("Missing bundle version : " + path + " , ")).Select(l => l.Substring(l.LastIndexOf(", ") + 2)).Distinct().ToArray();
+	}
+
+	/// <summary>A returning player at home starts the quest's mission with the game's mission start request; the
+	/// battle loads and waits for the first turn.</summary>
+	static BattleManager StartQuest()
+	{
+		VELNELIX.GAME.isFinishedTutorial = true;
+		DownloadMasters();
+		Application.LoadLevel("sc_asset_preloader");
+		RunUntil(() => Host.LevelsLoaded.Contains("sc_news"), "the home screen shows");
+		Host.Frames(2);
+		new GameObject("APIMissionStart").AddComponent<APIMissionStart>();
+		DataSupporters.Supporter supporter = new DataSupporters.Supporter { member_unit_id = "777", member_id = "2002" };
+		MessageManager.Instance.SendToListeners(new ObjectMessage("QuestStory.MissionStart", new ParamMissionStart { party_slot = 1, story_id = 1, area_id = 2, stage_id = 3, mission_id = 4, supporter = supporter }));
+		RunUntil(() => Find("Battle/Fight Button") != null, "the battle is ready");
+		return Object.FindObjectOfType<BattleManager>();
 	}
 
 	static string Dialog() { GameObject go = Find("Battle/Tutorial/Dialog/Label"); return go == null ? null : go.GetComponent<UILabel>().text; }
@@ -75,5 +99,29 @@ public class BattleTests : GameTest
 		RunUntil(() => Host.LevelsLoaded.Contains("sc_news"), "the home screen shows the news");
 		Assert.Equal(new[] { "sc_battle_quest", "sc_tutorial", "sc_asset_preloader", "sc_common", "sc_news" }, Host.LevelsLoaded);
 		Assert.Equal(1, PlayerPrefs.GetInt("IsTutorialEnd"));
+	}
+
+	[Fact]
+	public void AQuestsMissionStartSetsTheBackgroundTheWavesAndThePartyWithItsSupporterAndLeaderBonus()
+	{
+		BattleManager battle = StartQuest();
+
+		Assert.Contains("member/quest/mission_start", Paths());
+		Assert.Equal(new[] { "MissionBg_010203" }, BundlesAsked("missionbg"));
+		Assert.Equal("1 / 2", Text("Battle/Waves/Wave View/Label"));
+		// the first wave's bundles before it shows, the next wave's while it is fought
+		Assert.Equal(new[] { "9101", "9102", "9103" }, BundlesAsked("units").Where(b => b.StartsWith("91")));
+		Pelsaza.Battle.UnitController[] enemies = battle.enemyPartyController.unitControllers;
+		Assert.Equal(new[] { "9101", "9102" }, enemies.Where(e => e.battleUnit != null).Select(e => e.battleUnit.unitId));
+		Assert.NotNull(Find("Battle/Enemy Party/View/2/Unit"));
+		Assert.Null(Find("Battle/Enemy Party/View/3/Unit"));
+
+		// two units and the supporter in the last filled slot; the leader's skill raises the party's attack, the
+		// supporter who is not a friend adds none
+		Pelsaza.Battle.UnitController[] party = battle.playerPartyController.unitControllers;
+		Assert.Equal(new[] { "10", "20", "30" }, party.Where(u => u.battleUnit != null).Select(u => u.battleUnit.unitId));
+		Assert.Equal(new[] { 60, 48, 54 }, party.Where(u => u.battleUnit != null).Select(u => u.battleUnit.attack));
+		Assert.Equal(150, party[0].battleUnit.hp);
+		Assert.Equal("Momona", CommData.MissionStart.item.units[0].unit_name);
 	}
 }
