@@ -124,4 +124,46 @@ public class BattleTests : GameTest
 		Assert.Equal(150, party[0].battleUnit.hp);
 		Assert.Equal("Momona", CommData.MissionStart.item.units[0].unit_name);
 	}
+
+	/// <summary>Runs frames until the condition holds, noting each frame what the label texts under the object are.</summary>
+	static System.Collections.Generic.List<string> Watch(string path, System.Func<bool> until, string what)
+	{
+		System.Collections.Generic.List<string> seen = new System.Collections.Generic.List<string>();
+		RunUntil(() =>
+		{
+			GameObject go = Find(path);
+			if (go != null) foreach (UILabel label in go.GetComponentsInChildren<UILabel>()) if (label.name == "UILabel" && !seen.Contains(label.text)) seen.Add(label.text);
+			return until();
+		}, what);
+		return seen;
+	}
+
+	[Fact]
+	public void ATurnActsInSpeedOrderHitsTheTappedEnemyShowsTheDamageAndFellsIt()
+	{
+		BattleManager battle = StartQuest();
+		Pelsaza.Battle.UnitController bat = battle.enemyPartyController.unitControllers[1];
+		Pelsaza.Battle.UnitController[] party = battle.playerPartyController.unitControllers;
+
+		Tap(Find("Battle/Enemy Party/View/2/Unit/Focus"));
+		Assert.True(Find("Battle/Enemy Party/View/2/Unit/Focus/Icon") != null);
+		Assert.Same(bat, battle.playerPartyController.focusTarget);
+
+		Tap(Find("Battle/Fight Button"));
+		Assert.Null(Find("Battle/Fight Button"));
+		// the bat is the fastest: a unit of the party is hit before any enemy
+		RunUntil(() => party.Any(u => u.battleUnit != null && u.battleUnit.hp < u.battleUnit.maxHp), "the bat attacks first");
+		Assert.Equal(120 + 80, battle.enemyPartyController.unitControllers.Take(2).Sum(e => e.battleUnit.hp));
+
+		// then the supporter (wind, 54 - 5), the leader (flame against water, halved: 30 - 5), the healer (43): dead
+		System.Collections.Generic.List<string> numbers = Watch("Battle/Enemy Party/View/2", () => Find("Battle/Fight Button") != null, "the turn ends");
+		Assert.Equal(new[] { "49", "25", "43" }, numbers);
+		Assert.True(bat.battleUnit.isDead);
+		Assert.Equal(0, bat.battleUnit.hp);
+		Transform card = Find("Battle/Enemy Party/View/2/Unit").transform.Find("Unit Card");
+		Assert.Equal(0f, card.Find("Health Point").GetComponent<SliderHandler>().goalValue);
+		Assert.False(card.gameObject.activeSelf);
+		Assert.Null(Find("Battle/Enemy Party/View/2/Unit/Focus/Icon"));
+		Assert.False(battle.enemyPartyController.unitControllers[0].battleUnit.isDead);
+	}
 }
