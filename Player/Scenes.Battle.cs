@@ -76,6 +76,14 @@ public static partial class Scenes
 		queueView.unitIconSample.AddComponent<TweenAlpha>().enabled = false;
 		queueView.unitIconProcSkillAnim = Make("Proc Anim", skillQueue.gameObject).AddComponent<AnimGroupHandler>();
 
+		SkillInfoView skillInfo = Make("Skill Info", root).AddComponent<SkillInfoView>();
+		skillInfo.SkillPanel = Make("Panel", skillInfo.gameObject);
+		skillInfo.skillName = Make("Name", skillInfo.SkillPanel).AddComponent<UILabel>();
+		skillInfo.skillLevel = Make("Level", skillInfo.SkillPanel).AddComponent<UILabel>();
+		skillInfo.skillTurn = Make("Turn", skillInfo.SkillPanel).AddComponent<UILabel>();
+		skillInfo.skillDescription = Make("Description", skillInfo.SkillPanel).AddComponent<UILabel>();
+		skillInfo.SkillPanel.SetActive(false);
+
 		BattleSystemUIController system = Make("System UI", root).AddComponent<BattleSystemUIController>();
 		manager.systemUIController = system;
 		system.victoryGameObject = Make("Victory", system.gameObject);

@@ -56,6 +56,18 @@ public class BattleTests : GameTest
 	{
 		RunUntil(() => Find("Battle/Fight Button") != null, "the fight button shows");
 		Tap(Find("Battle/Fight Button"));
+		RunUntil(() => Find("Battle/Fight Button") == null, "the turn starts");
+	}
+
+	/// <summary>Fights turn after turn until the condition holds, then waits for the next turn.</summary>
+	static void FightUntil(System.Func<bool> condition, string what)
+	{
+		for (int turn = 0; turn < 10 && !condition(); turn++)
+		{
+			Fight();
+			RunUntil(() => Find("Battle/Fight Button") != null, "the turn ends");
+		}
+		Assert.True(condition(), what);
 	}
 
 	[Fact]
@@ -165,5 +177,44 @@ public class BattleTests : GameTest
 		Assert.False(card.gameObject.activeSelf);
 		Assert.Null(Find("Battle/Enemy Party/View/2/Unit/Focus/Icon"));
 		Assert.False(battle.enemyPartyController.unitControllers[0].battleUnit.isDead);
+	}
+
+	[Fact]
+	public void AReadyUnitsSkillIsQueuedByATapAndRunsALongPressShowsItsInfo()
+	{
+		BattleManager battle = StartQuest();
+		Pelsaza.Battle.UnitController leader = battle.playerPartyController.unitControllers[0];
+		GameObject skill = Find("Battle/Player Party/1/Unit/Skill");
+		Tap(Find("Battle/Enemy Party/View/2/Unit/Focus"));
+		Fight();
+		RunUntil(() => Find("Battle/Fight Button") != null, "the first turn ends");
+
+		// not ready yet (one turn of two): the tap queues nothing
+		Assert.Null(Find("Battle/Player Party/1/Unit/Skill Ready"));
+		Tap(skill);
+		Assert.Equal(0, Find("Battle/Skill Queue/Queue").transform.childCount);
+
+		FightUntil(() => battle.enemyPartyController.unitControllers[0].battleUnit.unitId == "9103", "the second wave comes");
+		Assert.NotNull(Find("Battle/Player Party/1/Unit/Skill Ready"));
+
+		// a long press shows the skill's level and its turns left, and the release hides it without queuing
+		UICamera.Notify(leader.gameObject, "OnPress", true);
+		Host.Frames(40);
+		Assert.Equal("LV. 1", Text("Battle/Skill Info/Panel/Level"));
+		Assert.Equal("0", Text("Battle/Skill Info/Panel/Turn"));
+		UICamera.Notify(leader.gameObject, "OnPress", false);
+		Host.Frame();
+		Assert.Null(Find("Battle/Skill Info/Panel"));
+		Tap(skill);
+		Assert.Equal(0, Find("Battle/Skill Queue/Queue").transform.childCount);
+
+		Tap(skill);
+		Assert.Equal(1, Find("Battle/Skill Queue/Queue").transform.childCount);
+		Assert.Null(Find("Battle/Player Party/1/Unit/Skill Ready"));
+		Fight();
+		// three times the leader's attack (60) on the troll, less half its defense
+		System.Collections.Generic.List<string> numbers = Watch("Battle/Enemy Party/View/1", () => Find("Battle/Fight Button") != null, "the turn ends");
+		Assert.Contains("170", numbers);
+		Assert.Equal(0, Find("Battle/Skill Queue/Queue").transform.childCount);
 	}
 }
