@@ -52,6 +52,7 @@ public static partial class Scenes
 		combo.comboView = Make("View", combo.gameObject);
 		combo.comboElementViews = new ElementView[PlayerSlots];
 		for (int i = 0; i < PlayerSlots; i++) combo.comboElementViews[i] = Element((i + 1).ToString(), combo.comboView);
+		combo.comboView.SetActive(false);
 
 		SkillCutSceneController cutScene = Make("Skill Cut Scene", root).AddComponent<SkillCutSceneController>();
 		cutScene.cutSceneGameObject = Make("Cut Scene", cutScene.gameObject);

@@ -217,4 +217,53 @@ public class BattleTests : GameTest
 		Assert.Contains("170", numbers);
 		Assert.Equal(0, Find("Battle/Skill Queue/Queue").transform.childCount);
 	}
+
+	static int SlotElement(int slot)
+	{
+		Pelsaza.Battle.UnitController unit = Find("Battle/Player Party/" + slot + "/Unit").GetComponent<Pelsaza.Battle.UnitView>().unitController;
+		return unit == null ? -1 : unit.battleUnit.elementType;
+	}
+
+	/// <summary>Drags the unit of one slot onto the unit of another: the two change places.</summary>
+	static void Drag(int from, int to)
+	{
+		GameObject unit = Find("Battle/Player Party/" + from + "/Unit");
+		UICamera.hoveredObject = Find("Battle/Player Party/" + to + "/Unit");
+		UICamera.Notify(unit, "OnDrag", new Vector2(0f, 80f));
+		UICamera.Notify(unit, "OnPress", false);
+		UICamera.hoveredObject = null;
+		Host.Frame();
+	}
+
+	[Fact]
+	public void TheFullFeverGaugeStartsTheComboAndTheDraggedOrderSetsTheFeverAttacksBonus()
+	{
+		BattleManager battle = StartQuest();
+		Tap(Find("Battle/Enemy Party/View/2/Unit/Focus"));
+		Assert.Null(Find("Battle/Fever/Ready"));
+		FightUntil(() => Find("Battle/Fever/Ready") != null, "the gauge fills with the attacks");
+		Assert.Equal(10, battle.playerPartyController.fever);
+
+		Tap(Find("Battle/Fever"));
+		RunUntil(() => Find("Battle/Combo/View") != null && battle.comboController.comboElementViews[0].elementType > 0, "the combo's elements show");
+		Host.Frames(20);
+		int[] combo = battle.comboController.comboElementViews.Where(e => e.gameObject.activeSelf).Select(e => e.elementType).ToArray();
+		Assert.Equal(new[] { 1, 2, 3 }, combo.OrderBy(e => e));
+
+		// put the units in the combo's order, one drag at a time: one unit more in place, ten percent more
+		for (int slot = 1; slot <= 3; slot++)
+		{
+			if (SlotElement(slot) == combo[slot - 1]) continue;
+			Drag(Enumerable.Range(1, 3).First(s => SlotElement(s) == combo[slot - 1]), slot);
+		}
+		Assert.Equal(combo, new[] { SlotElement(1), SlotElement(2), SlotElement(3) });
+		Assert.Equal(new[] { 1.1f, 1.2f, 1.3f }, battle.playerPartyController.damageBonus.Select(b => (float)System.Math.Round(b, 2)));
+		Assert.Equal(new[] { 0f, 0f, 0.1f }, battle.playerPartyController.healBonus);
+
+		// the countdown runs out: the whole party attacks with the last bonus
+		RunUntil(() => BattleManager.isInBattle, "the fever attack starts");
+		RunUntil(() => battle.playerPartyController.unitControllers.Take(3).All(u => u.battleUnit.attackDamageBonus > 1.29f), "the bonus is given");
+		RunUntil(() => Find("Battle/Fight Button") != null, "the fever attack ends");
+		Assert.True(battle.playerPartyController.fever < battle.playerPartyController.feverMax);
+	}
 }
