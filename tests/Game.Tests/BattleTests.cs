@@ -266,4 +266,31 @@ public class BattleTests : GameTest
 		RunUntil(() => Find("Battle/Fight Button") != null, "the fever attack ends");
 		Assert.True(battle.playerPartyController.fever < battle.playerPartyController.feverMax);
 	}
+
+	[Fact]
+	public void AFallenWaveBringsTheNextTheLastWithTheBossWarningAndItsDropIsCollected()
+	{
+		BattleManager battle = StartQuest();
+		Assert.Equal("1 / 2", Text("Battle/Waves/Wave View/Label"));
+		bool warned = false;
+		for (int turn = 0; turn < 10 && battle.enemyPartyController.unitControllers[0].battleUnit.unitId != "9103"; turn++)
+		{
+			Fight();
+			RunUntil(() => { warned |= Find("Battle/Waves/Boss Warning") != null; return Find("Battle/Fight Button") != null; }, "the turn ends");
+		}
+		Assert.True(warned);
+		Assert.Equal("2 / 2", Text("Battle/Waves/Wave View/Label"));
+		Assert.Null(Find("Battle/Enemy Party/View/2/Unit"));
+		Assert.Empty(battle.enemyPartyController.menuView.battleRewards);
+
+		// the troll drops a crystal of its rarity into the reward preview
+		for (int turn = 0; turn < 10 && !battle.enemyPartyController.unitControllers[0].battleUnit.isDead; turn++)
+		{
+			Fight();
+			RunUntil(() => Find("Battle/Fight Button") != null || battle.enemyPartyController.unitControllers[0].battleUnit.isDead, "the turn ends");
+		}
+		RunUntil(() => battle.enemyPartyController.menuView.battleRewards.Count == 1, "the drop is collected");
+		Assert.Equal("crystal_3", battle.enemyPartyController.menuView.battleRewards[0].name);
+		Assert.Equal("crystal_3", Find("Battle/System UI/Menu").transform.Find("Reward Preview Container/Rewards/0/Icon").GetComponent<SpriteRenderer>().sprite.name);
+	}
 }
