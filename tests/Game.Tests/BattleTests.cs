@@ -293,4 +293,47 @@ public class BattleTests : GameTest
 		Assert.Equal("crystal_3", battle.enemyPartyController.menuView.battleRewards[0].name);
 		Assert.Equal("crystal_3", Find("Battle/System UI/Menu").transform.Find("Reward Preview Container/Rewards/0/Icon").GetComponent<SpriteRenderer>().sprite.name);
 	}
+
+	/// <summary>A mission whose one enemy fells the party in its first strike.</summary>
+	const string LostMission = "{\"error\":0,\"data\":{\"item\":{\"member_quest_mission_battle_log_id\":502,\"mission_name\":\"Giant's Lair\",\"enemy_patterns\":[[{\"unit\":{\"unit_id\":\"9201\",\"skin_code\":\"9201\",\"element_type\":5,\"hp\":9999,\"max_hp\":9999,\"attack\":9999,\"defense\":0,\"speed\":99,\"size\":1},\"has_reward\":0}]],\"units\":[{\"unit_id\":\"10\",\"skin_code\":\"10\",\"element_type\":1,\"hp\":150,\"max_hp\":150,\"attack\":50,\"defense\":20,\"speed\":20}],\"supporter_unit\":null}}}";
+
+	static string BoxText() { return Box().GetComponentInChildren<MessageBox.Normal>().contentLabel.text; }
+
+	static void Defeated()
+	{
+		Fight();
+		RunUntil(() => Find("Battle/System UI/Mission Fail") != null, "the mission fails");
+		RunUntil(() => Box() != null && BoxText() == "Sc_battle_quest_continue_lbl_description", "the continue box");
+	}
+
+	[Fact]
+	public void AFelledPartyContinuesForACrystalWithoutOneIsOfferedTheShopAndGivingUpReportsTheFail()
+	{
+		Server.Answer("member/quest/mission_start", LostMission);
+		BattleManager battle = StartQuest();
+		Pelsaza.Battle.UnitController unit = battle.playerPartyController.unitControllers[0];
+		CommData.MemberMe.item.diamond = 1;
+
+		Defeated();
+		Assert.True(unit.battleUnit.isDead);
+		Tap(Box().confirmButton.gameObject);
+		RunUntil(() => Find("Battle/Fight Button") != null, "the party is revived for the next turn");
+		Assert.False(unit.battleUnit.isDead);
+		Assert.Equal(150, unit.battleUnit.hp);
+		Assert.Equal(0, CommData.MemberMe.item.diamond);
+		Assert.Equal(1, BattleManager.diamondUsedCount);
+
+		// no crystal left: the box asks to buy some; declined, it offers to give up
+		Defeated();
+		Tap(Box().confirmButton.gameObject);
+		RunUntil(() => Box() != null && BoxText() == "msg_not_enough_Diamond_Content", "the box offers the crystal shop");
+		Assert.True(unit.battleUnit.isDead);
+		Tap(Box().cancleButton.gameObject);
+		RunUntil(() => Box() != null && BoxText() == "Sc_battle_quest_msg_giveup_pre", "the box offers to give up");
+		Tap(Box().confirmButton.gameObject);
+		RunUntil(() => Paths().Contains("member/quest/mission_fail"), "the fail is reported");
+		System.Collections.Generic.Dictionary<string, string> form = Server.Requests.Last(r => r.Path == "member/quest/mission_fail").Form;
+		Assert.Equal(new[] { "502", "1" }, new[] { form["member_quest_mission_battle_log_id"], form["diamond"] });
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_top", "the top page loads");
+	}
 }
