@@ -113,6 +113,13 @@ public static partial class Scenes
 		fight.effectController = fight.gameObject.AddComponent<EffectController>();
 
 		MakeButton("Skip", root).AddComponent<ButtonSkipBattle>();
+		GameObject speed = MakeButton("Speed", root);
+		speed.AddComponent<ButtonChangeBattleSpeed>().buttonLabel = Make("Label", speed).AddComponent<UILabel>();
+		MakeButton("Log", root).AddComponent<ButtonLog>();
+		GameObject log = Make("Log View", root);
+		log.tag = "Log View";
+		log.AddComponent<LogView>().pauseWhenLogDisplayed = true;
+		log.AddComponent<LogController>();
 		BattleTutorial(root, system.menuView.helpView, new GameObject[] { player.gameObject, enemy.gameObject, fever, countdown.fightButton.gameObject, system.menuView.helpView.gameObject });
 		root.SetActive(true);
 		return manager;

@@ -336,4 +336,49 @@ public class BattleTests : GameTest
 		Assert.Equal(new[] { "502", "1" }, new[] { form["member_quest_mission_battle_log_id"], form["diamond"] });
 		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_top", "the top page loads");
 	}
+
+	[Fact]
+	public void TheMenuPausesAndShowsHelpRewardsAndPartyTheSpeedCyclesTheLogShowsAndSkipEnds()
+	{
+		BattleManager battle = StartQuest();
+		MenuView menu = battle.systemUIController.menuView;
+
+		Tap(Find("Battle/System UI/Menu/Menu Button"));
+		Assert.Equal(0f, Time.timeScale);
+		Tap(Find("Battle/System UI/Menu/Menu Container/Help"));
+		Assert.NotNull(Find("Battle/System UI/Menu/Help/Element Rules"));
+		Assert.NotNull(Find("Battle/System UI/Menu/Help/Abnormal Status"));
+		Assert.Null(Find("Battle/System UI/Menu/Menu Container"));
+		Tap(Find("Battle/System UI/Menu/Help Container/Close"));
+		Assert.Null(Find("Battle/System UI/Menu/Help/Element Rules"));
+		Tap(Find("Battle/System UI/Menu/Menu Container/Reward Preview"));
+		Assert.NotNull(Find("Battle/System UI/Menu/Reward Preview Container/Rewards"));
+		Tap(Find("Battle/System UI/Menu/Reward Preview Container/Close"));
+		Tap(Find("Battle/System UI/Menu/Menu Container/Party Info"));
+		Assert.Same(menu.partyInfoContainer.transform, menu.battleCheck.transform.parent);
+		Tap(Find("Battle/System UI/Menu/Party Info Container/Close"));
+		Assert.Equal(0f, Time.timeScale);
+		Tap(Find("Battle/System UI/Menu/Menu Container/Close"));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Null(Find("Battle/System UI/Menu/Menu Container"));
+
+		float[] speeds = new float[4];
+		for (int i = 0; i < 4; i++)
+		{
+			Tap(Find("Battle/Speed"));
+			speeds[i] = Time.timeScale;
+			Assert.Equal("Speed x " + speeds[i], Text("Battle/Speed/Label"));
+		}
+		Assert.Equal(new[] { 1.5f, 2f, 3f, 1f }, speeds);
+
+		Tap(Find("Battle/Log"));
+		Assert.True(LogController.logView.displayLog);
+		Assert.Equal(0f, Time.timeScale);
+		Tap(Find("Battle/Log"));
+		Assert.Equal(1f, Time.timeScale);
+
+		Tap(Find("Battle/Skip"));
+		Host.Frame();
+		Assert.Equal("sc_battle_reward", Host.LevelsLoaded.Last());
+	}
 }
