@@ -381,4 +381,32 @@ public class BattleTests : GameTest
 		Host.Frame();
 		Assert.Equal("sc_battle_reward", Host.LevelsLoaded.Last());
 	}
+
+	[Fact]
+	public void DamageFollowsTheElementsTheDefenseAndTheCriticalHitRules()
+	{
+		DamageType type;
+		// flame against wind: half again; against water: halved; against earth: as is; less half the defense
+		Assert.Equal(80, VELNELIX.FORMULA.calc_damage(60f, 0, 1, 3, 20, false, out type));
+		Assert.Equal(DamageType.Strong, type);
+		Assert.Equal(20, VELNELIX.FORMULA.calc_damage(60f, 0, 1, 2, 20, false, out type));
+		Assert.Equal(DamageType.Weak, type);
+		Assert.Equal(50, VELNELIX.FORMULA.calc_damage(60f, 0, 1, 4, 20, false, out type));
+		Assert.Equal(DamageType.Normal, type);
+		// a skill that ignores defense, a unit's added damage, and never less than one
+		Assert.Equal(90, VELNELIX.FORMULA.calc_damage(60f, 0, 1, 3, 20, true, out type));
+		Assert.Equal(55, VELNELIX.FORMULA.calc_damage(60f, 5, 1, 4, 20, false, out type));
+		Assert.Equal(1, VELNELIX.FORMULA.calc_damage(10f, 0, 1, 2, 400, false, out type));
+		// the fever's bonus multiplies the attack before the element: 50 x 1.3 = 65, less 10
+		Assert.Equal(55, VELNELIX.FORMULA.calc_damage(50 * 1.3f, 0, 6, 6, 20, false, out type));
+
+		// a critical hit does half again; its chance is one percent plus the bonus, at most 66
+		Assert.Equal(120, VELNELIX.FORMULA.calc_critical_hit_damage(80));
+		int luck, hits = 0;
+		for (int i = 0; i < 1000; i++) hits += VELNELIX.FORMULA.calc_is_critical_hit(500, out luck);
+		Assert.InRange(hits, 560, 760);
+		hits = 0;
+		for (int i = 0; i < 1000; i++) hits += VELNELIX.FORMULA.calc_is_critical_hit(-1, out luck);
+		Assert.Equal(0, hits);
+	}
 }

@@ -92,6 +92,25 @@ public static class VELNELIX
 		public static int calc_critical_hit_damage(int damage) {
 			return Mathf.FloorToInt(damage * 1.5f);
 		}
+		//属性の相性によるダメージの種類（攻撃側が有利なら抜群、防御側が有利ならいまひとつ）
+		public static Pelsaza.Battle.DamageType calc_damage_type(int attacker_element, int target_element) {
+			if (DataElement.getAttackBounusPoint(attacker_element, target_element) > 0)
+				return Pelsaza.Battle.DamageType.Strong;
+			if (DataElement.getDefenceBounusPoint(attacker_element, target_element) > 0)
+				return Pelsaza.Battle.DamageType.Weak;
+			return Pelsaza.Battle.DamageType.Normal;
+		}
+
+		//ダメージ：属性の相性で増減した値に追加分を足し、防御力の半分を引く（最低1）
+		public static int calc_damage(float value, int bonus, int attacker_element, int target_element, int target_defense, bool ignore_defense, out Pelsaza.Battle.DamageType damage_type) {
+			int rate = 100 + DataElement.getAttackBounusPoint(attacker_element, target_element) - DataElement.getDefenceBounusPoint(attacker_element, target_element);
+			damage_type = calc_damage_type(attacker_element, target_element);
+			int damage = Mathf.FloorToInt(value * rate / 100f) + bonus;
+			if (!ignore_defense)
+				damage -= target_defense / 2;
+			return Mathf.Max(damage, 1);
+		}
+
 		//スキルレベルによる補正値
 		public static int calc_skill_level_bonus(int value, int skillLevel, float coefficient = 0.0f) {
 			return Mathf.FloorToInt(value * (1.0f + (skillLevel-1) * coefficient));

@@ -106,25 +106,8 @@ namespace Pelsaza.Battle
 		{
 			EffectData data = effect.effectData;
 			int elementType = data.element_type == "999" ? attacker.battleUnit.elementType : int.Parse(data.element_type);
-			int attackBonus = DataElement.getAttackBounusPoint(elementType, target.battleUnit.elementType);
-			int defenceBonus = DataElement.getDefenceBounusPoint(elementType, target.battleUnit.elementType);
-
-			DamageType damageType = DamageType.Normal;
-			if (attackBonus > 0)
-			{
-				damageType = DamageType.Strong;
-			}
-			else if (defenceBonus > 0)
-			{
-				damageType = DamageType.Weak;
-			}
-
-			damage = Mathf.FloorToInt(damage * (100 + attackBonus - defenceBonus) / 100f);
-			if (data.ignore_defense != "1")
-			{
-				damage -= target.battleUnit.defense / 2;
-			}
-			damage = Mathf.Max(damage, 1);
+			DamageType damageType;
+			damage = VELNELIX.FORMULA.calc_damage(damage, 0, elementType, target.battleUnit.elementType, target.battleUnit.defense, data.ignore_defense == "1", out damageType);
 
 			string visualEffectCode = effect.visual_effect_code;
 			string range = data.scope[0].range;

@@ -306,19 +306,7 @@ namespace Pelsaza.Battle
 
 		// 通常攻撃のダメージ。属性の相性でダメージの種類が決まる
 		public int GetAttackDamage(BattleUnit target, out DamageType damageType) {
-			int attackBonus = DataElement.getAttackBounusPoint(this.elementType, target.elementType);
-			int defenceBonus = DataElement.getDefenceBounusPoint(this.elementType, target.elementType);
-
-			damageType = DamageType.Normal;
-			if (attackBonus > 0) {
-				damageType = DamageType.Strong;
-			} else if (defenceBonus > 0) {
-				damageType = DamageType.Weak;
-			}
-
-			float damage = this.attack * this.attackDamageBonus * (100 + attackBonus - defenceBonus) / 100f;
-			int result = Mathf.FloorToInt(damage) + this.attack_damage - target.defense / 2;
-			return Mathf.Max(result, 1);
+			return VELNELIX.FORMULA.calc_damage(this.attack * this.attackDamageBonus, this.attack_damage, this.elementType, target.elementType, target.defense, false, out damageType);
 		}
 
 		public int GetBonusHealPoint() {

@@ -94,15 +94,15 @@ namespace Pelsaza.Battle
         // 相手の属性に対する相性（有利:200, 不利:50, 等倍:100）
         public int GetVisualEffectCoefficient(ElementView target)
         {
-            if (DataElement.getAttackBounusPoint(this.elementType, target.elementType) > 0)
+            switch (VELNELIX.FORMULA.calc_damage_type(this.elementType, target.elementType))
             {
-                return 200;
+                case DamageType.Strong:
+                    return 200;
+                case DamageType.Weak:
+                    return 50;
+                default:
+                    return 100;
             }
-            if (DataElement.getDefenceBounusPoint(this.elementType, target.elementType) > 0)
-            {
-                return 50;
-            }
-            return 100;
         }
 
         public void DisplayElementIndex(bool enable)
