@@ -312,4 +312,46 @@ public static partial class Scenes
 		steps.tutorialUIController = ui;
 		steps.tutorialScenarioController = scenario;
 	}
+
+	/// <summary>sc_battle_reward: the mission's result (money, experience, level up, stage clear) with its requests;
+	/// a tap goes back to the quest.</summary>
+	public static BattleResult BattleReward()
+	{
+		GameObject root = Make("BattleReward");
+		root.SetActive(false);
+		BattleResult result = root.AddComponent<BattleResult>();
+		APIMissionSuccess success = result.api_success = Make("APIMissionSuccess", root).AddComponent<APIMissionSuccess>();
+		success.apiStoryProcress = success.gameObject.AddComponent<APIStoryProcess>();
+		success.apiMemberMe = success.gameObject.AddComponent<APIMemberMe>();
+		success.apiQuestStory = success.gameObject.AddComponent<APIQuestStory>();
+		success.apiUnitList = success.gameObject.AddComponent<UnitList>();
+		result.api_unit = root.AddComponent<ShowUnit>();
+		result.lbl_name = Make("Mission Name", root).AddComponent<UILabel>();
+		result.lbl_money = Make("Money", root).AddComponent<UILabel>();
+		result.lbl_exp = Make("Exp", root).AddComponent<UILabel>();
+		result.lbl_exp_require = Make("Exp Require", root).AddComponent<UILabel>();
+		result.sld_exp_require = Make("Exp Bar", root).AddComponent<UISlider>();
+		result.obj_Levelup = Make("Level Up", root);
+		result.obj_Levelup.AddComponent<AnimGroupHandler>();
+		result.pnl_detail = Make("Detail", root).AddComponent<UIPanel>();
+		result.lbl_detail = Make("Label", result.pnl_detail.gameObject).AddComponent<UILabel>();
+		result.lbl_recover = Make("Recover", result.pnl_detail.gameObject).AddComponent<UILabel>();
+		result.pnl_unit = Make("Units", root).AddComponent<UIPanel>();
+		result.parentGrid = Make("Grid", result.pnl_unit.gameObject);
+		result.reward_count_panel = Make("Reward Count", root);
+		result.lightEffect = Make("Light", root);
+		result.animationClear = Make("Stage Clear", root);
+		result.animationGet = Make("Get", root);
+		foreach (GameObject go in new[] { result.lbl_money.gameObject, result.lbl_exp.gameObject, result.lbl_detail.gameObject, result.lbl_recover.gameObject, result.reward_count_panel, result.lightEffect, result.animationClear, result.animationGet })
+		{
+			go.SetActive(false);
+			go.AddComponent<TweenScale>().enabled = false;
+		}
+		result.animationClear.AddComponent<AnimGroupHandler>();
+		result.animationGet.AddComponent<AnimGroupHandler>();
+		result.skipButton = MakeButton("Skip", root);
+		MakeButton("TapArea", root).AddComponent<BattleRewardTap>();
+		root.SetActive(true);
+		return result;
+	}
 }

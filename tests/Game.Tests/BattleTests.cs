@@ -409,4 +409,16 @@ public class BattleTests : GameTest
 		for (int i = 0; i < 1000; i++) hits += VELNELIX.FORMULA.calc_is_critical_hit(-1, out luck);
 		Assert.Equal(0, hits);
 	}
+
+	[Fact]
+	public void AWonMissionLoadsTheRewardLevelWhichReportsTheSuccess()
+	{
+		StartQuest();
+		Tap(Find("Battle/Skip"));
+		RunUntil(() => Paths().Contains("member/quest/mission_success"), "the success is reported");
+		Assert.Equal("sc_battle_reward", Host.LevelsLoaded.Last());
+		Assert.Equal(CommData.MissionStart.item.member_quest_mission_battle_log_id.ToString(), Server.Requests.Last(r => r.Path == "member/quest/mission_success").Form["member_quest_mission_battle_log_id"]);
+		Assert.Equal(CommData.MissionStart.item.mission_name, Text("BattleReward/Mission Name"));
+		RunUntil(() => Paths().Contains("member/quest/all_process"), "the story's progress is fetched again");
+	}
 }
