@@ -93,7 +93,7 @@ public class BattleTests : GameTest
 		Tap(Find("Battle/Fever"));
 		WaitDialog("Turn_3_Step_3");
 		WaitDialog("Turn_4_Step_1");
-		RunUntil(() => Find("Battle/Player Party/1/Unit/Skill Ready") != null && Find("Battle/Fight Button") != null, "the first unit's skill is ready");
+		RunUntil(() => Find("Battle/Player Party/1/Unit/Effects/Skill Ready") != null && Find("Battle/Fight Button") != null, "the first unit's skill is ready");
 		Tap(Find("Battle/Player Party/1/Unit/Skill"));
 		WaitDialog("Turn_4_Step_3");
 		Fight();
@@ -190,12 +190,12 @@ public class BattleTests : GameTest
 		RunUntil(() => Find("Battle/Fight Button") != null, "the first turn ends");
 
 		// not ready yet (one turn of two): the tap queues nothing
-		Assert.Null(Find("Battle/Player Party/1/Unit/Skill Ready"));
+		Assert.Null(Find("Battle/Player Party/1/Unit/Effects/Skill Ready"));
 		Tap(skill);
 		Assert.Equal(0, Find("Battle/Skill Queue/Queue").transform.childCount);
 
 		FightUntil(() => battle.enemyPartyController.unitControllers[0].battleUnit.unitId == "9103", "the second wave comes");
-		Assert.NotNull(Find("Battle/Player Party/1/Unit/Skill Ready"));
+		Assert.NotNull(Find("Battle/Player Party/1/Unit/Effects/Skill Ready"));
 
 		// a long press shows the skill's level and its turns left, and the release hides it without queuing
 		UICamera.Notify(leader.gameObject, "OnPress", true);
@@ -210,7 +210,7 @@ public class BattleTests : GameTest
 
 		Tap(skill);
 		Assert.Equal(1, Find("Battle/Skill Queue/Queue").transform.childCount);
-		Assert.Null(Find("Battle/Player Party/1/Unit/Skill Ready"));
+		Assert.Null(Find("Battle/Player Party/1/Unit/Effects/Skill Ready"));
 		Fight();
 		// three times the leader's attack (60) on the troll, less half its defense
 		System.Collections.Generic.List<string> numbers = Watch("Battle/Enemy Party/View/1", () => Find("Battle/Fight Button") != null, "the turn ends");
@@ -420,5 +420,24 @@ public class BattleTests : GameTest
 		Assert.Equal(CommData.MissionStart.item.member_quest_mission_battle_log_id.ToString(), Server.Requests.Last(r => r.Path == "member/quest/mission_success").Form["member_quest_mission_battle_log_id"]);
 		Assert.Equal(CommData.MissionStart.item.mission_name, Text("BattleReward/Mission Name"));
 		RunUntil(() => Paths().Contains("member/quest/all_process"), "the story's progress is fetched again");
+	}
+
+	[Fact]
+	public void ASkillsBuffLastsTheTurnItIsCastAndTheNextThenFallsOff()
+	{
+		BattleManager battle = StartQuest();
+		Pelsaza.Battle.UnitController[] party = battle.playerPartyController.unitControllers.Take(3).ToArray();
+		System.Func<int[]> attacks = () => party.Select(u => u.battleUnit.attack).ToArray();
+		Tap(Find("Battle/Enemy Party/View/2/Unit/Focus"));
+		FightUntil(() => Find("Battle/Player Party/2/Unit/Effects/Skill Ready") != null, "the second unit's skill is ready");
+		Assert.Equal(new[] { 60, 48, 54 }, attacks());
+
+		// half as much attack again for the party, for two turns
+		Tap(Find("Battle/Player Party/2/Unit/Skill"));
+		FightUntil(() => attacks()[0] == 90, "the buff is cast");
+		Assert.Equal(new[] { 90, 72, 81 }, attacks());
+		Fight();
+		RunUntil(() => Find("Battle/Fight Button") != null, "the next turn ends");
+		Assert.Equal(new[] { 60, 48, 54 }, attacks());
 	}
 }
