@@ -1,7 +1,8 @@
 using Pelsaza.Battle;
 using UnityEngine;
 
-/// <summary>The battle's prefabs: the enemy patterns (a layout of slots for each row of sizes) and the enemy of each size.</summary>
+/// <summary>The battle's prefabs: the enemy patterns (a layout of slots for each row of sizes), the enemy of each size,
+/// and the effects (hits, heals, element damage to one enemy or all) as blank placeholders.</summary>
 public static partial class Prefabs
 {
 	static void RegisterBattle()
@@ -25,6 +26,11 @@ public static partial class Prefabs
 				health.AddComponent<SliderHandler>();
 				health.SetActive(false);
 			}
+		}
+
+		foreach (string effect in new[] { "ES_A", "MS_HH", "MS_CL", "ES_DF", "ES_DA", "ES_DW", "ES_DE", "ES_DD", "EP_DF", "EP_DA", "EP_DW", "EP_DE", "EP_DD" })
+		{
+			Prefab("Effects/" + effect).AddComponent<SpriteRenderer>();
 		}
 
 		GameObject enemy = Prefab("Enemy Patterns/Enemy Sizes/1");

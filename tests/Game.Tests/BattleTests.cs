@@ -168,8 +168,10 @@ public class BattleTests : GameTest
 		Assert.Equal(120 + 80, battle.enemyPartyController.unitControllers.Take(2).Sum(e => e.battleUnit.hp));
 
 		// then the supporter (wind, 54 - 5), the leader (flame against water, halved: 30 - 5), the healer (43): dead
-		System.Collections.Generic.List<string> numbers = Watch("Battle/Enemy Party/View/2", () => Find("Battle/Fight Button") != null, "the turn ends");
+		bool hitShown = false;
+		System.Collections.Generic.List<string> numbers = Watch("Battle/Enemy Party/View/2", () => { hitShown |= Find("Battle/Enemy Party/View/2/ES_A(Clone)") != null; return Find("Battle/Fight Button") != null; }, "the turn ends");
 		Assert.Equal(new[] { "49", "25", "43" }, numbers);
+		Assert.True(hitShown);
 		Assert.True(bat.battleUnit.isDead);
 		Assert.Equal(0, bat.battleUnit.hp);
 		Transform card = Find("Battle/Enemy Party/View/2/Unit").transform.Find("Unit Card");
