@@ -16,6 +16,7 @@ public static partial class Prefabs
 		RegisterHome();
 		RegisterUnits();
 		RegisterQuest();
+		RegisterBattle();
 	}
 
 	/// <summary>A prefab: an object that is an asset, not a part of the scene, loadable at the path.</summary>

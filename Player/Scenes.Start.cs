@@ -29,6 +29,7 @@ public static partial class Scenes
 		Make("AssetBundleList", queues).AddComponent<AssetBundleList>().loginRequired = false;
 		Queue<MasterHonorList>(queues, "MasterHonorList").loginRequired = false;
 		Queue<APIBasicInfo>(queues, "APIBasicInfo").loginRequired = false;
+		Queue<MasterEffectList>(queues, "MasterEffectList").loginRequired = false;
 		root.AddComponent<PreDownloadSceneController>();
 		CheckDownloadsDataManager manager = root.AddComponent<CheckDownloadsDataManager>();
 		manager.assetListDownloadProcess = queues;
