@@ -86,6 +86,17 @@ public abstract class GameTest : IDisposable
 		UICamera.Notify(go, "OnClick", null);
 	}
 
+	/// <summary>A swipe across a draggable panel, from the object, by dx.</summary>
+	protected static void Swipe(GameObject go, float dx)
+	{
+		UICamera.currentTouch.delta = new Vector2(dx, 0f);
+		UICamera.Notify(go, "OnPress", true);
+		UICamera.Notify(go, "OnDrag", UICamera.currentTouch.delta);
+		UICamera.currentTouch.delta = Vector2.zero;
+		UICamera.Notify(go, "OnPress", false);
+		Host.Frames(30);
+	}
+
 	protected static void StoreLogin(string token)
 	{
 		PlayerPrefs.SetString(LocalStorage<DataLogin>.StorageKey, "{\"item\":{\"access_token\":\"" + token + "\",\"in_review\":0}}");

@@ -21,17 +21,6 @@ public class HomeTests : GameTest
 		Host.Frames(2);
 	}
 
-	/// <summary>A swipe across the top scroll, from the button, by dx.</summary>
-	static void Drag(GameObject button, float dx)
-	{
-		UICamera.currentTouch.delta = new Vector2(dx, 0f);
-		UICamera.Notify(button, "OnPress", true);
-		UICamera.Notify(button, "OnDrag", UICamera.currentTouch.delta);
-		UICamera.currentTouch.delta = Vector2.zero;
-		UICamera.Notify(button, "OnPress", false);
-		Host.Frames(30);
-	}
-
 	static void RefreshMe(string staminaAt, int exp)
 	{
 		Server.Answer("member/me", Me.Replace("{0}", staminaAt).Replace("{1}", exp.ToString()));
@@ -120,7 +109,7 @@ public class HomeTests : GameTest
 		Host.Frames(3);
 		Assert.Equal("sc_top", Host.LevelsLoaded.Last());
 
-		Drag(summon, -600f);
+		Swipe(summon, -600f);
 		GoTo("Content/TopScroll/Grid/BtnSummon", "sc_summon_list");
 	}
 
@@ -140,7 +129,7 @@ public class HomeTests : GameTest
 		// Setting.txt requires level 5 for the battle tower; the player is at 4 until the new data comes
 		RunUntil(() => Shown("Content/TopScroll/Grid/BtnBattleTower/Lock"), "the lock shows", 60);
 		GameObject tower = GameObject.Find("Content/TopScroll/Grid/BtnBattleTower");
-		Drag(tower, -300f);
+		Swipe(tower, -300f);
 		Tap(tower);
 		RunUntil(() => UnityEngine.Object.FindObjectOfType<MessageBox.FairyNoticeView>() != null, "the level notice shows", 10);
 		RefreshMe("2014-01-01 00:00:00", 216);

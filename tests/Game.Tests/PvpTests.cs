@@ -50,12 +50,7 @@ public class PvpTests : GameTest
 	static void TapTower()
 	{
 		GameObject tower = GameObject.Find("Content/TopScroll/Grid/BtnBattleTower");
-		UICamera.currentTouch.delta = new Vector2(-300f, 0f);
-		UICamera.Notify(tower, "OnPress", true);
-		UICamera.Notify(tower, "OnDrag", UICamera.currentTouch.delta);
-		UICamera.currentTouch.delta = Vector2.zero;
-		UICamera.Notify(tower, "OnPress", false);
-		Host.Frames(30);
+		Swipe(tower, -300f);
 		Tap(tower);
 	}
 

@@ -20,12 +20,7 @@ public class SummonTests : GameTest
 		Tap(GameObject.Find("Content/BtnClose"));
 		RunUntil(() => Shown("Content/TopScroll/Grid/BtnSummon"), "the top page shows");
 		GameObject summon = GameObject.Find("Content/TopScroll/Grid/BtnSummon");
-		UICamera.currentTouch.delta = new Vector2(-600f, 0f);
-		UICamera.Notify(summon, "OnPress", true);
-		UICamera.Notify(summon, "OnDrag", UICamera.currentTouch.delta);
-		UICamera.currentTouch.delta = Vector2.zero;
-		UICamera.Notify(summon, "OnPress", false);
-		Host.Frames(30);
+		Swipe(summon, -600f);
 		Tap(summon);
 		RunUntil(() => Shown(View + "SelectType") || Shown("Content/BtnNext"), "the summons open");
 		Host.Frames(2);
