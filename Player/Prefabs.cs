@@ -13,6 +13,7 @@ public static partial class Prefabs
 		RegisterMessageBox();
 		RegisterAudio();
 		RegisterHome();
+		RegisterSocial();
 	}
 
 	/// <summary>A prefab: an object that is an asset, not a part of the scene, loadable at the path.</summary>

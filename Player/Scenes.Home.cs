@@ -21,6 +21,8 @@ public static partial class Scenes
 		Queue<MyProfileShow>(queues, "MyProfileShow");
 		Queue<UnitList>(queues, "UnitList");
 		Queue<MemberPartyList>(queues, "MemberPartyList");
+		Queue<MasterHonorList>(queues, "MasterHonorList");
+		Queue<MasterUnitFriendly>(queues, "MasterUnitFriendly");
 		CheckDownloadsDataManager manager = root.AddComponent<CheckDownloadsDataManager>();
 		manager.assetListDownloadProcess = queues;
 		GameObject units = Make("UnitListManager");
@@ -185,6 +187,7 @@ public static partial class Scenes
 		userShop.sceneUserShopName = "sc_usershop";
 		userShop.sceneCreateUserShopName = "sc_create_usershop";
 		MakeButton("BtnHelp", content).AddComponent<BtnChangeContent>().contentName = "sc_help";
+		MakeButton("BtnFriend", content).AddComponent<BtnChangeContent>().contentName = "sc_friend";
 		MakeButton("BtnBack", content).AddComponent<BtnUnitNavigator>().messageName = "Scene.ChangeLastWithLeaveAnimation";
 		content.SetActive(true);
 		return content;

@@ -25,6 +25,7 @@ public static partial class Scenes
 			case "sc_opening_scenario": OpeningScenario(); break;
 			case "sc_register": Register(); break;
 			case "sc_tutorial": Tutorial(); break;
+			case "sc_friend": Friend(); break;
 		}
 	}
 

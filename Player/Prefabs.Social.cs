@@ -1,0 +1,55 @@
+using UnityEngine;
+
+/// <summary>
+/// The social part's prefabs that its scenes hold by reference: the friend row (a friend, a received or a sent
+/// request, a friend's friend), with its buttons and the tween that takes a row away.
+/// </summary>
+public static partial class Prefabs
+{
+	/// <summary>The row of one player in the friend lists (OneFriend).</summary>
+	public static GameObject FriendRow;
+
+	static void RegisterSocial()
+	{
+		FriendRow = MakeFriendRow();
+	}
+
+	static GameObject MakeFriendRow()
+	{
+		GameObject row = Host.CreatePrefab("One Friend");
+		OneFriend friend = row.AddComponent<OneFriend>();
+		friend.memberIcon = Child(row, "MemberIcon").AddComponent<UITexture>();
+		friend.memberType = Child(row, "MemberType").AddComponent<UITexture>();
+		friend.memberName = Child(row, "Label Name").AddComponent<UILabel>();
+		friend.memberLevel = Child(row, "Label Level").AddComponent<UILabel>();
+		friend.memberID = Child(row, "Label ID").AddComponent<UILabel>();
+		friend.memberTime = Child(row, "Label Time").AddComponent<UILabel>();
+		friend.memberDesignation = Child(row, "Label Title").AddComponent<UILabel>();
+		friend.idTitle = Child(row, "Label IDTitle").AddComponent<UILabel>();
+		friend.dragCamera = row.AddComponent<UIDragCamera>();
+		friend.gotoFriendBtn = RowButton(row, "BtnGoto");
+		Child(friend.gotoFriendBtn.gameObject, "UnitLevel").AddComponent<UILabel>();
+		friend.friendDetailBtn = RowButton(row, "BtnDetail");
+		friend.agreeAskFriendBtn = RowButton(row, "BtnAgree");
+		friend.refuseAskFriendBtn = RowButton(row, "BtnRefuse");
+		friend.cancelAskFriendBtn = RowButton(row, "BtnCancel");
+		friend.unitIcon = Child(row, "UnitIcon").AddComponent<SpriteRenderer>();
+		friend.unitElementType = Child(row, "UnitElement").AddComponent<SpriteRenderer>();
+		friend.unitBackground = Child(row, "UnitBackground").AddComponent<SpriteRenderer>();
+		friend.housetype = Child(row, "Label House").AddComponent<UILabel>();
+		friend.houseElement = Child(row, "HouseElement").AddComponent<SpriteRenderer>();
+		TweenScale leave = row.AddComponent<TweenScale>();
+		leave.from = Vector3.one;
+		leave.to = Vector3.zero;
+		leave.duration = 0.3f;
+		leave.enabled = false;
+		leave.eventReceiver = row;
+		leave.callWhenFinished = "DeleteOver";
+		return row;
+	}
+
+	static UIButton RowButton(GameObject row, string name)
+	{
+		return Scenes.MakeButton(name, row).GetComponent<UIButton>();
+	}
+}
