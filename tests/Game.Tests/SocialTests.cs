@@ -29,6 +29,19 @@ public class SocialTests : GameTest
 		Host.Frames(2);
 	}
 
+	/// <summary>The text of the message box on the screen (its plain layout), or null.</summary>
+	static string BoxText()
+	{
+		MessageBox.Normal layout = Box() == null ? null : Box().GetComponentInChildren<MessageBox.Normal>();
+		return layout == null ? null : layout.contentLabel.text;
+	}
+
+	static void Confirm()
+	{
+		Tap(Box().confirmButton.gameObject);
+		RunUntil(() => Box() == null, "the box closes");
+	}
+
 	static string[] Rows(string table)
 	{
 		return Find(table).transform.Cast<Transform>().Select(t => t.GetComponent<OneFriend>().memberName.text).ToArray();
@@ -55,5 +68,46 @@ public class SocialTests : GameTest
 		Assert.False(Shown("Content/OwnFriends", "PatrolIcon4"));
 		Assert.True(Shown("Content/OwnFriends", "BtnPatrol"));
 		Assert.False(Shown("Content/OwnFriends", "Label PatrolOver"));
+	}
+
+	static void Ask(string errorCode)
+	{
+		Server.Answer("member/friend_relation/ask_friendship", "{\"error\":1,\"error_code\":\"" + errorCode + "\"}");
+		int asked = Paths().Count(p => p.EndsWith("ask_friendship"));
+		FriendAsk.CreateRequest("3001");
+		RunUntil(() => Paths().Count(p => p.EndsWith("ask_friendship")) > asked, "the ask is sent");
+		Host.Frames(10);
+	}
+
+	[Fact]
+	public void FindAPlayerByIdShowsThemAndAskingSendsTheRequest()
+	{
+		OpenFriends();
+		GameObject find = Find("Content/OwnFriends/BtnFind");
+		Tap(find);
+		RunUntil(() => BoxText() == "friend_Please_Input_Tip", "an empty ID is refused");
+		RunUntil(() => Box() == null, "the notice leaves");
+
+		Find("Content/OwnFriends/InputID/Label").GetComponent<UILabel>().text = "3001";
+		Tap(find);
+		RunUntil(() => Box() != null, "the player found is shown");
+		Assert.Equal("Hana", Box().GetComponentInChildren<MessageBox.FriendInviteLayout>().label_memberName.text);
+		Server.Answer("member/friend_relation/requesting_persons", "{\"error\":0,\"data\":{\"items\":[{\"member_id\":\"3001\",\"member_name\":\"Hana\",\"member_level\":\"15\",\"unit_id\":\"10\",\"unit_level\":\"9\"}]}}");
+		Tap(Box().confirmButton.gameObject);
+		RunUntil(() => BoxText() == "msg_friend_ask_over", "the request is sent");
+		RunUntil(() => Paths().Contains("member/friend_relation/requesting_persons"), "the sent requests are fetched again");
+		Assert.Equal("3001", Server.Requests.Single(r => r.Path == "member/friend_relation/ask_friendship").Form["friend_id"]);
+		RunUntil(() => Box() == null, "the notice leaves");
+
+		Tap(Find("Content/BtnRequests"));
+		Tap(Find("Content/Requests/BtnSent"));
+		RunUntil(() => Find("Content/RequestList/Table").transform.childCount == 1, "the sent requests show");
+		Assert.Equal(new[] { "Hana" }, Rows("Content/RequestList/Table"));
+
+		// an answer the code takes as done raises no error; any other shows the server's error
+		Ask("already_asking");
+		Assert.Null(Box());
+		Ask("friend_count_over");
+		RunUntil(() => BoxText() == "msg_friend_count_over", "the server's error shows");
 	}
 }
