@@ -56,6 +56,17 @@ public class SocialTests : GameTest
 		Host.Frames(5);
 	}
 
+	/// <summary>Taps the button of the list's row of the player, confirms, and waits for the row to leave.</summary>
+	static void Answer(string table, string name, string button)
+	{
+		Host.Frames(2);
+		Transform row = Find(table).transform.Cast<Transform>().Single(t => t.GetComponent<OneFriend>().memberName.text == name);
+		Tap(row.Find(button).gameObject);
+		RunUntil(() => Box() != null, "the confirmation shows");
+		Confirm();
+		RunUntil(() => row == null || !row.gameObject.activeInHierarchy, name + "'s row leaves");
+	}
+
 	[Fact]
 	public void FriendListShowsTheFriendsTheirCountAndThePatrol()
 	{
@@ -109,5 +120,33 @@ public class SocialTests : GameTest
 		Assert.Null(Box());
 		Ask("friend_count_over");
 		RunUntil(() => BoxText() == "msg_friend_count_over", "the server's error shows");
+	}
+
+	[Fact]
+	public void ReceivedAndSentRequestsAreAcceptedRefusedOrWithdrawn()
+	{
+		OpenFriends();
+		Tap(Find("Content/BtnRequests"));
+		RunUntil(() => Find("Content/RequestList/Table").transform.childCount == 2, "the received requests show");
+		Assert.Equal(new[] { "Elna", "Finn" }, Rows("Content/RequestList/Table"));
+		Assert.Equal(2, CommData.FriendWaitingList.items.Count);
+
+		Answer("Content/RequestList/Table", "Elna", "BtnAgree");
+		Assert.Equal("2101", Server.Requests.Single(r => r.Path.EndsWith("accept_friendship")).Form["friend_id"]);
+		RunUntil(() => Paths().Count(p => p == "user/my/friend/list") == 2, "the friend list is fetched again");
+		Answer("Content/RequestList/Table", "Finn", "BtnRefuse");
+		Assert.Equal("2102", Server.Requests.Single(r => r.Path.EndsWith("refuse_friendship")).Form["friend_id"]);
+		Assert.Empty(CommData.FriendWaitingList.items);
+
+		Tap(Find("Content/Requests/BtnSent"));
+		RunUntil(() => Rows("Content/RequestList/Table").SequenceEqual(new[] { "Gale" }), "the sent requests show");
+		Answer("Content/RequestList/Table", "Gale", "BtnCancel");
+		Assert.Equal("2201", Server.Requests.Single(r => r.Path.EndsWith("stop_asking_friendship")).Form["friend_id"]);
+		Assert.Equal(0, Find("Content/RequestList/Table").transform.childCount);
+
+		// the received requests fetched again are the ones the game then reads
+		Tap(Find("Content/Requests/BtnReceived"));
+		RunUntil(() => Find("Content/RequestList/Table").transform.childCount == 2, "the received requests show again");
+		Assert.Equal(new[] { "2101", "2102" }, CommData.FriendWaitingList.items.Select(p => p.member_id));
 	}
 }

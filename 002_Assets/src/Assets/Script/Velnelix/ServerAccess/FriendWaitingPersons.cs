@@ -45,6 +45,7 @@ namespace Velnelix.ServerAccess
 			responseData.save(DataFriendWaitingPersons.StorageKey);
 			
 			DataFriendWaitingPersons item = LocalStorage<DataFriendWaitingPersons>.LoadFromJson();
+			CommData.FriendWaitingList = item;
 			
 			FriendController.FriendWaitCount = item.items.Count;
 			FriendController.ResetRefashTime(false, FriendController.RefashType.WaitList);
