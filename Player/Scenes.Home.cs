@@ -188,6 +188,7 @@ public static partial class Scenes
 		userShop.sceneCreateUserShopName = "sc_create_usershop";
 		MakeButton("BtnHelp", content).AddComponent<BtnChangeContent>().contentName = "sc_help";
 		MakeButton("BtnFriend", content).AddComponent<BtnChangeContent>().contentName = "sc_friend";
+		Profile(content, shop);
 		MakeButton("BtnBack", content).AddComponent<BtnUnitNavigator>().messageName = "Scene.ChangeLastWithLeaveAnimation";
 		content.SetActive(true);
 		return content;

@@ -63,4 +63,65 @@ public static partial class Scenes
 		table = Make("Table", holder).AddComponent<UITable>().transform;
 		return camera;
 	}
+
+	/// <summary>The basement's profile: the player's own (with the member code, the invitation and the description's
+	/// edit) or, after a friend's or another player's profile was fetched, theirs with the ask or break button.</summary>
+	static ProfileViewControl Profile(GameObject content, GameObject equipShopButton)
+	{
+		GameObject root = Make("Profile", content);
+		ProfileViewControl profile = root.AddComponent<ProfileViewControl>();
+		profile.equipShopButton = equipShopButton;
+		profile.memberIcon = Make("MemberIcon", root).AddComponent<UITexture>();
+		profile.memberIconType = Make("MemberIconType", root).AddComponent<UITexture>();
+		profile.memberIconBack = Make("MemberIconBack", root).AddComponent<UITexture>();
+		profile.Background = Make("Background", root).AddComponent<UITexture>();
+		profile.sprite_profile_bg = Make("ProfileBg", root).AddComponent<UISprite>();
+		profile.memberName = ProfileLabel(root, "Label Name");
+		profile.memberLevel = ProfileLabel(root, "Label Level");
+		profile.memberTitle = ProfileLabel(root, "Label Title");
+		profile.memberID = ProfileLabel(root, "Label ID");
+		profile.unitLevel = ProfileLabel(root, "Label UnitLevel");
+		profile.memberLastLoginTime = ProfileLabel(root, "Label LastLogin");
+		profile.memberPVPWinAmount = ProfileLabel(root, "Label PvpWon");
+		profile.memberInformation = ProfileLabel(root, "Label Information");
+
+		GameObject description = Make("Description", root);
+		UIInput input = description.AddComponent<UIInput>();
+		input.label = profile.memberDescription = ProfileLabel(description, "Label");
+		profile.editInformationButton = MakeButton("BtnEdit", description).GetComponent<UIButton>();
+		ButtonProfileDescriptionHandler edit = profile.editInformationButton.gameObject.AddComponent<ButtonProfileDescriptionHandler>();
+		edit.btnLabel = ProfileLabel(profile.editInformationButton.gameObject, "Label");
+		edit.descriptionInput = input;
+		profile.editInformationButton.gameObject.AddComponent<APIUpdateMemberDescription>();
+
+		profile.memberCode = Make("MemberCode", root);
+		ProfileLabel(profile.memberCode, "Code");
+		profile.subDataView = Make("SubData", root);
+		profile.optionSettingObj = Make("OptionSetting", profile.subDataView);
+		profile.setting = Make("Setting", profile.subDataView);
+		profile.memberInvitation = Make("MemberInvitation", profile.subDataView);
+		GameObject code = MakeButton("InputCode", profile.memberInvitation);
+		UIInput codeInput = code.AddComponent<UIInput>();
+		codeInput.label = profile.label_member = ProfileLabel(code, "Label");
+		profile.label_member_default = ProfileLabel(code, "Label Default");
+		MakeMessageButton("BtnSend", "Profile.MemberInvitation", profile.memberInvitation);
+		profile.needControlViewButtons = new[] { MakeButton("BtnSetting", profile.subDataView) };
+
+		profile.btnCloseProfile = MakeMessageButton("BtnCloseProfile", "Profile.Display", root);
+		profile.btnCloseProfile.GetComponent<ButtonMessageHandler>().messageValue = "false";
+		profile.btnGotoLastScene = MakeButton("BtnGotoLastScene", root);
+		profile.btnGotoLastScene.AddComponent<BtnUnitNavigator>().messageName = "Scene.ChangeLastWithLeaveAnimation";
+		profile.btnShop = MakeButton("BtnShop", root);
+		profile.btnShop.SetActive(false);
+		profile.friendFriendProfile = MakeMessageButton("BtnProfile", "Profile.Display", root);
+		profile.friendFriendFriendList = MakeMessageButton("BtnFriendFriends", "Scene.gotoFriendFriendUI", root);
+		profile.friendDeleteObj = MakeButton("BtnBreak", root);
+		profile.btnFriendAskStyle = new[] { MakeMessageButton("BtnAsk", "Friend.AskFriend", root), MakeButton("BtnAsking", root) };
+		return profile;
+	}
+
+	static UILabel ProfileLabel(GameObject parent, string name)
+	{
+		return Make(name, parent).AddComponent<UILabel>();
+	}
 }

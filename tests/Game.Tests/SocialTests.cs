@@ -149,4 +149,47 @@ public class SocialTests : GameTest
 		RunUntil(() => Find("Content/RequestList/Table").transform.childCount == 2, "the received requests show again");
 		Assert.Equal(new[] { "2101", "2102" }, CommData.FriendWaitingList.items.Select(p => p.member_id));
 	}
+
+	[Fact]
+	public void ProfilesShowThePlayerAFriendAndTheDescriptionIsChanged()
+	{
+		LandHome();
+		GoTo("CommonUI/BottomUI/BtnBasement", "sc_basement");
+		Assert.Equal(new[] { "Aria", "4", "Novice", "1001", "AB12CD34" }, new[] { "Label Name", "Label Level", "Label Title", "Label ID", "MemberCode/Code" }.Select(l => Text("Content/Profile/" + l)));
+		Assert.True(Shown("Content/Profile", "BtnCloseProfile"));
+		Assert.False(Shown("Content/Profile", "BtnBreak"));
+
+		// a word the game bans is refused and the description stays; another is sent
+		GameObject edit = Find("Content/Profile/Description/BtnEdit");
+		UILabel description = Find("Content/Profile/Description/Label").GetComponent<UILabel>();
+		foreach (string text in new[] { "I am admin", "Hi all" })
+		{
+			Tap(edit);
+			description.text = text;
+			Tap(edit);
+			if (text == "I am admin")
+			{
+				Assert.Equal("Sc_register_ng_name", BoxText());
+				Assert.Equal(string.Empty, description.text);
+				Confirm();
+			}
+		}
+		RunUntil(() => Paths().Contains("member/update_member_description"), "the description is sent");
+		Assert.Equal("Hi all", Server.Requests.Single(r => r.Path == "member/update_member_description").Form["member_description"]);
+		Assert.Equal("Hi all", CommData.myProfileShow.item.member.member_description);
+		RunUntil(() => BoxText() == "msg_update_member_description", "the change is confirmed");
+
+		GoTo("Content/BtnFriend", "sc_friend");
+		RunUntil(() => Find("Content/OwnFriendList/Table").transform.childCount == 3, "the friends are listed");
+		Host.Frames(2);
+		Tap(Find("Content/OwnFriendList/Table").transform.GetChild(0).Find("BtnDetail").gameObject);
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_basement", "the friend's profile opens");
+		Host.Frames(2);
+		Assert.Contains("user/friend/2001/profile/show", Paths());
+		Assert.Equal(new[] { "Bran", "12", "Fighter", "2001", "Hello", "4", "Lv8" }, new[] { "Label Name", "Label Level", "Label Title", "Label ID", "Description/Label", "Label PvpWon", "Label UnitLevel" }.Select(l => Text("Content/Profile/" + l)));
+		Assert.NotEqual(string.Empty, Text("Content/Profile/Label LastLogin"));
+		Assert.True(Shown("Content/Profile", "BtnBreak"));
+		Assert.False(Shown("Content/Profile", "BtnAsk"));
+		Assert.False(Shown("Content/Profile", "BtnCloseProfile"));
+	}
 }

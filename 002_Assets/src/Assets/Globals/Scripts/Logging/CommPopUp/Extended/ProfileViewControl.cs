@@ -271,7 +271,7 @@ public class ProfileViewControl : MessageBehaviour {
 
                 memberName.text = dfp.item.member.member_name;
                 memberLevel.text = dfp.item.member.member_level;
-                memberTitle.text = DataMasterHonorList.GetDisplayName( int.Parse( dfp.item.member.member_level ) );
+                memberTitle.text = DataMasterHonorList.GetDisplayName( int.Parse( dfp.item.member.honor_level ) );
                 memberID.text = dfp.item.member.member_id;
                 memberDescription.text = dfp.item.member.member_description;
                 StartCoroutine( setUnitIcon( dfp.item.member.unit_id ) );
@@ -296,7 +296,7 @@ public class ProfileViewControl : MessageBehaviour {
 
                 memberName.text = dfp.item.member.member_name;
                 memberLevel.text = dfp.item.member.member_level;
-                memberTitle.text = DataMasterHonorList.GetDisplayName( int.Parse( dfp.item.member.member_level ) );
+                memberTitle.text = DataMasterHonorList.GetDisplayName( int.Parse( dfp.item.member.honor_level ) );
                 memberID.text = dfp.item.member.member_id;
                 memberDescription.text = dfp.item.member.member_description;
                 StartCoroutine( setUnitIcon( dfp.item.member.unit_id ) );
