@@ -67,6 +67,16 @@ public class SocialTests : GameTest
 		RunUntil(() => row == null || !row.gameObject.activeInHierarchy, name + "'s row leaves");
 	}
 
+	/// <summary>From the friend list, opens the first friend's profile in the basement.</summary>
+	static void OpenFirstFriend()
+	{
+		RunUntil(() => Find("Content/OwnFriendList/Table").transform.childCount == 3, "the friends are listed");
+		Host.Frames(2);
+		Tap(Find("Content/OwnFriendList/Table").transform.GetChild(0).Find("BtnDetail").gameObject);
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_basement", "the friend's profile opens");
+		Host.Frames(2);
+	}
+
 	[Fact]
 	public void FriendListShowsTheFriendsTheirCountAndThePatrol()
 	{
@@ -180,16 +190,35 @@ public class SocialTests : GameTest
 		RunUntil(() => BoxText() == "msg_update_member_description", "the change is confirmed");
 
 		GoTo("Content/BtnFriend", "sc_friend");
-		RunUntil(() => Find("Content/OwnFriendList/Table").transform.childCount == 3, "the friends are listed");
-		Host.Frames(2);
-		Tap(Find("Content/OwnFriendList/Table").transform.GetChild(0).Find("BtnDetail").gameObject);
-		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_basement", "the friend's profile opens");
-		Host.Frames(2);
+		OpenFirstFriend();
 		Assert.Contains("user/friend/2001/profile/show", Paths());
 		Assert.Equal(new[] { "Bran", "12", "Fighter", "2001", "Hello", "4", "Lv8" }, new[] { "Label Name", "Label Level", "Label Title", "Label ID", "Description/Label", "Label PvpWon", "Label UnitLevel" }.Select(l => Text("Content/Profile/" + l)));
 		Assert.NotEqual(string.Empty, Text("Content/Profile/Label LastLogin"));
 		Assert.True(Shown("Content/Profile", "BtnBreak"));
 		Assert.False(Shown("Content/Profile", "BtnAsk"));
 		Assert.False(Shown("Content/Profile", "BtnCloseProfile"));
+	}
+
+	[Fact]
+	public void BreakingAFriendshipIsConfirmedSentAndTheListLosesTheFriend()
+	{
+		OpenFriends();
+		OpenFirstFriend();
+		Tap(Find("Content/Profile/BtnBreak"));
+		Assert.Equal("confirm_delete_friend", BoxText());
+		Tap(Box().cancleButton.gameObject);
+		RunUntil(() => Box() == null, "the box closes");
+		Assert.DoesNotContain("member/friend_relation/break_friendship", Paths());
+
+		// the server no longer counts Bran among the friends
+		Server.Answer("user/my/friend/list", "{\"error\":0,\"data\":{\"items\":[{\"member_id\":\"2002\",\"member_name\":\"Cora\",\"member_level\":\"7\",\"unit_id\":\"10\",\"unit_level\":\"3\",\"last_active_at\":\"2014-01-01 00:00:00\"}]}}");
+		Tap(Find("Content/Profile/BtnBreak"));
+		Confirm();
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_friend", "the friend list comes back");
+		Assert.Equal("2001", Server.Requests.Single(r => r.Path == "member/friend_relation/break_friendship").Form["friend_id"]);
+		Assert.DoesNotContain(CommData.FriendList.items, f => f.member_id == "2001");
+		RunUntil(() => Find("Content/OwnFriendList/Table").transform.childCount == 1, "the list shows the friends left");
+		Assert.Equal(new[] { "Cora" }, Rows("Content/OwnFriendList/Table"));
+		Assert.Equal("1/30", Text("Content/OwnFriends/Label Amount"));
 	}
 }
