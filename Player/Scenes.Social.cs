@@ -55,6 +55,22 @@ public static partial class Scenes
 		return friend;
 	}
 
+	/// <summary>sc_friend_friend: the friends of the friend whose profile was shown; a row opens that player's profile.</summary>
+	public static FriendFriendController FriendFriend()
+	{
+		GameObject content = Content();
+		FriendFriendController friends = content.AddComponent<FriendFriendController>();
+		friends.friendItem = Prefabs.FriendRow;
+		Transform table;
+		friends.ownFriendListCamera = ListCamera(content, "FriendList", out table);
+		friends.ownFriendListTable = table.GetComponent<UITable>();
+		friends.labelTitle = Make("Label Title", content).AddComponent<UILabel>();
+		friends.labelTitle.text = "'s friends";
+		MakeButton("BtnBack", content).AddComponent<BtnUnitNavigator>().messageName = "Scene.ChangeLastWithLeaveAnimation";
+		content.SetActive(true);
+		return friends;
+	}
+
 	/// <summary>A list seen through a draggable camera: the camera under its holder, the table of rows.</summary>
 	static UIDraggableCamera ListCamera(GameObject parent, string name, out Transform table)
 	{

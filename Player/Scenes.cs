@@ -26,6 +26,7 @@ public static partial class Scenes
 			case "sc_register": Register(); break;
 			case "sc_tutorial": Tutorial(); break;
 			case "sc_friend": Friend(); break;
+			case "sc_friend_friend": FriendFriend(); break;
 		}
 	}
 

@@ -5,6 +5,14 @@ using Xunit;
 /// <summary>The social part: friends, requests, profiles, patrol, invitation, presents, collection, guild.</summary>
 public class SocialTests : GameTest
 {
+	/// <summary>A new run of the game: the profile shown and the friend page's mode start as the game starts them.</summary>
+	public SocialTests()
+	{
+		ProfileViewControl.currentProfileType = ProfileViewControl.ProfileType.Self;
+		ProfileViewControl.currentFriendID = string.Empty;
+		FriendController.ifGoingFriend = FriendController.FriendControlType.GotoFriend;
+	}
+
 	static GameObject Find(string path) { return GameObject.Find(path); }
 
 	/// <summary>Whether the child of the object at the path is shown (GameObject.Find sees only shown objects).</summary>
@@ -220,5 +228,27 @@ public class SocialTests : GameTest
 		RunUntil(() => Find("Content/OwnFriendList/Table").transform.childCount == 1, "the list shows the friends left");
 		Assert.Equal(new[] { "Cora" }, Rows("Content/OwnFriendList/Table"));
 		Assert.Equal("1/30", Text("Content/OwnFriends/Label Amount"));
+	}
+
+	[Fact]
+	public void AFriendsFriendsAreListedAndOneOpensTheirProfileToBeAsked()
+	{
+		OpenFriends();
+		OpenFirstFriend();
+		GoTo("Content/Profile/BtnFriendFriends", "sc_friend_friend");
+		RunUntil(() => Find("Content/FriendList/Table").transform.childCount == 2, "the friend's friends show");
+		Assert.Contains("user/friend/2001/friend/list", Paths());
+		Assert.Equal("Bran's friends", Text("Content/Label Title"));
+		Assert.Equal(new[] { "Aria", "Hana" }, Rows("Content/FriendList/Table"));
+		Host.Frames(2);
+
+		Tap(Find("Content/FriendList/Table").transform.GetChild(1).Find("BtnGoto").gameObject);
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_basement", "the player's profile opens");
+		Host.Frames(2);
+		Assert.Equal(new[] { "Hana", "15", "Knight", "3001", "Looking for friends", "7" }, new[] { "Label Name", "Label Level", "Label Title", "Label ID", "Description/Label", "Label PvpWon" }.Select(l => Text("Content/Profile/" + l)));
+		Assert.False(Shown("Content/Profile", "BtnBreak"));
+		Tap(Find("Content/Profile/BtnAsk"));
+		RunUntil(() => Paths().Contains("member/friend_relation/ask_friendship"), "the player is asked");
+		Assert.Equal("3001", Server.Requests.Single(r => r.Path.EndsWith("ask_friendship")).Form["friend_id"]);
 	}
 }
