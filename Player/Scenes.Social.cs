@@ -84,6 +84,7 @@ public static partial class Scenes
 	/// edit) or, after a friend's or another player's profile was fetched, theirs with the ask or break button.</summary>
 	static ProfileViewControl Profile(GameObject content, GameObject equipShopButton)
 	{
+		Make("Camera", content).AddComponent<UICamera>();
 		GameObject root = Make("Profile", content);
 		ProfileViewControl profile = root.AddComponent<ProfileViewControl>();
 		profile.equipShopButton = equipShopButton;

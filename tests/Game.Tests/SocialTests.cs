@@ -251,4 +251,44 @@ public class SocialTests : GameTest
 		RunUntil(() => Paths().Contains("member/friend_relation/ask_friendship"), "the player is asked");
 		Assert.Equal("3001", Server.Requests.Single(r => r.Path.EndsWith("ask_friendship")).Form["friend_id"]);
 	}
+
+	[Fact]
+	public void ThePatrolVisitsEachFriendThenWaitsADay()
+	{
+		OpenFriends();
+		Tap(Find("Content/OwnFriends/BtnPatrol"));
+		var shown = new System.Collections.Generic.List<string>();
+		RunUntil(() =>
+		{
+			GameObject name = Find("Content/Profile/Label Name");
+			if (name != null && Host.LevelsLoaded.LastOrDefault() == "sc_basement" && shown.LastOrDefault() != name.GetComponent<UILabel>().text) shown.Add(name.GetComponent<UILabel>().text);
+			return Host.LevelsLoaded.Count(l => l == "sc_friend") == 2 && Find("Content/OwnFriends") != null;
+		}, "the patrol visits the friends and comes back");
+		Assert.Contains("member/friend_relation/patrol", Paths());
+		Assert.Equal(new[] { "Bran", "Cora", "Dirk" }, shown.Where(n => n != "Aria" && n != string.Empty));
+		RunUntil(() => Find("Content/OwnFriendList/Table").transform.childCount == 3, "the friends are listed");
+		Host.Frames(2);
+		Assert.False(Shown("Content/OwnFriends", "BtnPatrol"));
+		Assert.True(Shown("Content/OwnFriends", "Label PatrolOver"));
+	}
+
+	[Fact]
+	public void ThePatrolIsOfferedOnceADayAndOnlyWithFriends()
+	{
+		OpenFriends();
+		foreach (int hours in new[] { 25, 23 })
+		{
+			PlayerPrefs.SetString(FriendController.GET_LASTTIME_KEY, System.DateTime.Now.AddHours(-hours).ToString());
+			MessageManager.Instance.SendToListeners(new Message("Friend.RefreshPatrolList", string.Empty));
+			Assert.Equal(hours >= 24, Shown("Content/OwnFriends", "BtnPatrol"));
+			Assert.Equal(hours < 24, Shown("Content/OwnFriends", "Label PatrolOver"));
+		}
+
+		Server.Answer("user/my/friend/list", "{\"error\":0,\"data\":{\"items\":[]}}");
+		Velnelix.ServerAccess.FriendList.CreateRequest();
+		RunUntil(() => Find("Content/OwnFriends/Label Amount").GetComponent<UILabel>().text == "0/30", "the empty list shows");
+		Assert.False(Shown("Content/OwnFriends", "BtnPatrol"));
+		Assert.False(Shown("Content/OwnFriends", "Label PatrolOver"));
+		Assert.False(Shown("Content/OwnFriends", "PatrolIcon1"));
+	}
 }
