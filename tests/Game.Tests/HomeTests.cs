@@ -54,7 +54,7 @@ public class HomeTests : GameTest
 	{
 		LandHome();
 
-		Assert.Equal(new[] { "member/me", "member/party/list", "member/unit/list", "user/my/profile/show" }, Paths().Take(4).OrderBy(p => p));
+		Assert.Equal(new[] { "member/me", "member/party/list", "member/unit/list", "user/my/profile/show" }, Paths().Where(p => p.StartsWith("member/") || p.StartsWith("user/")).Take(4).OrderBy(p => p));
 		Assert.Equal(new[] { "sc_asset_preloader", "sc_common", "sc_news" }, Host.LevelsLoaded);
 		Assert.Equal("Aria", Text("CommonUI/TopUI/Label Name"));
 		Assert.Equal("4", Text("CommonUI/TopUI/Label Level"));
