@@ -291,4 +291,38 @@ public class SocialTests : GameTest
 		Assert.False(Shown("Content/OwnFriends", "Label PatrolOver"));
 		Assert.False(Shown("Content/OwnFriends", "PatrolIcon1"));
 	}
+
+	[Fact]
+	public void AnInvitationCodeIsAcceptedWithItsNoticesAndErrors()
+	{
+		LandHome();
+		GoTo("CommonUI/BottomUI/BtnBasement", "sc_basement");
+		GameObject send = Find("Content/Profile/SubData/MemberInvitation/BtnSend");
+		UILabel code = Find("Content/Profile/SubData/MemberInvitation/InputCode/Label").GetComponent<UILabel>();
+		Tap(send);
+		Assert.Equal("member_code_Please_Input_Tip", BoxText());
+		RunUntil(() => Box() == null, "the notice leaves");
+		code.text = "AB12CD34";
+		Tap(send);
+		Assert.Equal("membercode_error_user", BoxText());
+		Confirm();
+
+		code.text = "ZZ99";
+		Server.Answer("member/invitation/accept_invitation", "{\"error\":1,\"error_code\":\"mutual_invitation\"}");
+		Tap(send);
+		Assert.Equal("message_MemberInvitation", BoxText());
+		Tap(Box().confirmButton.gameObject);
+		RunUntil(() => BoxText() == "invitation_repeat", "the error shows");
+		Assert.Equal("ZZ99", Server.Requests.Last().Form["member_code"]);
+
+		Server.Reset();
+		RunUntil(() => Box() == null, "the notice leaves");
+		Tap(send);
+		Tap(Box().confirmButton.gameObject);
+		RunUntil(() => BoxText() == "message_notice_member_invitation_sucess", "the code is accepted");
+		Assert.True(PlayerPrefs.HasKey(typeof(Velnelix.ServerAccess.MemberInvitation).ToString()));
+		GoTo("Content/BtnFriend", "sc_friend");
+		GoTo("Content/BtnBack", "sc_basement");
+		Assert.False(Shown("Content/Profile/SubData", "MemberInvitation"));
+	}
 }
