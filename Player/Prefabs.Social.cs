@@ -1,3 +1,4 @@
+using Present;
 using UnityEngine;
 
 /// <summary>
@@ -9,9 +10,23 @@ public static partial class Prefabs
 	/// <summary>The row of one player in the friend lists (OneFriend).</summary>
 	public static GameObject FriendRow;
 
+	/// <summary>The present box's cell (PresentListContent) and the coin, crystal and money icon that a cell shows.</summary>
+	public static GameObject PresentCell, TreasuryIcon;
+
 	static void RegisterSocial()
 	{
 		FriendRow = MakeFriendRow();
+		PresentCell = Host.CreatePrefab("Present Cell");
+		PresentListContent cell = PresentCell.AddComponent<PresentListContent>();
+		cell.labelName = Child(PresentCell, "Label Name").AddComponent<UILabel>();
+		cell.labelDesc = Child(PresentCell, "Label Desc").AddComponent<UILabel>();
+		cell.labelLimit = Child(PresentCell, "Label Limit").AddComponent<UILabel>();
+		cell.receiveButton = RowButton(PresentCell, "BtnReceive");
+		PresentCell.AddComponent<UIDragCamera>();
+		TreasuryIcon = Host.CreatePrefab("treasuryICon");
+		TreasuryImageHandler treasury = TreasuryIcon.AddComponent<TreasuryImageHandler>();
+		treasury.backgroundSpriteRenderer = Child(TreasuryIcon, "Background").AddComponent<SpriteRenderer>();
+		treasury.iconSpriteRenderer = Child(TreasuryIcon, "Icon").AddComponent<SpriteRenderer>();
 	}
 
 	static GameObject MakeFriendRow()

@@ -141,6 +141,7 @@ public static partial class Scenes
 
 		Make("NoticeInfo", content).AddComponent<NoticeInfo>();
 		Badge(content, "BadgePresent", "NoticeInfo.UpdateInfo");
+		MakeButton("BtnPresent", content).AddComponent<BtnChangeContent>().contentName = "sc_present";
 		Badge(content, "BadgeFriend", "NoticeInfo.UpdateFriend");
 		content.SetActive(true);
 		return content;

@@ -1,3 +1,4 @@
+using PathologicalGames;
 using UnityEngine;
 using Velnelix.ServerAccess;
 
@@ -69,6 +70,42 @@ public static partial class Scenes
 		MakeButton("BtnBack", content).AddComponent<BtnUnitNavigator>().messageName = "Scene.ChangeLastWithLeaveAnimation";
 		content.SetActive(true);
 		return friends;
+	}
+
+	/// <summary>The present box (sc_present): three tabs (presents, friend gifts, shop sales) with their counts, the
+	/// list of the tab's cells from the scene's pool "Present Pool".</summary>
+	public static Present.PresentController PresentBox()
+	{
+		GameObject content = Content();
+		SpawnPool pool = Make("Present Pool", content).AddComponent<SpawnPool>();
+		pool.poolName = "Present Pool";
+		pool.prefabList.Add(Prefabs.PresentCell.transform);
+		pool.prefabList.Add(Prefabs.TreasuryIcon.transform);
+		content.AddComponent<PresentList>();
+		content.AddComponent<FriendGiftList>();
+		content.AddComponent<APIPresentShopList>();
+		content.AddComponent<ShowUnit>();
+		Present.PresentController present = content.AddComponent<Present.PresentController>();
+		GameObject tabs = Make("Tabs", content);
+		string[] counts = { "PresentCount", "PresentFPCount", "PresentShopCount" };
+		CountTipControl[] tips = new CountTipControl[3];
+		for (int page = 0; page < 3; page++)
+		{
+			GameObject tab = MakeMessageButton("Tab" + page, "Present.ChangePage", tabs);
+			tab.GetComponent<ButtonMessageHandler>().messageValue = page.ToString();
+			GameObject tip = Make("Count", tab);
+			tip.tag = counts[page];
+			tips[page] = tip.AddComponent<CountTipControl>();
+			tips[page].countText = Make("Label", tip).AddComponent<UILabel>();
+		}
+		present.presentCountTip = tips[0];
+		present.fpCountTip = tips[1];
+		present.incomeCountTip = tips[2];
+		Transform table;
+		present.listCamera = ListCamera(content, "List", out table);
+		present.listGrid = table.gameObject.AddComponent<UIGrid>();
+		content.SetActive(true);
+		return present;
 	}
 
 	/// <summary>A list seen through a draggable camera: the camera under its holder, the table of rows.</summary>

@@ -27,6 +27,7 @@ public static partial class Scenes
 			case "sc_tutorial": Tutorial(); break;
 			case "sc_friend": Friend(); break;
 			case "sc_friend_friend": FriendFriend(); break;
+			case "sc_present": PresentBox(); break;
 		}
 	}
 

@@ -325,4 +325,34 @@ public class SocialTests : GameTest
 		GoTo("Content/BtnBack", "sc_basement");
 		Assert.False(Shown("Content/Profile/SubData", "MemberInvitation"));
 	}
+
+	static string[] Cells()
+	{
+		return Find("Content/List/Table").transform.Cast<Transform>().Select(t => t.GetComponent<Present.PresentListContent>().labelName.text).ToArray();
+	}
+
+	[Fact]
+	public void PresentBoxListsItsTabsAndReceivingAddsWhatWasGiven()
+	{
+		LandHome();
+		GoTo("Content/BtnClose", "sc_top");
+		GoTo("Content/BtnPresent", "sc_present");
+		RunUntil(() => Find("Content/List/Table").transform.childCount == 2, "the presents show");
+		Assert.Equal(new[] { "500 money_type_coin", "money_type_crystal x 5" }, Cells());
+		Assert.Equal(new[] { "2", "2" }, new[] { "Tab0", "Tab1" }.Select(t => Text("Content/Tabs/" + t + "/Count/Label")));
+		Assert.False(Shown("Content/Tabs/Tab2", "Count"));
+		Host.Frames(2);
+
+		Tap(Find("Content/List/Table").transform.GetChild(0).Find("BtnReceive").gameObject);
+		RunUntil(() => BoxText() == "present_withdrawn", "the coins are received");
+		Assert.Equal("1", Server.Requests.Single(r => r.Path == "member/present_box/withdraw_present").Form["member_present_box_id"]);
+		Assert.Equal(1700, CommCtrl.memberMe.coin);
+		RunUntil(() => Find("PresentReceive") == null, "the receiving ends");
+		RunUntil(() => Find("Content/List/Table").transform.childCount == 1, "the cell leaves");
+		Assert.Equal("1", Text("Content/Tabs/Tab0/Count/Label"));
+
+		Tap(Find("Content/Tabs/Tab1"));
+		RunUntil(() => Find("Content/List/Table").transform.childCount == 2, "the friend gifts show");
+		Assert.Equal(new[] { "present_cell_head_get10 money_type_coin", "present_cell_head_get20 money_type_coin" }, Cells());
+	}
 }
