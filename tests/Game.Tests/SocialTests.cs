@@ -355,4 +355,37 @@ public class SocialTests : GameTest
 		RunUntil(() => Find("Content/List/Table").transform.childCount == 2, "the friend gifts show");
 		Assert.Equal(new[] { "present_cell_head_get10 money_type_coin", "present_cell_head_get20 money_type_coin" }, Cells());
 	}
+
+	static void Receive(int cell, string answer)
+	{
+		Server.Answer("member/present_box/withdraw_present", answer);
+		Host.Frames(2);
+		Tap(Find("Content/List/Table").transform.GetChild(cell).Find("BtnReceive").gameObject);
+		RunUntil(() => Box() != null, "the present box answers");
+	}
+
+	[Fact]
+	public void EachPresentAddsItsKindAndAFullBoxOffersTheExtensionOrTheUnits()
+	{
+		LandHome();
+		GoTo("Content/BtnClose", "sc_top");
+		GoTo("Content/BtnPresent", "sc_present");
+		RunUntil(() => Find("Content/List/Table").transform.childCount == 2, "the presents show");
+
+		Receive(1, "{\"error\":0,\"data\":{\"item\":{\"present_value_type\":\"1\",\"coin\":\"1200\",\"diamond\":\"55\",\"money\":\"30000\"}}}");
+		Assert.Equal(55, CommCtrl.memberMe.diamond);
+		Assert.Equal(1200, CommCtrl.memberMe.coin);
+		RunUntil(() => Find("Content/List/Table").transform.childCount == 1 && Box() == null, "the cell leaves");
+
+		Receive(0, "{\"error\":1,\"error_code\":\"coin_is_full\"}");
+		Assert.Equal("sc_present_coin_overload_window_lbl_content", BoxText());
+		RunUntil(() => Box() == null, "the notice leaves");
+		Assert.Equal(1200, CommCtrl.memberMe.coin);
+
+		Receive(0, "{\"error\":1,\"error_code\":\"max_unit\"}");
+		RunUntil(() => Box().confirmButton.GetComponentInChildren<UILabel>().text == "extend_unit_pack", "the extension is offered");
+		Assert.Equal("goto_unit_page", Box().cancleButton.GetComponentInChildren<UILabel>().text);
+		Tap(Box().cancleButton.gameObject);
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_deck", "the units page opens");
+	}
 }
