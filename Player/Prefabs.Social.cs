@@ -13,6 +13,9 @@ public static partial class Prefabs
 	/// <summary>The present box's cell (PresentListContent) and the coin, crystal and money icon that a cell shows.</summary>
 	public static GameObject PresentCell, TreasuryIcon;
 
+	/// <summary>The row of one friend's gift on the friend gifts page (OneFriendGift), with its collect button.</summary>
+	public static GameObject FriendGiftRow;
+
 	static void RegisterSocial()
 	{
 		FriendRow = MakeFriendRow();
@@ -23,6 +26,15 @@ public static partial class Prefabs
 		cell.labelLimit = Child(PresentCell, "Label Limit").AddComponent<UILabel>();
 		cell.receiveButton = RowButton(PresentCell, "BtnReceive");
 		PresentCell.AddComponent<UIDragCamera>();
+		FriendGiftRow = Host.CreatePrefab("One Friend Gift");
+		OneFriendGift gift = FriendGiftRow.AddComponent<OneFriendGift>();
+		gift.labelName = Child(FriendGiftRow, "Label Name").AddComponent<UILabel>();
+		gift.labelPatrolTime = Child(FriendGiftRow, "Label Time").AddComponent<UILabel>();
+		gift.labelGiftName = Child(FriendGiftRow, "Label Gift").AddComponent<UILabel>();
+		gift.unitIcon = Child(FriendGiftRow, "UnitIcon");
+		Child(gift.unitIcon, "Level Text").AddComponent<UILabel>();
+		gift.collectGiftMsgHandler = RowButton(FriendGiftRow, "BtnCollect").gameObject.AddComponent<ButtonMessageHandler>();
+		gift.collectGiftMsgHandler.messageName = "FriendGiftList.Collect";
 		TreasuryIcon = Host.CreatePrefab("treasuryICon");
 		TreasuryImageHandler treasury = TreasuryIcon.AddComponent<TreasuryImageHandler>();
 		treasury.backgroundSpriteRenderer = Child(TreasuryIcon, "Background").AddComponent<SpriteRenderer>();

@@ -22,6 +22,7 @@ public static partial class Scenes
 		friend.backToBasementButton = MakeButton("BtnBack", content);
 		friend.backToBasementButton.AddComponent<BtnChangeContent>().contentName = "sc_basement";
 		friend.toRequestButton = MakeMessageButton("BtnRequests", "Friend.WaitingPersons", content);
+		MakeButton("BtnGifts", content).AddComponent<BtnChangeContent>().contentName = "sc_friend_gift";
 		friend.backToOwnFriendButton = MakeMessageButton("BtnBackToFriends", "Friend.FriendListIsDirty", content);
 
 		friend.ownFriendGameObject = Make("OwnFriends", content);
@@ -106,6 +107,24 @@ public static partial class Scenes
 		present.listGrid = table.gameObject.AddComponent<UIGrid>();
 		content.SetActive(true);
 		return present;
+	}
+
+	/// <summary>sc_friend_gift: the gifts the friends left when they visited, fetched by the refresh button, each
+	/// collected by its row's button.</summary>
+	public static GiftPageController FriendGifts()
+	{
+		GameObject content = Content();
+		GiftListController list = content.AddComponent<GiftListController>();
+		list.prefabOneFriendGift = Prefabs.FriendGiftRow;
+		list.giftRoot = Make("Gifts", content);
+		list.giftRoot.AddComponent<UIGrid>();
+		GiftPageController page = content.AddComponent<GiftPageController>();
+		page.wwwGiftList = content.AddComponent<FriendGiftList>();
+		page.wwwReceiveGift = content.AddComponent<FriendReceiveGift>();
+		MakeMessageButton("BtnRefresh", "FriendGiftList.RequestList", content);
+		MakeButton("BtnBack", content).AddComponent<BtnChangeContent>().contentName = "sc_friend";
+		content.SetActive(true);
+		return page;
 	}
 
 	/// <summary>A list seen through a draggable camera: the camera under its holder, the table of rows.</summary>

@@ -28,6 +28,7 @@ public static partial class Scenes
 			case "sc_friend": Friend(); break;
 			case "sc_friend_friend": FriendFriend(); break;
 			case "sc_present": PresentBox(); break;
+			case "sc_friend_gift": FriendGifts(); break;
 		}
 	}
 

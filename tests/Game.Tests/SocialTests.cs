@@ -388,4 +388,19 @@ public class SocialTests : GameTest
 		Tap(Box().cancleButton.gameObject);
 		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_deck", "the units page opens");
 	}
+
+	[Fact]
+	public void FriendGiftsAreListedAndCollected()
+	{
+		OpenFriends();
+		GoTo("Content/BtnGifts", "sc_friend_gift");
+		Tap(Find("Content/BtnRefresh"));
+		RunUntil(() => Find("Content/Gifts").transform.childCount == 2, "the gifts show");
+		Assert.Equal(new[] { "Bran:FP  10", "Cora:FP  20" }, Find("Content/Gifts").transform.Cast<Transform>().Select(t => t.Find("Label Name").GetComponent<UILabel>().text + ":" + t.Find("Label Gift").GetComponent<UILabel>().text));
+
+		Tap(Find("Content/Gifts").transform.GetChild(1).Find("BtnCollect").gameObject);
+		RunUntil(() => Find("Content/Gifts").transform.childCount == 1, "the gift collected leaves");
+		Assert.Equal("2002", Server.Requests.Single(r => r.Path == "member/friend_relation/receive_gift").Form["friend_id"]);
+		Assert.Equal(1210, CommCtrl.memberMe.coin);
+	}
 }
