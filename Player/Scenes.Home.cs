@@ -23,6 +23,7 @@ public static partial class Scenes
 		Queue<MemberPartyList>(queues, "MemberPartyList");
 		Queue<MasterHonorList>(queues, "MasterHonorList");
 		Queue<MasterUnitFriendly>(queues, "MasterUnitFriendly");
+		Queue<CollectionUnitList>(queues, "CollectionUnitList");
 		CheckDownloadsDataManager manager = root.AddComponent<CheckDownloadsDataManager>();
 		manager.assetListDownloadProcess = queues;
 		GameObject units = Make("UnitListManager");
@@ -189,6 +190,7 @@ public static partial class Scenes
 		userShop.sceneCreateUserShopName = "sc_create_usershop";
 		MakeButton("BtnHelp", content).AddComponent<BtnChangeContent>().contentName = "sc_help";
 		MakeButton("BtnFriend", content).AddComponent<BtnChangeContent>().contentName = "sc_friend";
+		MakeButton("BtnGuild", content).AddComponent<BtnChangeContent>().contentName = "sc_create_guild";
 		Profile(content, shop);
 		MakeButton("BtnBack", content).AddComponent<BtnUnitNavigator>().messageName = "Scene.ChangeLastWithLeaveAnimation";
 		content.SetActive(true);

@@ -127,6 +127,18 @@ public static partial class Scenes
 		return page;
 	}
 
+	/// <summary>sc_create_guild: the guild creation page with its search and create buttons.</summary>
+	public static CreateGuildController CreateGuild()
+	{
+		GameObject content = Content();
+		CreateGuildController guild = content.AddComponent<CreateGuildController>();
+		MakeMessageButton("BtnSearch", "CreateGuild.Search", content);
+		MakeMessageButton("BtnCreate", "CreateGuild.Create", content);
+		MakeButton("BtnBack", content).AddComponent<BtnChangeContent>().contentName = "sc_basement";
+		content.SetActive(true);
+		return guild;
+	}
+
 	/// <summary>A list seen through a draggable camera: the camera under its holder, the table of rows.</summary>
 	static UIDraggableCamera ListCamera(GameObject parent, string name, out Transform table)
 	{

@@ -29,6 +29,7 @@ public static partial class Scenes
 			case "sc_friend_friend": FriendFriend(); break;
 			case "sc_present": PresentBox(); break;
 			case "sc_friend_gift": FriendGifts(); break;
+			case "sc_create_guild": CreateGuild(); break;
 		}
 	}
 

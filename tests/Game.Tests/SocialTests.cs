@@ -403,4 +403,18 @@ public class SocialTests : GameTest
 		Assert.Equal("2002", Server.Requests.Single(r => r.Path == "member/friend_relation/receive_gift").Form["friend_id"]);
 		Assert.Equal(1210, CommCtrl.memberMe.coin);
 	}
+
+	[Fact]
+	public void GuildCreationPageOpensAndItsButtonsSendNothing()
+	{
+		LandHome();
+		GoTo("CommonUI/BottomUI/BtnBasement", "sc_basement");
+		GoTo("Content/BtnGuild", "sc_create_guild");
+		int sent = Server.Requests.Count;
+		Tap(Find("Content/BtnSearch"));
+		Tap(Find("Content/BtnCreate"));
+		Host.Frames(10);
+		Assert.Equal(sent, Server.Requests.Count);
+		GoTo("Content/BtnBack", "sc_basement");
+	}
 }

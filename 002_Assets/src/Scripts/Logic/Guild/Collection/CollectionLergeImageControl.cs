@@ -5,7 +5,7 @@ public class CollectionLergeImageControl:MessageBehaviour
     private UITexture m_pTex;
     void Start()
     {
-        MessageManager.Instance.RegisterListener(new Listener("UnitList.DisplayProfile",gameObject,DisPlay));
+        MessageManager.Instance.RegisterListener(new Listener("UnitList.GalleryDisplayProfile",gameObject,DisPlay));
         Messenger.RegisterListener(new Listener("UnitList.GallerySetDetail",gameObject,"SetGUI"));
         m_pTex = GetComponent<UITexture>();
     }
