@@ -13,6 +13,33 @@ public static partial class Prefabs
 	/// <summary>The present box's cell (PresentListContent) and the coin, crystal and money icon that a cell shows.</summary>
 	public static GameObject PresentCell, TreasuryIcon;
 
+	/// <summary>A block of the unit collection (CollectionUnitListController) with its unit cells.</summary>
+	public static GameObject CollectionList;
+
+	static GameObject MakeCollectionList()
+	{
+		GameObject list = Host.CreatePrefab("Collection Unit List");
+		list.AddComponent<UISprite>();
+		list.AddComponent<UIDragCamera>();
+		CollectionUnitListController controller = list.AddComponent<CollectionUnitListController>();
+		Sprite[] digits = new Sprite[10];
+		for (int i = 0; i < digits.Length; i++) digits[i] = Blank("num_" + i);
+		controller.childUnits = new GameObject[5];
+		for (int i = 0; i < controller.childUnits.Length; i++)
+		{
+			GameObject cell = Child(list, "Unit" + (i + 1));
+			cell.AddComponent<BoxCollider>();
+			CollectionUnitItem item = cell.AddComponent<CollectionUnitItem>();
+			item.numSpritesBase = digits;
+			item.backGround = Child(cell, "Background").AddComponent<SpriteRenderer>();
+			item.unitIcon = Child(cell, "Icon").AddComponent<SpriteRenderer>();
+			item.unitType = Child(cell, "Type").AddComponent<SpriteRenderer>();
+			item.number = Child(cell, "Number").AddComponent<SpriteRenderer>();
+			controller.childUnits[i] = cell;
+		}
+		return list;
+	}
+
 	/// <summary>The row of one friend's gift on the friend gifts page (OneFriendGift), with its collect button.</summary>
 	public static GameObject FriendGiftRow;
 
@@ -35,6 +62,8 @@ public static partial class Prefabs
 		Child(gift.unitIcon, "Level Text").AddComponent<UILabel>();
 		gift.collectGiftMsgHandler = RowButton(FriendGiftRow, "BtnCollect").gameObject.AddComponent<ButtonMessageHandler>();
 		gift.collectGiftMsgHandler.messageName = "FriendGiftList.Collect";
+		CollectionList = MakeCollectionList();
+		Host.AddResource("img/unit/collection_icon_question", Blank("collection_icon_question"));
 		TreasuryIcon = Host.CreatePrefab("treasuryICon");
 		TreasuryImageHandler treasury = TreasuryIcon.AddComponent<TreasuryImageHandler>();
 		treasury.backgroundSpriteRenderer = Child(TreasuryIcon, "Background").AddComponent<SpriteRenderer>();

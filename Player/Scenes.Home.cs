@@ -191,6 +191,7 @@ public static partial class Scenes
 		MakeButton("BtnHelp", content).AddComponent<BtnChangeContent>().contentName = "sc_help";
 		MakeButton("BtnFriend", content).AddComponent<BtnChangeContent>().contentName = "sc_friend";
 		MakeButton("BtnGuild", content).AddComponent<BtnChangeContent>().contentName = "sc_create_guild";
+		MakeButton("BtnCollection", content).AddComponent<BtnChangeContent>().contentName = "sc_collection";
 		Profile(content, shop);
 		MakeButton("BtnBack", content).AddComponent<BtnUnitNavigator>().messageName = "Scene.ChangeLastWithLeaveAnimation";
 		content.SetActive(true);

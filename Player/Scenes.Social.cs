@@ -127,6 +127,23 @@ public static partial class Scenes
 		return page;
 	}
 
+	/// <summary>sc_collection: every friendly unit in blocks of cells, the owned ones with their icon, the others
+	/// unknown; the icons come through the collection's download handle.</summary>
+	public static CollectionHandle Collection()
+	{
+		GameObject content = Content();
+		CollectionDownloadHandle downloads = Make("Downloads", content).AddComponent<CollectionDownloadHandle>();
+		downloads.m_pAllDownloadCount = 2;
+		GameObject units = Make("Units", content);
+		CollectionHandle collection = units.AddComponent<CollectionHandle>();
+		collection.createItem = Prefabs.CollectionList;
+		collection.m_pCreateItemBuffer = new GameObject[0];
+		collection.dragCamere = Make("Camera", content).AddComponent<UIDraggableCamera>();
+		MakeButton("BtnBack", content).AddComponent<BtnChangeContent>().contentName = "sc_basement";
+		content.SetActive(true);
+		return collection;
+	}
+
 	/// <summary>sc_create_guild: the guild creation page with its search and create buttons.</summary>
 	public static CreateGuildController CreateGuild()
 	{

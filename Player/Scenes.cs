@@ -30,6 +30,7 @@ public static partial class Scenes
 			case "sc_present": PresentBox(); break;
 			case "sc_friend_gift": FriendGifts(); break;
 			case "sc_create_guild": CreateGuild(); break;
+			case "sc_collection": Collection(); break;
 		}
 	}
 

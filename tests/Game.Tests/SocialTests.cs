@@ -417,4 +417,19 @@ public class SocialTests : GameTest
 		Assert.Equal(sent, Server.Requests.Count);
 		GoTo("Content/BtnBack", "sc_basement");
 	}
+
+	[Fact]
+	public void CollectionShowsEveryFriendlyUnitTheUnknownOnesAsUnknown()
+	{
+		LandHome();
+		GoTo("CommonUI/BottomUI/BtnBasement", "sc_basement");
+		GoTo("Content/BtnCollection", "sc_collection");
+		Assert.Contains("member/collection_units", Paths());
+		RunUntil(() => Find("Content/Units/Collection Unit List(Clone)") != null, "the collection shows");
+		Transform list = Find("Content/Units").transform.GetChild(0);
+		RunUntil(() => list.Find("Unit3/Icon").GetComponent<SpriteRenderer>().sprite != null, "the cells are set");
+		Assert.Equal(new[] { "10", "11", "12" }, new[] { "Unit1", "Unit2", "Unit3" }.Select(c => list.Find(c).GetComponent<CollectionUnitItem>().unitID));
+		Assert.Equal(new[] { "collection_icon_question", "collection_icon_question" }, new[] { "Unit2", "Unit3" }.Select(c => list.Find(c + "/Icon").GetComponent<SpriteRenderer>().sprite.texture.name));
+		Assert.False(list.Find("Unit4").gameObject.activeSelf);
+	}
 }
