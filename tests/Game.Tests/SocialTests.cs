@@ -387,6 +387,16 @@ public class SocialTests : GameTest
 		Assert.Equal("goto_unit_page", Box().cancleButton.GetComponentInChildren<UILabel>().text);
 		Tap(Box().cancleButton.gameObject);
 		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_deck", "the units page opens");
+
+		// a full weapon box offers its extension or the warehouse
+		GoTo("CommonUI/BottomUI/BtnHome", "sc_top");
+		GoTo("Content/BtnPresent", "sc_present");
+		RunUntil(() => Find("Content/List/Table").transform.childCount == 2, "the presents show");
+		Receive(0, "{\"error\":1,\"error_code\":\"max_weapon\"}");
+		RunUntil(() => Box().confirmButton.GetComponentInChildren<UILabel>().text == "crystal_shop_weapon_capacity_extension", "the extension is offered");
+		Assert.Equal("message_to_warehouse", Box().cancleButton.GetComponentInChildren<UILabel>().text);
+		Tap(Box().cancleButton.gameObject);
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_military_division", "the warehouse opens");
 	}
 
 	[Fact]
