@@ -149,8 +149,18 @@ public class SocialTests : GameTest
 		Assert.Equal(new[] { "Elna", "Finn" }, Rows("Content/RequestList/Table"));
 		Assert.Equal(2, CommData.FriendWaitingList.items.Count);
 
+		// with a full friend list the server refuses, the game shows why and the request stays
+		Server.Answer("member/friend_relation/accept_friendship", "{\"error\":1,\"error_code\":\"friend_count_over\"}");
+		Host.Frames(2);
+		Tap(Find("Content/RequestList/Table").transform.GetChild(0).Find("BtnAgree").gameObject);
+		Tap(Box().confirmButton.gameObject);
+		RunUntil(() => BoxText() == "msg_friend_count_over", "the refusal shows");
+		Confirm();
+		Assert.Equal(2, Find("Content/RequestList/Table").transform.childCount);
+
+		Server.Answer("member/friend_relation/accept_friendship", "{\"error\":0,\"data\":{}}");
 		Answer("Content/RequestList/Table", "Elna", "BtnAgree");
-		Assert.Equal("2101", Server.Requests.Single(r => r.Path.EndsWith("accept_friendship")).Form["friend_id"]);
+		Assert.Equal("2101", Server.Requests.Last(r => r.Path.EndsWith("accept_friendship")).Form["friend_id"]);
 		RunUntil(() => Paths().Count(p => p == "user/my/friend/list") == 2, "the friend list is fetched again");
 		Answer("Content/RequestList/Table", "Finn", "BtnRefuse");
 		Assert.Equal("2102", Server.Requests.Single(r => r.Path.EndsWith("refuse_friendship")).Form["friend_id"]);
