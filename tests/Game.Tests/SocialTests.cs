@@ -103,7 +103,7 @@ public class SocialTests : GameTest
 	{
 		Server.Answer("member/friend_relation/ask_friendship", "{\"error\":1,\"error_code\":\"" + errorCode + "\"}");
 		int asked = Paths().Count(p => p.EndsWith("ask_friendship"));
-		FriendAsk.CreateRequest("3001");
+		FriendAsk.CreateRequest("6001");
 		RunUntil(() => Paths().Count(p => p.EndsWith("ask_friendship")) > asked, "the ask is sent");
 		Host.Frames(10);
 	}
@@ -117,15 +117,15 @@ public class SocialTests : GameTest
 		RunUntil(() => BoxText() == "friend_Please_Input_Tip", "an empty ID is refused");
 		RunUntil(() => Box() == null, "the notice leaves");
 
-		Find("Content/OwnFriends/InputID/Label").GetComponent<UILabel>().text = "3001";
+		Find("Content/OwnFriends/InputID/Label").GetComponent<UILabel>().text = "6001";
 		Tap(find);
 		RunUntil(() => Box() != null, "the player found is shown");
 		Assert.Equal("Hana", Box().GetComponentInChildren<MessageBox.FriendInviteLayout>().label_memberName.text);
-		Server.Answer("member/friend_relation/requesting_persons", "{\"error\":0,\"data\":{\"items\":[{\"member_id\":\"3001\",\"member_name\":\"Hana\",\"member_level\":\"15\",\"unit_id\":\"10\",\"unit_level\":\"9\"}]}}");
+		Server.Answer("member/friend_relation/requesting_persons", "{\"error\":0,\"data\":{\"items\":[{\"member_id\":\"6001\",\"member_name\":\"Hana\",\"member_level\":\"15\",\"unit_id\":\"10\",\"unit_level\":\"9\"}]}}");
 		Tap(Box().confirmButton.gameObject);
 		RunUntil(() => BoxText() == "msg_friend_ask_over", "the request is sent");
 		RunUntil(() => Paths().Contains("member/friend_relation/requesting_persons"), "the sent requests are fetched again");
-		Assert.Equal("3001", Server.Requests.Single(r => r.Path == "member/friend_relation/ask_friendship").Form["friend_id"]);
+		Assert.Equal("6001", Server.Requests.Single(r => r.Path == "member/friend_relation/ask_friendship").Form["friend_id"]);
 		RunUntil(() => Box() == null, "the notice leaves");
 
 		Tap(Find("Content/BtnRequests"));
@@ -160,22 +160,22 @@ public class SocialTests : GameTest
 
 		Server.Answer("member/friend_relation/accept_friendship", "{\"error\":0,\"data\":{}}");
 		Answer("Content/RequestList/Table", "Elna", "BtnAgree");
-		Assert.Equal("2101", Server.Requests.Last(r => r.Path.EndsWith("accept_friendship")).Form["friend_id"]);
+		Assert.Equal("5101", Server.Requests.Last(r => r.Path.EndsWith("accept_friendship")).Form["friend_id"]);
 		RunUntil(() => Paths().Count(p => p == "user/my/friend/list") == 2, "the friend list is fetched again");
 		Answer("Content/RequestList/Table", "Finn", "BtnRefuse");
-		Assert.Equal("2102", Server.Requests.Single(r => r.Path.EndsWith("refuse_friendship")).Form["friend_id"]);
+		Assert.Equal("5102", Server.Requests.Single(r => r.Path.EndsWith("refuse_friendship")).Form["friend_id"]);
 		Assert.Empty(CommData.FriendWaitingList.items);
 
 		Tap(Find("Content/Requests/BtnSent"));
 		RunUntil(() => Rows("Content/RequestList/Table").SequenceEqual(new[] { "Gale" }), "the sent requests show");
 		Answer("Content/RequestList/Table", "Gale", "BtnCancel");
-		Assert.Equal("2201", Server.Requests.Single(r => r.Path.EndsWith("stop_asking_friendship")).Form["friend_id"]);
+		Assert.Equal("5201", Server.Requests.Single(r => r.Path.EndsWith("stop_asking_friendship")).Form["friend_id"]);
 		Assert.Equal(0, Find("Content/RequestList/Table").transform.childCount);
 
 		// the received requests fetched again are the ones the game then reads
 		Tap(Find("Content/Requests/BtnReceived"));
 		RunUntil(() => Find("Content/RequestList/Table").transform.childCount == 2, "the received requests show again");
-		Assert.Equal(new[] { "2101", "2102" }, CommData.FriendWaitingList.items.Select(p => p.member_id));
+		Assert.Equal(new[] { "5101", "5102" }, CommData.FriendWaitingList.items.Select(p => p.member_id));
 	}
 
 	[Fact]
@@ -209,8 +209,8 @@ public class SocialTests : GameTest
 
 		GoTo("Content/BtnFriend", "sc_friend");
 		OpenFirstFriend();
-		Assert.Contains("user/friend/2001/profile/show", Paths());
-		Assert.Equal(new[] { "Bran", "12", "Fighter", "2001", "Hello", "4", "Lv8" }, new[] { "Label Name", "Label Level", "Label Title", "Label ID", "Description/Label", "Label PvpWon", "Label UnitLevel" }.Select(l => Text("Content/Profile/" + l)));
+		Assert.Contains("user/friend/5001/profile/show", Paths());
+		Assert.Equal(new[] { "Bran", "12", "Fighter", "5001", "Hello", "4", "Lv8" }, new[] { "Label Name", "Label Level", "Label Title", "Label ID", "Description/Label", "Label PvpWon", "Label UnitLevel" }.Select(l => Text("Content/Profile/" + l)));
 		Assert.NotEqual(string.Empty, Text("Content/Profile/Label LastLogin"));
 		Assert.True(Shown("Content/Profile", "BtnBreak"));
 		Assert.False(Shown("Content/Profile", "BtnAsk"));
@@ -229,12 +229,12 @@ public class SocialTests : GameTest
 		Assert.DoesNotContain("member/friend_relation/break_friendship", Paths());
 
 		// the server no longer counts Bran among the friends
-		Server.Answer("user/my/friend/list", "{\"error\":0,\"data\":{\"items\":[{\"member_id\":\"2002\",\"member_name\":\"Cora\",\"member_level\":\"7\",\"unit_id\":\"10\",\"unit_level\":\"3\",\"last_active_at\":\"2014-01-01 00:00:00\"}]}}");
+		Server.Answer("user/my/friend/list", "{\"error\":0,\"data\":{\"items\":[{\"member_id\":\"5002\",\"member_name\":\"Cora\",\"member_level\":\"7\",\"unit_id\":\"10\",\"unit_level\":\"3\",\"last_active_at\":\"2014-01-01 00:00:00\"}]}}");
 		Tap(Find("Content/Profile/BtnBreak"));
 		Confirm();
 		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_friend", "the friend list comes back");
-		Assert.Equal("2001", Server.Requests.Single(r => r.Path == "member/friend_relation/break_friendship").Form["friend_id"]);
-		Assert.DoesNotContain(CommData.FriendList.items, f => f.member_id == "2001");
+		Assert.Equal("5001", Server.Requests.Single(r => r.Path == "member/friend_relation/break_friendship").Form["friend_id"]);
+		Assert.DoesNotContain(CommData.FriendList.items, f => f.member_id == "5001");
 		RunUntil(() => Find("Content/OwnFriendList/Table").transform.childCount == 1, "the list shows the friends left");
 		Assert.Equal(new[] { "Cora" }, Rows("Content/OwnFriendList/Table"));
 		Assert.Equal("1/30", Text("Content/OwnFriends/Label Amount"));
@@ -247,7 +247,7 @@ public class SocialTests : GameTest
 		OpenFirstFriend();
 		GoTo("Content/Profile/BtnFriendFriends", "sc_friend_friend");
 		RunUntil(() => Find("Content/FriendList/Table").transform.childCount == 2, "the friend's friends show");
-		Assert.Contains("user/friend/2001/friend/list", Paths());
+		Assert.Contains("user/friend/5001/friend/list", Paths());
 		Assert.Equal("Bran's friends", Text("Content/Label Title"));
 		Assert.Equal(new[] { "Aria", "Hana" }, Rows("Content/FriendList/Table"));
 		Host.Frames(2);
@@ -255,11 +255,11 @@ public class SocialTests : GameTest
 		Tap(Find("Content/FriendList/Table").transform.GetChild(1).Find("BtnGoto").gameObject);
 		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_basement", "the player's profile opens");
 		Host.Frames(2);
-		Assert.Equal(new[] { "Hana", "15", "Knight", "3001", "Looking for friends", "7" }, new[] { "Label Name", "Label Level", "Label Title", "Label ID", "Description/Label", "Label PvpWon" }.Select(l => Text("Content/Profile/" + l)));
+		Assert.Equal(new[] { "Hana", "15", "Knight", "6001", "Looking for friends", "7" }, new[] { "Label Name", "Label Level", "Label Title", "Label ID", "Description/Label", "Label PvpWon" }.Select(l => Text("Content/Profile/" + l)));
 		Assert.False(Shown("Content/Profile", "BtnBreak"));
 		Tap(Find("Content/Profile/BtnAsk"));
 		RunUntil(() => Paths().Contains("member/friend_relation/ask_friendship"), "the player is asked");
-		Assert.Equal("3001", Server.Requests.Single(r => r.Path.EndsWith("ask_friendship")).Form["friend_id"]);
+		Assert.Equal("6001", Server.Requests.Single(r => r.Path.EndsWith("ask_friendship")).Form["friend_id"]);
 	}
 
 	[Fact]
@@ -420,7 +420,7 @@ public class SocialTests : GameTest
 
 		Tap(Find("Content/Gifts").transform.GetChild(1).Find("BtnCollect").gameObject);
 		RunUntil(() => Find("Content/Gifts").transform.childCount == 1, "the gift collected leaves");
-		Assert.Equal("2002", Server.Requests.Single(r => r.Path == "member/friend_relation/receive_gift").Form["friend_id"]);
+		Assert.Equal("5002", Server.Requests.Single(r => r.Path == "member/friend_relation/receive_gift").Form["friend_id"]);
 		Assert.Equal(1210, CommCtrl.memberMe.coin);
 	}
 
