@@ -21,7 +21,11 @@ public static partial class Scenes
 		Queue<MyProfileShow>(queues, "MyProfileShow");
 		Queue<UnitList>(queues, "UnitList");
 		Queue<MemberPartyList>(queues, "MemberPartyList");
-		Queue<MasterHonorList>(queues, "MasterHonorList");
+		Queue<EquipmentList>(queues, "EquipmentList");
+		Queue<MemberEquipmentAll>(queues, "MemberEquipmentAll");
+		Queue<APIStoryProcess>(queues, "APIStoryProcess");
+		Make("APIQuestStory", queues).AddComponent<APIQuestStory>();
+		Queue<LotteryList>(queues, "LotteryList");
 		Queue<MasterUnitFriendly>(queues, "MasterUnitFriendly");
 		Queue<CollectionUnitList>(queues, "CollectionUnitList");
 		CheckDownloadsDataManager manager = root.AddComponent<CheckDownloadsDataManager>();
@@ -31,12 +35,15 @@ public static partial class Scenes
 		unitList.unitListPreloader = units.AddComponent<UnitListPreloader>();
 		unitList.apiShowUnit = units.AddComponent<ShowUnit>();
 		unitList.apiUnitList = units.AddComponent<UnitList>();
+		unitList.unitListController = UnitListController(units);
 		return manager;
 	}
 
-	static void Queue<T>(GameObject parent, string name) where T : BaseRequest
+	static T Queue<T>(GameObject parent, string name) where T : BaseRequest
 	{
-		Make(name, parent).AddComponent<T>().addToQueue = true;
+		T request = Make(name, parent).AddComponent<T>();
+		request.addToQueue = true;
+		return request;
 	}
 
 	/// <summary>sc_common: the common UI, kept across contents: the player's info on top, the navigation below.</summary>
@@ -139,6 +146,8 @@ public static partial class Scenes
 		}
 		party.AddComponent<TopPartyCharIconListHandler>().charIconGameObjects = icons;
 		MakeButton("BtnPartySelect", party).AddComponent<BtnAddScene>();
+		UnitDetail(content);
+		content.AddComponent<UnitController>().apiShowUnit = content.AddComponent<ShowUnit>();
 
 		Make("NoticeInfo", content).AddComponent<NoticeInfo>();
 		Badge(content, "BadgePresent", "NoticeInfo.UpdateInfo");
@@ -173,6 +182,12 @@ public static partial class Scenes
 	{
 		GameObject content = Content();
 		content.AddComponent<DeckController>();
+		MakeButton("BtnUnit", content).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.UNIT_LIST;
+		MakeButton("BtnSell", content).AddComponent<BtnChangeContent>().contentName = "sc_sell";
+		MakeButton("BtnParty", content).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.PARTY;
+		MakeButton("BtnPowerUp", content).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.POWERUP;
+		MakeButton("BtnEvolution", content).AddComponent<BtnChangeContent>().contentName = "sc_evolution";
+		MakeButton("BtnEquipment", content).AddComponent<BtnChangeContent>().contentName = "sc_equipment";
 		content.SetActive(true);
 		return content;
 	}
@@ -186,7 +201,7 @@ public static partial class Scenes
 		userShop.sprite_background = shop.GetComponent<UISprite>();
 		userShop.label_btnName = Make("Label", shop).AddComponent<UILabel>();
 		userShop.sprite_equipType = Make("EquipType", shop).AddComponent<UITexture>();
-		userShop.sceneUserShopName = "sc_usershop";
+		userShop.sceneUserShopName = "sc_user_eqpt_store";
 		userShop.sceneCreateUserShopName = "sc_create_usershop";
 		MakeButton("BtnHelp", content).AddComponent<BtnChangeContent>().contentName = "sc_help";
 		MakeButton("BtnFriend", content).AddComponent<BtnChangeContent>().contentName = "sc_friend";
@@ -198,7 +213,7 @@ public static partial class Scenes
 		return content;
 	}
 
-	/// <summary>sc_help: the help pages in a web view, in the player's language.</summary>
+	/// <summary>sc_help: the help pages in a web view, in the player's language, and the help list.</summary>
 	public static HelpController Help()
 	{
 		GameObject content = Content();
@@ -206,8 +221,24 @@ public static partial class Scenes
 		webView.loadOnStart = true;
 		HelpController help = content.AddComponent<HelpController>();
 		help.uniWebView = webView;
+		HelpList(content);
 		content.SetActive(true);
 		return help;
+	}
+
+	/// <summary>The help list: an entry per help that "HelpList.Init" carries, in a column; an entry sends "Help.Open" with its id.</summary>
+	static void HelpList(GameObject parent)
+	{
+		GameObject entry = Host.CreatePrefab("One Help");
+		entry.AddComponent<OneHelpController>().labelDesc = Make("Label Desc", entry).AddComponent<UILabel>();
+		entry.AddComponent<BoxCollider>();
+		entry.AddComponent<ButtonMessageHandler>().messageName = "Help.Open";
+		HelpListController list = Make("HelpList", parent).AddComponent<HelpListController>();
+		list.prefabOneHelp = entry;
+		list.listRoot = Make("Grid", list.gameObject);
+		UIGrid grid = list.listRoot.AddComponent<UIGrid>();
+		grid.arrangement = UIGrid.Arrangement.Vertical;
+		grid.cellHeight = 80f;
 	}
 
 	/// <summary>sc_maintain: the maintenance page that the server's answer named, in a web view.</summary>

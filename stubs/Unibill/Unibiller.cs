@@ -50,15 +50,18 @@ public static class Unibiller
 		if (onPurchaseFailed != null) onPurchaseFailed(item);
 	}
 
-	/// <summary>The store's inventory: the items of the "unibillInventory" resource, a JSON list of {Id, name, localizedPriceString}.</summary>
+	/// <summary>The store's inventory: the items of the "unibillInventory.json" resource, a JSON list of {Id, name, localizedPriceString}.</summary>
 	public static PurchasableItem[] AllPurchasableItems
 	{
 		get
 		{
-			TextAsset inventory = Resources.Load("unibillInventory", typeof(TextAsset)) as TextAsset;
+			TextAsset inventory = Resources.Load("unibillInventory.json", typeof(TextAsset)) as TextAsset;
 			return inventory == null ? new PurchasableItem[0] : JsonConvert.DeserializeObject<PurchasableItem[]>(inventory.text);
 		}
 	}
+
+	/// <summary>A test's own call: the next purchase of the item is paid, with this receipt.</summary>
+	public static void MarkNextPurchasePaidForTest(string itemId, string receipt) { paidNext[itemId] = receipt; }
 
 	/// <summary>How many times the item was bought.</summary>
 	public static int GetPurchaseCount(PurchasableItem item) { return GetAllPurchaseReceipts(item).Length; }
@@ -69,7 +72,4 @@ public static class Unibiller
 		string json = item == null ? null : PlayerPrefs.GetString(ReceiptsKey + item.Id, null);
 		return string.IsNullOrEmpty(json) ? new string[0] : JsonConvert.DeserializeObject<string[]>(json);
 	}
-
-	/// <summary>Test hook: the next purchase of the item (by Id) is paid and completes with this receipt.</summary>
-	public static void MarkNextPurchasePaidForTest(string itemId, string receipt) { paidNext[itemId] = receipt; }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using Velnelix.ServerResponse;
 using Xunit;
 
 /// <summary>The home screen: the player's info, the navigation, the notices, the help, the maintenance page.</summary>
@@ -13,15 +14,6 @@ public class HomeTests : GameTest
 	static bool Shown(string path) { return GameObject.Find(path) != null; }
 
 	/// <summary>The player as the download check leaves them: logged in, landing on the preloader, then the news.</summary>
-	static void LandHome()
-	{
-		StoreLogin("token-1");
-		Host.BuildScene = Scenes.Build;
-		Application.LoadLevel("sc_asset_preloader");
-		RunUntil(() => Shown("Content/BtnClose"), "the home screen shows the news");
-		Host.Frames(2);
-	}
-
 	static void GoTo(string button, string level)
 	{
 		Tap(GameObject.Find(button));
@@ -54,8 +46,8 @@ public class HomeTests : GameTest
 	{
 		LandHome();
 
-		Assert.Equal(new[] { "member/me", "member/party/list", "member/unit/list", "user/my/profile/show" }, Paths().Where(p => p.StartsWith("member/") || p.StartsWith("user/")).Take(4).OrderBy(p => p));
-		Assert.Equal(new[] { "sc_asset_preloader", "sc_common", "sc_news" }, Host.LevelsLoaded);
+		Assert.Subset(Paths().ToHashSet(), new[] { "member/me", "member/party/list", "member/unit/list", "user/my/profile/show" }.ToHashSet());
+		Assert.Equal(new[] { "sc_check_download", "sc_download", "sc_asset_preloader", "sc_common", "sc_news" }, Host.LevelsLoaded);
 		Assert.Equal("Aria", Text("CommonUI/TopUI/Label Name"));
 		Assert.Equal("4", Text("CommonUI/TopUI/Label Level"));
 		Assert.Equal("25/91", Text("CommonUI/TopUI/Label Exp"));
@@ -114,7 +106,7 @@ public class HomeTests : GameTest
 
 		Assert.Equal("fort_btn_equipment-shop_ring", GameObject.Find("Content/BtnUserShop").GetComponent<UISprite>().spriteName);
 		Assert.Equal("ico_element_2", GameObject.Find("Content/BtnUserShop/EquipType").GetComponent<UITexture>().mainTexture.name);
-		GoTo("Content/BtnUserShop", "sc_usershop");
+		GoTo("Content/BtnUserShop", "sc_user_eqpt_store");
 	}
 
 	[Fact]
@@ -213,21 +205,9 @@ public class HomeTests : GameTest
 	[Fact]
 	public void HelpListShowsOneEntryPerHelpAndAnEntrySendsItsId()
 	{
-		GameObject entry = Host.CreatePrefab("One Help");
-		entry.AddComponent<OneHelpController>().labelDesc = Make("Label Desc", entry).AddComponent<UILabel>();
-		entry.AddComponent<BoxCollider>();
-		entry.AddComponent<ButtonMessageHandler>().messageName = "Help.Open";
-		GameObject list = Make("HelpList");
-		list.SetActive(false);
-		HelpListController controller = list.AddComponent<HelpListController>();
-		controller.prefabOneHelp = entry;
-		controller.listRoot = Make("Grid", list);
-		UIGrid grid = controller.listRoot.AddComponent<UIGrid>();
-		grid.arrangement = UIGrid.Arrangement.Vertical;
-		grid.cellHeight = 80f;
-		list.SetActive(true);
+		HelpListController controller = Scenes.Help().GetComponentInChildren<HelpListController>();
 		string opened = null;
-		MessageManager.Register("Help.Open", list, m => opened = m.MessageValue);
+		MessageManager.Register("Help.Open", controller.gameObject, m => opened = m.MessageValue);
 
 		HelpDataList help = new HelpDataList();
 		foreach (int id in new[] { 3, 5, 8 }) help.Add(new HelpData { id = id, desc = "Help " + id });

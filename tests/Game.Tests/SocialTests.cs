@@ -20,16 +20,6 @@ public class SocialTests : GameTest
 
 	static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
 
-	/// <summary>A logged-in player's launch: the preloader fetches the player and the masters, then the home.</summary>
-	static void LandHome()
-	{
-		StoreLogin("token-1");
-		Host.BuildScene = Scenes.Build;
-		Application.LoadLevel("sc_asset_preloader");
-		RunUntil(() => Find("Content/BtnClose") != null, "the home screen shows the news");
-		Host.Frames(2);
-	}
-
 	static void GoTo(string button, string level)
 	{
 		Tap(Find(button));

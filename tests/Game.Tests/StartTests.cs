@@ -64,30 +64,25 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
-	public void TheDownloadCheckCompletesWhenEveryBundleIsCached()
+	public void TheDownloadCheckDownloadsTheMissingBundlesThenFindsThemCachedNextTime()
 	{
 		StoreLogin("token-1");
 		PlayerPrefs.SetString("RegisterFlowManager_Finish", string.Empty);
 		PlayerPrefs.SetInt("IsTutorialEnd", 1);
+		Host.BuildScene = level => { if (level == "sc_download") Scenes.Download(); };
 		Scenes.CheckDownload();
 
-		RunUntil(() => Host.LevelsLoaded.Count > 0, "a level loads");
-
+		RunUntil(() => Host.LevelsLoaded.Contains("sc_asset_preloader"), "the download ends at the preloader");
+		Assert.Equal(new[] { "sc_download", "sc_asset_preloader" }, Host.LevelsLoaded);
 		Assert.Equal(9, Paths().Count(p => p.EndsWith("/bundleControlJSONFile.json")));
+		Assert.True(Caching.IsVersionCached(Velnelix.Settings.API.BUNDLE_HOST + "story/pc_Story_01_Area_02.unity3d", 1));
+		Assert.False(Caching.IsVersionCached(Velnelix.Settings.API.BUNDLE_HOST + "banner/pc_summon_banner_ja_JP.unity3d", 1), "another language's bundle is not downloaded");
+
+		Host.LevelsLoaded.Clear();
+		Scenes.CheckDownload();
+		RunUntil(() => Host.LevelsLoaded.Count > 0, "a level loads");
 		Assert.Equal(new[] { "sc_asset_preloader" }, Host.LevelsLoaded);
 		Assert.Empty(AssetBundleList.downloadList);
-	}
-
-	[Fact]
-	public void TheDownloadCheckSendsThePlayerToTheDownloadWhenABundleIsMissing()
-	{
-		Server.Answer("bundles/story/bundleControlJSONFile.json", "{\"error\":0,\"data\":{\"items\":[{\"BundleName\":\"story_01\",\"VersionNumber\":3}]}}");
-		Scenes.CheckDownload();
-
-		RunUntil(() => Host.LevelsLoaded.Count > 0, "a level loads");
-
-		Assert.Equal(new[] { "sc_download" }, Host.LevelsLoaded);
-		Assert.Equal(3, AssetBundleList.downloadList[Velnelix.Settings.API.BUNDLE_HOST + "story/pc_story_01.unity3d"]);
 	}
 
 	[Fact]

@@ -18,6 +18,7 @@ public class UnitListManager : UnityEngine.MonoBehaviour
 	private void Awake()
 	{
 		UnitListManager.Instance = this;
+		DaemonManager.Add(this.gameObject);
 		MessageManager.Instance.RegisterListener(new Listener("DownloadManager.DownloadCompleted", this.gameObject, "MessageEventInit"));
 		MessageManager.Instance.RegisterListener(new Listener("UnitList.RequestCertainUnitInList", this.gameObject, "MessageEventRequestCertainUnitInList"));
 	}
@@ -242,7 +243,7 @@ public class UnitListManager : UnityEngine.MonoBehaviour
     public static void UpdateUnitItemData(DataUnitList.DataUnitItem item)
 	{
 		Debug.Log("enter Unit List Manager -> Update Unit Item Data");
-        CommCtrl.cacheUnit.Add(item, true);
+        CommCtrl.cacheUnit.Add(item, isUpdateExpire:true);
 		
 		DataUnitList.DataUnitItem oldUnit = CommData.UnitList.unitItems[item.member_unit_id];
 		item.gameObject = oldUnit.gameObject;
