@@ -16,6 +16,7 @@ public static partial class Prefabs
 		RegisterHome();
 		RegisterUnits();
 		RegisterQuest();
+		RegisterBattle();
 		RegisterSocial();
 	}
 

@@ -51,6 +51,8 @@ public static partial class Scenes
 			case "sc_summon_list": SummonList(); break;
 			case "sc_tipof_summon": TipOfSummon(); break;
 			case "sc_summon_puzzle": SummonPuzzle(); break;
+			case "sc_battle_quest": BattleQuest(); break;
+			case "sc_battle_reward": BattleReward(); break;
 			case "sc_friend": Friend(); break;
 			case "sc_friend_friend": FriendFriend(); break;
 			case "sc_present": PresentBox(); break;
