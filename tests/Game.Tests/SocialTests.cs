@@ -340,7 +340,7 @@ public class SocialTests : GameTest
 		RunUntil(() => Find("Content/List/Table").transform.childCount == 2, "the presents show");
 		Assert.Equal(new[] { "500 money_type_coin", "money_type_crystal x 5" }, Cells());
 		Assert.Equal(new[] { "2", "2" }, new[] { "Tab0", "Tab1" }.Select(t => Text("Content/Tabs/" + t + "/Count/Label")));
-		Assert.False(Shown("Content/Tabs/Tab2", "Count"));
+		Assert.Equal("1", Text("Content/Tabs/Tab2/Count/Label"));
 		Host.Frames(2);
 
 		Tap(Find("Content/List/Table").transform.GetChild(0).Find("BtnReceive").gameObject);
@@ -354,6 +354,15 @@ public class SocialTests : GameTest
 		Tap(Find("Content/Tabs/Tab1"));
 		RunUntil(() => Find("Content/List/Table").transform.childCount == 2, "the friend gifts show");
 		Assert.Equal(new[] { "present_cell_head_get10 money_type_coin", "present_cell_head_get20 money_type_coin" }, Cells());
+
+		Tap(Find("Content/Tabs/Tab2"));
+		RunUntil(() => Find("Content/List/Table").transform.childCount == 1, "the shop sales show");
+		Assert.Contains("Aqua Blade", Find("Content/List/Table").transform.GetChild(0).GetComponent<Present.PresentListContent>().labelDesc.text);
+		Host.Frames(2);
+		Tap(Find("Content/List/Table").transform.GetChild(0).Find("BtnReceive").gameObject);
+		RunUntil(() => Find("Content/List/Table").transform.childCount == 0, "the sale received leaves");
+		Assert.Equal("71", Server.Requests.Single(r => r.Path == "member/shop_sales/receive").Form["member_shop_sales_id"]);
+		Assert.Equal(31000, CommCtrl.memberMe.money);
 	}
 
 	static void Receive(int cell, string answer)
