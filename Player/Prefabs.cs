@@ -17,6 +17,7 @@ public static partial class Prefabs
 		RegisterUnits();
 		RegisterQuest();
 		RegisterBattle();
+		RegisterSocial();
 	}
 
 	/// <summary>A prefab: an object that is an asset, not a part of the scene, loadable at the path.</summary>

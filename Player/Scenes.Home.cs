@@ -26,6 +26,7 @@ public static partial class Scenes
 		Queue<APIStoryProcess>(queues, "APIStoryProcess");
 		Make("APIQuestStory", queues).AddComponent<APIQuestStory>();
 		Queue<LotteryList>(queues, "LotteryList");
+		Queue<MasterUnitFriendly>(queues, "MasterUnitFriendly");
 		Queue<CollectionUnitList>(queues, "CollectionUnitList");
 		CheckDownloadsDataManager manager = root.AddComponent<CheckDownloadsDataManager>();
 		manager.assetListDownloadProcess = queues;
@@ -150,6 +151,7 @@ public static partial class Scenes
 
 		Make("NoticeInfo", content).AddComponent<NoticeInfo>();
 		Badge(content, "BadgePresent", "NoticeInfo.UpdateInfo");
+		MakeButton("BtnPresent", content).AddComponent<BtnChangeContent>().contentName = "sc_present";
 		Badge(content, "BadgeFriend", "NoticeInfo.UpdateFriend");
 		content.SetActive(true);
 		return content;
@@ -202,6 +204,10 @@ public static partial class Scenes
 		userShop.sceneUserShopName = "sc_user_eqpt_store";
 		userShop.sceneCreateUserShopName = "sc_create_usershop";
 		MakeButton("BtnHelp", content).AddComponent<BtnChangeContent>().contentName = "sc_help";
+		MakeButton("BtnFriend", content).AddComponent<BtnChangeContent>().contentName = "sc_friend";
+		MakeButton("BtnGuild", content).AddComponent<BtnChangeContent>().contentName = "sc_create_guild";
+		MakeButton("BtnCollection", content).AddComponent<BtnChangeContent>().contentName = "sc_collection";
+		Profile(content, shop);
 		MakeButton("BtnBack", content).AddComponent<BtnUnitNavigator>().messageName = "Scene.ChangeLastWithLeaveAnimation";
 		content.SetActive(true);
 		return content;

@@ -53,6 +53,12 @@ public static partial class Scenes
 			case "sc_summon_puzzle": SummonPuzzle(); break;
 			case "sc_battle_quest": BattleQuest(); break;
 			case "sc_battle_reward": BattleReward(); break;
+			case "sc_friend": Friend(); break;
+			case "sc_friend_friend": FriendFriend(); break;
+			case "sc_present": PresentBox(); break;
+			case "sc_friend_gift": FriendGifts(); break;
+			case "sc_create_guild": CreateGuild(); break;
+			case "sc_collection": Collection(); break;
 		}
 	}
 

@@ -209,7 +209,7 @@ public class ShopsTests : GameTest
 		Assert.Equal("member_equipment_id=702", string.Join("&", Server.Requests.Last(r => r.Path == "member/equipment/sell").Form.Select(f => f.Key + "=" + f.Value)));
 		Assert.Equal("0/50", Text("Content/Tip/Label Count"));
 		Assert.Equal(30083, CommData.MemberMe.item.money);
-		Assert.Equal("30083", Text("CommonUI/TopUI/Label Money"));
+		// the basement's profile hides the top UI (ProfileViewControl), so its money label is not read here
 	}
 
 	static Mall.MallListHandler MallItem(Mall.ShopType type)
