@@ -56,6 +56,29 @@ public static partial class Prefabs
 		view.actionView = Child(enemy, "Action").AddComponent<ActionView>();
 	}
 
+	/// <summary>A reward of the battle's result: the crystal that shows first, then the unit's icon with its level.</summary>
+	public static GameObject BattleRewardItem()
+	{
+		GameObject item = Host.CreatePrefab("Reward Item");
+		BattleRewardItem reward = item.AddComponent<BattleRewardItem>();
+		reward.sp_Crystal = Child(item, "sp_crystal").AddComponent<UISprite>();
+		GameObject icon = (GameObject)Object.Instantiate(Resources.Load("Prefab/UnitIcon/Unit Icon"));
+		icon.name = "Unit Icon";
+		icon.transform.parent = item.transform;
+		reward.iconHandler = icon.GetComponent<UnitIconHandler>();
+		reward.unitIcons = new System.Collections.Generic.List<GameObject> { icon };
+		icon.AddComponent<UISprite>();
+		reward.effect = icon.AddComponent<VELNELIXSpriteWithEffect>();
+		reward.animationReward = icon.AddComponent<AnimGroupHandler>();
+		reward.levelObj = Child(item, "Level");
+		reward.levelText = Child(reward.levelObj, "Text");
+		reward.levelText.AddComponent<SpriteRenderer>();
+		reward.levelNum = Child(reward.levelObj, "Number");
+		Digits(reward.levelNum);
+		reward.levelGenerator = reward.levelNum.GetComponent<ImageNumberGenerator>();
+		return item;
+	}
+
 	static SpriteCarousel Carousel(GameObject parent, string name)
 	{
 		GameObject go = Child(parent, name);

@@ -340,6 +340,7 @@ public static partial class Scenes
 		result.lbl_recover = Make("Recover", result.pnl_detail.gameObject).AddComponent<UILabel>();
 		result.pnl_unit = Make("Units", root).AddComponent<UIPanel>();
 		result.parentGrid = Make("Grid", result.pnl_unit.gameObject);
+		result.childPrefab = Prefabs.BattleRewardItem();
 		result.reward_count_panel = Make("Reward Count", root);
 		result.lightEffect = Make("Light", root);
 		result.animationClear = Make("Stage Clear", root);

@@ -411,16 +411,49 @@ public class BattleTests : GameTest
 		Assert.Equal(0, hits);
 	}
 
+	/// <summary>A won mission: money, experience past the next level, the troll as a new unit, the stage cleared.</summary>
+	const string WonMission = "{\"error\":0,\"data\":{\"item\":{\"on_stage_clear\":1,\"reward_user_exp\":40,\"reward_money\":300,\"on_member_level_up\":1,\"level_up_info\":{\"max_cost\":55,\"on_max_cost_up\":1,\"max_friend_count\":30,\"on_max_friend_count_up\":0,\"max_stamina\":22,\"on_max_stamina_up\":1},\"reward_units\":[{\"unit_id\":\"9103\",\"member_unit_id\":\"901\",\"unit_level\":1}]}}}";
+
 	[Fact]
-	public void AWonMissionLoadsTheRewardLevelWhichReportsTheSuccess()
+	public void AWonMissionCountsUpItsRewardsShowsTheNewUnitAndTheClearOffersAFriendRequestAndATapGoesBack()
 	{
+		Server.Answer("member/quest/mission_success", WonMission);
 		StartQuest();
+		string units = System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "GameServerData/member/unit/list.json"));
+		Server.Answer("member/unit/list", units.Replace("\"items\":[", "\"items\":[{\"member_unit_id\":\"901\",\"unit_id\":\"9103\",\"skin_code\":\"9103\",\"rarity\":3,\"unit_level\":1,\"unit_exp\":0,\"skill_exp\":0,\"element_type\":6,\"unit_growth_type\":1,\"cost\":5},"));
 		Tap(Find("Battle/Skip"));
 		RunUntil(() => Paths().Contains("member/quest/mission_success"), "the success is reported");
 		Assert.Equal("sc_battle_reward", Host.LevelsLoaded.Last());
 		Assert.Equal(CommData.MissionStart.item.member_quest_mission_battle_log_id.ToString(), Server.Requests.Last(r => r.Path == "member/quest/mission_success").Form["member_quest_mission_battle_log_id"]);
 		Assert.Equal(CommData.MissionStart.item.mission_name, Text("BattleReward/Mission Name"));
 		RunUntil(() => Paths().Contains("member/quest/all_process"), "the story's progress is fetched again");
+
+		// the experience left to the next level counts down to the level up (level 4 at 150), then from the new level's
+		System.Collections.Generic.List<string> toNext = new System.Collections.Generic.List<string>();
+		bool crystalShown = false;
+		RunUntil(() =>
+		{
+			string left = Text("BattleReward/Exp Require");
+			if (toNext.LastOrDefault() != left) toNext.Add(left);
+			GameObject crystal = Find("BattleReward/Units/Grid/Reward Item(Clone)/sp_crystal");
+			crystalShown |= crystal != null && crystal.GetComponent<UISprite>().spriteName == "crystal03";
+			return Find("BattleReward/Stage Clear") != null;
+		}, "the stage clear shows");
+		Assert.Equal(new[] { "300", "40" }, new[] { Text("BattleReward/Money"), Text("BattleReward/Exp") });
+		Assert.Equal(new[] { "", "15", "14" }, toNext.Take(3));
+		Assert.Contains("0", toNext);
+		Assert.Equal("66", toNext.Last());
+		Assert.True(crystalShown);
+		Assert.Null(Find("BattleReward/Units/Grid/Reward Item(Clone)/sp_crystal"));
+		Assert.Equal("9103", Find("BattleReward/Units/Grid/Reward Item(Clone)/Unit Icon").GetComponent<UnitIconHandler>().unitId);
+
+		// the supporter is not a friend: a request is offered, and sent when confirmed
+		RunUntil(() => Box() != null, "the friend request box");
+		Tap(Box().confirmButton.gameObject);
+		RunUntil(() => Paths().Contains("member/friend_relation/ask_friendship"), "the friend request is sent");
+		Host.Frames(120);
+		Tap(Find("BattleReward/TapArea"));
+		RunUntil(() => Host.LevelsLoaded.Last() == "sc_quest_story", "the quest loads again");
 	}
 
 	[Fact]
