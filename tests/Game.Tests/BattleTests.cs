@@ -113,8 +113,11 @@ public class BattleTests : GameTest
 	}
 
 	[Fact]
-	public void AQuestsMissionStartSetsTheBackgroundTheWavesAndThePartyWithItsSupporterAndLeaderBonus()
+	public void AQuestsMissionStartSetsTheBackgroundTheWavesAndThePartyWithItsSupporterLeaderAndEquipmentBonus()
 	{
+		// the leader wears the flame sword (attack 20) and the silver ring (HP 30) of the equipment master
+		string start = System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "GameServerData/member/quest/mission_start.json"));
+		Server.Answer("member/quest/mission_start", start.Replace("\"skin_code\":\"10\",", "\"skin_code\":\"10\",\"member_weapon_id\":\"701\",\"weapon_code\":\"w_fire_01\",\"member_accessory_id\":\"703\",\"accessory_code\":\"c_ring_01\","));
 		BattleManager battle = StartQuest();
 
 		Assert.Contains("member/quest/mission_start", Paths());
@@ -128,11 +131,11 @@ public class BattleTests : GameTest
 		Assert.Null(Find("Battle/Enemy Party/View/3/Unit"));
 
 		// two units and the supporter in the last filled slot; the leader's skill raises the party's attack, the
-		// supporter who is not a friend adds none
+		// supporter who is not a friend adds none; the leader's equipment adds to its own attack and HP
 		Pelsaza.Battle.UnitController[] party = battle.playerPartyController.unitControllers;
 		Assert.Equal(new[] { "10", "20", "30" }, party.Where(u => u.battleUnit != null).Select(u => u.battleUnit.unitId));
-		Assert.Equal(new[] { 60, 48, 54 }, party.Where(u => u.battleUnit != null).Select(u => u.battleUnit.attack));
-		Assert.Equal(150, party[0].battleUnit.hp);
+		Assert.Equal(new[] { 84, 48, 54 }, party.Where(u => u.battleUnit != null).Select(u => u.battleUnit.attack));
+		Assert.Equal(new[] { 180, 140, 130 }, party.Where(u => u.battleUnit != null).Select(u => u.battleUnit.hp));
 		Assert.Equal("Momona", CommData.MissionStart.item.units[0].unit_name);
 	}
 
