@@ -311,7 +311,7 @@ public class BattleTests : GameTest
 	}
 
 	[Fact]
-	public void AFelledPartyContinuesForACrystalWithoutOneIsOfferedTheShopAndGivingUpReportsTheFail()
+	public void AFelledPartyContinuesForACrystalWithoutOneOpensTheCrystalStoreAndGivingUpReportsTheFail()
 	{
 		Server.Answer("member/quest/mission_start", LostMission);
 		BattleManager battle = StartQuest();
@@ -327,10 +327,18 @@ public class BattleTests : GameTest
 		Assert.Equal(0, CommData.MemberMe.item.diamond);
 		Assert.Equal(1, BattleManager.diamondUsedCount);
 
-		// no crystal left: the box asks to buy some; declined, it offers to give up
+		// no crystal left: the box asks to buy some and opens the crystal store; closed, the continue box is back;
+		// declined, it offers to give up
 		Defeated();
 		Tap(Box().confirmButton.gameObject);
 		RunUntil(() => Box() != null && BoxText() == "msg_not_enough_Diamond_Content", "the box offers the crystal shop");
+		Assert.True(unit.battleUnit.isDead);
+		Tap(Box().confirmButton.gameObject);
+		RunUntil(() => Find("Diamond Shop/BtnClose") != null, "the crystal store opens");
+		Host.Frame();
+		Tap(Find("Diamond Shop/BtnClose"));
+		RunUntil(() => Box() != null && BoxText() == "Sc_battle_quest_continue_lbl_description", "the continue box is back");
+		Assert.Null(Find("Diamond Shop"));
 		Assert.True(unit.battleUnit.isDead);
 		Tap(Box().cancleButton.gameObject);
 		RunUntil(() => Box() != null && BoxText() == "Sc_battle_quest_msg_giveup_pre", "the box offers to give up");
