@@ -485,4 +485,43 @@ public class BattleTests : GameTest
 		RunUntil(() => Find("Battle/Fight Button") != null, "the next turn ends");
 		Assert.Equal(new[] { 60, 48, 54 }, attacks());
 	}
+
+	/// <summary>Effects beside damage and buffs: a heal, a proc that heals the party with it, a stun that impedes the
+	/// attack and the skill, the removal of the stun, and a full resistance to it.</summary>
+	const string MoreEffects = ",\"SK_HEAL\":{\"effect_group_id\":\"4\",\"effect_code\":\"SK_HEAL\",\"visual_effect_code\":\"MS_HH\",\"effect_data\":{\"direct_value\":{\"value\":\"40\",\"value_unit\":\"fixed\",\"value_operator\":\"+\",\"to\":\"target\",\"to_field\":\"hp\",\"scope\":[{\"range\":\"self\"}]}}},"
+		+ "\"SK_HEAL_ALL\":{\"effect_group_id\":\"5\",\"effect_code\":\"SK_HEAL_ALL\",\"effect_data\":{\"effect_proc\":{\"value\":\"SK_HEAL\",\"scope\":[{\"range\":\"party\"}]}}},"
+		+ "\"SK_STUN\":{\"effect_group_id\":\"6\",\"effect_code\":\"SK_STUN\",\"effect_data\":{\"impede_action\":{\"action\":[\"attack\",\"skill\"],\"turn\":2,\"effect_group\":\"stun\",\"scope\":[{\"range\":\"enemy_single\"}]}}},"
+		+ "\"SK_CLEANSE\":{\"effect_group_id\":\"7\",\"effect_code\":\"SK_CLEANSE\",\"effect_data\":{\"remove_effect\":{\"effect_group\":\"6\",\"scope\":[{\"range\":\"enemy_single\"}]}}},"
+		+ "\"SK_GUARD\":{\"effect_group_id\":\"8\",\"effect_code\":\"SK_GUARD\",\"effect_data\":{\"direct_value\":{\"value\":\"100\",\"value_unit\":\"fixed\",\"value_operator\":\"+\",\"to\":\"target\",\"to_field\":\"resistances\",\"effect_group\":\"stun\",\"scope\":[{\"range\":\"self\"}]}}}";
+
+	[Fact]
+	public void HealsCapAtFullAProcRunsItsEffectOnItsScopeAStunImpedesTillRemovedAndAFullResistanceStopsIt()
+	{
+		string effects = System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "GameServerData/skill/all_effects.json"));
+		Server.Answer("skill/all_effects", effects.Substring(0, effects.LastIndexOf("}}}")) + MoreEffects + "}}}");
+		BattleManager battle = StartQuest();
+		Pelsaza.Battle.UnitController[] party = battle.playerPartyController.unitControllers.Take(3).ToArray();
+		Pelsaza.Battle.UnitController wolf = battle.enemyPartyController.unitControllers[0], bat = battle.enemyPartyController.unitControllers[1];
+		System.Action<string, Pelsaza.Battle.UnitController> run = (code, target) =>
+		{
+			party[0].ProxyRunEffect(CommData.EffectList[code].GetCopy(), new[] { target });
+			Host.Frames(120);
+		};
+
+		// the leader's proc heals the whole party by 40, none past its most
+		party[0].battleUnit.hp = 100;
+		party[1].battleUnit.hp = 120;
+		run("SK_HEAL_ALL", party[0]);
+		Assert.Equal(new[] { 140, 140, 130 }, party.Select(u => u.battleUnit.hp));
+
+		run("SK_STUN", wolf);
+		Assert.True(wolf.battleUnit.isImpedeAttack && wolf.battleUnit.isImpedeSkill);
+		run("SK_CLEANSE", wolf);
+		Assert.False(wolf.battleUnit.isImpedeAttack || wolf.battleUnit.isImpedeSkill);
+
+		run("SK_GUARD", bat);
+		Assert.Equal(100, bat.battleUnit.GetResistanceValue("stun"));
+		run("SK_STUN", bat);
+		Assert.False(bat.battleUnit.isImpedeAttack);
+	}
 }

@@ -40,7 +40,7 @@ namespace Pelsaza.Battle
             int randomInt = Random.Range(1, 101);
 
             bool result = false;
-            if (randomInt < resistanceValue)
+            if (randomInt <= resistanceValue)
             {
                 result = true;
             }
