@@ -113,8 +113,11 @@ public class BattleTests : GameTest
 	}
 
 	[Fact]
-	public void AQuestsMissionStartSetsTheBackgroundTheWavesAndThePartyWithItsSupporterAndLeaderBonus()
+	public void AQuestsMissionStartSetsTheBackgroundTheWavesAndThePartyWithItsSupporterLeaderAndEquipmentBonus()
 	{
+		// the leader wears the flame sword (attack 20) and the silver ring (HP 30) of the equipment master
+		string start = System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "GameServerData/member/quest/mission_start.json"));
+		Server.Answer("member/quest/mission_start", start.Replace("\"skin_code\":\"10\",", "\"skin_code\":\"10\",\"member_weapon_id\":\"701\",\"weapon_code\":\"w_fire_01\",\"member_accessory_id\":\"703\",\"accessory_code\":\"c_ring_01\","));
 		BattleManager battle = StartQuest();
 
 		Assert.Contains("member/quest/mission_start", Paths());
@@ -128,11 +131,11 @@ public class BattleTests : GameTest
 		Assert.Null(Find("Battle/Enemy Party/View/3/Unit"));
 
 		// two units and the supporter in the last filled slot; the leader's skill raises the party's attack, the
-		// supporter who is not a friend adds none
+		// supporter who is not a friend adds none; the leader's equipment adds to its own attack and HP
 		Pelsaza.Battle.UnitController[] party = battle.playerPartyController.unitControllers;
 		Assert.Equal(new[] { "10", "20", "30" }, party.Where(u => u.battleUnit != null).Select(u => u.battleUnit.unitId));
-		Assert.Equal(new[] { 60, 48, 54 }, party.Where(u => u.battleUnit != null).Select(u => u.battleUnit.attack));
-		Assert.Equal(150, party[0].battleUnit.hp);
+		Assert.Equal(new[] { 84, 48, 54 }, party.Where(u => u.battleUnit != null).Select(u => u.battleUnit.attack));
+		Assert.Equal(new[] { 180, 140, 130 }, party.Where(u => u.battleUnit != null).Select(u => u.battleUnit.hp));
 		Assert.Equal("Momona", CommData.MissionStart.item.units[0].unit_name);
 	}
 
@@ -308,7 +311,7 @@ public class BattleTests : GameTest
 	}
 
 	[Fact]
-	public void AFelledPartyContinuesForACrystalWithoutOneIsOfferedTheShopAndGivingUpReportsTheFail()
+	public void AFelledPartyContinuesForACrystalWithoutOneOpensTheCrystalStoreAndGivingUpReportsTheFail()
 	{
 		Server.Answer("member/quest/mission_start", LostMission);
 		BattleManager battle = StartQuest();
@@ -324,10 +327,18 @@ public class BattleTests : GameTest
 		Assert.Equal(0, CommData.MemberMe.item.diamond);
 		Assert.Equal(1, BattleManager.diamondUsedCount);
 
-		// no crystal left: the box asks to buy some; declined, it offers to give up
+		// no crystal left: the box asks to buy some and opens the crystal store; closed, the continue box is back;
+		// declined, it offers to give up
 		Defeated();
 		Tap(Box().confirmButton.gameObject);
 		RunUntil(() => Box() != null && BoxText() == "msg_not_enough_Diamond_Content", "the box offers the crystal shop");
+		Assert.True(unit.battleUnit.isDead);
+		Tap(Box().confirmButton.gameObject);
+		RunUntil(() => Find("Diamond Shop/BtnClose") != null, "the crystal store opens");
+		Host.Frame();
+		Tap(Find("Diamond Shop/BtnClose"));
+		RunUntil(() => Box() != null && BoxText() == "Sc_battle_quest_continue_lbl_description", "the continue box is back");
+		Assert.Null(Find("Diamond Shop"));
 		Assert.True(unit.battleUnit.isDead);
 		Tap(Box().cancleButton.gameObject);
 		RunUntil(() => Box() != null && BoxText() == "Sc_battle_quest_msg_giveup_pre", "the box offers to give up");
@@ -411,16 +422,49 @@ public class BattleTests : GameTest
 		Assert.Equal(0, hits);
 	}
 
+	/// <summary>A won mission: money, experience past the next level, the troll as a new unit, the stage cleared.</summary>
+	const string WonMission = "{\"error\":0,\"data\":{\"item\":{\"on_stage_clear\":1,\"reward_user_exp\":40,\"reward_money\":300,\"on_member_level_up\":1,\"level_up_info\":{\"max_cost\":55,\"on_max_cost_up\":1,\"max_friend_count\":30,\"on_max_friend_count_up\":0,\"max_stamina\":22,\"on_max_stamina_up\":1},\"reward_units\":[{\"unit_id\":\"9103\",\"member_unit_id\":\"901\",\"unit_level\":1}]}}}";
+
 	[Fact]
-	public void AWonMissionLoadsTheRewardLevelWhichReportsTheSuccess()
+	public void AWonMissionCountsUpItsRewardsShowsTheNewUnitAndTheClearOffersAFriendRequestAndATapGoesBack()
 	{
+		Server.Answer("member/quest/mission_success", WonMission);
 		StartQuest();
+		string units = System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "GameServerData/member/unit/list.json"));
+		Server.Answer("member/unit/list", units.Replace("\"items\":[", "\"items\":[{\"member_unit_id\":\"901\",\"unit_id\":\"9103\",\"skin_code\":\"9103\",\"rarity\":3,\"unit_level\":1,\"unit_exp\":0,\"skill_exp\":0,\"element_type\":6,\"unit_growth_type\":1,\"cost\":5},"));
 		Tap(Find("Battle/Skip"));
 		RunUntil(() => Paths().Contains("member/quest/mission_success"), "the success is reported");
 		Assert.Equal("sc_battle_reward", Host.LevelsLoaded.Last());
 		Assert.Equal(CommData.MissionStart.item.member_quest_mission_battle_log_id.ToString(), Server.Requests.Last(r => r.Path == "member/quest/mission_success").Form["member_quest_mission_battle_log_id"]);
 		Assert.Equal(CommData.MissionStart.item.mission_name, Text("BattleReward/Mission Name"));
 		RunUntil(() => Paths().Contains("member/quest/all_process"), "the story's progress is fetched again");
+
+		// the experience left to the next level counts down to the level up (level 4 at 150), then from the new level's
+		System.Collections.Generic.List<string> toNext = new System.Collections.Generic.List<string>();
+		bool crystalShown = false;
+		RunUntil(() =>
+		{
+			string left = Text("BattleReward/Exp Require");
+			if (toNext.LastOrDefault() != left) toNext.Add(left);
+			GameObject crystal = Find("BattleReward/Units/Grid/Reward Item(Clone)/sp_crystal");
+			crystalShown |= crystal != null && crystal.GetComponent<UISprite>().spriteName == "crystal03";
+			return Find("BattleReward/Stage Clear") != null;
+		}, "the stage clear shows");
+		Assert.Equal(new[] { "300", "40" }, new[] { Text("BattleReward/Money"), Text("BattleReward/Exp") });
+		Assert.Equal(new[] { "", "15", "14" }, toNext.Take(3));
+		Assert.Contains("0", toNext);
+		Assert.Equal("66", toNext.Last());
+		Assert.True(crystalShown);
+		Assert.Null(Find("BattleReward/Units/Grid/Reward Item(Clone)/sp_crystal"));
+		Assert.Equal("9103", Find("BattleReward/Units/Grid/Reward Item(Clone)/Unit Icon").GetComponent<UnitIconHandler>().unitId);
+
+		// the supporter is not a friend: a request is offered, and sent when confirmed
+		RunUntil(() => Box() != null, "the friend request box");
+		Tap(Box().confirmButton.gameObject);
+		RunUntil(() => Paths().Contains("member/friend_relation/ask_friendship"), "the friend request is sent");
+		Host.Frames(120);
+		Tap(Find("BattleReward/TapArea"));
+		RunUntil(() => Host.LevelsLoaded.Last() == "sc_quest_story", "the quest loads again");
 	}
 
 	[Fact]
@@ -440,5 +484,44 @@ public class BattleTests : GameTest
 		Fight();
 		RunUntil(() => Find("Battle/Fight Button") != null, "the next turn ends");
 		Assert.Equal(new[] { 60, 48, 54 }, attacks());
+	}
+
+	/// <summary>Effects beside damage and buffs: a heal, a proc that heals the party with it, a stun that impedes the
+	/// attack and the skill, the removal of the stun, and a full resistance to it.</summary>
+	const string MoreEffects = ",\"SK_HEAL\":{\"effect_group_id\":\"4\",\"effect_code\":\"SK_HEAL\",\"visual_effect_code\":\"MS_HH\",\"effect_data\":{\"direct_value\":{\"value\":\"40\",\"value_unit\":\"fixed\",\"value_operator\":\"+\",\"to\":\"target\",\"to_field\":\"hp\",\"scope\":[{\"range\":\"self\"}]}}},"
+		+ "\"SK_HEAL_ALL\":{\"effect_group_id\":\"5\",\"effect_code\":\"SK_HEAL_ALL\",\"effect_data\":{\"effect_proc\":{\"value\":\"SK_HEAL\",\"scope\":[{\"range\":\"party\"}]}}},"
+		+ "\"SK_STUN\":{\"effect_group_id\":\"6\",\"effect_code\":\"SK_STUN\",\"effect_data\":{\"impede_action\":{\"action\":[\"attack\",\"skill\"],\"turn\":2,\"effect_group\":\"stun\",\"scope\":[{\"range\":\"enemy_single\"}]}}},"
+		+ "\"SK_CLEANSE\":{\"effect_group_id\":\"7\",\"effect_code\":\"SK_CLEANSE\",\"effect_data\":{\"remove_effect\":{\"effect_group\":\"6\",\"scope\":[{\"range\":\"enemy_single\"}]}}},"
+		+ "\"SK_GUARD\":{\"effect_group_id\":\"8\",\"effect_code\":\"SK_GUARD\",\"effect_data\":{\"direct_value\":{\"value\":\"100\",\"value_unit\":\"fixed\",\"value_operator\":\"+\",\"to\":\"target\",\"to_field\":\"resistances\",\"effect_group\":\"stun\",\"scope\":[{\"range\":\"self\"}]}}}";
+
+	[Fact]
+	public void HealsCapAtFullAProcRunsItsEffectOnItsScopeAStunImpedesTillRemovedAndAFullResistanceStopsIt()
+	{
+		string effects = System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "GameServerData/skill/all_effects.json"));
+		Server.Answer("skill/all_effects", effects.Substring(0, effects.LastIndexOf("}}}")) + MoreEffects + "}}}");
+		BattleManager battle = StartQuest();
+		Pelsaza.Battle.UnitController[] party = battle.playerPartyController.unitControllers.Take(3).ToArray();
+		Pelsaza.Battle.UnitController wolf = battle.enemyPartyController.unitControllers[0], bat = battle.enemyPartyController.unitControllers[1];
+		System.Action<string, Pelsaza.Battle.UnitController> run = (code, target) =>
+		{
+			party[0].ProxyRunEffect(CommData.EffectList[code].GetCopy(), new[] { target });
+			Host.Frames(120);
+		};
+
+		// the leader's proc heals the whole party by 40, none past its most
+		party[0].battleUnit.hp = 100;
+		party[1].battleUnit.hp = 120;
+		run("SK_HEAL_ALL", party[0]);
+		Assert.Equal(new[] { 140, 140, 130 }, party.Select(u => u.battleUnit.hp));
+
+		run("SK_STUN", wolf);
+		Assert.True(wolf.battleUnit.isImpedeAttack && wolf.battleUnit.isImpedeSkill);
+		run("SK_CLEANSE", wolf);
+		Assert.False(wolf.battleUnit.isImpedeAttack || wolf.battleUnit.isImpedeSkill);
+
+		run("SK_GUARD", bat);
+		Assert.Equal(100, bat.battleUnit.GetResistanceValue("stun"));
+		run("SK_STUN", bat);
+		Assert.False(bat.battleUnit.isImpedeAttack);
 	}
 }
