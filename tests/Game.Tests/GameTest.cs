@@ -29,6 +29,8 @@ public abstract class GameTest : IDisposable
 	protected GameTest()
 	{
 		Host.Reset();
+		// the same draws each run: a critical hit or a skill's trigger comes where it came before
+		UnityEngine.Random.seed = 1;
 		Server.Reset();
 		ClearStaticCaches();
 		Host.AddResourcesFolder(Path.Combine(AppContext.BaseDirectory, "Resources"));
