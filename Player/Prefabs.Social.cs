@@ -13,12 +13,15 @@ public static partial class Prefabs
 	/// <summary>The present box's cell (PresentListContent) and the coin, crystal and money icon that a cell shows.</summary>
 	public static GameObject PresentCell, TreasuryIcon;
 
-	/// <summary>A block of the unit collection (CollectionUnitListController) with its unit cells.</summary>
+	/// <summary>A block of the unit collection (CollectionUnitListController) with its unit cells in a row; the block
+	/// takes the touch (on layer 11, which its controller's ray passes through) and finds the cell under it.</summary>
 	public static GameObject CollectionList;
 
 	static GameObject MakeCollectionList()
 	{
 		GameObject list = Host.CreatePrefab("Collection Unit List");
+		list.layer = 11;
+		list.AddComponent<BoxCollider>().size = new Vector3(600f, 193f, 0f);
 		list.AddComponent<UISprite>();
 		list.AddComponent<UIDragCamera>();
 		CollectionUnitListController controller = list.AddComponent<CollectionUnitListController>();
@@ -28,7 +31,8 @@ public static partial class Prefabs
 		for (int i = 0; i < controller.childUnits.Length; i++)
 		{
 			GameObject cell = Child(list, "Unit" + (i + 1));
-			cell.AddComponent<BoxCollider>();
+			cell.transform.localPosition = new Vector3(120f * i - 240f, 0f, 0f);
+			cell.AddComponent<BoxCollider>().size = new Vector3(110f, 110f, 0f);
 			CollectionUnitItem item = cell.AddComponent<CollectionUnitItem>();
 			item.numSpritesBase = digits;
 			item.backGround = Child(cell, "Background").AddComponent<SpriteRenderer>();
@@ -64,6 +68,8 @@ public static partial class Prefabs
 		gift.collectGiftMsgHandler.messageName = "FriendGiftList.Collect";
 		CollectionList = MakeCollectionList();
 		Host.AddResource("img/unit/collection_icon_question", Blank("collection_icon_question"));
+		BundlePicture("units", "10", "10_icon");
+		BundlePicture("units", "10", "10_large");
 		TreasuryIcon = Host.CreatePrefab("treasuryICon");
 		TreasuryImageHandler treasury = TreasuryIcon.AddComponent<TreasuryImageHandler>();
 		treasury.backgroundSpriteRenderer = Child(TreasuryIcon, "Background").AddComponent<SpriteRenderer>();

@@ -128,7 +128,8 @@ public static partial class Scenes
 	}
 
 	/// <summary>sc_collection: every friendly unit in blocks of cells, the owned ones with their icon, the others
-	/// unknown; the icons come through the collection's download handle.</summary>
+	/// unknown; the icons come through the collection's download handle. A tapped owned unit shows in the detail:
+	/// its large image, name and skills.</summary>
 	public static CollectionHandle Collection()
 	{
 		GameObject content = Content();
@@ -138,7 +139,17 @@ public static partial class Scenes
 		CollectionHandle collection = units.AddComponent<CollectionHandle>();
 		collection.createItem = Prefabs.CollectionList;
 		collection.m_pCreateItemBuffer = new GameObject[0];
-		collection.dragCamere = Make("Camera", content).AddComponent<UIDraggableCamera>();
+		GameObject camera = Make("Camera", content);
+		camera.AddComponent<Camera>();
+		collection.dragCamere = camera.AddComponent<UIDraggableCamera>();
+		GameObject detail = Make("Detail", content);
+		Make("Large Image", detail).AddComponent<UITexture>().gameObject.AddComponent<CollectionLergeImageControl>();
+		foreach (string field in new[] { "unit_name", "skill_name", "leader_skill_name" })
+		{
+			UnitDataItemLabel label = Make("Label " + field, detail).AddComponent<UILabel>().gameObject.AddComponent<UnitDataItemLabel>();
+			label.messageName = "UnitList.GallerySetDetail";
+			label.usingFieldName = field;
+		}
 		MakeButton("BtnBack", content).AddComponent<BtnChangeContent>().contentName = "sc_basement";
 		content.SetActive(true);
 		return collection;

@@ -180,6 +180,7 @@ namespace UnityEngine
 
 	public sealed class BoxCollider : Collider
 	{
+		[field: SerializeField] public Vector3 center { get; set; }
 		[field: SerializeField] public Vector3 size { get; set; } = Vector3.one;
 	}
 
@@ -227,10 +228,36 @@ namespace UnityEngine
 
 	public static class Physics
 	{
+		/// <summary>The nearest of the active boxes in the mask's layers that the ray meets within the distance
+		/// (boxes placed by their transforms' positions and scales).</summary>
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
 		{
 			hitInfo = new RaycastHit();
-			return false;
+			float nearest = distance;
+			foreach (BoxCollider box in Object.FindObjectsOfType<BoxCollider>())
+			{
+				if (!box.enabled || (layerMask & (1 << box.gameObject.layer)) == 0) continue;
+				Vector3 middle = box.transform.TransformPoint(box.center) - ray.origin;
+				Vector3 half = Vector3.Scale(box.size, box.transform.lossyScale) * 0.5f;
+				float[] m = { middle.x, middle.y, middle.z }, h = { Mathf.Abs(half.x), Mathf.Abs(half.y), Mathf.Abs(half.z) };
+				float[] d = { ray.direction.x, ray.direction.y, ray.direction.z };
+				float near = 0f, far = nearest;
+				for (int axis = 0; axis < 3; axis++)
+				{
+					if (d[axis] == 0f)
+					{
+						if (Mathf.Abs(m[axis]) > h[axis]) far = -1f;
+						continue;
+					}
+					float t1 = (m[axis] - h[axis]) / d[axis], t2 = (m[axis] + h[axis]) / d[axis];
+					near = Mathf.Max(near, Mathf.Min(t1, t2));
+					far = Mathf.Min(far, Mathf.Max(t1, t2));
+				}
+				if (near > far || (hitInfo.collider != null && near >= nearest)) continue;
+				nearest = near;
+				hitInfo.collider = box;
+			}
+			return hitInfo.collider != null;
 		}
 	}
 

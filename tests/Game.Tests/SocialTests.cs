@@ -450,5 +450,18 @@ public class SocialTests : GameTest
 		Assert.Equal(new[] { "10", "11", "12" }, new[] { "Unit1", "Unit2", "Unit3" }.Select(c => list.Find(c).GetComponent<CollectionUnitItem>().unitID));
 		Assert.Equal(new[] { "collection_icon_question", "collection_icon_question" }, new[] { "Unit2", "Unit3" }.Select(c => list.Find(c + "/Icon").GetComponent<SpriteRenderer>().sprite.texture.name));
 		Assert.False(list.Find("Unit4").gameObject.activeSelf);
+		RunUntil(() => list.Find("Unit1/Icon").GetComponent<SpriteRenderer>().sprite != null, "the owned unit's icon shows");
+		Assert.Equal("10_icon", list.Find("Unit1/Icon").GetComponent<SpriteRenderer>().sprite.texture.name);
+
+		UICamera.lastTouchPosition = list.Find("Unit2").position;
+		Tap(list.gameObject);
+		Assert.True(list.gameObject.activeSelf);
+		Assert.Equal(string.Empty, Find("Content/Detail/Label unit_name").GetComponent<UILabel>().text);
+		UICamera.lastTouchPosition = list.Find("Unit1").position;
+		Tap(list.gameObject);
+		RunUntil(() => Find("Content/Detail/Large Image") != null && Find("Content/Detail/Large Image").GetComponent<UITexture>().mainTexture != null, "the large image shows");
+		Assert.Equal("10_large", Find("Content/Detail/Large Image").GetComponent<UITexture>().mainTexture.name);
+		Assert.False(list.gameObject.activeSelf);
+		Assert.Equal(new[] { "Momona", "None", "None" }, new[] { "unit_name", "skill_name", "leader_skill_name" }.Select(f => Find("Content/Detail/Label " + f).GetComponent<UILabel>().text));
 	}
 }
