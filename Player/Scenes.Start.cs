@@ -30,6 +30,8 @@ public static partial class Scenes
 		Queue<MasterHonorList>(queues, "MasterHonorList").loginRequired = false;
 		Queue<APIBasicInfo>(queues, "APIBasicInfo").loginRequired = false;
 		Queue<MasterEffectList>(queues, "MasterEffectList").loginRequired = false;
+		Queue<MasterSkillList>(queues, "MasterSkillList").loginRequired = false;
+		Queue<MasterLeaderSkillLabelInfoList>(queues, "MasterLeaderSkillLabelInfoList").loginRequired = false;
 		root.AddComponent<PreDownloadSceneController>();
 		CheckDownloadsDataManager manager = root.AddComponent<CheckDownloadsDataManager>();
 		manager.assetListDownloadProcess = queues;

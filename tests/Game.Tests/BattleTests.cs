@@ -201,9 +201,10 @@ public class BattleTests : GameTest
 		FightUntil(() => battle.enemyPartyController.unitControllers[0].battleUnit.unitId == "9103", "the second wave comes");
 		Assert.NotNull(Find("Battle/Player Party/1/Unit/Effects/Skill Ready"));
 
-		// a long press shows the skill's level and its turns left, and the release hides it without queuing
+		// a long press shows the skill's name, level and its turns left, and the release hides it without queuing
 		UICamera.Notify(leader.gameObject, "OnPress", true);
 		Host.Frames(40);
+		Assert.Equal("Flame Burst", Text("Battle/Skill Info/Panel/Name"));
 		Assert.Equal("LV. 1", Text("Battle/Skill Info/Panel/Level"));
 		Assert.Equal("0", Text("Battle/Skill Info/Panel/Turn"));
 		UICamera.Notify(leader.gameObject, "OnPress", false);
@@ -219,6 +220,7 @@ public class BattleTests : GameTest
 		// three times the leader's attack (60) on the troll, less half its defense
 		System.Collections.Generic.List<string> numbers = Watch("Battle/Enemy Party/View/1", () => Find("Battle/Fight Button") != null, "the turn ends");
 		Assert.Contains("170", numbers);
+		Assert.Equal("Flame Burst", battle.playerPartyController.skillCutSceneController.skillName.text);
 		Assert.Equal(0, Find("Battle/Skill Queue/Queue").transform.childCount);
 	}
 

@@ -22,7 +22,7 @@ public class PvpTests : GameTest
 		string[] leaders = { "501", "502", "503" };
 		string parties = string.Join(",", Enumerable.Range(1, 10).Select(i => "{\"party_slot\":\"" + i + "\",\"party_name\":\"Party " + i + "\",\"member_unit_1_id\":\"" + leaders[(i - 1) % 3] + "\",\"member_unit_2_id\":\"" + leaders[i % 3] + "\",\"member_unit_3_id\":\"0\",\"member_unit_4_id\":\"0\",\"member_unit_5_id\":\"0\"}"));
 		Server.Answer("member/party/list", "{\"error\":0,\"data\":{\"items\":[" + parties + "]}}");
-		string units = string.Join(",", Enumerable.Range(0, 3).Select(i => "{\"member_unit_id\":\"" + (501 + i) + "\",\"unit_id\":\"" + (10 + i) + "\",\"unit_name\":\"" + new[] { "Momona", "Rin", "Sora" }[i] + "\",\"rarity\":3,\"unit_level\":" + (i + 1) + ",\"element_type\":1,\"cost\":5}"));
+		string units = string.Join(",", Enumerable.Range(0, 3).Select(i => "{\"member_unit_id\":\"" + (501 + i) + "\",\"unit_id\":\"" + (10 + i) + "\",\"unit_name\":\"" + new[] { "Momona", "Rin", "Sora" }[i] + "\",\"leader_skill_code\":\"l" + (10 + i) + "\",\"rarity\":3,\"unit_level\":" + (i + 1) + ",\"element_type\":1,\"cost\":5}"));
 		Server.Answer("member/unit/list", "{\"error\":0,\"data\":{\"items\":[" + units + "]}}");
 	}
 
@@ -80,7 +80,8 @@ public class PvpTests : GameTest
 		Assert.Equal(0.25f, GameObject.Find("Content/Member Info/Slider Pvp Exp").GetComponent<UISlider>().value);
 		Assert.Equal("Party - 1", Text("Content/Party/Label Party Index"));
 		Assert.Equal("Party 1", Text("Content/Party/Label Party Name"));
-		Assert.Equal("None", Text("Content/Party/Label Leader Skill Name"));
+		Assert.Equal("Flame Oath", Text("Content/Party/Label Leader Skill Name"));
+		Assert.Equal("Fire units attack up", Text("Content/Party/Label Leader Skill Desc"));
 		Transform icons = GameObject.Find("Content/Party/Party List/0/Unit Icon List").transform;
 		RunUntil(() => icons.childCount == 5, "the party's icons show");
 		Assert.Equal(new[] { "00:10", "01:11", "02:", "03:", "04:" }, icons.Cast<Transform>().Select(t => t.name + ":" + t.GetComponent<UnitIconHandler>().unitId).OrderBy(n => n));
@@ -88,6 +89,7 @@ public class PvpTests : GameTest
 		Tap(GameObject.Find("Content/Party/Arrow Right"));
 		RunUntil(() => Text("Content/Party/Label Party Index") == "Party - 2", "the next party shows", 120);
 		Assert.Equal("Party 2", Text("Content/Party/Label Party Name"));
+		Assert.Equal("Tide", Text("Content/Party/Label Leader Skill Name"));
 		Host.Frames(30);
 		Tap(GameObject.Find("Content/Party/Arrow Left"));
 		Host.Frames(30);

@@ -90,6 +90,8 @@ public class UnitsTests : GameTest
 		Assert.Equal("Kaede", Text("Content/UnitDetail/Label unit_name"));
 		Assert.Equal("3", Text("Content/UnitDetail/Label unit_level"));
 		Assert.Equal("4", Text("Content/UnitDetail/Label rarity"));
+		Assert.Equal("Ember Lance", Text("Content/UnitDetail/Label skill_name"));
+		Assert.Equal("Ember", Text("Content/UnitDetail/Label leader_skill_name"));
 		Assert.Equal("71", Text("Content/UnitDetail/Label Attack"));
 		Assert.Equal("btn_protect_off", Find("Content/UnitDetail/BtnProtect").GetComponent<UISprite>().spriteName);
 
