@@ -203,6 +203,12 @@ public static partial class Scenes
 		userShop.sprite_equipType = Make("EquipType", shop).AddComponent<UITexture>();
 		userShop.sceneUserShopName = "sc_user_eqpt_store";
 		userShop.sceneCreateUserShopName = "sc_create_usershop";
+		// the shop of the profile shown: a friend's when their profile is opened (the profile's equipShopButton)
+		NewBtnUserShop shownShop = shop.AddComponent<NewBtnUserShop>();
+		shownShop.iCon = Make("Icon", shop).AddComponent<UISprite>();
+		shownShop.label = Make("Label Shop", shop).AddComponent<UILabel>();
+		shownShop.sceneUserShopName = "sc_user_eqpt_store";
+		shownShop.sceneCreateUserShopName = "sc_create_usershop";
 		MakeButton("BtnHelp", content).AddComponent<BtnChangeContent>().contentName = "sc_help";
 		MakeButton("BtnFriend", content).AddComponent<BtnChangeContent>().contentName = "sc_friend";
 		MakeButton("BtnGuild", content).AddComponent<BtnChangeContent>().contentName = "sc_create_guild";

@@ -6,6 +6,13 @@ using Xunit;
 /// <summary>Equipment and shops: the player's shop, buying and equipping, the warehouse, the crystal shop and store.</summary>
 public class ShopsTests : GameTest
 {
+	/// <summary>A new run of the game: the profile shown starts as the player's own.</summary>
+	public ShopsTests()
+	{
+		ProfileViewControl.currentProfileType = ProfileViewControl.ProfileType.Self;
+		ProfileViewControl.currentFriendID = string.Empty;
+	}
+
 	static bool Shown(string path) { return GameObject.Find(path) != null; }
 
 	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
@@ -313,6 +320,7 @@ public class ShopsTests : GameTest
 	[Fact]
 	public void AFriendsShopChargesAFifthMoreAndTheBuyGoesToTheFriend()
 	{
+		PlayerWithShop(50);
 		LandHome();
 		DataEquipmentBase.EqptBase blade = CommData.eqptList.getWeaponByCode("w_water_01");
 		DataEquipmentBase.EqptBase spear = CommData.eqptList.getWeaponByCode("w_water_02");
@@ -321,21 +329,26 @@ public class ShopsTests : GameTest
 		Assert.Equal(new[] { 300, 0, 0, 5 }, new[] { self.GetMoneyPrice(blade), self.GetDiamondPrice(blade), self.GetMoneyPrice(spear), self.GetDiamondPrice(spear) });
 		Assert.Equal(new[] { 360, 0, 0, 6 }, new[] { friend.GetMoneyPrice(blade), friend.GetDiamondPrice(blade), friend.GetMoneyPrice(spear), friend.GetDiamondPrice(spear) });
 
-		ProfileViewControl.currentProfileType = ProfileViewControl.ProfileType.Friend;
-		ProfileViewControl.currentFriendID = "2002";
-		try
-		{
-			MyEqptStoreBuy buy = Make("Buy").AddComponent<MyEqptStoreBuy>();
-			buy.StartCoroutine(buy.request(friend.GetRequestParam(blade)));
-			RunUntil(() => buy.success, "the friend's shop sells");
-			friend.OnBuyEquipSuccess(blade);
-		}
-		finally
-		{
-			ProfileViewControl.currentProfileType = ProfileViewControl.ProfileType.Self;
-			ProfileViewControl.currentFriendID = string.Empty;
-		}
-		Assert.Contains("user/friend/2002/equipment/weapon/w_water_01/buy", Paths());
+		// the friend list, the first friend's profile, the shop it shows, a buy there
+		GoTo("CommonUI/BottomUI/BtnBasement", "sc_basement");
+		GoTo("Content/BtnFriend", "sc_friend");
+		RunUntil(() => GameObject.Find("Content/OwnFriendList/Table").transform.childCount == 3, "the friends are listed");
+		Host.Frames(2);
+		Tap(GameObject.Find("Content/OwnFriendList/Table").transform.GetChild(0).Find("BtnDetail").gameObject);
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_basement", "the friend's profile opens");
+		Host.Frames(2);
+		Assert.Equal(new[] { "5001", "fort_waterweapon", "sc_basement_water_weapon" }, new[] { Text("Content/Profile/Label ID"), GameObject.Find("Content/BtnUserShop/Icon").GetComponent<UISprite>().spriteName, Text("Content/BtnUserShop/Label Shop") });
+		GoTo("Content/BtnUserShop", "sc_user_eqpt_store");
+		EquipmentShopCellHandler[] cells = ShopCells();
+		// the water weapons up to the friend's level 12 (the player's 4 lists two)
+		Assert.Equal(new[] { "Deep Trident", "Tide Spear", "Aqua Blade" }, cells.Select(c => c.nameLabel.text));
+		Assert.Equal("360", cells[2].moneyPrice.text);
+		Tap(cells[2].submitButton.gameObject);
+		Host.Frames(5);
+		Tap(Box().confirmButton.gameObject);
+		RunUntil(() => Paths().Any(p => p.EndsWith("/buy")), "the buy is sent");
+		Host.Frames(5);
+		Assert.Equal(new[] { "user/friend/5001/equipment/weapon/w_water_01/buy" }, Paths().Where(p => p.EndsWith("/buy")));
 		Assert.Equal(29640, CommData.MemberMe.item.money);
 	}
 
