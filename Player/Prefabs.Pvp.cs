@@ -79,6 +79,8 @@ public static partial class Prefabs
 		contents.prefabContentEqpt = Host.CreatePrefab("Content Equipment");
 		ContentEqptView eqpt = contents.prefabContentEqpt.AddComponent<ContentEqptView>();
 		eqpt.labelName = Child(contents.prefabContentEqpt, "Label Name").AddComponent<UILabel>();
+		eqpt.prefabEqptImage = Host.CreatePrefab("Equipment Image");
+		eqpt.prefabEqptImage.AddComponent<EqptImageHandler>();
 		contents.prefabSpriteSeperateLine = Host.CreatePrefab("Line");
 		contents.prefabSpriteSeperateLine.AddComponent<UISprite>();
 		return reward;

@@ -257,7 +257,8 @@ public class PvpTests : GameTest
 		Assert.Equal(new[] { "Fighter", "100PT needed", "5 crystals", "1000 money" }, Line(2));
 		Assert.Equal(new[] { "Knight", "300PT needed", "3000 money", "Terra" }, Line(3));
 		Assert.Equal(4, GameObject.Find("Content/Reward List/RewardView 3").GetComponentInChildren<BattlePvpHonorList.RarityView>().transform.childCount);
-		Assert.Equal(new[] { "Champion", "600PT needed", "10 crystals", "5000 money" }, Line(4));
+		Assert.Equal(new[] { "Champion", "600PT needed", "10 crystals", "5000 money", "Tide Spear" }, Line(4));
+		RunUntil(() => GameObject.Find("Content/Reward List/RewardView 4").GetComponentInChildren<EqptImageHandler>() != null, "the equipment's image shows");
 		Assert.Equal("20", Server.Requests.Last(r => r.Path == "unit/show").Form["unit_id"]);
 
 		GoTo("Content/Others/BtnBack", "sc_battle_pvp_entrance");
