@@ -43,6 +43,8 @@ public class BattleTests : GameTest
 		DataSupporters.Supporter supporter = new DataSupporters.Supporter { member_unit_id = "777", member_id = "2002" };
 		MessageManager.Instance.SendToListeners(new ObjectMessage("QuestStory.MissionStart", new ParamMissionStart { party_slot = 1, story_id = 1, area_id = 2, stage_id = 3, mission_id = 4, supporter = supporter }));
 		RunUntil(() => Find("Battle/Fight Button") != null, "the battle is ready");
+		// the draws from here on do not hang on how fast the server answered before
+		UnityEngine.Random.seed = 1;
 		return Object.FindObjectOfType<BattleManager>();
 	}
 
