@@ -9,10 +9,6 @@ using Xunit;
 /// <summary>The quest battle: the tutorial battle of the first launch, turns, skills, fever, waves, win and lose.</summary>
 public class BattleTests : GameTest
 {
-	static GameObject Find(string path) { return GameObject.Find(path); }
-
-	static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
-
 	/// <summary>The download check fetches the master data (the effects) and the bundles as on the first launch; the
 	/// level after them is not made.</summary>
 	static void DownloadMasters()

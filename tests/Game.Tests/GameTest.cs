@@ -88,6 +88,20 @@ public abstract class GameTest : IDisposable
 		UICamera.Notify(go, "OnClick", null);
 	}
 
+	protected static GameObject Find(string path) { return GameObject.Find(path); }
+
+	protected static bool Shown(string path) { return GameObject.Find(path) != null; }
+
+	protected static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+
+	/// <summary>Touches the button and waits for the level it loads.</summary>
+	protected static void GoTo(string button, string level)
+	{
+		Tap(GameObject.Find(button));
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == level, level + " loads");
+		Host.Frames(2);
+	}
+
 	/// <summary>A swipe across a draggable panel, from the object, by dx.</summary>
 	protected static void Swipe(GameObject go, float dx)
 	{

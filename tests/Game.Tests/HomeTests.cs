@@ -9,18 +9,7 @@ public class HomeTests : GameTest
 {
 	const string Me = "{\"error\":0,\"data\":{\"item\":{\"member_id\":1001,\"diamond\":60,\"coin\":1500,\"money\":30000,\"party_slot\":\"1\",\"max_stamina\":20,\"stamina_at\":\"{0}\",\"member_exp\":{1},\"pvp_at\":\"2014-01-01 00:00:00\"}}}";
 
-	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
-
-	static bool Shown(string path) { return GameObject.Find(path) != null; }
-
 	/// <summary>The player as the download check leaves them: logged in, landing on the preloader, then the news.</summary>
-	static void GoTo(string button, string level)
-	{
-		Tap(GameObject.Find(button));
-		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == level, level + " loads");
-		Host.Frames(2);
-	}
-
 	static void RefreshMe(string staminaAt, int exp)
 	{
 		Server.Answer("member/me", Me.Replace("{0}", staminaAt).Replace("{1}", exp.ToString()));

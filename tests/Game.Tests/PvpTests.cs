@@ -26,10 +26,6 @@ public class PvpTests : GameTest
 		Server.Answer("member/unit/list", "{\"error\":0,\"data\":{\"items\":[" + units + "]}}");
 	}
 
-	static bool Shown(string path) { return GameObject.Find(path) != null; }
-
-	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
-
 	/// <summary>A logged-in player through the download check (the master data) and the preloader to the top page.</summary>
 	static void LandTop(string me)
 	{
@@ -37,13 +33,6 @@ public class PvpTests : GameTest
 		AnswerParties();
 		LandHome();
 		GoTo("Content/BtnClose", "sc_top");
-	}
-
-	static void GoTo(string button, string level)
-	{
-		Tap(GameObject.Find(button));
-		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == level, level + " loads");
-		Host.Frames(2);
 	}
 
 	/// <summary>The Battle Tower button, centered by a swipe, then touched.</summary>

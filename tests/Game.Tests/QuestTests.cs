@@ -71,8 +71,6 @@ public class QuestTests : GameTest
 
 	static Transform Transform(string path) { GameObject go = GameObject.Find(path); return go == null ? null : go.transform; }
 
-	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
-
 	static bool Marked(Transform parent, string mark) { return parent.Find(mark).GetComponent<UISprite>().enabled; }
 
 	[Fact]

@@ -13,18 +13,7 @@ public class ShopsTests : GameTest
 		ProfileViewControl.currentFriendID = string.Empty;
 	}
 
-	static bool Shown(string path) { return GameObject.Find(path) != null; }
-
-	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
-
 	/// <summary>The player as the download check leaves them: logged in, landing on the preloader, then the news.</summary>
-	static void GoTo(string button, string level)
-	{
-		Tap(GameObject.Find(button));
-		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == level, level + " loads");
-		Host.Frames(2);
-	}
-
 	static UIButton Button(string path) { return GameObject.Find(path).GetComponent<UIButton>(); }
 
 	[Fact]

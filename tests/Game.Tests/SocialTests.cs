@@ -13,19 +13,8 @@ public class SocialTests : GameTest
 		FriendController.ifGoingFriend = FriendController.FriendControlType.GotoFriend;
 	}
 
-	static GameObject Find(string path) { return GameObject.Find(path); }
-
 	/// <summary>Whether the child of the object at the path is shown (GameObject.Find sees only shown objects).</summary>
 	static bool Shown(string parent, string child) { return Find(parent).transform.Find(child).gameObject.activeSelf; }
-
-	static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
-
-	static void GoTo(string button, string level)
-	{
-		Tap(Find(button));
-		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == level, level + " loads");
-		Host.Frames(2);
-	}
 
 	/// <summary>The text of the message box on the screen (its plain layout), or null.</summary>
 	static string BoxText()

@@ -8,10 +8,6 @@ public class SummonTests : GameTest
 {
 	const string View = "Content/View/";
 
-	static bool Shown(string path) { return GameObject.Find(path) != null; }
-
-	static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
-
 	/// <summary>A returning player lands on the home screen and opens the summons.</summary>
 	static void OpenSummons(bool visitedBefore = true)
 	{

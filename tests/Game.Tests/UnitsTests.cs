@@ -6,10 +6,6 @@ using Xunit;
 /// <summary>The unit pages, reached from the home screen's deck page.</summary>
 public class UnitsTests : GameTest
 {
-	static GameObject Find(string path) { return GameObject.Find(path); }
-
-	static string Text(string path) { return Find(path).GetComponent<UILabel>().text; }
-
 	/// <summary>The player lands home, opens the deck page, then the page its button names.</summary>
 	static void OpenFromDeck(string button, string level)
 	{
