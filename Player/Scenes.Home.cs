@@ -64,6 +64,7 @@ public static partial class Scenes
 		MakeButton("BtnHome", bottom).AddComponent<BtnCommonUI>().contentName = "sc_top";
 		MakeButton("BtnDeck", bottom).AddComponent<BtnCommonUI>().contentName = "sc_deck";
 		MakeButton("BtnBasement", bottom).AddComponent<BtnCommonUI>().contentName = "sc_basement";
+		foreach (Transform button in bottom.transform) button.gameObject.AddComponent<AudioPlayNormalBtnClicked>();
 		root.AddComponent<SceneManager>();
 		CommonUIManager manager = root.AddComponent<CommonUIManager>();
 		manager.commonUI = frame;
@@ -114,7 +115,10 @@ public static partial class Scenes
 	public static GameObject News()
 	{
 		GameObject content = Content();
-		MakeButton("BtnClose", content).AddComponent<BtnNextScene>().nextSceneName = "sc_top";
+		Bgm(content, "BGM_Normal_Ui");
+		GameObject close = MakeButton("BtnClose", content);
+		close.AddComponent<BtnNextScene>().nextSceneName = "sc_top";
+		close.AddComponent<AudioPlayCancelBtnClicked>();
 		content.SetActive(true);
 		return content;
 	}
@@ -123,6 +127,7 @@ public static partial class Scenes
 	public static GameObject Top()
 	{
 		GameObject content = Content();
+		Bgm(content, "BGM_Normal_Ui");
 		GameObject scroll = Make("TopScroll", content);
 		scroll.AddComponent<UIPanel>().clipRange = new Vector4(0f, 0f, 600f, 300f);
 		UIDraggablePanel panel = scroll.AddComponent<UIDraggablePanel>();
@@ -165,6 +170,10 @@ public static partial class Scenes
 		Make("Background", button).AddComponent<UISprite>();
 		if (typeof(T) == typeof(TopScrollBtnBattleTowerHandler)) Make("Lock", button).AddComponent<UISprite>().gameObject.SetActive(false);
 		button.AddComponent<UIDragPanelContents>().draggablePanel = panel;
+		AudioMethodListener sound = button.AddComponent<AudioMethodListener>();
+		sound.methodName = "OnClick";
+		sound.actionName = "PlaySE";
+		sound.soundName = "SE_Open";
 		return button.AddComponent<T>();
 	}
 
@@ -181,6 +190,7 @@ public static partial class Scenes
 	public static GameObject Deck()
 	{
 		GameObject content = Content();
+		Bgm(content, "BGM_Normal_Ui");
 		content.AddComponent<DeckController>();
 		MakeButton("BtnUnit", content).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.UNIT_LIST;
 		MakeButton("BtnSell", content).AddComponent<BtnChangeContent>().contentName = "sc_sell";
@@ -196,6 +206,7 @@ public static partial class Scenes
 	public static GameObject Basement()
 	{
 		GameObject content = Content();
+		Bgm(content, "BGM_Fort");
 		GameObject shop = MakeButton("BtnUserShop", content);
 		BtnUserShop userShop = shop.AddComponent<BtnUserShop>();
 		userShop.sprite_background = shop.GetComponent<UISprite>();
@@ -214,7 +225,9 @@ public static partial class Scenes
 		MakeButton("BtnGuild", content).AddComponent<BtnChangeContent>().contentName = "sc_create_guild";
 		MakeButton("BtnCollection", content).AddComponent<BtnChangeContent>().contentName = "sc_collection";
 		Profile(content, shop);
-		MakeButton("BtnBack", content).AddComponent<BtnUnitNavigator>().messageName = "Scene.ChangeLastWithLeaveAnimation";
+		GameObject back = MakeButton("BtnBack", content);
+		back.AddComponent<BtnUnitNavigator>().messageName = "Scene.ChangeLastWithLeaveAnimation";
+		back.AddComponent<AudioPlayCancelBtnClicked>();
 		content.SetActive(true);
 		return content;
 	}

@@ -13,6 +13,7 @@ public static partial class Scenes
 	public static QuestStoryManager QuestStory()
 	{
 		GameObject content = Content();
+		Bgm(content, "BGM_Quest_Menu");
 		Navigation(content, "BtnEvent");
 		Marquee<QuestStoryMarqueeController>(content);
 
@@ -61,6 +62,7 @@ public static partial class Scenes
 		navigation.backToMap = MakeButton("BtnBackToMap", root);
 		navigation.backToMission = MakeButton("BtnBackToMission", root);
 		navigation.backToSupporter = MakeButton("BtnBackToSupporter", root);
+		foreach (GameObject back in new[] { navigation.backToTop, navigation.backToMap, navigation.backToMission, navigation.backToSupporter }) back.AddComponent<AudioPlayCancelBtnClicked>();
 		navigation.labelCurrentContentName = Make("Label Content", root).AddComponent<UILabel>();
 		navigation.labelCurrentStageNamge = Make("Label Stage", root).AddComponent<UILabel>();
 		navigation.labelCurrentStageNamge.gameObject.AddComponent<UILabelHandler>().messageName = "QuestStory.UpdateStageName";

@@ -79,6 +79,14 @@ public static partial class Scenes
 		return go;
 	}
 
+	/// <summary>The level's BGM, as its scene holds it: the AudioRes sound (by its field's name) that plays when the level starts.</summary>
+	static void Bgm(GameObject level, string sound)
+	{
+		AudioBehaviorHandler bgm = level.AddComponent<AudioBehaviorHandler>();
+		bgm.methodName = "Start";
+		bgm.audioBehavior = new AudioBehavior { actionName = "PlayBGM", soundName = sound };
+	}
+
 	/// <summary>A button that sends a message of the game when it is touched.</summary>
 	public static GameObject MakeMessageButton(string name, string message, GameObject parent = null)
 	{

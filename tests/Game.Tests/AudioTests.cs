@@ -5,35 +5,27 @@ using Xunit;
 /// <summary>The game's sounds: what the scripts ask the audio center to play, and the BGM's rules.</summary>
 public class AudioTests : GameTest
 {
-	/// <summary>A script set up as a scene holds it: its fields are set before it wakes.</summary>
-	static T Inactive<T>(GameObject go) where T : Component
-	{
-		go.SetActive(false);
-		return go.AddComponent<T>();
-	}
-
+	/// <summary>From the home screen to the basement, back, and to the quest map: each level's BGM takes the last
+	/// one's place; the bottom bar's, the back button's and the top page's buttons play their sounds.</summary>
 	[Fact]
 	public void TheScenesBgmAndTheButtonsClickSoundsPlay()
 	{
-		GameObject scene = Make("Scene");
-		AudioBehaviorHandler bgm = Inactive<AudioBehaviorHandler>(scene);
-		bgm.methodName = "Start";
-		bgm.audioBehavior = new AudioBehavior { actionName = "PlayBGM", soundName = "BGM_Normal_Ui" };
-		GameObject open = MakeButton("Open");
-		AudioMethodListener openSound = Inactive<AudioMethodListener>(open);
-		openSound.methodName = "OnClick";
-		openSound.actionName = "PlaySE";
-		openSound.soundName = "SE_Open";
-		scene.SetActive(true);
-		open.SetActive(true);
-		MakeButton("OK").AddComponent<AudioPlayNormalBtnClicked>();
-		MakeButton("Back").AddComponent<AudioPlayCancelBtnClicked>();
-		Host.Frame();
-		Assert.True(MasterAudio.IsSoundGroupPlaying("normal_ui"));
+		LandHome();
+		Assert.True(MasterAudio.IsSoundGroupPlaying(AudioRes.BGM_Normal_Ui));
 
-		foreach (string button in new[] { "OK", "Back", "Open" }) Tap(GameObject.Find(button));
+		Tap(Find("CommonUI/BottomUI/BtnBasement"));
+		Assert.True(MasterAudio.IsSoundGroupPlaying(AudioRes.SE_Click));
+		RunUntil(() => MasterAudio.IsSoundGroupPlaying(AudioRes.BGM_Fort) && !MasterAudio.IsSoundGroupPlaying(AudioRes.BGM_Normal_Ui), "the basement's BGM");
+		Tap(Find("Content/BtnBack"));
+		Assert.True(MasterAudio.IsSoundGroupPlaying(AudioRes.SE_Cancel));
+		RunUntil(() => MasterAudio.IsSoundGroupPlaying(AudioRes.BGM_Normal_Ui) && !MasterAudio.IsSoundGroupPlaying(AudioRes.BGM_Fort), "the news' BGM again");
+
+		GoTo("Content/BtnClose", "sc_top");
+		Tap(Find("Content/TopScroll/Grid/BtnQuest"));
+		Assert.True(MasterAudio.IsSoundGroupPlaying(AudioRes.SE_Open));
+		RunUntil(() => MasterAudio.IsSoundGroupPlaying(AudioRes.BGM_Quest_Menu) && !MasterAudio.IsSoundGroupPlaying(AudioRes.BGM_Normal_Ui), "the quest map's BGM");
 		AudioTool.PlayGachaRaritySound(4);
-		foreach (string sound in new[] { AudioRes.SE_Click, AudioRes.SE_Cancel, AudioRes.SE_Open, AudioRes.SE_Gacha_2 }) Assert.True(MasterAudio.IsSoundGroupPlaying(sound), sound);
+		Assert.True(MasterAudio.IsSoundGroupPlaying(AudioRes.SE_Gacha_2));
 	}
 
 	[Fact]
