@@ -62,6 +62,7 @@ public static partial class Scenes
 	public static RegisterFlowManager Register()
 	{
 		GameObject root = Make("Register");
+		Bgm(root, "BGM_Register");
 		APILogin login = Make("APILogin", root).AddComponent<APILogin>();
 		login.loginRequired = false;
 		login.manualDownloadedFlag = true;

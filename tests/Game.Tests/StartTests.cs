@@ -92,6 +92,7 @@ public class StartTests : GameTest
 		bool choosing = false;
 		MessageManager.Register("TitleScreen.DisplayMegamiSelection", Make("Screen"), m => choosing = m.MessageValue == "true");
 		Host.Frames(2);
+		Assert.True(MasterAudio.IsSoundGroupPlaying(Constants.AudioRes.BGM_Register));
 
 		GameObject.Find("Register/MemberName/NameInput").GetComponent<UIInput>().value = "Hero";
 		Tap(GameObject.Find("Register/MemberName/BtnDecide"));
