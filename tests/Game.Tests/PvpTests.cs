@@ -147,12 +147,17 @@ public class PvpTests : GameTest
 		Host.Frame();
 	}
 
+	/// <summary>The stand-in's fight record with one thing changed.</summary>
+	static void AnswerFight(string from, string to) { Server.Answer("member/pvp/fight", System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "GameServerData/member/pvp/fight.json")).Replace(from, to)); }
+
 	/// <summary>The last number the unit took (its pop-up hides when played).</summary>
 	static string Damage(string party, int slot) { return GameObject.Find("Content/" + party + " Party View").transform.Find(slot + "/Unit/Action/Damage Value/Label Value").GetComponent<UILabel>().text; }
 
 	[Fact]
 	public void ReplayIntroducesBothPartiesPlaysTheLogAndShowsTheResult()
 	{
+		// the rival's second unit (the only earth one) is a rainbow one, an element without a hit effect
+		AnswerFight("\"element_type\":4", "\"element_type\":5");
 		LandTop(Me(Ago(100)));
 		Fight();
 

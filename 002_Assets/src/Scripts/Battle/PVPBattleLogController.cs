@@ -220,7 +220,9 @@ namespace Pelsaza.Battle
                 if (effect.result == DataBattlePvp.Effect.Result._DAMAGE)
                 {
                     int attributeCoefficient = attacker.elementView.GetVisualEffectCoefficient(target.elementView);
-                    string[] effectCode = elementVisualEffectCode[((DataBattlePvp.Action.AttackAction)target.unitController.battleUnit.item.current_action).GetRelatedEffectType().ToString()][(int)target.unitController.battleUnit.elementType].Split(new char[]{'_'});
+                    Dictionary<int, string> effectCodes = elementVisualEffectCode[((DataBattlePvp.Action.AttackAction)target.unitController.battleUnit.item.current_action).GetRelatedEffectType().ToString()];
+                    int elementType = (int)target.unitController.battleUnit.elementType;
+                    string[] effectCode = (effectCodes.ContainsKey(elementType) ? effectCodes[elementType] : "_").Split(new char[]{'_'});
                     Debug.Log("attacker: " + attacker.gameObject.name + ", target: " + target.gameObject.name + ", effectCode: " + effectCode[0]);
                     switch (attributeCoefficient)
                     {
