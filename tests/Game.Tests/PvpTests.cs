@@ -227,9 +227,12 @@ public class PvpTests : GameTest
 		Transform rewards = GameObject.Find("Content/Reward Info/Rewards").transform;
 		Assert.Equal(new[] { "pvp_reward", "5 crystals", "pvp_rank", "New honor: Knight" }, rewards.Cast<Transform>().Select(r => r.GetComponent<BattlePvpResult.RewardDetailView>() != null ? r.GetComponent<BattlePvpResult.RewardDetailView>().labelText.text : r.Find("Clear_Image").GetComponent<UISprite>().spriteName));
 
+		// a fight from 500 to 700 points, past the top honor (600)
+		AnswerFight("\"pvp_exp\":350", "\"pvp_exp\":700");
 		GoTo("Content/Reward Info/Buttons/BtnAgain", "sc_battle_pvp_entrance");
 		FightToResult();
 		RunUntil(() => Shown("Content/Reward Info/Buttons/BtnLeave"), "the buttons show", 1200);
+		Assert.Equal("New honor: Champion", GameObject.Find("Content/Reward Info/Rewards").transform.Cast<Transform>().Last().GetComponent<BattlePvpResult.RewardDetailView>().labelText.text);
 		GoTo("Content/Reward Info/Buttons/BtnLeave", "sc_top");
 	}
 

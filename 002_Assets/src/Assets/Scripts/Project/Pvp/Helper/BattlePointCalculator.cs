@@ -21,15 +21,17 @@ public class BattlePointCalculator
 
 	public int GetLevel(int exp)
 	{
+		int topLevel = 1;
 		foreach (DataMasterHonorList.Item item in CommData.HonorList.items.Values)
 		{
 			if (item.pvp_exp > exp)
 			{
 				return item.honor_level - 1;
 			}
+			topLevel = item.honor_level;
 		}
 
-		return 1;
+		return topLevel;
 	}
 
 	public int GetRequiredExp(int level)
