@@ -212,8 +212,15 @@ public static partial class Scenes
 		GameObject result = Make("Battle Result", title);
 		Make("Won Count", result).AddComponent<UILabel>();
 		Make("Lost Count", result).AddComponent<UILabel>();
-		MakeMessageButton("Curr Week Button", "Ranking.CurrWeekClick", weekly);
-		MakeMessageButton("Prev Week Button", "Ranking.PrevWeekClick", weekly);
+		GameObject currWeek = MakeMessageButton("Curr Week Button", "Ranking.CurrWeekClick", weekly);
+		GameObject prevWeek = MakeMessageButton("Prev Week Button", "Ranking.PrevWeekClick", weekly);
+		// last week shown: this week's button; this week shown: last week's button
+		GameObjectActiveHandler currWeekShown = weekly.AddComponent<GameObjectActiveHandler>();
+		currWeekShown.messageName = "Ranking.PrevWeek";
+		currWeekShown.gameObjs = new[] { currWeek };
+		GameObjectActiveHandler prevWeekShown = weekly.AddComponent<GameObjectActiveHandler>();
+		prevWeekShown.messageName = "Ranking.CurrWeek";
+		prevWeekShown.gameObjs = new[] { prevWeek };
 		GameObject persons = Make("Persons", content);
 		persons.AddComponent<UIGrid>().cellHeight = 120f;
 		persons.GetComponent<UIGrid>().arrangement = UIGrid.Arrangement.Vertical;

@@ -300,6 +300,12 @@ public class PvpTests : GameTest
 		Assert.Equal("1", Server.Requests.Last().Form["want_prev"]);
 		Assert.Equal("2026/11/30 ~ 2026/12/06", Text("Content/Weekly Bar/Date Title"));
 		Assert.Equal(new[] { "ranking_1 Zed 40 Champion 21 2", "ranking_2 Yara 35 Champion 18 5" }, Rows());
+		Assert.False(Shown("Content/Weekly Bar/Prev Week Button"));
+
+		TapAndShow("Content/Weekly Bar/Curr Week Button", 4);
+		Assert.Equal("2026/12/07 ~ 2026/12/13", Text("Content/Weekly Bar/Date Title"));
+		Assert.False(Shown("Content/Weekly Bar/Curr Week Button"));
+		Assert.True(Shown("Content/Weekly Bar/Prev Week Button"));
 	}
 
 	[Fact]
