@@ -147,12 +147,17 @@ public class PvpTests : GameTest
 		Host.Frame();
 	}
 
+	/// <summary>The stand-in's fight record with one thing changed.</summary>
+	static void AnswerFight(string from, string to) { Server.Answer("member/pvp/fight", System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "GameServerData/member/pvp/fight.json")).Replace(from, to)); }
+
 	/// <summary>The last number the unit took (its pop-up hides when played).</summary>
 	static string Damage(string party, int slot) { return GameObject.Find("Content/" + party + " Party View").transform.Find(slot + "/Unit/Action/Damage Value/Label Value").GetComponent<UILabel>().text; }
 
 	[Fact]
 	public void ReplayIntroducesBothPartiesPlaysTheLogAndShowsTheResult()
 	{
+		// the rival's second unit (the only earth one) is a rainbow one, an element without a hit effect
+		AnswerFight("\"element_type\":4", "\"element_type\":5");
 		LandTop(Me(Ago(100)));
 		Fight();
 
@@ -222,9 +227,12 @@ public class PvpTests : GameTest
 		Transform rewards = GameObject.Find("Content/Reward Info/Rewards").transform;
 		Assert.Equal(new[] { "pvp_reward", "5 crystals", "pvp_rank", "New honor: Knight" }, rewards.Cast<Transform>().Select(r => r.GetComponent<BattlePvpResult.RewardDetailView>() != null ? r.GetComponent<BattlePvpResult.RewardDetailView>().labelText.text : r.Find("Clear_Image").GetComponent<UISprite>().spriteName));
 
+		// a fight from 500 to 700 points, past the top honor (600)
+		AnswerFight("\"pvp_exp\":350", "\"pvp_exp\":700");
 		GoTo("Content/Reward Info/Buttons/BtnAgain", "sc_battle_pvp_entrance");
 		FightToResult();
 		RunUntil(() => Shown("Content/Reward Info/Buttons/BtnLeave"), "the buttons show", 1200);
+		Assert.Equal("New honor: Champion", GameObject.Find("Content/Reward Info/Rewards").transform.Cast<Transform>().Last().GetComponent<BattlePvpResult.RewardDetailView>().labelText.text);
 		GoTo("Content/Reward Info/Buttons/BtnLeave", "sc_top");
 	}
 
@@ -292,6 +300,12 @@ public class PvpTests : GameTest
 		Assert.Equal("1", Server.Requests.Last().Form["want_prev"]);
 		Assert.Equal("2026/11/30 ~ 2026/12/06", Text("Content/Weekly Bar/Date Title"));
 		Assert.Equal(new[] { "ranking_1 Zed 40 Champion 21 2", "ranking_2 Yara 35 Champion 18 5" }, Rows());
+		Assert.False(Shown("Content/Weekly Bar/Prev Week Button"));
+
+		TapAndShow("Content/Weekly Bar/Curr Week Button", 4);
+		Assert.Equal("2026/12/07 ~ 2026/12/13", Text("Content/Weekly Bar/Date Title"));
+		Assert.False(Shown("Content/Weekly Bar/Curr Week Button"));
+		Assert.True(Shown("Content/Weekly Bar/Prev Week Button"));
 	}
 
 	[Fact]
