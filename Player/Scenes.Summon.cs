@@ -80,11 +80,12 @@ public static partial class Scenes
 		MakeButton("BtnStepSheet", panel).AddComponent<BtnNextScene>().nextSceneName = "sc_summon_puzzle";
 
 		GameObject scroll = Make("List", panel);
-		scroll.AddComponent<UIPanel>().clipRange = new Vector4(0f, 0f, 550f, 300f);
-		LotteryListView list = panel.AddComponent<LotteryListView>();
-		list.draggablePanel = scroll.AddComponent<UIDraggablePanel>();
-		list.draggablePanel.scale = new Vector3(1f, 0f, 0f);
+		// the list's root is the panel that scrolls, as the view moves it back by its position
 		GameObject grid = Make("Grid", scroll);
+		grid.AddComponent<UIPanel>().clipRange = new Vector4(0f, 0f, 550f, 300f);
+		LotteryListView list = panel.AddComponent<LotteryListView>();
+		list.draggablePanel = grid.AddComponent<UIDraggablePanel>();
+		list.draggablePanel.scale = new Vector3(1f, 0f, 0f);
 		list.listRoot = grid.transform;
 		list.centerOnChild = grid.AddComponent<VELNELIXCenterOnChild>();
 		list.cycle = grid.AddComponent<CycleUI>();

@@ -66,13 +66,27 @@ public class SummonTests : GameTest
 		Host.Frames(30);
 		Assert.Equal("201", Centered());
 
-		// the brand boxes with an ad banner take turns, eight seconds each
-		RunUntil(() => ad.mainTexture != null && ad.mainTexture.name == "ad_banner_202_en_US", "the second ad shows", 600);
+		// a type opens on its first box, whichever box the other was left on
+		Tap(GameObject.Find(View + "Lottery/BtnRight"));
+		Host.Frames(30);
 		Tap(GameObject.Find(View + "Lottery/BtnBack"));
+		Tap(GameObject.Find(View + "SelectType/BtnMix"));
+		Host.Frames(2);
+		Assert.Equal("1", Centered());
+		Tap(GameObject.Find(View + "Lottery/BtnRight"));
+		Host.Frames(30);
+		Tap(GameObject.Find(View + "Lottery/BtnBack"));
+
+		// the brand boxes with an ad banner take turns, eight seconds each; a tap opens the ad's box, and a draw goes to it
+		RunUntil(() => ad.mainTexture != null && ad.mainTexture.name == "ad_banner_202_en_US", "the second ad shows", 600);
+		RunUntil(() => ad.mainTexture.name == "ad_banner_201_en_US", "the first ad shows again", 600);
 		Tap(ad.gameObject);
 		Host.Frames(30);
 		Assert.True(Shown(View + "Lottery"));
-		Assert.Equal("202", Centered());
+		Assert.Equal("201", Centered());
+		Draw("BtnOne");
+		RunUntil(() => Paths().Contains("member/unit_lottery/draw_box"), "the draw is sent");
+		Assert.Equal("201", Server.Requests.Single(r => r.Path == "member/unit_lottery/draw_box").Form["unit_lottery_box_id"]);
 	}
 
 	static string Sprite(string button, string money) { return GameObject.Find(View + "Lottery/" + button + "/" + money).GetComponent<UISprite>().spriteName; }
