@@ -25,19 +25,20 @@ public class ShopsTests : GameTest
 		// a type is picked only after an element, and the shop is built only with both
 		Assert.False(Button("Content/ShopTypes/BtnWeapon").isEnabled);
 		Assert.False(Button("Content/BtnSubmit").isEnabled);
-		Tap(GameObject.Find("Content/Elements/BtnWater"));
+		Tap(GameObject.Find("Content/Elements/BtnEarth"));
 		Tap(GameObject.Find("Content/ShopTypes/BtnArmor"));
 		Tap(GameObject.Find("Content/ShopTypes/BtnWeapon"));
 		Assert.Equal("btn_gray", GameObject.Find("Content/ShopTypes/BtnArmor/Background").GetComponent<UISprite>().spriteName);
 		Tap(GameObject.Find("Content/BtnSubmit"));
-		Assert.Equal("sc_basement_water_weapon", Text("Content/ModalWindow/ConfirmWindow/Label ShopType"));
+		Assert.Equal("sc_basement_earth_weapon", Text("Content/ModalWindow/ConfirmWindow/Label ShopType"));
 
 		Tap(GameObject.Find("Content/ModalWindow/ConfirmWindow/BtnOK"));
 		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_basement", "the basement shows again");
 		Host.Frames(2);
-		Assert.Equal("shop_element_type=2&shop_type=1", string.Join("&", Server.Requests.Last(r => r.Path == "member/create_shop").Form.Select(f => f.Key + "=" + f.Value)));
+		Assert.Equal("shop_element_type=4&shop_type=1", string.Join("&", Server.Requests.Last(r => r.Path == "member/create_shop").Form.Select(f => f.Key + "=" + f.Value)));
 		Assert.Equal("fort_btn_equipment-shop_ring", GameObject.Find("Content/BtnUserShop").GetComponent<UISprite>().spriteName);
-		Assert.Equal("ico_element_2", GameObject.Find("Content/BtnUserShop/EquipType").GetComponent<UITexture>().mainTexture.name);
+		Assert.Equal("ico_element_4", GameObject.Find("Content/BtnUserShop/EquipType").GetComponent<UITexture>().mainTexture.name);
+		Assert.Equal("sc_usershop_name_weapon_earth", Text("Content/BtnUserShop/Label"));
 		GoTo("Content/BtnUserShop", "sc_user_eqpt_store");
 	}
 
@@ -66,12 +67,13 @@ public class ShopsTests : GameTest
 	{
 		PlayerWithShop(6);
 		LandHome();
-		Rebuild("BtnFlame", "BtnArmor");
+		Rebuild("BtnWind", "BtnArmor");
 		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_basement", "the basement shows again");
 		Host.Frames(2);
-		Assert.Equal("shop_element_type=1&shop_type=2", string.Join("&", Server.Requests.Last(r => r.Path == "diamond_shop/recreate_shop").Form.Select(f => f.Key + "=" + f.Value)));
+		Assert.Equal("shop_element_type=3&shop_type=2", string.Join("&", Server.Requests.Last(r => r.Path == "diamond_shop/recreate_shop").Form.Select(f => f.Key + "=" + f.Value)));
 		Assert.Equal(1, CommData.MemberMe.item.diamond);
 		Assert.Equal("fort_btn_equipment-shop_bracelet", GameObject.Find("Content/BtnUserShop").GetComponent<UISprite>().spriteName);
+		Assert.Equal("sc_usershop_name_armor_wind", Text("Content/BtnUserShop/Label"));
 
 		// one crystal left: the rebuild is not sent, the store is offered
 		Rebuild("BtnWater", "BtnWeapon");

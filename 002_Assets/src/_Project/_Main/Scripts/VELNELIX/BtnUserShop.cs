@@ -55,7 +55,7 @@ public class BtnUserShop : MessageBehaviour {
             sprite_equipType.gameObject.SetActive(true);
             
             DataMyProfileShow dataProfile = CommData.myProfileShow;
-            int index = int.Parse(dataProfile.item.member.shop_element_type) - 1;
+            int index = int.Parse(dataProfile.item.member.shop_element_type);
             
             if (dataProfile.item.member.shop_type == "1") {
                 sprite_background.spriteName = BuildWeaponSpriteKey;
