@@ -299,6 +299,13 @@ public class ShopsTests : GameTest
 		Tap(cells[1].buyButton.gameObject);
 		RunUntil(() => Paths().Contains("member/android_payment/purchase"), "the receipt is sent");
 		Assert.Equal("receipt-12", Server.Requests.Last(r => r.Path == "member/android_payment/purchase").Form["receipt"]);
+		// a second paid purchase sends its own receipt, the first one's only once
+		Unibiller.MarkNextPurchasePaidForTest("velnelix.crystal.30", "receipt-30");
+		Host.Frames(5);
+		Tap(cells[2].buyButton.gameObject);
+		RunUntil(() => Paths().Count(p => p == "member/android_payment/purchase") == 2, "the second receipt is sent");
+		Host.Frames(5);
+		Assert.Equal(new[] { "receipt-12", "receipt-30" }, Server.Requests.Where(r => r.Path == "member/android_payment/purchase").Select(r => r.Form["receipt"]));
 
 		Assert.Equal(0, CommData.MemberMe.item.diamond);
 		Server.Answer("member/me", System.IO.File.ReadAllText(DataFile("member/me")).Replace("\"diamond\":50", "\"diamond\":12"));

@@ -204,7 +204,7 @@ public class PurchaseController : MessageBehaviour {
     var messages = string.IsNullOrEmpty(tmp)
       ? new List<string> ()
         : JsonConvert.DeserializeObject<List<string>>(tmp);
-    foreach (var message in messages) {
+    foreach (var message in messages.ToArray()) {
       var receipt = messages.Find(item => item == message);
       if (null != receipt) {
         Debug.Log("receipt: [" + ++count + "] " + receipt);
