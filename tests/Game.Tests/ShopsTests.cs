@@ -13,7 +13,7 @@ public class ShopsTests : GameTest
 		ProfileViewControl.currentFriendID = string.Empty;
 	}
 
-	/// <summary>The player as the download check leaves them: logged in, landing on the preloader, then the news.</summary>
+	/// <summary>The button at the path, to read whether it can be touched.</summary>
 	static UIButton Button(string path) { return GameObject.Find(path).GetComponent<UIButton>(); }
 
 	[Fact]
