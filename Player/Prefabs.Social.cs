@@ -10,8 +10,8 @@ public static partial class Prefabs
 	/// <summary>The row of one player in the friend lists (OneFriend).</summary>
 	public static GameObject FriendRow;
 
-	/// <summary>The present box's cell (PresentListContent) and the coin, crystal and money icon that a cell shows.</summary>
-	public static GameObject PresentCell, TreasuryIcon;
+	/// <summary>The present box's cell (PresentListContent) and the coin, crystal and money icon and the equipment icon that a cell shows.</summary>
+	public static GameObject PresentCell, TreasuryIcon, EqptImageIcon;
 
 	/// <summary>A block of the unit collection (CollectionUnitListController) with its unit cells in a row; the block
 	/// takes the touch (on layer 11, which its controller's ray passes through) and finds the cell under it.</summary>
@@ -74,6 +74,8 @@ public static partial class Prefabs
 		TreasuryImageHandler treasury = TreasuryIcon.AddComponent<TreasuryImageHandler>();
 		treasury.backgroundSpriteRenderer = Child(TreasuryIcon, "Background").AddComponent<SpriteRenderer>();
 		treasury.iconSpriteRenderer = Child(TreasuryIcon, "Icon").AddComponent<SpriteRenderer>();
+		EqptImageIcon = Host.CreatePrefab("EqptImageIcon");
+		EqptImageIcon.AddComponent<EqptImageHandler>().iconSpriteRenderer = Child(EqptImageIcon, "Icon").AddComponent<SpriteRenderer>();
 	}
 
 	static GameObject MakeFriendRow()

@@ -82,6 +82,7 @@ public static partial class Scenes
 		pool.poolName = "Present Pool";
 		pool.prefabList.Add(Prefabs.PresentCell.transform);
 		pool.prefabList.Add(Prefabs.TreasuryIcon.transform);
+		pool.prefabList.Add(Prefabs.EqptImageIcon.transform);
 		content.AddComponent<PresentList>();
 		content.AddComponent<FriendGiftList>();
 		content.AddComponent<APIPresentShopList>();

@@ -386,10 +386,17 @@ public class SocialTests : GameTest
 		Tap(Box().cancleButton.gameObject);
 		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_deck", "the units page opens");
 
-		// a full weapon box offers its extension or the warehouse
+		// weapon presents show their icon, the rows after them too; one is received, a full weapon box offers its extension or the warehouse
+		Server.Answer("member/present_box/list", "{\"error\":0,\"data\":{\"items\":[{\"member_present_box_id\":\"3\",\"present_value_type\":\"5\",\"present_value\":\"w_water_01\",\"present_type\":\"0\",\"expire_at\":\"2030-01-01 00:00:00\"},{\"member_present_box_id\":\"4\",\"present_value_type\":\"5\",\"present_value\":\"w_water_02\",\"present_type\":\"0\",\"expire_at\":\"2030-01-01 00:00:00\"},{\"member_present_box_id\":\"1\",\"present_value_type\":\"3\",\"present_value\":\"500\",\"present_type\":\"0\",\"expire_at\":\"2030-01-01 00:00:00\"}]}}");
 		GoTo("CommonUI/BottomUI/BtnHome", "sc_top");
 		GoTo("Content/BtnPresent", "sc_present");
-		RunUntil(() => Find("Content/List/Table").transform.childCount == 2, "the presents show");
+		RunUntil(() => Find("Content/List/Table").transform.childCount == 3, "the presents show");
+		Assert.Equal(new[] { "Aqua Blade", "Tide Spear", "500 money_type_coin" }, Cells());
+		Assert.NotNull(Find("Content/List/Table").transform.GetChild(0).GetComponentInChildren<EqptImageHandler>());
+		Receive(0, "{\"error\":0,\"data\":{\"item\":{\"present_value_type\":\"5\",\"equipment\":{\"member_equipment_id\":\"705\",\"equipment_code\":\"w_water_01\",\"equipment_type\":1}}}}");
+		Assert.Equal("3", Server.Requests.Last(r => r.Path == "member/present_box/withdraw_present").Form["member_present_box_id"]);
+		Assert.Contains(CommData.memberEqptAll.item.weapon, w => w.member_equipment_id == "705");
+		RunUntil(() => Find("Content/List/Table").transform.childCount == 2 && Box() == null, "the weapon's cell leaves");
 		Receive(0, "{\"error\":1,\"error_code\":\"max_weapon\"}");
 		RunUntil(() => Box().confirmButton.GetComponentInChildren<UILabel>().text == "crystal_shop_weapon_capacity_extension", "the extension is offered");
 		Assert.Equal("message_to_warehouse", Box().cancleButton.GetComponentInChildren<UILabel>().text);
