@@ -13,25 +13,28 @@ public static partial class Prefabs
 	/// <summary>The present box's cell (PresentListContent) and the coin, crystal and money icon and the equipment icon that a cell shows.</summary>
 	public static GameObject PresentCell, TreasuryIcon, EqptImageIcon;
 
-	/// <summary>A block of the unit collection (CollectionUnitListController) with its unit cells in a row; the block
-	/// takes the touch (on layer 11, which its controller's ray passes through) and finds the cell under it.</summary>
+	/// <summary>A block of the unit collection (CollectionUnitListController) with its hundred unit cells, five a row,
+	/// as CollectionHandle fills a block; the block takes the touch (on layer 11, which its controller's ray passes
+	/// through) and finds the cell under it.</summary>
 	public static GameObject CollectionList;
 
 	static GameObject MakeCollectionList()
 	{
 		GameObject list = Host.CreatePrefab("Collection Unit List");
 		list.layer = 11;
-		list.AddComponent<BoxCollider>().size = new Vector3(600f, 193f, 0f);
+		BoxCollider area = list.AddComponent<BoxCollider>();
+		area.center = new Vector3(0f, -1140f, 0f);
+		area.size = new Vector3(600f, 120f * 20 + 73f, 0f);
 		list.AddComponent<UISprite>();
 		list.AddComponent<UIDragCamera>();
 		CollectionUnitListController controller = list.AddComponent<CollectionUnitListController>();
 		Sprite[] digits = new Sprite[10];
 		for (int i = 0; i < digits.Length; i++) digits[i] = Blank("num_" + i);
-		controller.childUnits = new GameObject[5];
+		controller.childUnits = new GameObject[100];
 		for (int i = 0; i < controller.childUnits.Length; i++)
 		{
 			GameObject cell = Child(list, "Unit" + (i + 1));
-			cell.transform.localPosition = new Vector3(120f * i - 240f, 0f, 0f);
+			cell.transform.localPosition = new Vector3(120f * (i % 5) - 240f, -120f * (i / 5), 0f);
 			cell.AddComponent<BoxCollider>().size = new Vector3(110f, 110f, 0f);
 			CollectionUnitItem item = cell.AddComponent<CollectionUnitItem>();
 			item.numSpritesBase = digits;

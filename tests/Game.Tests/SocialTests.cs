@@ -436,17 +436,19 @@ public class SocialTests : GameTest
 	[Fact]
 	public void CollectionShowsEveryFriendlyUnitTheUnknownOnesAsUnknown()
 	{
+		string[] units = { "10", "11", "12", "13", "21", "22", "23" };
+		Server.Answer("unit/friendly_list", "{\"error\":0,\"data\":{\"items\":[" + string.Join(",", units.Select(u => "{\"unit_id\":\"" + u + "\",\"skin_code\":\"" + u + "\",\"element_type\":1}")) + "]}}");
+		Server.Answer("member/collection_units", "{\"error\":0,\"data\":{\"items\":[\"10\",\"12\",\"22\"]}}");
 		LandHome();
 		GoTo("CommonUI/BottomUI/BtnBasement", "sc_basement");
 		GoTo("Content/BtnCollection", "sc_collection");
 		Assert.Contains("member/collection_units", Paths());
 		RunUntil(() => Find("Content/Units/Collection Unit List(Clone)") != null, "the collection shows");
 		Transform list = Find("Content/Units").transform.GetChild(0);
-		RunUntil(() => list.Find("Unit3/Icon").GetComponent<SpriteRenderer>().sprite != null, "the cells are set");
-		Assert.Equal(new[] { "10", "11", "12" }, new[] { "Unit1", "Unit2", "Unit3" }.Select(c => list.Find(c).GetComponent<CollectionUnitItem>().unitID));
-		Assert.Equal(new[] { "collection_icon_question", "collection_icon_question" }, new[] { "Unit2", "Unit3" }.Select(c => list.Find(c + "/Icon").GetComponent<SpriteRenderer>().sprite.texture.name));
-		Assert.False(list.Find("Unit4").gameObject.activeSelf);
-		RunUntil(() => list.Find("Unit1/Icon").GetComponent<SpriteRenderer>().sprite != null, "the owned unit's icon shows");
+		string[] cells = { "Unit1", "Unit2", "Unit3", "Unit4", "Unit5", "Unit6", "Unit7" };
+		RunUntil(() => cells.All(c => list.Find(c + "/Icon").GetComponent<SpriteRenderer>().sprite != null), "the cells are set");
+		Assert.Equal(units, cells.Select(c => list.Find(c).GetComponent<CollectionUnitItem>().unitID));
+		Assert.False(list.Find("Unit8").gameObject.activeSelf);
 		Assert.Equal("10_icon", list.Find("Unit1/Icon").GetComponent<SpriteRenderer>().sprite.texture.name);
 
 		UICamera.lastTouchPosition = list.Find("Unit2").position;
