@@ -47,6 +47,10 @@ public static partial class Prefabs
 		return list;
 	}
 
+	/// <summary>The friendly units that the server stand-in's data names (friends' leaders, supporters, the player's units,
+	/// the summons, rewards): each has its icon and large picture in its bundle.</summary>
+	static readonly string[] ServerUnits = { "10", "11", "12", "13", "14", "20", "21", "22", "23", "30" };
+
 	/// <summary>The row of one friend's gift on the friend gifts page (OneFriendGift), with its collect button.</summary>
 	public static GameObject FriendGiftRow;
 
@@ -71,8 +75,11 @@ public static partial class Prefabs
 		gift.collectGiftMsgHandler.messageName = "FriendGiftList.Collect";
 		CollectionList = MakeCollectionList();
 		Host.AddResource("img/unit/collection_icon_question", Blank("collection_icon_question"));
-		BundlePicture("units", "10", "10_icon");
-		BundlePicture("units", "10", "10_large");
+		foreach (string unit in ServerUnits)
+		{
+			BundlePicture("units", unit, unit + "_icon");
+			BundlePicture("units", unit, unit + "_large");
+		}
 		TreasuryIcon = Host.CreatePrefab("treasuryICon");
 		TreasuryImageHandler treasury = TreasuryIcon.AddComponent<TreasuryImageHandler>();
 		treasury.backgroundSpriteRenderer = Child(TreasuryIcon, "Background").AddComponent<SpriteRenderer>();

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -67,7 +69,12 @@ public class SocialTests : GameTest
 	[Fact]
 	public void FriendListShowsTheFriendsTheirCountAndThePatrol()
 	{
+		// the friends' leaders are other units of the server's data, each with its icon
+		Server.Answer("user/my/friend/list", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameServerData/user/my/friend/list.json")).Replace("\"unit_id\":\"10\",\"unit_level\":\"8\"", "\"unit_id\":\"11\",\"unit_level\":\"8\"").Replace("\"unit_id\":\"10\",\"unit_level\":\"3\"", "\"unit_id\":\"12\",\"unit_level\":\"3\""));
 		OpenFriends();
+		RunUntil(() => Find("Content/OwnFriendList/Table").transform.Cast<Transform>().All(r => r.GetComponent<OneFriend>().unitIcon.sprite != null), "the leaders' icons show");
+		Assert.Equal(new[] { "11_icon", "12_icon", "10_icon" }, Find("Content/OwnFriendList/Table").transform.Cast<Transform>().Select(r => r.GetComponent<OneFriend>().unitIcon.sprite.texture.name));
+		Assert.Equal(new[] { "11_icon", "12_icon", "10_icon" }, new[] { 1, 2, 3 }.Select(i => Find("Content/OwnFriends/PatrolIcon" + i + "/Icon").GetComponent<UITexture>().mainTexture.name));
 
 		Assert.Contains("user/my/friend/list", Paths());
 		Assert.Equal(new[] { "Bran", "Cora", "Dirk" }, Rows("Content/OwnFriendList/Table"));
@@ -449,7 +456,8 @@ public class SocialTests : GameTest
 		RunUntil(() => cells.All(c => list.Find(c + "/Icon").GetComponent<SpriteRenderer>().sprite != null), "the cells are set");
 		Assert.Equal(units, cells.Select(c => list.Find(c).GetComponent<CollectionUnitItem>().unitID));
 		Assert.False(list.Find("Unit8").gameObject.activeSelf);
-		Assert.Equal("10_icon", list.Find("Unit1/Icon").GetComponent<SpriteRenderer>().sprite.texture.name);
+		// the owned units' icons from their bundles, the others unknown
+		Assert.Equal(new[] { "10_icon", "collection_icon_question", "12_icon", "collection_icon_question", "collection_icon_question", "22_icon", "collection_icon_question" }, cells.Select(c => list.Find(c + "/Icon").GetComponent<SpriteRenderer>().sprite.texture.name));
 
 		UICamera.lastTouchPosition = list.Find("Unit2").position;
 		Tap(list.gameObject);
