@@ -69,6 +69,7 @@ public static partial class Scenes
 		manager.commonUI = frame;
 		manager.topUI = top;
 		manager.bottomUI = bottom;
+		bottom.transform.localPosition = new Vector3(0f, -430f, 0f);
 		root.SetActive(true);
 		return manager;
 	}

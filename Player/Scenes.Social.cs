@@ -151,7 +151,9 @@ public static partial class Scenes
 			label.messageName = "UnitList.GallerySetDetail";
 			label.usingFieldName = field;
 		}
-		MakeButton("BtnBack", content).AddComponent<BtnChangeContent>().contentName = "sc_basement";
+		GameObject back = MakeButton("BtnBack", content);
+		back.AddComponent<BtnChangeContent>().contentName = "sc_basement";
+		back.transform.localPosition = new Vector3(-260f, 430f, 0f);
 		content.SetActive(true);
 		return collection;
 	}

@@ -463,11 +463,12 @@ public class SocialTests : GameTest
 		Tap(list.gameObject);
 		Assert.True(list.gameObject.activeSelf);
 		Assert.Equal(string.Empty, Find("Content/Detail/Label unit_name").GetComponent<UILabel>().text);
-		UICamera.lastTouchPosition = list.Find("Unit1").position;
+		// an owned unit in the middle column opens its detail
+		UICamera.lastTouchPosition = list.Find("Unit3").position;
 		Tap(list.gameObject);
 		RunUntil(() => Find("Content/Detail/Large Image") != null && Find("Content/Detail/Large Image").GetComponent<UITexture>().mainTexture != null, "the large image shows");
-		Assert.Equal("10_large", Find("Content/Detail/Large Image").GetComponent<UITexture>().mainTexture.name);
+		Assert.Equal("12_large", Find("Content/Detail/Large Image").GetComponent<UITexture>().mainTexture.name);
 		Assert.False(list.gameObject.activeSelf);
-		Assert.Equal(new[] { "Momona", "None", "None" }, new[] { "unit_name", "skill_name", "leader_skill_name" }.Select(f => Find("Content/Detail/Label " + f).GetComponent<UILabel>().text));
+		Assert.Equal(new[] { "Kaede", "None", "None" }, new[] { "unit_name", "skill_name", "leader_skill_name" }.Select(f => Find("Content/Detail/Label " + f).GetComponent<UILabel>().text));
 	}
 }
