@@ -82,6 +82,7 @@ public static partial class Scenes
 		pool.poolName = "Present Pool";
 		pool.prefabList.Add(Prefabs.PresentCell.transform);
 		pool.prefabList.Add(Prefabs.TreasuryIcon.transform);
+		pool.prefabList.Add(Prefabs.EqptImageIcon.transform);
 		content.AddComponent<PresentList>();
 		content.AddComponent<FriendGiftList>();
 		content.AddComponent<APIPresentShopList>();
@@ -150,7 +151,9 @@ public static partial class Scenes
 			label.messageName = "UnitList.GallerySetDetail";
 			label.usingFieldName = field;
 		}
-		MakeButton("BtnBack", content).AddComponent<BtnChangeContent>().contentName = "sc_basement";
+		GameObject back = MakeButton("BtnBack", content);
+		back.AddComponent<BtnChangeContent>().contentName = "sc_basement";
+		back.transform.localPosition = new Vector3(-260f, 430f, 0f);
 		content.SetActive(true);
 		return collection;
 	}

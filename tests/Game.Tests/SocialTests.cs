@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -67,7 +69,12 @@ public class SocialTests : GameTest
 	[Fact]
 	public void FriendListShowsTheFriendsTheirCountAndThePatrol()
 	{
+		// the friends' leaders are other units of the server's data, each with its icon
+		Server.Answer("user/my/friend/list", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameServerData/user/my/friend/list.json")).Replace("\"unit_id\":\"10\",\"unit_level\":\"8\"", "\"unit_id\":\"11\",\"unit_level\":\"8\"").Replace("\"unit_id\":\"10\",\"unit_level\":\"3\"", "\"unit_id\":\"12\",\"unit_level\":\"3\""));
 		OpenFriends();
+		RunUntil(() => Find("Content/OwnFriendList/Table").transform.Cast<Transform>().All(r => r.GetComponent<OneFriend>().unitIcon.sprite != null), "the leaders' icons show");
+		Assert.Equal(new[] { "11_icon", "12_icon", "10_icon" }, Find("Content/OwnFriendList/Table").transform.Cast<Transform>().Select(r => r.GetComponent<OneFriend>().unitIcon.sprite.texture.name));
+		Assert.Equal(new[] { "11_icon", "12_icon", "10_icon" }, new[] { 1, 2, 3 }.Select(i => Find("Content/OwnFriends/PatrolIcon" + i + "/Icon").GetComponent<UITexture>().mainTexture.name));
 
 		Assert.Contains("user/my/friend/list", Paths());
 		Assert.Equal(new[] { "Bran", "Cora", "Dirk" }, Rows("Content/OwnFriendList/Table"));
@@ -386,10 +393,17 @@ public class SocialTests : GameTest
 		Tap(Box().cancleButton.gameObject);
 		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_deck", "the units page opens");
 
-		// a full weapon box offers its extension or the warehouse
+		// weapon presents show their icon, the rows after them too; one is received, a full weapon box offers its extension or the warehouse
+		Server.Answer("member/present_box/list", "{\"error\":0,\"data\":{\"items\":[{\"member_present_box_id\":\"3\",\"present_value_type\":\"5\",\"present_value\":\"w_water_01\",\"present_type\":\"0\",\"expire_at\":\"2030-01-01 00:00:00\"},{\"member_present_box_id\":\"4\",\"present_value_type\":\"5\",\"present_value\":\"w_water_02\",\"present_type\":\"0\",\"expire_at\":\"2030-01-01 00:00:00\"},{\"member_present_box_id\":\"1\",\"present_value_type\":\"3\",\"present_value\":\"500\",\"present_type\":\"0\",\"expire_at\":\"2030-01-01 00:00:00\"}]}}");
 		GoTo("CommonUI/BottomUI/BtnHome", "sc_top");
 		GoTo("Content/BtnPresent", "sc_present");
-		RunUntil(() => Find("Content/List/Table").transform.childCount == 2, "the presents show");
+		RunUntil(() => Find("Content/List/Table").transform.childCount == 3, "the presents show");
+		Assert.Equal(new[] { "Aqua Blade", "Tide Spear", "500 money_type_coin" }, Cells());
+		Assert.NotNull(Find("Content/List/Table").transform.GetChild(0).GetComponentInChildren<EqptImageHandler>());
+		Receive(0, "{\"error\":0,\"data\":{\"item\":{\"present_value_type\":\"5\",\"equipment\":{\"member_equipment_id\":\"705\",\"equipment_code\":\"w_water_01\",\"equipment_type\":1}}}}");
+		Assert.Equal("3", Server.Requests.Last(r => r.Path == "member/present_box/withdraw_present").Form["member_present_box_id"]);
+		Assert.Contains(CommData.memberEqptAll.item.weapon, w => w.member_equipment_id == "705");
+		RunUntil(() => Find("Content/List/Table").transform.childCount == 2 && Box() == null, "the weapon's cell leaves");
 		Receive(0, "{\"error\":1,\"error_code\":\"max_weapon\"}");
 		RunUntil(() => Box().confirmButton.GetComponentInChildren<UILabel>().text == "crystal_shop_weapon_capacity_extension", "the extension is offered");
 		Assert.Equal("message_to_warehouse", Box().cancleButton.GetComponentInChildren<UILabel>().text);
@@ -429,28 +443,32 @@ public class SocialTests : GameTest
 	[Fact]
 	public void CollectionShowsEveryFriendlyUnitTheUnknownOnesAsUnknown()
 	{
+		string[] units = { "10", "11", "12", "13", "21", "22", "23" };
+		Server.Answer("unit/friendly_list", "{\"error\":0,\"data\":{\"items\":[" + string.Join(",", units.Select(u => "{\"unit_id\":\"" + u + "\",\"skin_code\":\"" + u + "\",\"element_type\":1}")) + "]}}");
+		Server.Answer("member/collection_units", "{\"error\":0,\"data\":{\"items\":[\"10\",\"12\",\"22\"]}}");
 		LandHome();
 		GoTo("CommonUI/BottomUI/BtnBasement", "sc_basement");
 		GoTo("Content/BtnCollection", "sc_collection");
 		Assert.Contains("member/collection_units", Paths());
 		RunUntil(() => Find("Content/Units/Collection Unit List(Clone)") != null, "the collection shows");
 		Transform list = Find("Content/Units").transform.GetChild(0);
-		RunUntil(() => list.Find("Unit3/Icon").GetComponent<SpriteRenderer>().sprite != null, "the cells are set");
-		Assert.Equal(new[] { "10", "11", "12" }, new[] { "Unit1", "Unit2", "Unit3" }.Select(c => list.Find(c).GetComponent<CollectionUnitItem>().unitID));
-		Assert.Equal(new[] { "collection_icon_question", "collection_icon_question" }, new[] { "Unit2", "Unit3" }.Select(c => list.Find(c + "/Icon").GetComponent<SpriteRenderer>().sprite.texture.name));
-		Assert.False(list.Find("Unit4").gameObject.activeSelf);
-		RunUntil(() => list.Find("Unit1/Icon").GetComponent<SpriteRenderer>().sprite != null, "the owned unit's icon shows");
-		Assert.Equal("10_icon", list.Find("Unit1/Icon").GetComponent<SpriteRenderer>().sprite.texture.name);
+		string[] cells = { "Unit1", "Unit2", "Unit3", "Unit4", "Unit5", "Unit6", "Unit7" };
+		RunUntil(() => cells.All(c => list.Find(c + "/Icon").GetComponent<SpriteRenderer>().sprite != null), "the cells are set");
+		Assert.Equal(units, cells.Select(c => list.Find(c).GetComponent<CollectionUnitItem>().unitID));
+		Assert.False(list.Find("Unit8").gameObject.activeSelf);
+		// the owned units' icons from their bundles, the others unknown
+		Assert.Equal(new[] { "10_icon", "collection_icon_question", "12_icon", "collection_icon_question", "collection_icon_question", "22_icon", "collection_icon_question" }, cells.Select(c => list.Find(c + "/Icon").GetComponent<SpriteRenderer>().sprite.texture.name));
 
 		UICamera.lastTouchPosition = list.Find("Unit2").position;
 		Tap(list.gameObject);
 		Assert.True(list.gameObject.activeSelf);
 		Assert.Equal(string.Empty, Find("Content/Detail/Label unit_name").GetComponent<UILabel>().text);
-		UICamera.lastTouchPosition = list.Find("Unit1").position;
+		// an owned unit in the middle column opens its detail
+		UICamera.lastTouchPosition = list.Find("Unit3").position;
 		Tap(list.gameObject);
 		RunUntil(() => Find("Content/Detail/Large Image") != null && Find("Content/Detail/Large Image").GetComponent<UITexture>().mainTexture != null, "the large image shows");
-		Assert.Equal("10_large", Find("Content/Detail/Large Image").GetComponent<UITexture>().mainTexture.name);
+		Assert.Equal("12_large", Find("Content/Detail/Large Image").GetComponent<UITexture>().mainTexture.name);
 		Assert.False(list.gameObject.activeSelf);
-		Assert.Equal(new[] { "Momona", "None", "None" }, new[] { "unit_name", "skill_name", "leader_skill_name" }.Select(f => Find("Content/Detail/Label " + f).GetComponent<UILabel>().text));
+		Assert.Equal(new[] { "Kaede", "None", "None" }, new[] { "unit_name", "skill_name", "leader_skill_name" }.Select(f => Find("Content/Detail/Label " + f).GetComponent<UILabel>().text));
 	}
 }
