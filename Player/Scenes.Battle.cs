@@ -16,7 +16,7 @@ public static partial class Scenes
 	/// <summary>sc_battle_quest: the battle as its scene holds it.</summary>
 	public static BattleManager BattleQuest()
 	{
-		GameObject root = Make("Battle");
+		GameObject root = Make("Battle", Make("Content"));
 		root.SetActive(false);
 		EnemyWaveController waves = Waves(root);
 		GameObject managerObject = Make("Manager", root);
@@ -319,7 +319,7 @@ public static partial class Scenes
 	/// a tap goes back to the quest.</summary>
 	public static BattleResult BattleReward()
 	{
-		GameObject root = Make("BattleReward");
+		GameObject root = Make("BattleReward", Make("Content"));
 		root.SetActive(false);
 		BattleResult result = root.AddComponent<BattleResult>();
 		APIMissionSuccess success = result.api_success = Make("APIMissionSuccess", root).AddComponent<APIMissionSuccess>();

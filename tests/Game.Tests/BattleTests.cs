@@ -36,6 +36,12 @@ public class BattleTests : GameTest
 		VELNELIX.GAME.isFinishedTutorial = true;
 		LandHome();
 		new GameObject("APIMissionStart").AddComponent<APIMissionStart>();
+		return StartMission();
+	}
+
+	/// <summary>The mission start request from where the player is; the battle loads and waits for the first turn.</summary>
+	static BattleManager StartMission()
+	{
 		DataSupporters.Supporter supporter = new DataSupporters.Supporter { member_unit_id = "777", member_id = "2002" };
 		MessageManager.Instance.SendToListeners(new ObjectMessage("QuestStory.MissionStart", new ParamMissionStart { party_slot = 1, story_id = 1, area_id = 2, stage_id = 3, mission_id = 4, supporter = supporter }));
 		RunUntil(() => Find("Battle/Fight Button") != null, "the battle is ready");
@@ -350,7 +356,7 @@ public class BattleTests : GameTest
 	}
 
 	[Fact]
-	public void TheMenuPausesAndShowsHelpRewardsAndPartyTheSpeedCyclesTheLogShowsAndSkipEnds()
+	public void TheMenuPausesShowsHelpRewardsAndPartyAndGivesUpTheSpeedCyclesTheLogShowsAndSkipEnds()
 	{
 		BattleManager battle = StartQuest();
 		MenuView menu = battle.systemUIController.menuView;
@@ -389,6 +395,19 @@ public class BattleTests : GameTest
 		Tap(Find("Battle/Log"));
 		Assert.Equal(1f, Time.timeScale);
 
+		// given up from the menu: the top page, nothing of the battle left, the game's time running again
+		Tap(Find("Battle/System UI/Menu/Menu Button"));
+		Tap(Find("Battle/System UI/Menu/Menu Container/Give Up"));
+		RunUntil(() => Box() != null, "the give up box");
+		Tap(Box().confirmButton.gameObject);
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_top", "the top page loads");
+		Host.Frame();
+		Assert.Null(Find("Battle"));
+		Assert.Equal(1f, Time.timeScale);
+
+		// the next mission has its own field
+		Assert.NotSame(battle, StartMission());
+		Assert.Single(Object.FindObjectsOfType<BattleManager>());
 		Tap(Find("Battle/Skip"));
 		Host.Frame();
 		Assert.Equal("sc_battle_reward", Host.LevelsLoaded.Last());
@@ -465,6 +484,8 @@ public class BattleTests : GameTest
 		Host.Frames(120);
 		Tap(Find("BattleReward/TapArea"));
 		RunUntil(() => Host.LevelsLoaded.Last() == "sc_quest_story", "the quest loads again");
+		Host.Frame();
+		Assert.Null(Find("BattleReward"));
 	}
 
 	[Fact]
