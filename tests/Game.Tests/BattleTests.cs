@@ -512,7 +512,7 @@ public class BattleTests : GameTest
 	const string MoreEffects = ",\"SK_HEAL\":{\"effect_group_id\":\"4\",\"effect_code\":\"SK_HEAL\",\"visual_effect_code\":\"MS_HH\",\"effect_data\":{\"direct_value\":{\"value\":\"40\",\"value_unit\":\"fixed\",\"value_operator\":\"+\",\"to\":\"target\",\"to_field\":\"hp\",\"scope\":[{\"range\":\"self\"}]}}},"
 		+ "\"SK_HEAL_ALL\":{\"effect_group_id\":\"5\",\"effect_code\":\"SK_HEAL_ALL\",\"effect_data\":{\"effect_proc\":{\"value\":\"SK_HEAL\",\"scope\":[{\"range\":\"party\"}]}}},"
 		+ "\"SK_STUN\":{\"effect_group_id\":\"6\",\"effect_code\":\"SK_STUN\",\"effect_data\":{\"impede_action\":{\"action\":[\"attack\",\"skill\"],\"turn\":2,\"effect_group\":\"stun\",\"scope\":[{\"range\":\"enemy_single\"}]}}},"
-		+ "\"SK_CLEANSE\":{\"effect_group_id\":\"7\",\"effect_code\":\"SK_CLEANSE\",\"effect_data\":{\"remove_effect\":{\"effect_group\":\"6\",\"scope\":[{\"range\":\"enemy_single\"}]}}},"
+		+ "\"SK_CLEANSE\":{\"effect_group_id\":\"7\",\"effect_code\":\"SK_CLEANSE\",\"effect_data\":{\"remove_effect\":{\"effect_group\":\"6\",\"scope\":[{\"range\":\"enemy_party\"}]}}},"
 		+ "\"SK_GUARD\":{\"effect_group_id\":\"8\",\"effect_code\":\"SK_GUARD\",\"effect_data\":{\"direct_value\":{\"value\":\"100\",\"value_unit\":\"fixed\",\"value_operator\":\"+\",\"to\":\"target\",\"to_field\":\"resistances\",\"effect_group\":\"stun\",\"scope\":[{\"range\":\"self\"}]}}}";
 
 	[Fact]
@@ -523,26 +523,27 @@ public class BattleTests : GameTest
 		BattleManager battle = StartQuest();
 		Pelsaza.Battle.UnitController[] party = battle.playerPartyController.unitControllers.Take(3).ToArray();
 		Pelsaza.Battle.UnitController wolf = battle.enemyPartyController.unitControllers[0], bat = battle.enemyPartyController.unitControllers[1];
-		System.Action<string, Pelsaza.Battle.UnitController> run = (code, target) =>
+		System.Action<string, Pelsaza.Battle.UnitController[]> run = (code, targets) =>
 		{
-			party[0].ProxyRunEffect(CommData.EffectList[code].GetCopy(), new[] { target });
+			party[0].ProxyRunEffect(CommData.EffectList[code].GetCopy(), targets);
 			Host.Frames(120);
 		};
 
 		// the leader's proc heals the whole party by 40, none past its most
 		party[0].battleUnit.hp = 100;
 		party[1].battleUnit.hp = 120;
-		run("SK_HEAL_ALL", party[0]);
+		run("SK_HEAL_ALL", new[] { party[0] });
 		Assert.Equal(new[] { 140, 140, 130 }, party.Select(u => u.battleUnit.hp));
 
-		run("SK_STUN", wolf);
+		// the removal on the enemies: the bat has no stun, the wolf's goes
+		run("SK_STUN", new[] { wolf });
 		Assert.True(wolf.battleUnit.isImpedeAttack && wolf.battleUnit.isImpedeSkill);
-		run("SK_CLEANSE", wolf);
+		run("SK_CLEANSE", new[] { bat, wolf });
 		Assert.False(wolf.battleUnit.isImpedeAttack || wolf.battleUnit.isImpedeSkill);
 
-		run("SK_GUARD", bat);
+		run("SK_GUARD", new[] { bat });
 		Assert.Equal(100, bat.battleUnit.GetResistanceValue("stun"));
-		run("SK_STUN", bat);
+		run("SK_STUN", new[] { bat });
 		Assert.False(bat.battleUnit.isImpedeAttack);
 	}
 }

@@ -373,6 +373,9 @@ namespace Pelsaza.Battle
 
 		private void RemoveBuff(string effectGroupId)
 		{
+			if (!this.buffs.ContainsKey(Effect.EffectType.Skill)) {
+				return;
+			}
 			foreach (var b in this.buffs[Effect.EffectType.Skill].Values)
 			{
 				if (b.ContainsKey(effectGroupId))
