@@ -529,10 +529,10 @@ public class BattleTests : GameTest
 			Host.Frames(120);
 		};
 
-		// the leader's proc heals the whole party by 40, none past its most
+		// the leader's proc, cast on the party, heals the whole party by 40 once, none past its most
 		party[0].battleUnit.hp = 100;
 		party[1].battleUnit.hp = 120;
-		run("SK_HEAL_ALL", new[] { party[0] });
+		run("SK_HEAL_ALL", party);
 		Assert.Equal(new[] { 140, 140, 130 }, party.Select(u => u.battleUnit.hp));
 
 		// the removal on the enemies: the bat has no stun, the wolf's goes

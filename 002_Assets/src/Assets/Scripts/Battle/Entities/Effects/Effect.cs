@@ -66,6 +66,12 @@ namespace Pelsaza.Battle
 				yield return new WaitForSeconds(delayEffect);
 			}
 
+			// 効果の発動は対象を自分で選ぶので、一回の発動につき発動者に一度だけ
+			if (effectData.effectDataTypeName == "effect_proc")
+			{
+				targets = new[] { caster };
+			}
+
 			foreach (UnitController target in targets)
 			{
 				if (target == null || target.battleUnit == null)
