@@ -41,7 +41,7 @@ public class UnitIconRuntimePool : MonoBehaviour
 			if (instance == null)
 			{
 				GameObject poolObject = new GameObject("UnitIconRuntimePool");
-				DaemonManager.Add(poolObject);
+				DontDestroyOnLoad(poolObject);
 				instance = poolObject.AddComponent<UnitIconRuntimePool>();
 			}
 			return instance;
