@@ -283,7 +283,9 @@ public static partial class Scenes
 		}
 		menu.partyInfoContainer = Make("Party Info Container", menu.gameObject);
 		menu.partyInfoCloseButton = UIEventListener.Get(MakeButton("Close", menu.partyInfoContainer));
-		menu.battleCheck = Make("Battle Check", menu.gameObject);
+		menu.battleChecker = BattleCheck(menu.gameObject);
+		menu.battleCheck = menu.battleChecker.gameObject;
+		((GameObject)Object.Instantiate(menu.battleChecker.battleCheckUnitPrefab)).transform.parent = menu.battleChecker.unitListRoot;
 		BattleHelpView help = menu.helpView = Make("Help", menu.gameObject).AddComponent<BattleHelpView>();
 		help.abnormalStatus = Make("Abnormal Status", help.gameObject);
 		help.elementRules = Make("Element Rules", help.gameObject);

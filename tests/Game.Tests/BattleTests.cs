@@ -374,6 +374,11 @@ public class BattleTests : GameTest
 		Tap(Find("Battle/System UI/Menu/Reward Preview Container/Close"));
 		Tap(Find("Battle/System UI/Menu/Menu Container/Party Info"));
 		Assert.Same(menu.partyInfoContainer.transform, menu.battleCheck.transform.parent);
+		// the party page: the party fought with, the leader's and the supporter's icons, the supporter's skill off
+		BattleCheckUnit page = menu.battleChecker.GetComponentInChildren<BattleCheckUnit>();
+		Assert.Equal("Party 1", page.labelPartyName.text);
+		Assert.Equal("Only a friend's leader skill works.", page.labelFriendSkillDescription.text);
+		Assert.True(page.unitIconRoot.Find("0_10") != null && page.unitIconRoot.Find("5_30") != null);
 		Tap(Find("Battle/System UI/Menu/Party Info Container/Close"));
 		Assert.Equal(0f, Time.timeScale);
 		Tap(Find("Battle/System UI/Menu/Menu Container/Close"));
