@@ -16,7 +16,7 @@ public static partial class Scenes
 	/// <summary>sc_battle_quest: the battle as its scene holds it.</summary>
 	public static BattleManager BattleQuest()
 	{
-		GameObject root = Make("Battle");
+		GameObject root = Make("Battle", Make("Content"));
 		root.SetActive(false);
 		EnemyWaveController waves = Waves(root);
 		GameObject managerObject = Make("Manager", root);
@@ -283,7 +283,9 @@ public static partial class Scenes
 		}
 		menu.partyInfoContainer = Make("Party Info Container", menu.gameObject);
 		menu.partyInfoCloseButton = UIEventListener.Get(MakeButton("Close", menu.partyInfoContainer));
-		menu.battleCheck = Make("Battle Check", menu.gameObject);
+		menu.battleChecker = BattleCheck(menu.gameObject);
+		menu.battleCheck = menu.battleChecker.gameObject;
+		((GameObject)Object.Instantiate(menu.battleChecker.battleCheckUnitPrefab)).transform.parent = menu.battleChecker.unitListRoot;
 		BattleHelpView help = menu.helpView = Make("Help", menu.gameObject).AddComponent<BattleHelpView>();
 		help.abnormalStatus = Make("Abnormal Status", help.gameObject);
 		help.elementRules = Make("Element Rules", help.gameObject);
@@ -319,7 +321,7 @@ public static partial class Scenes
 	/// a tap goes back to the quest.</summary>
 	public static BattleResult BattleReward()
 	{
-		GameObject root = Make("BattleReward");
+		GameObject root = Make("BattleReward", Make("Content"));
 		root.SetActive(false);
 		BattleResult result = root.AddComponent<BattleResult>();
 		APIMissionSuccess success = result.api_success = Make("APIMissionSuccess", root).AddComponent<APIMissionSuccess>();

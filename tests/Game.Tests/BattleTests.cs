@@ -36,6 +36,12 @@ public class BattleTests : GameTest
 		VELNELIX.GAME.isFinishedTutorial = true;
 		LandHome();
 		new GameObject("APIMissionStart").AddComponent<APIMissionStart>();
+		return StartMission();
+	}
+
+	/// <summary>The mission start request from where the player is; the battle loads and waits for the first turn.</summary>
+	static BattleManager StartMission()
+	{
 		DataSupporters.Supporter supporter = new DataSupporters.Supporter { member_unit_id = "777", member_id = "2002" };
 		MessageManager.Instance.SendToListeners(new ObjectMessage("QuestStory.MissionStart", new ParamMissionStart { party_slot = 1, story_id = 1, area_id = 2, stage_id = 3, mission_id = 4, supporter = supporter }));
 		RunUntil(() => Find("Battle/Fight Button") != null, "the battle is ready");
@@ -350,7 +356,7 @@ public class BattleTests : GameTest
 	}
 
 	[Fact]
-	public void TheMenuPausesAndShowsHelpRewardsAndPartyTheSpeedCyclesTheLogShowsAndSkipEnds()
+	public void TheMenuPausesShowsHelpRewardsAndPartyAndGivesUpTheSpeedCyclesTheLogShowsAndSkipEnds()
 	{
 		BattleManager battle = StartQuest();
 		MenuView menu = battle.systemUIController.menuView;
@@ -368,6 +374,11 @@ public class BattleTests : GameTest
 		Tap(Find("Battle/System UI/Menu/Reward Preview Container/Close"));
 		Tap(Find("Battle/System UI/Menu/Menu Container/Party Info"));
 		Assert.Same(menu.partyInfoContainer.transform, menu.battleCheck.transform.parent);
+		// the party page: the party fought with, the leader's and the supporter's icons, the supporter's skill off
+		BattleCheckUnit page = menu.battleChecker.GetComponentInChildren<BattleCheckUnit>();
+		Assert.Equal("Party 1", page.labelPartyName.text);
+		Assert.Equal("Only a friend's leader skill works.", page.labelFriendSkillDescription.text);
+		Assert.True(page.unitIconRoot.Find("0_10") != null && page.unitIconRoot.Find("5_30") != null);
 		Tap(Find("Battle/System UI/Menu/Party Info Container/Close"));
 		Assert.Equal(0f, Time.timeScale);
 		Tap(Find("Battle/System UI/Menu/Menu Container/Close"));
@@ -389,6 +400,19 @@ public class BattleTests : GameTest
 		Tap(Find("Battle/Log"));
 		Assert.Equal(1f, Time.timeScale);
 
+		// given up from the menu: the top page, nothing of the battle left, the game's time running again
+		Tap(Find("Battle/System UI/Menu/Menu Button"));
+		Tap(Find("Battle/System UI/Menu/Menu Container/Give Up"));
+		RunUntil(() => Box() != null, "the give up box");
+		Tap(Box().confirmButton.gameObject);
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_top", "the top page loads");
+		Host.Frame();
+		Assert.Null(Find("Battle"));
+		Assert.Equal(1f, Time.timeScale);
+
+		// the next mission has its own field
+		Assert.NotSame(battle, StartMission());
+		Assert.Single(Object.FindObjectsOfType<BattleManager>());
 		Tap(Find("Battle/Skip"));
 		Host.Frame();
 		Assert.Equal("sc_battle_reward", Host.LevelsLoaded.Last());
@@ -465,6 +489,8 @@ public class BattleTests : GameTest
 		Host.Frames(120);
 		Tap(Find("BattleReward/TapArea"));
 		RunUntil(() => Host.LevelsLoaded.Last() == "sc_quest_story", "the quest loads again");
+		Host.Frame();
+		Assert.Null(Find("BattleReward"));
 	}
 
 	[Fact]
@@ -491,7 +517,7 @@ public class BattleTests : GameTest
 	const string MoreEffects = ",\"SK_HEAL\":{\"effect_group_id\":\"4\",\"effect_code\":\"SK_HEAL\",\"visual_effect_code\":\"MS_HH\",\"effect_data\":{\"direct_value\":{\"value\":\"40\",\"value_unit\":\"fixed\",\"value_operator\":\"+\",\"to\":\"target\",\"to_field\":\"hp\",\"scope\":[{\"range\":\"self\"}]}}},"
 		+ "\"SK_HEAL_ALL\":{\"effect_group_id\":\"5\",\"effect_code\":\"SK_HEAL_ALL\",\"effect_data\":{\"effect_proc\":{\"value\":\"SK_HEAL\",\"scope\":[{\"range\":\"party\"}]}}},"
 		+ "\"SK_STUN\":{\"effect_group_id\":\"6\",\"effect_code\":\"SK_STUN\",\"effect_data\":{\"impede_action\":{\"action\":[\"attack\",\"skill\"],\"turn\":2,\"effect_group\":\"stun\",\"scope\":[{\"range\":\"enemy_single\"}]}}},"
-		+ "\"SK_CLEANSE\":{\"effect_group_id\":\"7\",\"effect_code\":\"SK_CLEANSE\",\"effect_data\":{\"remove_effect\":{\"effect_group\":\"6\",\"scope\":[{\"range\":\"enemy_single\"}]}}},"
+		+ "\"SK_CLEANSE\":{\"effect_group_id\":\"7\",\"effect_code\":\"SK_CLEANSE\",\"effect_data\":{\"remove_effect\":{\"effect_group\":\"6\",\"scope\":[{\"range\":\"enemy_party\"}]}}},"
 		+ "\"SK_GUARD\":{\"effect_group_id\":\"8\",\"effect_code\":\"SK_GUARD\",\"effect_data\":{\"direct_value\":{\"value\":\"100\",\"value_unit\":\"fixed\",\"value_operator\":\"+\",\"to\":\"target\",\"to_field\":\"resistances\",\"effect_group\":\"stun\",\"scope\":[{\"range\":\"self\"}]}}}";
 
 	[Fact]
@@ -502,26 +528,27 @@ public class BattleTests : GameTest
 		BattleManager battle = StartQuest();
 		Pelsaza.Battle.UnitController[] party = battle.playerPartyController.unitControllers.Take(3).ToArray();
 		Pelsaza.Battle.UnitController wolf = battle.enemyPartyController.unitControllers[0], bat = battle.enemyPartyController.unitControllers[1];
-		System.Action<string, Pelsaza.Battle.UnitController> run = (code, target) =>
+		System.Action<string, Pelsaza.Battle.UnitController[]> run = (code, targets) =>
 		{
-			party[0].ProxyRunEffect(CommData.EffectList[code].GetCopy(), new[] { target });
+			party[0].ProxyRunEffect(CommData.EffectList[code].GetCopy(), targets);
 			Host.Frames(120);
 		};
 
-		// the leader's proc heals the whole party by 40, none past its most
+		// the leader's proc, cast on the party, heals the whole party by 40 once, none past its most
 		party[0].battleUnit.hp = 100;
 		party[1].battleUnit.hp = 120;
-		run("SK_HEAL_ALL", party[0]);
+		run("SK_HEAL_ALL", party);
 		Assert.Equal(new[] { 140, 140, 130 }, party.Select(u => u.battleUnit.hp));
 
-		run("SK_STUN", wolf);
+		// the removal on the enemies: the bat has no stun, the wolf's goes
+		run("SK_STUN", new[] { wolf });
 		Assert.True(wolf.battleUnit.isImpedeAttack && wolf.battleUnit.isImpedeSkill);
-		run("SK_CLEANSE", wolf);
+		run("SK_CLEANSE", new[] { bat, wolf });
 		Assert.False(wolf.battleUnit.isImpedeAttack || wolf.battleUnit.isImpedeSkill);
 
-		run("SK_GUARD", bat);
+		run("SK_GUARD", new[] { bat });
 		Assert.Equal(100, bat.battleUnit.GetResistanceValue("stun"));
-		run("SK_STUN", bat);
+		run("SK_STUN", new[] { bat });
 		Assert.False(bat.battleUnit.isImpedeAttack);
 	}
 }
