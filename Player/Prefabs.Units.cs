@@ -23,6 +23,7 @@ public static partial class Prefabs
 			Host.AddResource("img/unit/frame_icon_" + element, Blank("frame_icon_" + element));
 		}
 		Host.AddResource("img/common/icon_loading", Blank("icon_loading"));
+		foreach (string unit in new[] { "11", "12", "13", "21", "22", "23" }) BundlePicture("units", unit, unit + "_icon");
 		EvolutionDetailPanel();
 		Prefab("Prefab/Evolution/Evolution Model MQ");
 	}

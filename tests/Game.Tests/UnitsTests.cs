@@ -50,7 +50,8 @@ public class UnitsTests : GameTest
 
 		Assert.Equal(new[] { "507", "506", "505", "504", "503", "502", "501" }, Shown());
 		Assert.Equal("7/100", Text("Content/Label Count"));
-		Assert.All(UnitListManager.Instance.unitListController.view.unitCellList, c => Assert.NotNull(c.GetComponentInChildren<UnitIconHandler>()));
+		// each unit's icon shows its picture
+		RunUntil(() => UnitListManager.Instance.unitListController.view.unitCellList.All(c => c.GetComponentInChildren<UnitIconHandler>()?.transform.Find("Icon").GetComponent<SpriteRenderer>().sprite?.name == c.UnitData.unit_id + "_icon"), "every icon shows its unit");
 
 		Choose("Sort unit_level");
 		Choose("BtnConfirm");

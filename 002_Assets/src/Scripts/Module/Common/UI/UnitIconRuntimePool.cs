@@ -138,9 +138,7 @@ public class UnitIconRuntimePool : MonoBehaviour
 				continue;
 			}
 
-			icon.parent = request.parent != null ? request.parent : transform;
-			icon.localPosition = request.position;
-			icon.localScale = request.scale;
+			icon.parent = transform;
 			icon.gameObject.SetActive(true);
 
 			UnitIconHandler handler = icon.GetComponent<UnitIconHandler>();
@@ -148,6 +146,10 @@ public class UnitIconRuntimePool : MonoBehaviour
 			{
 				yield return StartCoroutine(handler.setUnitIcon(request.unitId, request.level));
 			}
+
+			icon.parent = request.parent != null ? request.parent : transform;
+			icon.localPosition = request.position;
+			icon.localScale = request.scale;
 
 			if (request.callback != null)
 			{
