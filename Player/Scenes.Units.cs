@@ -80,7 +80,7 @@ public static partial class Scenes
 	}
 
 	/// <summary>A unit's detail, as the unit page and the top page hold it: the values that "UnitList.Selected" carries,
-	/// the stats with the equipment's additions, the protect button; shown and closed by "UnitList.DisplayProfile".</summary>
+	/// the stats with the equipment's additions, the protect button with its lock mark; shown and closed by "UnitList.DisplayProfile".</summary>
 	static GameObject UnitDetail(GameObject parent)
 	{
 		GameObject detail = Make("UnitDetail", parent);
@@ -102,10 +102,14 @@ public static partial class Scenes
 		}
 		GameObject protect = MakeButton("BtnProtect", detail);
 		protect.AddComponent<UnitProtectBtnHandler>();
+		protect.AddComponent<UISpriteHandler>().messageName = "UnitList.UpdateProtectedIcon";
 		SetProtectedButtonState state = protect.AddComponent<SetProtectedButtonState>();
 		state.buttonSprite = protect.GetComponent<UISprite>();
 		state.spriteNamePrefix = "btn_protect_";
 		MessageLabel(protect, "Label", "UnitList.UpdateProtectedState");
+		GameObject lockMark = Make("Icon Lock", protect);
+		lockMark.AddComponent<UISprite>();
+		lockMark.AddComponent<UISpriteHandler>().messageName = "UnitList.UpdateLockState";
 		Make("APISetUnitProtected", detail).AddComponent<Velnelix.ServerAccess.APISetUnitProtected>();
 		MakeMessageButton("BtnClose", "UnitList.DisplayProfile", detail).GetComponent<ButtonMessageHandler>().messageValue = "false";
 		GameObjectActiveHandler display = Make("DetailDisplay", parent).AddComponent<GameObjectActiveHandler>();

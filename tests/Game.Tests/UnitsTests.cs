@@ -97,12 +97,14 @@ public class UnitsTests : GameTest
 		Host.Frames(3);
 		Assert.Equal("member_unit_id=503", Server.Requests.Last().ToString().Split(' ').Last());
 		Assert.Equal("Protected", Text("Content/UnitDetail/BtnProtect/Label"));
+		Assert.Equal("btn_pink unit_protected", Find("Content/UnitDetail/BtnProtect").GetComponent<UISprite>().spriteName + " " + Find("Content/UnitDetail/BtnProtect/Icon Lock").GetComponent<UISprite>().spriteName);
 		Assert.NotNull(Cell("503").transform.GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name.StartsWith("Icon OnProtected")));
 
 		Tap(Find("Content/UnitDetail/BtnProtect"));
 		RunUntil(() => Paths().Contains("member/unit/unprotect"), "the protection is lifted");
 		Host.Frames(3);
 		Assert.Equal("Protect", Text("Content/UnitDetail/BtnProtect/Label"));
+		Assert.Equal("btn_orange unit_protect", Find("Content/UnitDetail/BtnProtect").GetComponent<UISprite>().spriteName + " " + Find("Content/UnitDetail/BtnProtect/Icon Lock").GetComponent<UISprite>().spriteName);
 		Assert.Null(Cell("503").transform.GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name.StartsWith("Icon OnProtected")));
 
 		Tap(Find("Content/UnitDetail/BtnClose"));
