@@ -80,10 +80,12 @@ public static partial class Scenes
 	}
 
 	/// <summary>A unit's detail, as the unit page and the top page hold it: the values that "UnitList.Selected" carries,
-	/// the stats with the equipment's additions, the protect button with its lock mark; shown and closed by "UnitList.DisplayProfile".</summary>
+	/// the stats with the equipment's additions, the protect button with its lock mark; "UnitList.DisplayProfile" slides it in and
+	/// out (it stays active, so its labels receive each selection).</summary>
 	static GameObject UnitDetail(GameObject parent)
 	{
 		GameObject detail = Make("UnitDetail", parent);
+		detail.transform.localPosition = new Vector3(900f, 0f, 0f);
 		foreach (string field in new[] { "unit_name", "unit_level", "max_unit_level", "rarity", "cost", "skill_name", "skill_level", "leader_skill_name" })
 		{
 			UnitDataItemLabel label = Make("Label " + field, detail).AddComponent<UnitDataItemLabel>();
@@ -112,9 +114,14 @@ public static partial class Scenes
 		lockMark.AddComponent<UISpriteHandler>().messageName = "UnitList.UpdateLockState";
 		Make("APISetUnitProtected", detail).AddComponent<Velnelix.ServerAccess.APISetUnitProtected>();
 		MakeMessageButton("BtnClose", "UnitList.DisplayProfile", detail).GetComponent<ButtonMessageHandler>().messageValue = "false";
-		GameObjectActiveHandler display = Make("DetailDisplay", parent).AddComponent<GameObjectActiveHandler>();
+		TweenPosition tween = detail.AddComponent<TweenPosition>();
+		tween.enabled = false;
+		tween.from = detail.transform.localPosition;
+		tween.to = Vector3.zero;
+		tween.duration = 0.3f;
+		TweenMessageHandler display = detail.AddComponent<TweenMessageHandler>();
 		display.messageName = "UnitList.DisplayProfile";
-		display.gameObjs = new[] { detail };
+		display.tweener = tween;
 		return detail;
 	}
 

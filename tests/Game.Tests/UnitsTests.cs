@@ -83,7 +83,7 @@ public class UnitsTests : GameTest
 		OpenFromDeck("BtnUnit", "sc_unit");
 
 		Tap(Cell("503").gameObject);
-		RunUntil(() => Find("Content/UnitDetail") != null, "the detail shows");
+		RunUntil(() => Find("Content/UnitDetail").transform.localPosition.x == 0f, "the detail shows");
 		Assert.Equal("Kaede", Text("Content/UnitDetail/Label unit_name"));
 		Assert.Equal("3", Text("Content/UnitDetail/Label unit_level"));
 		Assert.Equal("4", Text("Content/UnitDetail/Label rarity"));
@@ -108,7 +108,17 @@ public class UnitsTests : GameTest
 		Assert.Null(Cell("503").transform.GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name.StartsWith("Icon OnProtected")));
 
 		Tap(Find("Content/UnitDetail/BtnClose"));
-		Assert.Null(Find("Content/UnitDetail"));
+		RunUntil(() => Find("Content/UnitDetail").transform.localPosition.x == 900f, "the detail closes");
+
+		// a second and a third unit's detail show their own values
+		foreach (string[] unit in new[] { new[] { "502", "Suzu", "5", "Tide Slash" }, new[] { "504", "Rin", "8", "Gale Cut" } })
+		{
+			Tap(Cell(unit[0]).gameObject);
+			RunUntil(() => Find("Content/UnitDetail").transform.localPosition.x == 0f, "the detail shows again");
+			Assert.Equal(unit.Skip(1), new[] { "unit_name", "unit_level", "skill_name" }.Select(f => Text("Content/UnitDetail/Label " + f)));
+			Tap(Find("Content/UnitDetail/BtnClose"));
+			Host.Frames(30);
+		}
 
 		// the top page's party icon opens the detail of its unit
 		Tap(Find("CommonUI/BottomUI/BtnHome"));
