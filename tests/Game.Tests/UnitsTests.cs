@@ -230,8 +230,9 @@ public class UnitsTests : GameTest
 
 		// the base, then its materials; the protected unit is refused
 		foreach (string id in new[] { "503", "502", "505", "506", "507" }) { Tap(Cell(id).gameObject); Host.Frame(); }
+		// a material gives the experience of its level and rarity: the level-5 one 884, not its base 500
 		Assert.Equal("5/30", Text("Content/DetailPanel/Label Level"));
-		Assert.Equal("910", Text("Content/DetailPanel/Label Short Exp"));
+		Assert.Equal("526", Text("Content/DetailPanel/Label Short Exp"));
 
 		Tap(Find("Content/DetailPanel/BtnSynthesize"));
 		RunUntil(() => Find("Content/Result/Touch") != null, "the animation ends and the result shows");

@@ -177,7 +177,7 @@ public class PowerUpController : PlayerUnitClickHandler
         long gainSkillExp = 0;
         foreach (DataUnitList.DataUnitItem unit in expUnits.getUnits())
         {
-            gainUnitExp += unit.base_combine_unit_exp;
+            gainUnitExp += VELNELIX.FORMULA.calc_unit_exp_for_base_combine(unit.base_combine_unit_exp, unit.unit_level, unit.rarity);
             if (PowerUpUnitIconStatusHandler.IsSkillMaterial(baseUnit, unit))
             {
                 gainSkillExp += unit.base_combine_skill_exp;
