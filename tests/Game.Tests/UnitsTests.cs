@@ -50,7 +50,8 @@ public class UnitsTests : GameTest
 
 		Assert.Equal(new[] { "507", "506", "505", "504", "503", "502", "501" }, Shown());
 		Assert.Equal("7/100", Text("Content/Label Count"));
-		Assert.All(UnitListManager.Instance.unitListController.view.unitCellList, c => Assert.NotNull(c.GetComponentInChildren<UnitIconHandler>()));
+		// each unit's icon shows its picture
+		RunUntil(() => UnitListManager.Instance.unitListController.view.unitCellList.All(c => c.GetComponentInChildren<UnitIconHandler>()?.transform.Find("Icon").GetComponent<SpriteRenderer>().sprite?.name == c.UnitData.unit_id + "_icon"), "every icon shows its unit");
 
 		Choose("Sort unit_level");
 		Choose("BtnConfirm");
@@ -82,7 +83,7 @@ public class UnitsTests : GameTest
 		OpenFromDeck("BtnUnit", "sc_unit");
 
 		Tap(Cell("503").gameObject);
-		RunUntil(() => Find("Content/UnitDetail") != null, "the detail shows");
+		RunUntil(() => Find("Content/UnitDetail").transform.localPosition.x == 0f, "the detail shows");
 		Assert.Equal("Kaede", Text("Content/UnitDetail/Label unit_name"));
 		Assert.Equal("3", Text("Content/UnitDetail/Label unit_level"));
 		Assert.Equal("4", Text("Content/UnitDetail/Label rarity"));
@@ -96,16 +97,28 @@ public class UnitsTests : GameTest
 		Host.Frames(3);
 		Assert.Equal("member_unit_id=503", Server.Requests.Last().ToString().Split(' ').Last());
 		Assert.Equal("Protected", Text("Content/UnitDetail/BtnProtect/Label"));
+		Assert.Equal("btn_pink unit_protected", Find("Content/UnitDetail/BtnProtect").GetComponent<UISprite>().spriteName + " " + Find("Content/UnitDetail/BtnProtect/Icon Lock").GetComponent<UISprite>().spriteName);
 		Assert.NotNull(Cell("503").transform.GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name.StartsWith("Icon OnProtected")));
 
 		Tap(Find("Content/UnitDetail/BtnProtect"));
 		RunUntil(() => Paths().Contains("member/unit/unprotect"), "the protection is lifted");
 		Host.Frames(3);
 		Assert.Equal("Protect", Text("Content/UnitDetail/BtnProtect/Label"));
+		Assert.Equal("btn_orange unit_protect", Find("Content/UnitDetail/BtnProtect").GetComponent<UISprite>().spriteName + " " + Find("Content/UnitDetail/BtnProtect/Icon Lock").GetComponent<UISprite>().spriteName);
 		Assert.Null(Cell("503").transform.GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name.StartsWith("Icon OnProtected")));
 
 		Tap(Find("Content/UnitDetail/BtnClose"));
-		Assert.Null(Find("Content/UnitDetail"));
+		RunUntil(() => Find("Content/UnitDetail").transform.localPosition.x == 900f, "the detail closes");
+
+		// a second and a third unit's detail show their own values
+		foreach (string[] unit in new[] { new[] { "502", "Suzu", "5", "Tide Slash" }, new[] { "504", "Rin", "8", "Gale Cut" } })
+		{
+			Tap(Cell(unit[0]).gameObject);
+			RunUntil(() => Find("Content/UnitDetail").transform.localPosition.x == 0f, "the detail shows again");
+			Assert.Equal(unit.Skip(1), new[] { "unit_name", "unit_level", "skill_name" }.Select(f => Text("Content/UnitDetail/Label " + f)));
+			Tap(Find("Content/UnitDetail/BtnClose"));
+			Host.Frames(30);
+		}
 
 		// the top page's party icon opens the detail of its unit
 		Tap(Find("CommonUI/BottomUI/BtnHome"));
@@ -217,8 +230,9 @@ public class UnitsTests : GameTest
 
 		// the base, then its materials; the protected unit is refused
 		foreach (string id in new[] { "503", "502", "505", "506", "507" }) { Tap(Cell(id).gameObject); Host.Frame(); }
+		// a material gives the experience of its level and rarity: the level-5 one 884, not its base 500
 		Assert.Equal("5/30", Text("Content/DetailPanel/Label Level"));
-		Assert.Equal("910", Text("Content/DetailPanel/Label Short Exp"));
+		Assert.Equal("526", Text("Content/DetailPanel/Label Short Exp"));
 
 		Tap(Find("Content/DetailPanel/BtnSynthesize"));
 		RunUntil(() => Find("Content/Result/Touch") != null, "the animation ends and the result shows");
