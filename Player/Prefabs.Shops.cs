@@ -15,7 +15,7 @@ public static partial class Prefabs
 		view.purchaseController = store.AddComponent<PurchaseController>();
 		view.purchaseController.api = store.AddComponent<APIPurchase>();
 		view.purchaseController.androidAPI = store.AddComponent<APIPurchaseAndroid>();
-		view.closeButton = Scenes.MakeButton("BtnClose", store);
+		view.closeButton = Scenes.BackSound(Scenes.MakeButton("BtnClose", store));
 		// the billing service's failure, faded in over the list
 		GameObject failed = Child(store, "Label PurchaseFailed");
 		UILabel failedLabel = failed.AddComponent<UILabel>();

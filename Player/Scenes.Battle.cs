@@ -269,11 +269,11 @@ public static partial class Scenes
 		menu.partyInfoButton = UIEventListener.Get(MakeButton("Party Info", menu.menuContainer));
 		menu.helpButton = UIEventListener.Get(MakeButton("Help", menu.menuContainer));
 		menu.giveUpButton = UIEventListener.Get(MakeButton("Give Up", menu.menuContainer));
-		menu.menuCloseButton = UIEventListener.Get(MakeButton("Close", menu.menuContainer));
+		menu.menuCloseButton = UIEventListener.Get(BackSound(MakeButton("Close", menu.menuContainer)));
 		menu.helpContainer = Make("Help Container", menu.gameObject);
-		menu.helpCloseButton = UIEventListener.Get(MakeButton("Close", menu.helpContainer));
+		menu.helpCloseButton = UIEventListener.Get(BackSound(MakeButton("Close", menu.helpContainer)));
 		menu.rewardPreviewContainer = Make("Reward Preview Container", menu.gameObject);
-		menu.rewardPreviewCloseButton = UIEventListener.Get(MakeButton("Close", menu.rewardPreviewContainer));
+		menu.rewardPreviewCloseButton = UIEventListener.Get(BackSound(MakeButton("Close", menu.rewardPreviewContainer)));
 		menu.rewardItemRoot = Make("Rewards", menu.rewardPreviewContainer).transform;
 		for (int i = 0; i < 10; i++)
 		{
@@ -282,7 +282,7 @@ public static partial class Scenes
 			Make("Background", item).AddComponent<SpriteRenderer>();
 		}
 		menu.partyInfoContainer = Make("Party Info Container", menu.gameObject);
-		menu.partyInfoCloseButton = UIEventListener.Get(MakeButton("Close", menu.partyInfoContainer));
+		menu.partyInfoCloseButton = UIEventListener.Get(BackSound(MakeButton("Close", menu.partyInfoContainer)));
 		menu.battleChecker = BattleCheck(menu.gameObject);
 		menu.battleCheck = menu.battleChecker.gameObject;
 		((GameObject)Object.Instantiate(menu.battleChecker.battleCheckUnitPrefab)).transform.parent = menu.battleChecker.unitListRoot;

@@ -117,9 +117,7 @@ public static partial class Scenes
 	{
 		GameObject content = Content();
 		Bgm(content, "BGM_Normal_Ui");
-		GameObject close = MakeButton("BtnClose", content);
-		close.AddComponent<BtnNextScene>().nextSceneName = "sc_top";
-		close.AddComponent<AudioPlayCancelBtnClicked>();
+		BackSound(MakeButton("BtnClose", content)).AddComponent<BtnNextScene>().nextSceneName = "sc_top";
 		content.SetActive(true);
 		return content;
 	}
@@ -226,9 +224,7 @@ public static partial class Scenes
 		MakeButton("BtnGuild", content).AddComponent<BtnChangeContent>().contentName = "sc_create_guild";
 		MakeButton("BtnCollection", content).AddComponent<BtnChangeContent>().contentName = "sc_collection";
 		Profile(content, shop);
-		GameObject back = MakeButton("BtnBack", content);
-		back.AddComponent<BtnUnitNavigator>().messageName = "Scene.ChangeLastWithLeaveAnimation";
-		back.AddComponent<AudioPlayCancelBtnClicked>();
+		BackSound(MakeButton("BtnBack", content)).AddComponent<BtnUnitNavigator>().messageName = "Scene.ChangeLastWithLeaveAnimation";
 		content.SetActive(true);
 		return content;
 	}

@@ -55,7 +55,7 @@ public static partial class Scenes
 
 		GameObject others = Make("Others", content);
 		BattlePvpEntrance.OthersView othersView = others.AddComponent<BattlePvpEntrance.OthersView>();
-		othersView.btnBackEventListener = UIEventListener.Get(MakeButton("BtnBack", others));
+		othersView.btnBackEventListener = UIEventListener.Get(BackSound(MakeButton("BtnBack", others)));
 		othersView.btnHonorListEventListener = UIEventListener.Get(MakeButton("BtnHonorList", others));
 		MakeButton("BtnRanking", others).AddComponent<BtnChangeContent>().contentName = "sc_ranking";
 		others.AddComponent<BattlePvpEntrance.OthersController>().view = othersView;
@@ -183,7 +183,7 @@ public static partial class Scenes
 		list.AddComponent<BattlePvpHonorList.RewardListController>().view = listView;
 		GameObject others = Make("Others", content);
 		BattlePvpHonorList.OthersView othersView = others.AddComponent<BattlePvpHonorList.OthersView>();
-		othersView.btnBackEventListener = UIEventListener.Get(MakeButton("BtnBack", others));
+		othersView.btnBackEventListener = UIEventListener.Get(BackSound(MakeButton("BtnBack", others)));
 		others.AddComponent<BattlePvpHonorList.OthersController>().view = othersView;
 		BattlePvpHonorListManager manager = Make("Manager", content).AddComponent<BattlePvpHonorListManager>();
 		content.SetActive(true);

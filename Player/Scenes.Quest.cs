@@ -55,14 +55,13 @@ public static partial class Scenes
 	{
 		GameObject root = Make("Navigation", content);
 		QuestStoryNavigationManager navigation = root.AddComponent<QuestStoryNavigationManager>();
-		navigation.backToTop = MakeButton("BtnBackToTop", root);
+		navigation.backToTop = BackSound(MakeButton("BtnBackToTop", root));
 		navigation.backToTop.AddComponent<BtnChangeContent>().contentName = "sc_top";
 		if (other == "BtnEvent") navigation.toEventButton = MakeButton(other, root);
 		else navigation.toStoryButton = MakeButton(other, root);
-		navigation.backToMap = MakeButton("BtnBackToMap", root);
-		navigation.backToMission = MakeButton("BtnBackToMission", root);
-		navigation.backToSupporter = MakeButton("BtnBackToSupporter", root);
-		foreach (GameObject back in new[] { navigation.backToTop, navigation.backToMap, navigation.backToMission, navigation.backToSupporter }) back.AddComponent<AudioPlayCancelBtnClicked>();
+		navigation.backToMap = BackSound(MakeButton("BtnBackToMap", root));
+		navigation.backToMission = BackSound(MakeButton("BtnBackToMission", root));
+		navigation.backToSupporter = BackSound(MakeButton("BtnBackToSupporter", root));
 		navigation.labelCurrentContentName = Make("Label Content", root).AddComponent<UILabel>();
 		navigation.labelCurrentStageNamge = Make("Label Stage", root).AddComponent<UILabel>();
 		navigation.labelCurrentStageNamge.gameObject.AddComponent<UILabelHandler>().messageName = "QuestStory.UpdateStageName";

@@ -75,7 +75,7 @@ public static partial class Scenes
 	{
 		GameObject content = Content();
 		NavigationView navigationView = Make("Navigation", content).AddComponent<NavigationView>();
-		navigationView.btn_modoru = MakeButton("BtnBack", navigationView.gameObject);
+		navigationView.btn_modoru = BackSound(MakeButton("BtnBack", navigationView.gameObject));
 		navigationView.btn_RebuildShop = MakeButton("BtnRebuildShop", navigationView.gameObject);
 		navigationView.btn_RebuildShop.AddComponent<BtnChangeContent>().contentName = "sc_recreate_usershop";
 		navigationView.label_Title = Make("Label Title", navigationView.gameObject).AddComponent<UILabel>();
@@ -127,7 +127,7 @@ public static partial class Scenes
 		EqptListController eqpts = grid.AddComponent<EqptListController>();
 		eqpts.listRoot = grid;
 		eqpts.prefabEqpt = Prefabs.EqptCell();
-		MakeMessageButton("BtnBack", "Equipment.OnClickBtnBack", list).GetComponent<ButtonMessageHandler>().messageValue = "UnitInfo";
+		BackSound(MakeMessageButton("BtnBack", "Equipment.OnClickBtnBack", list)).GetComponent<ButtonMessageHandler>().messageValue = "UnitInfo";
 		content.SetActive(true);
 		return equipment;
 	}

@@ -19,11 +19,11 @@ public static partial class Scenes
 		FriendController friend = content.AddComponent<FriendController>();
 		friend.oneFriendItem = Prefabs.FriendRow;
 
-		friend.backToBasementButton = MakeButton("BtnBack", content);
+		friend.backToBasementButton = BackSound(MakeButton("BtnBack", content));
 		friend.backToBasementButton.AddComponent<BtnChangeContent>().contentName = "sc_basement";
 		friend.toRequestButton = MakeMessageButton("BtnRequests", "Friend.WaitingPersons", content);
 		MakeButton("BtnGifts", content).AddComponent<BtnChangeContent>().contentName = "sc_friend_gift";
-		friend.backToOwnFriendButton = MakeMessageButton("BtnBackToFriends", "Friend.FriendListIsDirty", content);
+		friend.backToOwnFriendButton = BackSound(MakeMessageButton("BtnBackToFriends", "Friend.FriendListIsDirty", content));
 
 		friend.ownFriendGameObject = Make("OwnFriends", content);
 		GameObject input = MakeButton("InputID", friend.ownFriendGameObject);
@@ -68,7 +68,7 @@ public static partial class Scenes
 		friends.ownFriendListTable = table.GetComponent<UITable>();
 		friends.labelTitle = Make("Label Title", content).AddComponent<UILabel>();
 		friends.labelTitle.text = "'s friends";
-		MakeButton("BtnBack", content).AddComponent<BtnUnitNavigator>().messageName = "Scene.ChangeLastWithLeaveAnimation";
+		BackSound(MakeButton("BtnBack", content)).AddComponent<BtnUnitNavigator>().messageName = "Scene.ChangeLastWithLeaveAnimation";
 		content.SetActive(true);
 		return friends;
 	}
@@ -123,7 +123,7 @@ public static partial class Scenes
 		page.wwwGiftList = content.AddComponent<FriendGiftList>();
 		page.wwwReceiveGift = content.AddComponent<FriendReceiveGift>();
 		MakeMessageButton("BtnRefresh", "FriendGiftList.RequestList", content);
-		MakeButton("BtnBack", content).AddComponent<BtnChangeContent>().contentName = "sc_friend";
+		BackSound(MakeButton("BtnBack", content)).AddComponent<BtnChangeContent>().contentName = "sc_friend";
 		content.SetActive(true);
 		return page;
 	}
@@ -151,7 +151,7 @@ public static partial class Scenes
 			label.messageName = "UnitList.GallerySetDetail";
 			label.usingFieldName = field;
 		}
-		GameObject back = MakeButton("BtnBack", content);
+		GameObject back = BackSound(MakeButton("BtnBack", content));
 		back.AddComponent<BtnChangeContent>().contentName = "sc_basement";
 		back.transform.localPosition = new Vector3(-260f, 430f, 0f);
 		content.SetActive(true);
@@ -165,7 +165,7 @@ public static partial class Scenes
 		CreateGuildController guild = content.AddComponent<CreateGuildController>();
 		MakeMessageButton("BtnSearch", "CreateGuild.Search", content);
 		MakeMessageButton("BtnCreate", "CreateGuild.Create", content);
-		MakeButton("BtnBack", content).AddComponent<BtnChangeContent>().contentName = "sc_basement";
+		BackSound(MakeButton("BtnBack", content)).AddComponent<BtnChangeContent>().contentName = "sc_basement";
 		content.SetActive(true);
 		return guild;
 	}
@@ -223,7 +223,7 @@ public static partial class Scenes
 		MakeMessageButton("BtnSend", "Profile.MemberInvitation", profile.memberInvitation);
 		profile.needControlViewButtons = new[] { MakeButton("BtnSetting", profile.subDataView) };
 
-		profile.btnCloseProfile = MakeMessageButton("BtnCloseProfile", "Profile.Display", root);
+		profile.btnCloseProfile = BackSound(MakeMessageButton("BtnCloseProfile", "Profile.Display", root));
 		profile.btnCloseProfile.GetComponent<ButtonMessageHandler>().messageValue = "false";
 		profile.btnGotoLastScene = MakeButton("BtnGotoLastScene", root);
 		profile.btnGotoLastScene.AddComponent<BtnUnitNavigator>().messageName = "Scene.ChangeLastWithLeaveAnimation";

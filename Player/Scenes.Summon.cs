@@ -48,7 +48,7 @@ public static partial class Scenes
 		GameObject detail = Make("Detail", view);
 		SummonLotteryDetailView detailView = detail.AddComponent<SummonLotteryDetailView>();
 		detailView.uniWebView = Make("WebView", detail).AddComponent<UniWebView>();
-		detailView.backButton = MakeButton("BtnBack", detail);
+		detailView.backButton = BackSound(MakeButton("BtnBack", detail));
 		manager.lotteryDetail = detail.AddComponent<SummonLotteryDetailController>();
 		manager.lotteryDetail.view = detailView;
 
@@ -67,7 +67,7 @@ public static partial class Scenes
 		view.oneGachaButton = MoneyButton("BtnOne", panel);
 		view.tenGachaButton = MoneyButton("BtnTen", panel);
 		Make("Label", view.tenGachaButton).AddComponent<UILabel>();
-		view.backButton = MakeButton("BtnBack", panel);
+		view.backButton = BackSound(MakeButton("BtnBack", panel));
 		view.incomeButton = MakeButton("BtnIncome", panel);
 		view.detailButton = MakeButton("BtnDetail", panel);
 		view.moneyTypeCoin = Make("MoneyCoin", panel);
@@ -122,7 +122,7 @@ public static partial class Scenes
 	{
 		GameObject panel = Make("LineUp", parent);
 		LineUpView view = panel.AddComponent<LineUpView>();
-		view.backButton = MakeButton("BtnBack", panel);
+		view.backButton = BackSound(MakeButton("BtnBack", panel));
 		view.leftTip = MakeButton("BtnLeft", panel);
 		view.rightTip = MakeButton("BtnRight", panel);
 		view.rarityButtons = new List<GameObject>();
@@ -171,7 +171,7 @@ public static partial class Scenes
 		SummonPuzzleController puzzle = sheet.AddComponent<SummonPuzzleController>();
 		puzzle.puzzleRoot = Make("Pieces", sheet);
 		puzzle.prefabPuzzle = Prefabs.PuzzlePiece();
-		MakeButton("BtnBack", content).AddComponent<BtnNextScene>().nextSceneName = "sc_summon_list";
+		BackSound(MakeButton("BtnBack", content)).AddComponent<BtnNextScene>().nextSceneName = "sc_summon_list";
 		content.SetActive(true);
 		return puzzle;
 	}

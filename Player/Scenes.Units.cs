@@ -54,7 +54,7 @@ public static partial class Scenes
 		FilterAndSortDialog(content);
 		UnitDetail(content);
 		content.AddComponent<UnitListSceneController>().apiShowUnit = content.AddComponent<ShowUnit>();
-		MakeButton("BtnBack", content).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.DECK;
+		BackSound(MakeButton("BtnBack", content)).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.DECK;
 		content.SetActive(true);
 		return content;
 	}
@@ -113,7 +113,7 @@ public static partial class Scenes
 		lockMark.AddComponent<UISprite>();
 		lockMark.AddComponent<UISpriteHandler>().messageName = "UnitList.UpdateLockState";
 		Make("APISetUnitProtected", detail).AddComponent<Velnelix.ServerAccess.APISetUnitProtected>();
-		MakeMessageButton("BtnClose", "UnitList.DisplayProfile", detail).GetComponent<ButtonMessageHandler>().messageValue = "false";
+		BackSound(MakeMessageButton("BtnClose", "UnitList.DisplayProfile", detail)).GetComponent<ButtonMessageHandler>().messageValue = "false";
 		TweenPosition tween = detail.AddComponent<TweenPosition>();
 		tween.enabled = false;
 		tween.from = detail.transform.localPosition;
@@ -137,7 +137,7 @@ public static partial class Scenes
 		MakeMessageButton("BtnCancel", "UnitSell.Cancel", content);
 		content.AddComponent<Velnelix.ServerAccess.Sell>();
 		content.AddComponent<UnitSellController>().apiShowUnit = content.AddComponent<ShowUnit>();
-		MakeButton("BtnBack", content).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.DECK;
+		BackSound(MakeButton("BtnBack", content)).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.DECK;
 		content.SetActive(true);
 		return content;
 	}
@@ -172,7 +172,7 @@ public static partial class Scenes
 		GameObject input = Make("NameInput", main);
 		editor.nameHldr.nameInput = input.AddComponent<UIInput>();
 		editor.nameHldr.nameInput.label = editor.targetPartyNameLabel;
-		MakeButton("BtnBack", content).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.DECK;
+		BackSound(MakeButton("BtnBack", content)).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.DECK;
 		content.SetActive(true);
 		return editor;
 	}
@@ -232,7 +232,7 @@ public static partial class Scenes
 		powerUp.tweenUnitListCamera.enabled = false;
 		powerUp.tweenDetailPanelCamera = Make("DetailPanelCamera", content).AddComponent<TweenPosition>();
 		powerUp.tweenDetailPanelCamera.enabled = false;
-		MakeButton("BtnBack", content).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.DECK;
+		BackSound(MakeButton("BtnBack", content)).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.DECK;
 		content.SetActive(true);
 		return powerUp;
 	}
@@ -285,7 +285,7 @@ public static partial class Scenes
 		evolution.apiEvolution = content.AddComponent<Velnelix.ServerAccess.Evolution>();
 		evolution.marqueeSelectBase = Make("MarqueeSelectBase", content);
 		evolution.marqueeSelectMaterial = Make("MarqueeSelectMaterial", content);
-		MakeButton("BtnBack", content).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.DECK;
+		BackSound(MakeButton("BtnBack", content)).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.DECK;
 		content.SetActive(true);
 		return evolution;
 	}

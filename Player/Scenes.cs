@@ -79,6 +79,13 @@ public static partial class Scenes
 		return go;
 	}
 
+	/// <summary>A back or close button as the scenes hold it: its touch also plays the back sound.</summary>
+	public static GameObject BackSound(GameObject button)
+	{
+		button.AddComponent<AudioPlayCancelBtnClicked>();
+		return button;
+	}
+
 	/// <summary>The level's BGM, as its scene holds it: the AudioRes sound (by its field's name) that plays when the level starts.</summary>
 	static void Bgm(GameObject level, string sound)
 	{
