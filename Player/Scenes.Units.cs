@@ -80,13 +80,14 @@ public static partial class Scenes
 	}
 
 	/// <summary>A unit's detail, as the unit page and the top page hold it: the values that "UnitList.Selected" carries,
-	/// the stats with the equipment's additions, the protect button with its lock mark; "UnitList.DisplayProfile" slides it in and
-	/// out (it stays active, so its labels receive each selection).</summary>
+	/// the stats with the equipment's additions, the leader skill and the protect button with its lock mark that
+	/// UnitDetailHandler shows; "UnitList.DisplayProfile" slides it in and out (it stays active, so its labels receive
+	/// each selection).</summary>
 	static GameObject UnitDetail(GameObject parent)
 	{
 		GameObject detail = Make("UnitDetail", parent);
 		detail.transform.localPosition = new Vector3(900f, 0f, 0f);
-		foreach (string field in new[] { "unit_name", "unit_level", "max_unit_level", "rarity", "cost", "skill_name", "skill_level", "leader_skill_name" })
+		foreach (string field in new[] { "unit_name", "unit_level", "max_unit_level", "rarity", "cost", "skill_name", "skill_level" })
 		{
 			UnitDataItemLabel label = Make("Label " + field, detail).AddComponent<UnitDataItemLabel>();
 			label.messageName = "UnitList.Selected";
@@ -102,16 +103,24 @@ public static partial class Scenes
 			stats.addValueObj.Add(Make("Label " + stat + " Add", detail));
 			stats.addValueObj[stats.addValueObj.Count - 1].AddComponent<UILabel>();
 		}
-		GameObject protect = MakeButton("BtnProtect", detail);
+		// what UnitDetailHandler's select process shows of the selected unit: element, author, leader skill, protection
+		Make("Element Image", detail).AddComponent<UISprite>();
+		GameObject status = Make("Right Status", Make("Text Attribute", Make("Attribute", detail)));
+		Make("Author", status).AddComponent<UILabel>();
+		Make("Title Name", status).AddComponent<UILabel>();
+		GameObject leaderSkill = Make("Leader Skill", Make("Paramters", detail));
+		Make("Label Leader Skill", leaderSkill).AddComponent<UILabel>();
+		Make("Label Leader Skill Desription", leaderSkill).AddComponent<UILabel>();
+		GameObject protect = MakeButton("Button Set Protected", Make("Top Area", detail));
 		protect.AddComponent<UnitProtectBtnHandler>();
-		protect.AddComponent<UISpriteHandler>().messageName = "UnitList.UpdateProtectedIcon";
-		SetProtectedButtonState state = protect.AddComponent<SetProtectedButtonState>();
-		state.buttonSprite = protect.GetComponent<UISprite>();
-		state.spriteNamePrefix = "btn_protect_";
 		MessageLabel(protect, "Label", "UnitList.UpdateProtectedState");
-		GameObject lockMark = Make("Icon Lock", protect);
+		GameObject background = Make("Background", protect);
+		background.AddComponent<UISprite>();
+		background.AddComponent<UISpriteHandler>().messageName = "UnitList.UpdateProtectedIcon";
+		GameObject lockMark = Make("Sprite Lock", protect);
 		lockMark.AddComponent<UISprite>();
 		lockMark.AddComponent<UISpriteHandler>().messageName = "UnitList.UpdateLockState";
+		detail.AddComponent<UnitDetailHandler>().type = UnitDetailHandler.DetailType.Selected;
 		Make("APISetUnitProtected", detail).AddComponent<Velnelix.ServerAccess.APISetUnitProtected>();
 		BackSound(MakeMessageButton("BtnClose", "UnitList.DisplayProfile", detail)).GetComponent<ButtonMessageHandler>().messageValue = "false";
 		TweenPosition tween = detail.AddComponent<TweenPosition>();

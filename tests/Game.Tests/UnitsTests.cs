@@ -77,6 +77,14 @@ public class UnitsTests : GameTest
 		return UnitListManager.Instance.unitListController.view.unitCellList.Single(c => c.UnitData.member_unit_id == memberUnitId);
 	}
 
+	const string Protect = "Content/UnitDetail/Top Area/Button Set Protected";
+
+	/// <summary>The protect button's label, its sprite and its lock mark's sprite.</summary>
+	static string Protection()
+	{
+		return Text(Protect + "/Label") + " " + Find(Protect + "/Background").GetComponent<UISprite>().spriteName + " " + Find(Protect + "/Sprite Lock").GetComponent<UISprite>().spriteName;
+	}
+
 	[Fact]
 	public void TappedUnitShowsItsDetailAndProtectionFollowsTheServer()
 	{
@@ -88,34 +96,32 @@ public class UnitsTests : GameTest
 		Assert.Equal("3", Text("Content/UnitDetail/Label unit_level"));
 		Assert.Equal("4", Text("Content/UnitDetail/Label rarity"));
 		Assert.Equal("Ember Lance", Text("Content/UnitDetail/Label skill_name"));
-		Assert.Equal("Ember", Text("Content/UnitDetail/Label leader_skill_name"));
+		Assert.Equal("Ember", Text("Content/UnitDetail/Paramters/Leader Skill/Label Leader Skill"));
 		Assert.Equal("71", Text("Content/UnitDetail/Label Attack"));
-		Assert.Equal("btn_protect_off", Find("Content/UnitDetail/BtnProtect").GetComponent<UISprite>().spriteName);
+		Assert.Equal("Protect btn_orange unit_protect", Protection());
 
-		Tap(Find("Content/UnitDetail/BtnProtect"));
+		Tap(Find(Protect));
 		RunUntil(() => Paths().Contains("member/unit/protect"), "the protection is sent");
 		Host.Frames(3);
 		Assert.Equal("member_unit_id=503", Server.Requests.Last().ToString().Split(' ').Last());
-		Assert.Equal("Protected", Text("Content/UnitDetail/BtnProtect/Label"));
-		Assert.Equal("btn_pink unit_protected", Find("Content/UnitDetail/BtnProtect").GetComponent<UISprite>().spriteName + " " + Find("Content/UnitDetail/BtnProtect/Icon Lock").GetComponent<UISprite>().spriteName);
+		Assert.Equal("Protected btn_pink unit_protected", Protection());
 		Assert.NotNull(Cell("503").transform.GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name.StartsWith("Icon OnProtected")));
 
-		Tap(Find("Content/UnitDetail/BtnProtect"));
+		Tap(Find(Protect));
 		RunUntil(() => Paths().Contains("member/unit/unprotect"), "the protection is lifted");
 		Host.Frames(3);
-		Assert.Equal("Protect", Text("Content/UnitDetail/BtnProtect/Label"));
-		Assert.Equal("btn_orange unit_protect", Find("Content/UnitDetail/BtnProtect").GetComponent<UISprite>().spriteName + " " + Find("Content/UnitDetail/BtnProtect/Icon Lock").GetComponent<UISprite>().spriteName);
+		Assert.Equal("Protect btn_orange unit_protect", Protection());
 		Assert.Null(Cell("503").transform.GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name.StartsWith("Icon OnProtected")));
 
 		Tap(Find("Content/UnitDetail/BtnClose"));
 		RunUntil(() => Find("Content/UnitDetail").transform.localPosition.x == 900f, "the detail closes");
 
-		// a second and a third unit's detail show their own values
-		foreach (string[] unit in new[] { new[] { "502", "Suzu", "5", "Tide Slash" }, new[] { "504", "Rin", "8", "Gale Cut" } })
+		// the next units' details show their own values and protection
+		foreach (string[] unit in new[] { new[] { "502", "Suzu", "5", "Tide Slash", "Protect btn_orange unit_protect" }, new[] { "504", "Rin", "8", "Gale Cut", "Protect btn_orange unit_protect" }, new[] { "505", "Suzu", "2", "Tide Slash", "Protected btn_pink unit_protected" } })
 		{
 			Tap(Cell(unit[0]).gameObject);
 			RunUntil(() => Find("Content/UnitDetail").transform.localPosition.x == 0f, "the detail shows again");
-			Assert.Equal(unit.Skip(1), new[] { "unit_name", "unit_level", "skill_name" }.Select(f => Text("Content/UnitDetail/Label " + f)));
+			Assert.Equal(unit.Skip(1), new[] { "unit_name", "unit_level", "skill_name" }.Select(f => Text("Content/UnitDetail/Label " + f)).Append(Protection()));
 			Tap(Find("Content/UnitDetail/BtnClose"));
 			Host.Frames(30);
 		}
