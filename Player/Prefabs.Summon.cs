@@ -37,11 +37,8 @@ public static partial class Prefabs
 				BundlePicture("adbanner", "ad_banner_" + lang, "ad_banner_" + box + "_" + lang);
 			}
 		}
-		foreach (string unit in SummonUnits)
-		{
-			BundlePicture("units", unit, unit + "_middle");
-			BundlePicture("units", unit, unit + "_large");
-		}
+		// their icon and large picture are among the stand-in's units' (Prefabs.Social)
+		foreach (string unit in SummonUnits) BundlePicture("units", unit, unit + "_middle");
 	}
 
 	/// <summary>A blank picture in the bundle of that list (bundle lists: stubs/GameServer/data/bundles).</summary>
