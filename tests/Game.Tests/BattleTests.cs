@@ -52,7 +52,7 @@ public class BattleTests : GameTest
 
 	static string Dialog() { GameObject go = Find("Battle/Tutorial/Dialog/Label"); return go == null ? null : go.GetComponent<UILabel>().text; }
 
-	static void WaitDialog(string step) { RunUntil(() => Dialog() == "battle_tutorial_" + step, "the tutorial says " + step); }
+	static void WaitDialog(string step) { RunUntil(() => Dialog() == Localization.instance.Get("battle_tutorial_" + step), "the tutorial says " + step); }
 
 	/// <summary>Taps the fight button once it shows (the turn is ready).</summary>
 	static void Fight()
@@ -81,7 +81,7 @@ public class BattleTests : GameTest
 		Application.LoadLevel("sc_battle_quest");
 		Host.Frame();
 		RunUntil(() => Find("Battle/Fight Button") != null, "the fight button shows");
-		Assert.Equal("1. tutorial_step_1", Text("Battle/Waves/Wave View/Label"));
+		Assert.Equal("1. Attack and elements", Text("Battle/Waves/Wave View/Label"));
 
 		Tap(Find("Battle/Fight Button"));
 		WaitDialog("Turn_1_Step_3");
@@ -313,7 +313,7 @@ public class BattleTests : GameTest
 	{
 		Fight();
 		RunUntil(() => Find("Battle/System UI/Mission Fail") != null, "the mission fails");
-		RunUntil(() => Box() != null && BoxText() == "Sc_battle_quest_continue_lbl_description", "the continue box");
+		RunUntil(() => Box() != null && BoxText() == "Your party has fallen. Use a crystal to revive it and fight on?", "the continue box");
 	}
 
 	[Fact]
@@ -337,17 +337,17 @@ public class BattleTests : GameTest
 		// declined, it offers to give up
 		Defeated();
 		Tap(Box().confirmButton.gameObject);
-		RunUntil(() => Box() != null && BoxText() == "msg_not_enough_Diamond_Content", "the box offers the crystal shop");
+		RunUntil(() => Box() != null && BoxText() == "You do not have enough crystals. Buy some in the crystal shop?", "the box offers the crystal shop");
 		Assert.True(unit.battleUnit.isDead);
 		Tap(Box().confirmButton.gameObject);
 		RunUntil(() => Find("Diamond Shop/BtnClose") != null, "the crystal store opens");
 		Host.Frame();
 		Tap(Find("Diamond Shop/BtnClose"));
-		RunUntil(() => Box() != null && BoxText() == "Sc_battle_quest_continue_lbl_description", "the continue box is back");
+		RunUntil(() => Box() != null && BoxText() == "Your party has fallen. Use a crystal to revive it and fight on?", "the continue box is back");
 		Assert.Null(Find("Diamond Shop"));
 		Assert.True(unit.battleUnit.isDead);
 		Tap(Box().cancleButton.gameObject);
-		RunUntil(() => Box() != null && BoxText() == "Sc_battle_quest_msg_giveup_pre", "the box offers to give up");
+		RunUntil(() => Box() != null && BoxText() == "Give up this mission? What you found in it will be lost.", "the box offers to give up");
 		Tap(Box().confirmButton.gameObject);
 		RunUntil(() => Paths().Contains("member/quest/mission_fail"), "the fail is reported");
 		System.Collections.Generic.Dictionary<string, string> form = Server.Requests.Last(r => r.Path == "member/quest/mission_fail").Form;

@@ -30,7 +30,7 @@ public class ShopsTests : GameTest
 		Tap(GameObject.Find("Content/ShopTypes/BtnWeapon"));
 		Assert.Equal("btn_gray", GameObject.Find("Content/ShopTypes/BtnArmor/Background").GetComponent<UISprite>().spriteName);
 		Tap(GameObject.Find("Content/BtnSubmit"));
-		Assert.Equal("sc_basement_earth_weapon", Text("Content/ModalWindow/ConfirmWindow/Label ShopType"));
+		Assert.Equal("Earth Weapon Shop", Text("Content/ModalWindow/ConfirmWindow/Label ShopType"));
 
 		Tap(GameObject.Find("Content/ModalWindow/ConfirmWindow/BtnOK"));
 		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_basement", "the basement shows again");
@@ -38,7 +38,7 @@ public class ShopsTests : GameTest
 		Assert.Equal("shop_element_type=4&shop_type=1", string.Join("&", Server.Requests.Last(r => r.Path == "member/create_shop").Form.Select(f => f.Key + "=" + f.Value)));
 		Assert.Equal("fort_btn_equipment-shop_ring", GameObject.Find("Content/BtnUserShop").GetComponent<UISprite>().spriteName);
 		Assert.Equal("ico_element_4", GameObject.Find("Content/BtnUserShop/EquipType").GetComponent<UITexture>().mainTexture.name);
-		Assert.Equal("sc_usershop_name_weapon_earth", Text("Content/BtnUserShop/Label"));
+		Assert.Equal("Earth Weapon Shop", Text("Content/BtnUserShop/Label"));
 		GoTo("Content/BtnUserShop", "sc_user_eqpt_store");
 	}
 
@@ -73,7 +73,7 @@ public class ShopsTests : GameTest
 		Assert.Equal("shop_element_type=3&shop_type=2", string.Join("&", Server.Requests.Last(r => r.Path == "diamond_shop/recreate_shop").Form.Select(f => f.Key + "=" + f.Value)));
 		Assert.Equal(1, CommData.MemberMe.item.diamond);
 		Assert.Equal("fort_btn_equipment-shop_bracelet", GameObject.Find("Content/BtnUserShop").GetComponent<UISprite>().spriteName);
-		Assert.Equal("sc_usershop_name_armor_wind", Text("Content/BtnUserShop/Label"));
+		Assert.Equal("Wind Armor Shop", Text("Content/BtnUserShop/Label"));
 
 		// one crystal left: the rebuild is not sent, the store is offered
 		Rebuild("BtnWater", "BtnWeapon");
@@ -98,7 +98,7 @@ public class ShopsTests : GameTest
 		GoTo("Content/BtnUserShop", "sc_user_eqpt_store");
 		EquipmentShopCellHandler[] cells = ShopCells();
 		// the water weapons up to the player's level 4, highest first
-		Assert.Equal("sc_basement_water_weapon", Text("Content/Navigation/Label Title"));
+		Assert.Equal("Water Weapon Shop", Text("Content/Navigation/Label Title"));
 		Assert.Equal(new[] { "Tide Spear", "Aqua Blade" }, cells.Select(c => c.nameLabel.text));
 		Assert.Equal(new[] { "5", "300" }, new[] { cells[0].crystalPrice.text, cells[1].moneyPrice.text });
 		Assert.False(cells[0].moneyPrice.gameObject.activeSelf);
@@ -106,7 +106,7 @@ public class ShopsTests : GameTest
 		// three crystals do not pay five
 		Tap(cells[0].submitButton.gameObject);
 		Host.Frames(5);
-		Assert.Equal("not_enough_diamond", Box().GetComponentInChildren<MessageBox.Normal>().contentLabel.text);
+		Assert.Equal("Not enough crystals.", Box().GetComponentInChildren<MessageBox.Normal>().contentLabel.text);
 		RunUntil(() => Box() == null, "the notice leaves");
 
 		int before = Server.Requests.Count(r => r.Path == "member/equipment/all");
@@ -159,7 +159,7 @@ public class ShopsTests : GameTest
 		// a water weapon does not suit a fire unit
 		Tap(weapons[1].btnEquip);
 		Host.Frames(5);
-		Assert.Equal("different_element", Box().GetComponentInChildren<MessageBox.Normal>().contentLabel.text);
+		Assert.Equal("This equipment does not match the unit's element.", Box().GetComponentInChildren<MessageBox.Normal>().contentLabel.text);
 		Assert.DoesNotContain("member/unit/equip", Paths());
 		Tap(Box().confirmButton.gameObject);
 
@@ -241,7 +241,7 @@ public class ShopsTests : GameTest
 		Tap(ShopCells()[1].submitButton.gameObject);
 		Host.Frames(5);
 		Tap(Box().confirmButton.gameObject);
-		RunUntil(() => Box() != null && Box().cancleButton != null && BoxText() == "msg_not_enough_Diamond_Content", "too few crystals to extend");
+		RunUntil(() => Box() != null && Box().cancleButton != null && BoxText() == "You do not have enough crystals. Buy some in the crystal shop?", "too few crystals to extend");
 		Tap(Box().cancleButton.gameObject);
 		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_crystal_shop", "the crystal shop opens");
 		Host.Frames(5);
@@ -257,14 +257,14 @@ public class ShopsTests : GameTest
 		Assert.Equal("5", Text("Content/Label Crystal"));
 		Assert.Equal(2, CommData.MemberMe.item.current_stamina);
 
-		Assert.Equal("crystal_shop_stamina_recovery_confirm_msg", BuyInMall(Mall.ShopType.StaminaRecovery));
+		Assert.Equal("Recover your stamina?\nCrystals needed: 1\nStamina: 2/20", BuyInMall(Mall.ShopType.StaminaRecovery));
 		RunUntil(() => Paths().Contains("diamond_shop/recover_stamina"), "the stamina recovery is sent");
 		Host.Frames(10);
 		Assert.Equal(20, CommData.MemberMe.item.current_stamina);
 		Assert.Equal("4", Text("Content/Label Crystal"));
 		// stamina full: said so, nothing sent
 		RunUntil(() => Box() == null, "the notice leaves");
-		Assert.Equal("crystal_shop_notice_stamina_is_full", BuyInMall(Mall.ShopType.StaminaRecovery));
+		Assert.Equal("Your stamina is already full.", BuyInMall(Mall.ShopType.StaminaRecovery));
 		Assert.Single(Paths().Where(p => p == "diamond_shop/recover_stamina"));
 
 		RunUntil(() => Box() == null, "the notice leaves");
@@ -335,7 +335,7 @@ public class ShopsTests : GameTest
 		Tap(GameObject.Find("Content/OwnFriendList/Table").transform.GetChild(0).Find("BtnDetail").gameObject);
 		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_basement", "the friend's profile opens");
 		Host.Frames(2);
-		Assert.Equal(new[] { "5001", "fort_waterweapon", "sc_basement_water_weapon" }, new[] { Text("Content/Profile/Label ID"), GameObject.Find("Content/BtnUserShop/Icon").GetComponent<UISprite>().spriteName, Text("Content/BtnUserShop/Label Shop") });
+		Assert.Equal(new[] { "5001", "fort_waterweapon", "Water Weapon Shop" }, new[] { Text("Content/Profile/Label ID"), GameObject.Find("Content/BtnUserShop/Icon").GetComponent<UISprite>().spriteName, Text("Content/BtnUserShop/Label Shop") });
 		GoTo("Content/BtnUserShop", "sc_user_eqpt_store");
 		EquipmentShopCellHandler[] cells = ShopCells();
 		// the water weapons up to the friend's level 12 (the player's 4 lists two)
@@ -364,17 +364,17 @@ public class ShopsTests : GameTest
 	public void AFullWarehouseIsExtendedForCrystalsThenTheBuyIsOffered()
 	{
 		BuyWithAFullWarehouse();
-		Assert.Equal("Sc_expand_equip_capacity_Content", BoxText());
+		Assert.Equal("Your equipment box is full. Expand it, or make room in the warehouse.", BoxText());
 		Tap(Box().confirmButton.gameObject);
-		RunUntil(() => Box() != null && BoxText() == "crystal_shop_weapon_capacity_extension_confirm_msg", "the extension is offered");
+		RunUntil(() => Box() != null && BoxText() == "Expand your weapon box?\nCrystals needed: 1", "the extension is offered");
 		Tap(Box().confirmButton.gameObject);
 		RunUntil(() => Paths().Contains("diamond_shop/extend_item_limit/weapon"), "the extension is sent");
-		RunUntil(() => Box() != null && BoxText() == "crystal_shop_weapon_capacity_extension_succeeded_msg", "the extension is done");
+		RunUntil(() => Box() != null && BoxText() == "Your weapon box has been expanded.", "the extension is done");
 		Assert.Equal(55, CommData.MemberMe.item.max_weapon_count);
 		RunUntil(() => Box() == null, "the notice leaves");
 		Tap(ShopCells()[1].submitButton.gameObject);
 		Host.Frames(5);
-		Assert.Equal("sc_present_message_window_lbl_content", BoxText().Split('\n')[0]);
+		Assert.Equal("Buy this equipment?", BoxText().Split('\n')[0]);
 	}
 
 	[Fact]
@@ -383,7 +383,7 @@ public class ShopsTests : GameTest
 		// tickets come back one every half hour up to three; the unit capacity stops at its maximum
 		Server.Answer("member/me", System.IO.File.ReadAllText(DataFile("member/me")).Replace("\"max_unit_count\":100", "\"max_unit_count\":300"));
 		LandHome();
-		foreach (string[] refused in new[] { new[] { "PvpTicketRecovery", "crystal_shop_notice_pvp_ticket_is_full" }, new[] { "ExtendUnitCapacity", "crystal_shop_notice_unit_count_is_full" } })
+		foreach (string[] refused in new[] { new[] { "PvpTicketRecovery", "Your PvP tickets are already full." }, new[] { "ExtendUnitCapacity", "Your unit box cannot be expanded any further." } })
 		{
 			ShoppingMall.Buy(refused[0]);
 			Host.Frames(5);
@@ -393,7 +393,7 @@ public class ShopsTests : GameTest
 		CommData.MemberMe.item.pvp_at = DateTime.Now.AddMinutes(-70).ToString("yyyy-MM-dd HH:mm:ss");
 		ShoppingMall.Buy(Mall.ShopType.PvpTicketRecovery);
 		Host.Frames(5);
-		Assert.Equal("crystal_shop_ticket_recovery_confirm_msg", BoxText());
+		Assert.Equal("Recover your PvP tickets?\nCrystals needed: 1", BoxText());
 		Tap(Box().confirmButton.gameObject);
 		RunUntil(() => CommData.MemberMe.item.pvp_at == "2014-01-01 00:00:00", "the tickets are recovered");
 		Assert.Equal(new[] { "diamond_shop/recover_pvp_tickets" }, Paths().Where(p => p.StartsWith("diamond_shop/")));

@@ -100,7 +100,7 @@ public class SocialTests : GameTest
 		OpenFriends();
 		GameObject find = Find("Content/OwnFriends/BtnFind");
 		Tap(find);
-		RunUntil(() => BoxText() == "friend_Please_Input_Tip", "an empty ID is refused");
+		RunUntil(() => BoxText() == "Please enter a friend ID.", "an empty ID is refused");
 		RunUntil(() => Box() == null, "the notice leaves");
 
 		Find("Content/OwnFriends/InputID/Label").GetComponent<UILabel>().text = "6001";
@@ -109,7 +109,7 @@ public class SocialTests : GameTest
 		Assert.Equal("Hana", Box().GetComponentInChildren<MessageBox.FriendInviteLayout>().label_memberName.text);
 		Server.Answer("member/friend_relation/requesting_persons", "{\"error\":0,\"data\":{\"items\":[{\"member_id\":\"6001\",\"member_name\":\"Hana\",\"member_level\":\"15\",\"unit_id\":\"10\",\"unit_level\":\"9\"}]}}");
 		Tap(Box().confirmButton.gameObject);
-		RunUntil(() => BoxText() == "msg_friend_ask_over", "the request is sent");
+		RunUntil(() => BoxText() == "Your friend request has been sent.", "the request is sent");
 		RunUntil(() => Paths().Contains("member/friend_relation/requesting_persons"), "the sent requests are fetched again");
 		Assert.Equal("6001", Server.Requests.Single(r => r.Path == "member/friend_relation/ask_friendship").Form["friend_id"]);
 		RunUntil(() => Box() == null, "the notice leaves");
@@ -183,7 +183,7 @@ public class SocialTests : GameTest
 			Tap(edit);
 			if (text == "I am admin")
 			{
-				Assert.Equal("Sc_register_ng_name", BoxText());
+				Assert.Equal("That name cannot be used.", BoxText());
 				Assert.Equal(string.Empty, description.text);
 				Confirm();
 			}
@@ -191,7 +191,7 @@ public class SocialTests : GameTest
 		RunUntil(() => Paths().Contains("member/update_member_description"), "the description is sent");
 		Assert.Equal("Hi all", Server.Requests.Single(r => r.Path == "member/update_member_description").Form["member_description"]);
 		Assert.Equal("Hi all", CommData.myProfileShow.item.member.member_description);
-		RunUntil(() => BoxText() == "msg_update_member_description", "the change is confirmed");
+		RunUntil(() => BoxText() == "Your message has been updated.", "the change is confirmed");
 
 		GoTo("Content/BtnFriend", "sc_friend");
 		OpenFirstFriend();
@@ -209,7 +209,7 @@ public class SocialTests : GameTest
 		OpenFriends();
 		OpenFirstFriend();
 		Tap(Find("Content/Profile/BtnBreak"));
-		Assert.Equal("confirm_delete_friend", BoxText());
+		Assert.Equal("Remove this friend?", BoxText());
 		Tap(Box().cancleButton.gameObject);
 		RunUntil(() => Box() == null, "the box closes");
 		Assert.DoesNotContain("member/friend_relation/break_friendship", Paths());
@@ -296,26 +296,26 @@ public class SocialTests : GameTest
 		GameObject send = Find("Content/Profile/SubData/MemberInvitation/BtnSend");
 		UILabel code = Find("Content/Profile/SubData/MemberInvitation/InputCode/Label").GetComponent<UILabel>();
 		Tap(send);
-		Assert.Equal("member_code_Please_Input_Tip", BoxText());
+		Assert.Equal("Please enter an invitation code.", BoxText());
 		RunUntil(() => Box() == null, "the notice leaves");
 		code.text = "AB12CD34";
 		Tap(send);
-		Assert.Equal("membercode_error_user", BoxText());
+		Assert.Equal("That is your own invitation code.", BoxText());
 		Confirm();
 
 		code.text = "ZZ99";
 		Server.Answer("member/invitation/accept_invitation", "{\"error\":1,\"error_code\":\"mutual_invitation\"}");
 		Tap(send);
-		Assert.Equal("message_MemberInvitation", BoxText());
+		Assert.Equal("Send this invitation code?", BoxText());
 		Tap(Box().confirmButton.gameObject);
-		RunUntil(() => BoxText() == "invitation_repeat", "the error shows");
+		RunUntil(() => BoxText() == "You cannot invite each other.", "the error shows");
 		Assert.Equal("ZZ99", Server.Requests.Last().Form["member_code"]);
 
 		Server.Reset();
 		RunUntil(() => Box() == null, "the notice leaves");
 		Tap(send);
 		Tap(Box().confirmButton.gameObject);
-		RunUntil(() => BoxText() == "message_notice_member_invitation_sucess", "the code is accepted");
+		RunUntil(() => BoxText() == "The invitation code was accepted.", "the code is accepted");
 		Assert.True(PlayerPrefs.HasKey(typeof(Velnelix.ServerAccess.MemberInvitation).ToString()));
 		GoTo("Content/BtnFriend", "sc_friend");
 		GoTo("Content/BtnBack", "sc_basement");
@@ -334,13 +334,13 @@ public class SocialTests : GameTest
 		GoTo("Content/BtnClose", "sc_top");
 		GoTo("Content/BtnPresent", "sc_present");
 		RunUntil(() => Find("Content/List/Table").transform.childCount == 2, "the presents show");
-		Assert.Equal(new[] { "500 money_type_coin", "money_type_crystal x 5" }, Cells());
+		Assert.Equal(new[] { "500 friend points", "crystals x 5" }, Cells());
 		Assert.Equal(new[] { "2", "2" }, new[] { "Tab0", "Tab1" }.Select(t => Text("Content/Tabs/" + t + "/Count/Label")));
 		Assert.Equal("1", Text("Content/Tabs/Tab2/Count/Label"));
 		Host.Frames(2);
 
 		Tap(Find("Content/List/Table").transform.GetChild(0).Find("BtnReceive").gameObject);
-		RunUntil(() => BoxText() == "present_withdrawn", "the coins are received");
+		RunUntil(() => BoxText() == "You received 500 friend points.", "the coins are received");
 		Assert.Equal("1", Server.Requests.Single(r => r.Path == "member/present_box/withdraw_present").Form["member_present_box_id"]);
 		Assert.Equal(1700, CommCtrl.memberMe.coin);
 		RunUntil(() => Find("PresentReceive") == null, "the receiving ends");
@@ -349,7 +349,7 @@ public class SocialTests : GameTest
 
 		Tap(Find("Content/Tabs/Tab1"));
 		RunUntil(() => Find("Content/List/Table").transform.childCount == 2, "the friend gifts show");
-		Assert.Equal(new[] { "present_cell_head_get10 money_type_coin", "present_cell_head_get20 money_type_coin" }, Cells());
+		Assert.Equal(new[] { "Get:10 friend points", "Get:20 friend points" }, Cells());
 
 		Tap(Find("Content/Tabs/Tab2"));
 		RunUntil(() => Find("Content/List/Table").transform.childCount == 1, "the shop sales show");
@@ -383,13 +383,13 @@ public class SocialTests : GameTest
 		RunUntil(() => Find("Content/List/Table").transform.childCount == 1 && Box() == null, "the cell leaves");
 
 		Receive(0, "{\"error\":1,\"error_code\":\"coin_is_full\"}");
-		Assert.Equal("sc_present_coin_overload_window_lbl_content", BoxText());
+		Assert.Equal("You cannot hold any more friend points.", BoxText());
 		RunUntil(() => Box() == null, "the notice leaves");
 		Assert.Equal(1200, CommCtrl.memberMe.coin);
 
 		Receive(0, "{\"error\":1,\"error_code\":\"max_unit\"}");
-		RunUntil(() => Box().confirmButton.GetComponentInChildren<UILabel>().text == "extend_unit_pack", "the extension is offered");
-		Assert.Equal("goto_unit_page", Box().cancleButton.GetComponentInChildren<UILabel>().text);
+		RunUntil(() => Box().confirmButton.GetComponentInChildren<UILabel>().text == "Expand unit box", "the extension is offered");
+		Assert.Equal("To units", Box().cancleButton.GetComponentInChildren<UILabel>().text);
 		Tap(Box().cancleButton.gameObject);
 		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_deck", "the units page opens");
 
@@ -398,15 +398,15 @@ public class SocialTests : GameTest
 		GoTo("CommonUI/BottomUI/BtnHome", "sc_top");
 		GoTo("Content/BtnPresent", "sc_present");
 		RunUntil(() => Find("Content/List/Table").transform.childCount == 3, "the presents show");
-		Assert.Equal(new[] { "Aqua Blade", "Tide Spear", "500 money_type_coin" }, Cells());
+		Assert.Equal(new[] { "Aqua Blade", "Tide Spear", "500 friend points" }, Cells());
 		Assert.NotNull(Find("Content/List/Table").transform.GetChild(0).GetComponentInChildren<EqptImageHandler>());
 		Receive(0, "{\"error\":0,\"data\":{\"item\":{\"present_value_type\":\"5\",\"equipment\":{\"member_equipment_id\":\"705\",\"equipment_code\":\"w_water_01\",\"equipment_type\":1}}}}");
 		Assert.Equal("3", Server.Requests.Last(r => r.Path == "member/present_box/withdraw_present").Form["member_present_box_id"]);
 		Assert.Contains(CommData.memberEqptAll.item.weapon, w => w.member_equipment_id == "705");
 		RunUntil(() => Find("Content/List/Table").transform.childCount == 2 && Box() == null, "the weapon's cell leaves");
 		Receive(0, "{\"error\":1,\"error_code\":\"max_weapon\"}");
-		RunUntil(() => Box().confirmButton.GetComponentInChildren<UILabel>().text == "crystal_shop_weapon_capacity_extension", "the extension is offered");
-		Assert.Equal("message_to_warehouse", Box().cancleButton.GetComponentInChildren<UILabel>().text);
+		RunUntil(() => Box().confirmButton.GetComponentInChildren<UILabel>().text == "Expand weapon box", "the extension is offered");
+		Assert.Equal("To the warehouse", Box().cancleButton.GetComponentInChildren<UILabel>().text);
 		Tap(Box().cancleButton.gameObject);
 		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_military_division", "the warehouse opens");
 	}

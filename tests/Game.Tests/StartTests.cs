@@ -124,16 +124,16 @@ public class StartTests : GameTest
 		UILabel dialog = GameObject.Find("OpeningScenario/Scenario/Dialog/Label").GetComponent<UILabel>();
 		UIPanel panel = GameObject.Find("OpeningScenario").GetComponent<UIPanel>();
 		Host.Frames(3);
-		Assert.Equal("opening_scenario_0", dialog.text);
+		Assert.Equal("Long ago, the goddesses kept the world in peace.", dialog.text);
 
 		Tap(dialog.transform.parent.gameObject);
 		Tap(dialog.transform.parent.gameObject);
 		Host.Frames(3);
-		Assert.Equal("opening_scenario_1", dialog.text);
+		Assert.Equal("Then the Lord of the Underworld rose and covered the land in darkness.", dialog.text);
 
 		RunUntil(() => Host.LevelsLoaded.Count > 0, "the opening ends");
 		Assert.Equal(new[] { "sc_register" }, Host.LevelsLoaded);
-		Assert.Equal("opening_scenario_5", dialog.text);
+		Assert.Equal("And so, the hero's story begins...", dialog.text);
 		Assert.Equal(0f, panel.alpha);
 	}
 
@@ -145,16 +145,16 @@ public class StartTests : GameTest
 		UILabel dialog = scenario.Find("Dialog").GetComponent<UILabel>();
 		UILabel performer = scenario.Find("Name").GetComponent<UILabel>();
 		RunUntil(() => dialog.text != string.Empty, "the first line shows");
-		Assert.Equal("tutorial_0", dialog.text);
+		Assert.Equal("...Can you hear me? Please, wake up!", dialog.text);
 		Assert.Equal("???", performer.text);
 
 		for (int line = 1; line < 8; line++)
 		{
 			Tap(scenario.Find("TouchArea").gameObject);
 			Host.Frames(2);
-			Assert.Equal("tutorial_" + line, dialog.text);
+			Assert.Equal(string.Format(Localization.instance.Get("tutorial_" + line), "[FFD653]Hero[-]"), dialog.text);
 		}
-		Assert.Equal("fairy_momo", performer.text);
+		Assert.Equal("Momo", performer.text);
 		Assert.Empty(Host.LevelsLoaded);
 
 		Tap(scenario.Find("TouchArea").gameObject);

@@ -38,7 +38,7 @@ public class SummonTests : GameTest
 		Assert.True(Shown(View + "SelectType"));
 		Tap(GameObject.Find(View + "SelectType/BtnBrand"));
 		Assert.Equal(new[] { "201", "202" }, Boxes());
-		Assert.Equal("marquee_summon_lottery", Text(View + "Marquee/Label"));
+		Assert.Equal("Tap a summon to call new units.", Text(View + "Marquee/Label"));
 	}
 
 	static string Centered() { return GameObject.Find(View + "Lottery/List/Grid").GetComponent<VELNELIXCenterOnChild>().centeredObject.name; }
@@ -98,7 +98,7 @@ public class SummonTests : GameTest
 		Tap(GameObject.Find(View + "SelectType/BtnMix"));
 		Host.Frames(2);
 		Assert.Equal(new[] { "crystal_5_en_US", "crystal_50_en_US" }, new[] { Sprite("BtnOne", "Crystal"), Sprite("BtnTen", "Crystal") });
-		Assert.Equal("summon_gacha_eleventime_button_name", Text(View + "Lottery/BtnTen/Label"));
+		Assert.Equal("Summon x11", Text(View + "Lottery/BtnTen/Label"));
 		Assert.Equal("50", Text(View + "Lottery/Label Money"));
 		Assert.True(Shown(View + "Lottery/MoneyDiamond") && Shown(View + "Lottery/BtnIncome"));
 
@@ -106,7 +106,7 @@ public class SummonTests : GameTest
 		Host.Frames(30);
 		Assert.Equal(new[] { "fp_200_en_US", "fp_2000_en_US" }, new[] { Sprite("BtnOne", "FriendPoint"), Sprite("BtnTen", "FriendPoint") });
 		Assert.Equal(0f, GameObject.Find(View + "Lottery/BtnOne/Crystal").GetComponent<UISprite>().color.a);
-		Assert.Equal("summon_gacha_tentime_button_name", Text(View + "Lottery/BtnTen/Label"));
+		Assert.Equal("Summon x10", Text(View + "Lottery/BtnTen/Label"));
 		Assert.Equal("1200", Text(View + "Lottery/Label Money"));
 		Assert.False(Shown(View + "Lottery/MoneyDiamond") || Shown(View + "Lottery/BtnIncome"));
 		CommCtrl.memberMe.coin -= 200;
@@ -176,7 +176,7 @@ public class SummonTests : GameTest
 		WatchEffect(10);
 		Tap(GameObject.Find(View + "Lottery/BtnOne"));
 		RunUntil(() => Box() != null, "a box shows", 60);
-		Assert.Equal("msg_not_enough_Diamond_Title", Box().labelTitle.text);
+		Assert.Equal("Not enough crystals", Box().labelTitle.text);
 		Tap(Box().confirmButton.gameObject);
 		Assert.True(Shown("Diamond Shop") || Host.Logs.Any(l => l.Contains("ViewDiamondItemList.ShowDiamondShow")));
 		Assert.Single(Paths(), p => p.StartsWith("member/unit_lottery/draw"));
@@ -295,16 +295,16 @@ public class SummonTests : GameTest
 		// ten draws cost ten times the box's count: 2000 friend points, more than the player's 1200
 		Tap(GameObject.Find(View + "Lottery/BtnTen"));
 		RunUntil(() => Box() != null, "a notice shows", 60);
-		Assert.Equal("not_enough_friendPoint", BoxText());
+		Assert.Equal("Not enough friend points.", BoxText());
 		Tap(Box().gameObject);
 		RunUntil(() => Box() == null, "the notice leaves");
 
 		// one draw's 200 are there, but the unit box is full: extend it, or go to the deck
 		Tap(GameObject.Find(View + "Lottery/BtnOne"));
 		RunUntil(() => Box() != null, "the full box shows", 60);
-		Assert.Equal("Sc_quest_story_expand_unit_capacity_Title", Box().labelTitle.text);
+		Assert.Equal("Unit box full", Box().labelTitle.text);
 		Tap(Box().confirmButton.gameObject);
-		RunUntil(() => Box() == null || Box().labelTitle.text != "Sc_quest_story_expand_unit_capacity_Title", "the box leaves");
+		RunUntil(() => Box() == null || Box().labelTitle.text != "Unit box full", "the box leaves");
 		Assert.NotNull(GameObject.Find("ShoppingMall").GetComponent<Mall.ExtendUnitCapacity>());
 		RunUntil(() => Box() != null && Box().cancleButton != null, "the extension's price shows");
 		Tap(Box().cancleButton.gameObject);

@@ -157,9 +157,9 @@ public class UnitsTests : GameTest
 		// a rare unit is among them: a warning first, then the price
 		Tap(Find("Content/BtnSell"));
 		RunUntil(() => Box() != null, "the warning shows");
-		Assert.Equal("unit_sell_warning_title", Box().labelTitle.text);
+		Assert.Equal("Sell units", Box().labelTitle.text);
 		Tap(Box().confirmButton.gameObject);
-		RunUntil(() => Box() != null && Box().labelTitle.text == "unit_sell_result_title", "the price is asked for");
+		RunUntil(() => Box() != null && Box().labelTitle.text == "Sale price", "the price is asked for");
 		Tap(Box().confirmButton.gameObject);
 		RunUntil(() => Paths().Contains("member/unit/sell"), "the sale is sent");
 		Host.Frames(5);
@@ -277,7 +277,7 @@ public class UnitsTests : GameTest
 		// at its maximum level, with the material owned, it evolves
 		Tap(Cell("502").gameObject);
 		RunUntil(() => Find("Content/Evolution Detail Panel/BtnEvolve").GetComponent<Collider>().enabled, "the evolution may be asked for");
-		Assert.Equal("evolution_material_own", Text("Content/Evolution Detail Panel/Required Units/0/Required Number/Label Number"));
+		Assert.Equal("Owned: 2", Text("Content/Evolution Detail Panel/Required Units/0/Required Number/Label Number"));
 		Server.Answer("member/unit/list", "{\"error\":0,\"data\":{\"items\":[{\"member_unit_id\":\"502\",\"unit_id\":\"14\",\"skin_code\":\"14\",\"rarity\":3,\"unit_level\":1,\"unit_exp\":0,\"skill_exp\":0,\"element_type\":2,\"unit_growth_type\":1,\"cost\":6}]}}");
 		Tap(Find("Content/Evolution Detail Panel/BtnEvolve"));
 		RunUntil(() => Paths().Contains("member/unit/evolution"), "the evolution is sent");
