@@ -57,6 +57,7 @@ public static partial class Scenes
 		InfoLabel(top, "Label Level", "member_level");
 		InfoLabel(top, "Label Exp", "current_member_exp", "current_member_exp_at");
 		InfoLabel(top, "Label Stamina", "current_stamina", "max_stamina");
+		PvpTickets(top);
 		CountLabel(InfoLabel(top, "Label Coin", "coin"), "CommonUI.UpdateCoin");
 		CountLabel(InfoLabel(top, "Label Crystal", "diamond"), "CommonUI.UpdateDiamond");
 		CountLabel(InfoLabel(top, "Label Money", "money"), "CommonUI.UpdateMoney");
@@ -96,6 +97,22 @@ public static partial class Scenes
 		label.maxValueFieldName = maxField;
 		label.formattedStr = "{0}/{1}";
 		return go;
+	}
+
+	/// <summary>The PvP tickets: a mark for each of the three, full or empty, from the player's pvp_at; one comes back
+	/// every half hour.</summary>
+	static void PvpTickets(GameObject parent)
+	{
+		GameObject go = Make("PvpTickets", parent);
+		ZeldaHPGenerator marks = go.AddComponent<ZeldaHPGenerator>();
+		marks.fullSpriteName = "ico_ticket_full";
+		marks.emptySpriteName = "ico_ticket_empty";
+		marks.maxHP = 3;
+		PVPTicketValueCounter tickets = go.AddComponent<PVPTicketValueCounter>();
+		tickets.messageName = "CommonUI.UpdateInfo";
+		tickets.fieldNameOfCountAt = "pvp_at";
+		tickets.tickSeconds = 1800;
+		tickets.zeldaHPGenerator = marks;
 	}
 
 	/// <summary>The label also shows the count that the message carries, when a purchase or a reward changes it.</summary>

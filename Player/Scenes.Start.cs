@@ -5,10 +5,12 @@ using Velnelix.ServerAccess;
 /// <summary>The levels of the program's start: title, download check, opening scenario, registration, tutorial.</summary>
 public static partial class Scenes
 {
-	/// <summary>sc_opening_screen: the title with its touch area, the opening movie and the requests of the start.</summary>
+	/// <summary>sc_opening_screen: the title with its touch area, the opening movie and the requests of the start; the
+	/// first launch takes the device's language.</summary>
 	public static TitleScreenController Title()
 	{
 		GameObject root = Make("TitleScreen");
+		root.AddComponent<SystemLanguageChecker>();
 		GameObject screen = Make("Title", root);
 		MakeMessageButton("TouchArea", "TitleScreen.TouchedTitleScreen", screen);
 		TitleScreenController title = root.AddComponent<TitleScreenController>();

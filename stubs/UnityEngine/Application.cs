@@ -13,7 +13,7 @@ namespace UnityEngine
 		public static bool isLoadingLevel { get { return Host.IsLoadingLevel; } }
 		public static int targetFrameRate { get; set; }
 		public static ThreadPriority backgroundLoadingPriority { get; set; }
-		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.Japanese;
+		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 
 		public static void LoadLevel(string name) { Host.LoadLevel(name, false); }
 		public static AsyncOperation LoadLevelAsync(string name) { return Host.LoadLevel(name, false); }

@@ -118,15 +118,17 @@ public abstract class GameTest : IDisposable
 		PlayerPrefs.SetString(LocalStorage<DataLogin>.StorageKey, "{\"item\":{\"access_token\":\"" + token + "\",\"in_review\":0}}");
 	}
 
-	/// <summary>A returning player, registered and past the tutorial, starts the game at the download check, which
-	/// fetches the masters; the preloader fetches the player's data and the news shows.</summary>
+	/// <summary>A returning player, registered and past the tutorial, starts the game at the title; its touch loads the
+	/// download check, which fetches the masters; the preloader fetches the player's data and the news shows.</summary>
 	protected static void LandHome()
 	{
 		StoreLogin("token-1");
 		PlayerPrefs.SetString("RegisterFlowManager_Finish", string.Empty);
 		PlayerPrefs.SetInt("IsTutorialEnd", 1);
 		Host.BuildScene = Scenes.Build;
-		Application.LoadLevel("sc_check_download");
+		Application.LoadLevel("sc_opening_screen");
+		Host.Frame();
+		Tap(GameObject.Find("TitleScreen/Title/TouchArea"));
 		RunUntil(() => GameObject.Find("Content/BtnClose") != null, "the home screen shows the news");
 		Host.Frames(2);
 	}

@@ -25,7 +25,7 @@ public class HomeTests : GameTest
 		LandHome();
 
 		Assert.Subset(Paths().ToHashSet(), new[] { "member/me", "member/party/list", "member/unit/list", "user/my/profile/show" }.ToHashSet());
-		Assert.Equal(new[] { "sc_check_download", "sc_download", "sc_asset_preloader", "sc_common", "sc_news" }, Host.LevelsLoaded);
+		Assert.Equal(new[] { "sc_opening_screen", "sc_check_download", "sc_download", "sc_asset_preloader", "sc_common", "sc_news" }, Host.LevelsLoaded);
 		Assert.Equal("Aria", Text("CommonUI/TopUI/Label Name"));
 		Assert.Equal("4", Text("CommonUI/TopUI/Label Level"));
 		Assert.Equal("25/91", Text("CommonUI/TopUI/Label Exp"));
@@ -204,7 +204,6 @@ public class HomeTests : GameTest
 	[Fact]
 	public void MaintenanceAnswerOpensTheMaintenancePageAndItsCloseGoesToTheTitle()
 	{
-		PlayerPrefs.SetString("SystemLanguage", "English");
 		LandHome();
 		Server.Answer("member/notice_info", "{\"error\":3,\"url\":\"" + Server.Url + "maintenance/page\"}");
 		Server.Answer("maintenance/page", "<p>Back at 15:00</p>");
@@ -224,10 +223,16 @@ public class HomeTests : GameTest
 	[Fact]
 	public void MaintenancePageThatCannotBeReachedGoesBackToTheTitle()
 	{
-		PlayerPrefs.SetString("SystemLanguage", "English");
-		PlayerPrefs.SetString("MaintainUrl", Server.Url + "maintenance/missing");
-		UniWebView webView = Scenes.Maintain().uniWebView;
-		RunUntil(() => Host.LevelsLoaded.Contains("sc_opening_screen"), "the title loads");
+		// the title's touch asks the server first; it answers with a maintenance page that is not there
+		StoreLogin("token-1");
+		Server.Answer("check_member_name", "{\"error\":3,\"url\":\"" + Server.Url + "maintenance/missing\"}");
+		Host.BuildScene = Scenes.Build;
+		Application.LoadLevel("sc_opening_screen");
+		Host.Frame();
+		Tap(GameObject.Find("TitleScreen/Title/TouchArea"));
+		RunUntil(() => Shown("Maintain/WebView"), "the maintenance level loads");
+		UniWebView webView = GameObject.Find("Maintain/WebView").GetComponent<UniWebView>();
+		RunUntil(() => Host.LevelsLoaded.Last() == "sc_opening_screen", "the title loads again");
 		Assert.Null(webView.loadedHtml);
 	}
 

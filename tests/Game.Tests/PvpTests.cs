@@ -102,10 +102,14 @@ public class PvpTests : GameTest
 		Host.Frames(60);
 	}
 
+	/// <summary>The top bar's ticket marks, full or empty.</summary>
+	static string[] Tickets() { return GameObject.Find("CommonUI/TopUI/PvpTickets").GetComponentsInChildren<UISprite>().Select(s => s.spriteName).ToArray(); }
+
 	[Fact]
 	public void WithoutATicketThePlayerRecoversThemForCrystalsOrIsOfferedTheCrystalShop()
 	{
 		LandTop(Me(Ago(10), 0));
+		Assert.Equal(new[] { "ico_ticket_empty", "ico_ticket_empty", "ico_ticket_empty" }, Tickets());
 		TapTower();
 		Confirm();
 		RunUntil(() => GameObject.Find("Diamond Shop") != null, "the crystal store opens");
@@ -119,6 +123,7 @@ public class PvpTests : GameTest
 		Assert.Contains("diamond_shop/recover_pvp_tickets", Paths());
 		Assert.Equal(3, MemberMe.instance.pvpTicketCount);
 		Assert.Equal("49", GameObject.Find("CommonUI/TopUI/Label Crystal").GetComponent<UILabel>().text);
+		Assert.Equal(new[] { "ico_ticket_full", "ico_ticket_full", "ico_ticket_full" }, Tickets());
 	}
 
 	[Fact]
@@ -188,14 +193,18 @@ public class PvpTests : GameTest
 	}
 
 	[Fact]
-	public void SkipGoesToTheResultAtOnce()
+	public void SkipGoesToTheResultAtOnceWithATicketSpent()
 	{
 		LandTop(Me(Ago(100)));
+		Assert.Equal(new[] { "ico_ticket_full", "ico_ticket_full", "ico_ticket_full" }, Tickets());
+		// the fight spends one of the three tickets: the server's new data has two
+		Server.Answer("member/me", Me(Ago(65)));
 		Fight();
 		RunUntil(() => Shown("Content/BtnSkip"), "the intro closes");
 		Tap(GameObject.Find("Content/BtnSkip"));
 		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_battle_pvp_result", "the result level loads", 10);
 		Assert.True(Shown("CommonUI"));
+		Assert.Equal(new[] { "ico_ticket_full", "ico_ticket_full", "ico_ticket_empty" }, Tickets());
 	}
 
 	/// <summary>A fight skipped to its result.</summary>

@@ -277,7 +277,6 @@ public class ShopsTests : GameTest
 	[Fact]
 	public void CrystalStoreFailsAnUnpaidPurchaseAndSendsAPaidOnesReceipt()
 	{
-		PlayerPrefs.SetString("Language", "English");
 		PlayerWithShop(0);
 		LandHome();
 		Rebuild("BtnFlame", "BtnArmor");

@@ -22,6 +22,7 @@ public class StartTests : GameTest
 
 		Assert.Equal(new[] { "check_member_name", "member/update_timezone" }, Paths());
 		Assert.Equal("token-1", Server.Requests[1].Headers["X-ACCESS-TOKEN"]);
+		Assert.Equal("English", Server.Requests[1].Headers["X-Lang"]);
 		Assert.Equal(new[] { "opening.mp4" }, Host.MoviesPlayed);
 	}
 
