@@ -83,6 +83,19 @@ public static partial class Prefabs
 		return mission;
 	}
 
+	/// <summary>A combo of the stage: its name, its description and a mark per place of the party (children "0".."5")
+	/// for the element the place needs.</summary>
+	public static GameObject Combo()
+	{
+		GameObject combo = Host.CreatePrefab("Combo");
+		ComboContentHandler content = combo.AddComponent<ComboContentHandler>();
+		content.comboName = Child(combo, "Label Name").AddComponent<UILabel>();
+		content.comboDescription = Child(combo, "Label Description").AddComponent<UILabel>();
+		content.rootElementIcon = Child(combo, "Elements").transform;
+		for (int place = 0; place < 6; place++) Child(content.rootElementIcon.gameObject, place.ToString()).AddComponent<UITexture>().enabled = false;
+		return combo;
+	}
+
 	/// <summary>A supporter of the list: name, level, leader skill, the coins the choice brings, the friend mark;
 	/// touching the background chooses them.</summary>
 	public static GameObject SupporterEntry()

@@ -94,6 +94,7 @@ public static partial class Scenes
 		missions.listGrid.arrangement = UIGrid.Arrangement.Vertical;
 		missions.listGrid.cellHeight = 120f;
 		missions.listPrefab = Prefabs.EventMission();
+		ComboList(list);
 
 		BattleCheck(content);
 		APIEventMissionStart start = Make("APIEventMissionStart", content).AddComponent<APIEventMissionStart>();
@@ -128,7 +129,18 @@ public static partial class Scenes
 		missions.gridController = missions.rootOfList.gameObject.AddComponent<UIGrid>();
 		missions.gridController.arrangement = UIGrid.Arrangement.Vertical;
 		missions.gridController.cellHeight = 120f;
+		ComboList(list);
 		return missions;
+	}
+
+	/// <summary>The stage's combos beside its missions: the name, description and element marks of each.</summary>
+	static void ComboList(GameObject list)
+	{
+		ComboListHandler combos = Make("ComboList", list).AddComponent<ComboListHandler>();
+		combos.uiGrid = Make("Grid", combos.gameObject).AddComponent<UIGrid>();
+		combos.uiGrid.arrangement = UIGrid.Arrangement.Vertical;
+		combos.uiGrid.cellHeight = 80f;
+		combos.comboListPrefab = Prefabs.Combo();
 	}
 
 	/// <summary>A tween that moves its object to the position when the message carries the value.</summary>
@@ -166,7 +178,7 @@ public static partial class Scenes
 	}
 
 	/// <summary>sc_supporter, added over the quest: the supporters (friends first), filtered by element and sorted
-	/// by level, each chosen by a touch.</summary>
+	/// by level, each chosen by a touch; the filter and sort button shows the choice.</summary>
 	public static SupporterListHandler Supporter()
 	{
 		GameObject root = Make("Supporter");
@@ -189,8 +201,12 @@ public static partial class Scenes
 		{
 			GameObject button = MakeMessageButton("BtnFilter" + element, "DialogFilterAndSort.SetFilterName", filter);
 			button.GetComponent<ButtonMessageHandler>().messageValue = element;
+			FilterMark(button, element);
 		}
 		MakeMessageButton("BtnConfirm", "DialogFilterAndSort.OnClickConfirm", filter);
+		SupporterBtnFilterAndSortHandler status = MakeButton("BtnFilterAndSort", root).AddComponent<SupporterBtnFilterAndSortHandler>();
+		status.spriteFilter = status.GetComponent<UISprite>();
+		status.labelSort = Make("Label Sort", status.gameObject).AddComponent<UILabel>();
 		root.SetActive(true);
 		return supporters;
 	}

@@ -59,24 +59,47 @@ public static partial class Scenes
 		return content;
 	}
 
-	/// <summary>The sort and filter dialog: a button per element and per field; the choice is applied on confirm.</summary>
+	/// <summary>The sort and filter dialog: a button per element and per field, the chosen ones not pressable; the choice
+	/// is applied on confirm.</summary>
 	static void FilterAndSortDialog(GameObject parent)
 	{
 		GameObject dialog = Make("DialogFilterAndSort", parent);
 		dialog.AddComponent<DialogFilterAndSortHandler>();
 		foreach (string element in new[] { "None", "Flame", "Water", "Wind", "Earth", "Rainbow", "Dark" })
 		{
-			MakeMessageButton("Filter " + element, "DialogFilterAndSort.SetFilterName", dialog).GetComponent<ButtonMessageHandler>().messageValue = element;
+			GameObject filter = MakeMessageButton("Filter " + element, "DialogFilterAndSort.SetFilterName", dialog);
+			filter.GetComponent<ButtonMessageHandler>().messageValue = element;
+			FilterMark(filter, element);
 		}
 		foreach (string field in new[] { "member_unit_id", "unit_level", "rarity", "cost", "hp", "attack", "defense", "speed" })
 		{
-			MakeMessageButton("Sort " + field, "DialogFilterAndSort.SetSortName", dialog).GetComponent<ButtonMessageHandler>().messageValue = field;
+			GameObject sort = MakeMessageButton("Sort " + field, "DialogFilterAndSort.SetSortName", dialog);
+			sort.GetComponent<ButtonMessageHandler>().messageValue = field;
+			foreach (string change in new[] { "Enable", "Disable" })
+			{
+				BtnEnableMsgValueListener mark = sort.AddComponent<BtnEnableMsgValueListener>();
+				mark.messageName = "DialogFilterAndSort." + change + "ButtonSort";
+				mark.messageValue = field;
+				mark.enable = change == "Enable";
+			}
 		}
 		MakeMessageButton("BtnConfirm", "DialogFilterAndSort.OnClickConfirm", dialog);
 		MakeMessageButton("BtnCancel", "DialogFilterAndSort.Cancel", dialog);
 		BtnFilterAndSortHandler status = MakeButton("BtnFilterAndSort", parent).AddComponent<BtnFilterAndSortHandler>();
 		status.spriteFilter = status.GetComponent<UISprite>();
 		status.labelSort = Make("Label Sort", status.gameObject).AddComponent<UILabel>();
+	}
+
+	/// <summary>A filter button of a dialog: it can't be pressed while its element is the one chosen.</summary>
+	static void FilterMark(GameObject button, string element)
+	{
+		foreach (string change in new[] { "Enable", "Disable" })
+		{
+			BtnEnableMsgElemTypeListener mark = button.AddComponent<BtnEnableMsgElemTypeListener>();
+			mark.messageName = "DialogFilterAndSort." + change + "ButtonFilter";
+			mark.elementType = (Constants.ElementType)System.Enum.Parse(typeof(Constants.ElementType), element);
+			mark.enable = change == "Enable";
+		}
 	}
 
 	/// <summary>A unit's detail, as the unit page and the top page hold it: the values that "UnitList.Selected" carries,

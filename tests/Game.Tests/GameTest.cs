@@ -94,6 +94,9 @@ public abstract class GameTest : IDisposable
 
 	protected static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
+	/// <summary>The buttons under the object that can't be pressed (their collider is off), by name.</summary>
+	protected static string Unpressable(string path) { return string.Join(",", GameObject.Find(path).GetComponentsInChildren<Collider>().Where(c => !c.enabled).Select(c => c.name)); }
+
 	/// <summary>Touches the button and waits for the level it loads.</summary>
 	protected static void GoTo(string button, string level)
 	{

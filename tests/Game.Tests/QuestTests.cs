@@ -73,6 +73,13 @@ public class QuestTests : GameTest
 
 	static bool Marked(Transform parent, string mark) { return parent.Find(mark).GetComponent<UISprite>().enabled; }
 
+	/// <summary>The stage's combos on its mission list: name, description and the element mark of each place of the party.</summary>
+	static string[] Combos()
+	{
+		return Transform("Content/MissionList/ComboList/Grid").GetComponentsInChildren<ComboContentHandler>()
+			.Select(c => c.comboName.text + " / " + c.comboDescription.text + " / " + string.Join(",", c.rootElementIcon.GetComponentsInChildren<UITexture>().Select(t => t.enabled ? t.mainTexture.name : "-"))).ToArray();
+	}
+
 	[Fact]
 	public void TheMapShowsTheUnlockedAreasWithTheirStagesAndAStageListsItsMissions()
 	{
@@ -108,6 +115,7 @@ public class QuestTests : GameTest
 		Assert.True(Marked(next.transform, "Sprite_New"));
 		Assert.Contains(next.GetComponentsInChildren<UISprite>(), s => s.spriteName == "quest_icon_expup");
 		Assert.True(Marked(list.GetChild(1), "Sprite_Clear"));
+		Assert.Equal(new[] { "Twin Flames / Two fire units lead: attack up / ico_element_1,ico_element_1,-,-,-,-", "Tide and Gale / Water, wind and earth: defense up / ico_element_2,-,ico_element_3,ico_element_4,-,-" }, Combos());
 	}
 
 	[Fact]
@@ -196,16 +204,20 @@ public class QuestTests : GameTest
 		RunUntil(() => Supporters().Length == 3, "the supporters show");
 		Host.Frames(2);
 		Assert.Equal(new[] { "Lio", "Kai", "Mira" }, Supporters());
+		// the filter's icon and the sort's label show the choice; the chosen filter can't be pressed again
+		Assert.Equal(new[] { "ico_element_all", "Level", "BtnFilterNone" }, new[] { Find("Content/Supporter/BtnFilterAndSort").GetComponent<UISprite>().spriteName, Text("Content/Supporter/BtnFilterAndSort/Label Sort"), Unpressable("Content/Supporter/Filter") });
 		Transform lio = Transform("Content/Supporter/Camera/List").GetComponentsInChildren<SupporterContentHandler>().First().transform;
 		// a friend's choice brings more coins and their leader skill works
 		Assert.Equal(new[] { "10", "Fire units attack up" }, new[] { lio.Find("Label Coin").GetComponent<UILabel>().text, lio.Find("Label Skill Description").GetComponent<UILabel>().text });
 
-		foreach (string[] filter in new[] { new[] { "Water", "Mira" }, new[] { "Flame", "Lio,Kai" }, new[] { "None", "Lio,Kai,Mira" } })
+		foreach (string[] filter in new[] { new[] { "Water", "Mira", "2" }, new[] { "Flame", "Lio,Kai", "1" }, new[] { "None", "Lio,Kai,Mira", "all" } })
 		{
 			Tap(GameObject.Find("Content/Supporter/Filter/BtnFilter" + filter[0]));
 			Tap(GameObject.Find("Content/Supporter/Filter/BtnConfirm"));
 			Host.Frames(2);
 			Assert.Equal(filter[1], string.Join(",", Supporters()));
+			Assert.Equal("BtnFilter" + filter[0], Unpressable("Content/Supporter/Filter"));
+			Assert.Equal("ico_element_" + filter[2], Find("Content/Supporter/BtnFilterAndSort").GetComponent<UISprite>().spriteName);
 		}
 	}
 
@@ -228,6 +240,7 @@ public class QuestTests : GameTest
 		Assert.Equal(new[] { "Moon Wolves", "3" }, new[] { Text("Content/MissionList/Grid/0_mission/Label Name"), Text("Content/MissionList/Grid/0_mission/Label Stamina") });
 		// a mission that costs more than the player's most stamina cannot be chosen
 		Assert.False(missions.Find("1_mission").GetComponent<Collider>().enabled);
+		Assert.Equal(new[] { "Night Pack / Three wind units: speed up / ico_element_3,ico_element_3,ico_element_3,-,-,-", "Moon Shadow / A dark unit leads: attack up / ico_element_6,-,-,-,-,-" }, Combos());
 
 		Tap(missions.Find("0_mission").gameObject);
 		RunUntil(() => Supporters().Length == 3, "the supporters show");

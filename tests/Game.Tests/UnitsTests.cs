@@ -37,6 +37,9 @@ public class UnitsTests : GameTest
 			.OrderBy(c => -c.transform.localPosition.y).ThenBy(c => c.transform.localPosition.x).Select(c => c.UnitData.member_unit_id).ToArray();
 	}
 
+	/// <summary>The filter's icon and the sort's label on the page's filter and sort button.</summary>
+	static string Status() { return Find("Content/BtnFilterAndSort").GetComponent<UISprite>().spriteName + " " + Text("Content/BtnFilterAndSort/Label Sort"); }
+
 	static void Choose(string button)
 	{
 		Tap(Find("Content/DialogFilterAndSort/" + button));
@@ -53,14 +56,21 @@ public class UnitsTests : GameTest
 		// each unit's icon shows its picture
 		RunUntil(() => UnitListManager.Instance.unitListController.view.unitCellList.All(c => c.GetComponentInChildren<UnitIconHandler>()?.transform.Find("Icon").GetComponent<SpriteRenderer>().sprite?.name == c.UnitData.unit_id + "_icon"), "every icon shows its unit");
 
+		// the chosen filter and sort can't be pressed again; the page's button shows them
+		Assert.Equal("Filter None,Sort member_unit_id", Unpressable("Content/DialogFilterAndSort"));
+		Assert.Equal("ico_element_all Newest", Status());
 		Choose("Sort unit_level");
 		Choose("BtnConfirm");
 		Assert.Equal(new[] { "504", "502", "503", "505", "507", "501", "506" }, Shown());
+		Assert.Equal("Filter None,Sort unit_level", Unpressable("Content/DialogFilterAndSort"));
+		Assert.Equal("ico_element_all Level", Status());
 
 		Choose("Filter Water");
 		Choose("BtnConfirm");
 		Assert.Equal(new[] { "502", "505" }, Shown());
 		Assert.Equal("2/100", Text("Content/Label Count"));
+		Assert.Equal("Filter Water,Sort unit_level", Unpressable("Content/DialogFilterAndSort"));
+		Assert.Equal("ico_element_2 Level", Status());
 
 		Tap(Find("Content/BtnBack"));
 		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_deck", "the deck page loads");
@@ -70,6 +80,7 @@ public class UnitsTests : GameTest
 		Host.Frames(5);
 		Assert.Equal(new[] { "502", "505" }, Shown());
 		Assert.Equal("Water", PlayerPrefs.GetString("UnitFilterField"));
+		Assert.Equal("Filter Water,Sort unit_level", Unpressable("Content/DialogFilterAndSort"));
 	}
 
 	static UnitListCell Cell(string memberUnitId)
