@@ -28,10 +28,13 @@ public static partial class Prefabs
 	}
 
 	/// <summary>A unit icon: the unit's picture over its element's frame and mark.</summary>
-	static UnitIconHandler UnitIcon(GameObject icon)
+	static UnitIconHandler UnitIcon(GameObject icon) { return UnitIcon<UnitIconHandler>(icon); }
+
+	/// <summary>A unit icon whose handler is the given kind of UnitIconHandler.</summary>
+	static T UnitIcon<T>(GameObject icon) where T : UnitIconHandler
 	{
 		foreach (string part in new[] { "Icon", "Sprite Background", "Sprite Element Type" }) Child(icon, part).AddComponent<SpriteRenderer>();
-		return icon.AddComponent<UnitIconHandler>();
+		return icon.AddComponent<T>();
 	}
 
 	/// <summary>A number made of digit sprites, each sprite named by its digit.</summary>
@@ -88,20 +91,21 @@ public static partial class Prefabs
 		return icon;
 	}
 
-	/// <summary>The evolution page's detail, loaded when a unit is chosen: the unit and its evolved form, the required
-	/// materials with the count owned, the money left after, the evolve and cancel buttons.</summary>
+	/// <summary>The evolution page's detail, loaded when a unit is chosen: the unit and its evolved form with its picture,
+	/// the required materials with their pictures (fetched if not yet cached) and the count owned, the money left after,
+	/// the evolve and cancel buttons.</summary>
 	static void EvolutionDetailPanel()
 	{
 		GameObject panel = Prefab("Prefab/Evolution/Evolution Detail Panel");
 		GameObject detail = Child(panel, "Unit Detail");
-		UnitIcon(Child(Child(detail, "After"), "Unit_Icon_Bg_Elem"));
+		UnitIcon<UnitIconMsgListener>(Child(Child(detail, "After"), "Unit_Icon_Bg_Elem")).messageName = "Evolution.UpdateBreakUnitDetail";
 		foreach (string field in new[] { "unit_name", "unit_level", "max_unit_level" }) DataLabel(Child(detail, "Before"), field, "Evolution.UnitSelected");
 		foreach (string field in new[] { "unit_name", "rarity", "max_unit_level" }) DataLabel(detail.transform.Find("After").gameObject, field, "Evolution.UpdateBreakUnitDetail");
 		GameObject required = Child(panel, "Required Units");
 		for (int i = 0; i < 5; i++)
 		{
 			GameObject unit = Child(required, i.ToString());
-			foreach (string part in new[] { "Icon", "Sprite Background", "Sprite Element Type" }) Child(unit, part).AddComponent<SpriteRenderer>();
+			UnitIcon<SingleMaterialUpdater>(unit).gameObject.AddComponent<ShowUnit>();
 			Child(Child(unit, "Required Number"), "Label Number").AddComponent<UILabel>();
 		}
 		required.AddComponent<EvolutionRequiredUnitHandler>();

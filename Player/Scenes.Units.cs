@@ -197,8 +197,9 @@ public static partial class Scenes
 		return go;
 	}
 
-	/// <summary>sc_powerup: a base unit, then its materials are chosen on the list; the new level and the experience
-	/// still needed show; the synthesis plays its animation, then the result until the player taps.</summary>
+	/// <summary>sc_powerup: a base unit, then its materials are chosen on the list, which the skill filter narrows to the
+	/// base unit's skill; the new level and skill level, the experience and skill experience still needed and their gauges
+	/// show; the synthesis plays its animation, then the result until the player taps.</summary>
 	public static MQPowerUpController PowerUp()
 	{
 		GameObject content = Content();
@@ -210,6 +211,12 @@ public static partial class Scenes
 		level.AddComponent<UILabel>();
 		level.AddComponent<CurMaxLabelHandler>().messageName = "UnitPowerUp.UpdateLevelCurMax";
 		MessageLabel(detail, "Label Short Exp", "UnitPowerUp.UpdateShortExp");
+		GameObject skillLevel = Make("Label Skill Level", detail);
+		skillLevel.AddComponent<UILabel>();
+		skillLevel.AddComponent<CurMaxLabelHandler>().messageName = "UnitPowerUp.UpdateSkillLevelCurMax";
+		MessageLabel(detail, "Label Short Skill Exp", "UnitPowerUp.UpdateShortSkillExp");
+		ExpGauge(detail, "Exp Slider", "PowerUp Exp Slider");
+		ExpGauge(detail, "Skill Exp Slider", "PowerUp Skill Exp Slider");
 		MakeMessageButton("BtnSynthesize", "UnitPowerUp.Synthesize", detail).AddComponent<BtnEnableHandler>().messageName = "UnitPowerUp.UpdateBtnSynthesizeStatus";
 		MakeMessageButton("BtnCancel", "UnitPowerUp.Cancel", detail);
 
@@ -230,6 +237,10 @@ public static partial class Scenes
 		newLevel.usingFieldName = "unit_level";
 		MakeMessageButton("TapArea", "UnitPowerUp.Tap", Shown(result, "Touch", "UnitPowerUp.DisplaySynthesizeResult", false));
 
+		// the materials of the base unit's skill only, and all units again
+		MakeButton("BtnSkillFilter", content).AddComponent<BtnUnitListSkillFilter>();
+		MakeButton("BtnFilterAll", content).AddComponent<BtnUnitListElementFilter>().elementType = -1;
+
 		GameObject camera = Make("UnitListCamera", content);
 		MQPowerUpController powerUp = content.AddComponent<MQPowerUpController>();
 		powerUp.apiShowUnit = content.AddComponent<ShowUnit>();
@@ -244,6 +255,22 @@ public static partial class Scenes
 		BackSound(MakeButton("BtnBack", content)).AddComponent<BtnChangeContent>().contentName = VELNELIX.SCENE.DECK;
 		content.SetActive(true);
 		return powerUp;
+	}
+
+	/// <summary>An experience gauge that the power-up finds by its tag: the current value's slider with its foreground
+	/// sprite and the new value's slider, which "ExpDiffSlider.PlayAnim" moves.</summary>
+	static void ExpGauge(GameObject parent, string name, string tag)
+	{
+		GameObject gauge = Make(name, parent);
+		gauge.tag = tag;
+		ExpDiffSliderController controller = gauge.AddComponent<ExpDiffSliderController>();
+		controller.curValueSliderHandler = Make("Slider Current", gauge).AddComponent<SliderHandler>();
+		controller.curValueUISlider = controller.curValueSliderHandler.GetComponent<UISlider>();
+		controller.spriteCurValueForeground = Make("Foreground", controller.curValueUISlider.gameObject).AddComponent<UISprite>();
+		controller.curValueUISlider.foreground = controller.spriteCurValueForeground.transform;
+		controller.newValueSliderHandler = Make("Slider New", gauge).AddComponent<SliderHandler>();
+		controller.newValueUISlider = controller.newValueSliderHandler.GetComponent<UISlider>();
+		controller.newValueUISlider.foreground = Make("Foreground", controller.newValueUISlider.gameObject).AddComponent<UISprite>().transform;
 	}
 
 	/// <summary>A panel's slide: the message plays it in or out, and when it ends the page goes on to its next content.</summary>

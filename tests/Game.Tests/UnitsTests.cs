@@ -234,6 +234,22 @@ public class UnitsTests : GameTest
 		OpenFromDeck("BtnPowerUp", "sc_powerup");
 		CloseTip("sc_tipof_upgrade", "sc_powerup");
 
+		// a base, the skill filter leaves the units of its skill; a material of its own unit moves both gauges and shows the
+		// new skill level and the skill experience still needed; the all button brings the rest back
+		Tap(Cell("501").gameObject);
+		Host.Frame();
+		Tap(Find("Content/BtnSkillFilter"));
+		Host.Frame();
+		Assert.Equal(new[] { "507", "501" }, Shown());
+		Tap(Cell("507").gameObject);
+		RunUntil(() => Gauge("Exp Slider") == 0.4f && Gauge("Skill Exp Slider") == 0.5f, "both gauges show the new experience");
+		Assert.Equal("2/10 150", Text("Content/DetailPanel/Label Skill Level") + " " + Text("Content/DetailPanel/Label Short Skill Exp"));
+		Tap(Find("Content/BtnFilterAll"));
+		Host.Frame();
+		Assert.Equal(7, Shown().Length);
+		Tap(Find("Content/DetailPanel/BtnCancel"));
+		Host.Frame();
+
 		// the base, then its materials; the protected unit is refused
 		foreach (string id in new[] { "503", "502", "505", "506", "507" }) { Tap(Cell(id).gameObject); Host.Frame(); }
 		// a material gives the experience of its level and rarity: the level-5 one 884, not its base 500
@@ -256,6 +272,9 @@ public class UnitsTests : GameTest
 		Assert.Equal(new[] { "505", "504", "503", "501" }, Shown());
 	}
 
+	/// <summary>The new value that the power-up's experience gauge shows.</summary>
+	static float Gauge(string name) { return Find("Content/DetailPanel/" + name + "/Slider New").GetComponent<UISlider>().value; }
+
 	const string Evolved = "{\"unit_id\":\"14\",\"unit_name\":\"Suzu Bloom\",\"skin_code\":\"14\",\"rarity\":3,\"element_type\":2,\"max_unit_level\":40,\"hp\":150,\"max_hp\":150,\"attack\":60,\"defense\":40,\"speed\":45,\"evolution_tree\":{\"max_rarity\":\"5\"}}";
 
 	[Fact]
@@ -270,6 +289,8 @@ public class UnitsTests : GameTest
 		RunUntil(() => Find("Content/Evolution Detail Panel/Unit Detail/After/Label unit_name") != null, "the detail shows");
 		RunUntil(() => Text("Content/Evolution Detail Panel/Unit Detail/After/Label unit_name") == "Suzu Bloom", "the evolved form shows");
 		Assert.Equal("22000", Text("Content/Evolution Detail Panel/Label New Money"));
+		// the evolved form's picture and the required unit's
+		RunUntil(() => Picture("Unit Detail/After/Unit_Icon_Bg_Elem") == "14_icon" && Picture("Required Units/0") == "13_icon", "the pictures show");
 		Assert.False(Find("Content/Evolution Detail Panel/BtnEvolve").GetComponent<Collider>().enabled);
 		Tap(Find("Content/Evolution Detail Panel/BtnCancel"));
 		Host.Frames(10);
@@ -297,6 +318,9 @@ public class UnitsTests : GameTest
 		Tap(Find("Content/Result/Touch/TapArea"));
 		RunUntil(() => Find("Content/MarqueeSelectBase") != null, "the unit list page is back");
 	}
+
+	/// <summary>The picture that a unit icon of the evolution's detail shows.</summary>
+	static string Picture(string icon) { return Find("Content/Evolution Detail Panel/" + icon + "/Icon").GetComponent<SpriteRenderer>().sprite?.name; }
 
 	static DataUnitList.DataUnitItem Unit(string memberUnitId, string unitId, int level = 1, int maxLevel = 30)
 	{
