@@ -111,7 +111,7 @@ public static partial class Scenes
 	}
 
 	/// <summary>sc_friend_gift: the gifts the friends left when they visited, fetched by the refresh button, each
-	/// collected by its row's button.</summary>
+	/// collected by its row's button; the message window says so until its close button.</summary>
 	public static GiftPageController FriendGifts()
 	{
 		GameObject content = Content();
@@ -122,6 +122,11 @@ public static partial class Scenes
 		GiftPageController page = content.AddComponent<GiftPageController>();
 		page.wwwGiftList = content.AddComponent<FriendGiftList>();
 		page.wwwReceiveGift = content.AddComponent<FriendReceiveGift>();
+		GameObject window = Make("MessageWindow", content);
+		MessageWindowHandler message = window.AddComponent<MessageWindowHandler>();
+		GameObject shown = Shown(window, "Window", "WindowMessage.Display", false);
+		message.content = Make("Label Content", shown).AddComponent<UILabel>();
+		BackSound(MakeMessageButton("BtnClose", "WindowMessage.OnFinished", shown));
 		MakeMessageButton("BtnRefresh", "FriendGiftList.RequestList", content);
 		BackSound(MakeButton("BtnBack", content)).AddComponent<BtnChangeContent>().contentName = "sc_friend";
 		content.SetActive(true);
@@ -130,7 +135,8 @@ public static partial class Scenes
 
 	/// <summary>sc_collection: every friendly unit in blocks of cells, the owned ones with their icon, the others
 	/// unknown; the icons come through the collection's download handle. A tapped owned unit shows in the detail:
-	/// its large image, name and skills.</summary>
+	/// its large image, name and skills, until the close button; the view button shows the owned units' large pictures
+	/// one after another with their names and skills.</summary>
 	public static CollectionHandle Collection()
 	{
 		GameObject content = Content();
@@ -143,19 +149,65 @@ public static partial class Scenes
 		GameObject camera = Make("Camera", content);
 		camera.AddComponent<Camera>();
 		collection.dragCamere = camera.AddComponent<UIDraggableCamera>();
-		GameObject detail = Make("Detail", content);
+		GameObject detail = collection.unitDetail = Make("Detail", content);
 		Make("Large Image", detail).AddComponent<UITexture>().gameObject.AddComponent<CollectionLergeImageControl>();
-		foreach (string field in new[] { "unit_name", "skill_name", "leader_skill_name" })
-		{
-			UnitDataItemLabel label = Make("Label " + field, detail).AddComponent<UILabel>().gameObject.AddComponent<UnitDataItemLabel>();
-			label.messageName = "UnitList.GallerySetDetail";
-			label.usingFieldName = field;
-		}
+		collection.collectionunit = GalleryView(detail);
+		collection.collectionunit.textDetails = GalleryLabels(detail);
+		collection.collectionunit.viewDetails = GalleryLabels(Make("View Labels", detail));
+		GameObject close = BackSound(MakeMessageButton("BtnClose", "UnitList.GalleryDisplayProfile", detail));
+		close.GetComponent<ButtonMessageHandler>().messageValue = "false";
+		close.transform.localPosition = new Vector3(260f, 330f, 0f);
+		collection.uiViewButton = MakeButton("BtnView", content);
+		collection.uiViewButton.transform.localPosition = new Vector3(260f, 430f, 0f);
 		GameObject back = BackSound(MakeButton("BtnBack", content));
 		back.AddComponent<BtnChangeContent>().contentName = "sc_basement";
 		back.transform.localPosition = new Vector3(-260f, 430f, 0f);
 		content.SetActive(true);
 		return collection;
+	}
+
+	/// <summary>The collection's view mode: the dragged content with three large pictures a screen apart, which the
+	/// center-on-child stops at one of; a swipe brings the next owned unit.</summary>
+	static CollectionUnitDetail GalleryView(GameObject detail)
+	{
+		GameObject view = Make("View", detail);
+		view.AddComponent<UIPanel>().clipRange = new Vector4(0f, 0f, 640f, 960f);
+		CollectionUnitDetail gallery = view.AddComponent<CollectionUnitDetail>();
+		gallery.m_pViewDraggablePanel = view.AddComponent<UIDraggablePanel>();
+		gallery.m_pViewDraggablePanel.scale = new Vector3(1f, 0f, 0f);
+		gallery.m_pCenterOnChild = Make("Grid", view).AddComponent<UICenterOnChild>();
+		gallery.showImages = new UITexture[3];
+		gallery.m_pCollectionShowImages = new CollectionViewPictureControl[3];
+		for (int i = 0; i < 3; i++)
+		{
+			GameObject holder = Make("Holder" + i, gallery.m_pCenterOnChild.gameObject);
+			holder.transform.localPosition = new Vector3(640f * (i - 1), 0f, 0f);
+			GameObject picture = Make("Picture", holder);
+			gallery.showImages[i] = picture.AddComponent<UITexture>();
+			picture.AddComponent<BoxCollider>().size = new Vector3(640f, 960f, 0f);
+			picture.AddComponent<UIDragPanelContents>().draggablePanel = gallery.m_pViewDraggablePanel;
+			CollectionViewPictureControl control = gallery.m_pCollectionShowImages[i] = picture.AddComponent<CollectionViewPictureControl>();
+			control.m_pMaterial = picture.AddComponent<MeshRenderer>().material = new Material(new Shader());
+			control.m_pWidth = 640;
+			control.m_pHeight = 960;
+			control.m_pAlpha = 255;
+		}
+		return gallery;
+	}
+
+	/// <summary>The collection detail's name, skill and leader skill labels of the unit that "UnitList.GallerySetDetail" carries.</summary>
+	static GameObject[] GalleryLabels(GameObject parent)
+	{
+		string[] fields = { "unit_name", "skill_name", "leader_skill_name" };
+		GameObject[] labels = new GameObject[fields.Length];
+		for (int i = 0; i < fields.Length; i++)
+		{
+			UnitDataItemLabel label = Make("Label " + fields[i], parent).AddComponent<UILabel>().gameObject.AddComponent<UnitDataItemLabel>();
+			label.messageName = "UnitList.GallerySetDetail";
+			label.usingFieldName = fields[i];
+			labels[i] = label.gameObject;
+		}
+		return labels;
 	}
 
 	/// <summary>sc_create_guild: the guild creation page with its search and create buttons.</summary>

@@ -424,6 +424,10 @@ public class SocialTests : GameTest
 		RunUntil(() => Find("Content/Gifts").transform.childCount == 1, "the gift collected leaves");
 		Assert.Equal("5002", Server.Requests.Single(r => r.Path == "member/friend_relation/receive_gift").Form["friend_id"]);
 		Assert.Equal(1210, CommCtrl.memberMe.coin);
+		RunUntil(() => Shown("Content/MessageWindow/Window"), "the message window shows");
+		Assert.Equal("Receive gift success.", Text("Content/MessageWindow/Window/Label Content"));
+		Tap(Find("Content/MessageWindow/Window/BtnClose"));
+		Assert.False(Shown("Content/MessageWindow/Window"));
 	}
 
 	[Fact]
@@ -440,21 +444,35 @@ public class SocialTests : GameTest
 		GoTo("Content/BtnBack", "sc_basement");
 	}
 
-	[Fact]
-	public void CollectionShowsEveryFriendlyUnitTheUnknownOnesAsUnknown()
+	static readonly string[] CollectionUnits = { "10", "11", "12", "13", "21", "22", "23" };
+
+	/// <summary>Opens the collection from the basement, the server counting seven friendly units of which 10, 12 and 22
+	/// are owned; the block of their cells.</summary>
+	static Transform OpenCollection()
 	{
-		string[] units = { "10", "11", "12", "13", "21", "22", "23" };
-		Server.Answer("unit/friendly_list", "{\"error\":0,\"data\":{\"items\":[" + string.Join(",", units.Select(u => "{\"unit_id\":\"" + u + "\",\"skin_code\":\"" + u + "\",\"element_type\":1}")) + "]}}");
+		Server.Answer("unit/friendly_list", "{\"error\":0,\"data\":{\"items\":[" + string.Join(",", CollectionUnits.Select(u => "{\"unit_id\":\"" + u + "\",\"skin_code\":\"" + u + "\",\"element_type\":1}")) + "]}}");
 		Server.Answer("member/collection_units", "{\"error\":0,\"data\":{\"items\":[\"10\",\"12\",\"22\"]}}");
+		Server.Answer("unit/show", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameServerData/unit/show.json")).Replace("\"unit_id\":\"12\",", "\"unit_id\":\"12\",\"skill_code\":\"s12\",\"leader_skill_code\":\"l12\","));
 		LandHome();
 		GoTo("CommonUI/BottomUI/BtnBasement", "sc_basement");
 		GoTo("Content/BtnCollection", "sc_collection");
-		Assert.Contains("member/collection_units", Paths());
 		RunUntil(() => Find("Content/Units/Collection Unit List(Clone)") != null, "the collection shows");
-		Transform list = Find("Content/Units").transform.GetChild(0);
+		return Find("Content/Units").transform.GetChild(0);
+	}
+
+	static string[] DetailLabels(string parent)
+	{
+		return new[] { "unit_name", "skill_name", "leader_skill_name" }.Select(f => Find(parent + "/Label " + f).GetComponent<UILabel>().text).ToArray();
+	}
+
+	[Fact]
+	public void CollectionShowsEveryFriendlyUnitTheUnknownOnesAsUnknown()
+	{
+		Transform list = OpenCollection();
+		Assert.Contains("member/collection_units", Paths());
 		string[] cells = { "Unit1", "Unit2", "Unit3", "Unit4", "Unit5", "Unit6", "Unit7" };
 		RunUntil(() => cells.All(c => list.Find(c + "/Icon").GetComponent<SpriteRenderer>().sprite != null), "the cells are set");
-		Assert.Equal(units, cells.Select(c => list.Find(c).GetComponent<CollectionUnitItem>().unitID));
+		Assert.Equal(CollectionUnits, cells.Select(c => list.Find(c).GetComponent<CollectionUnitItem>().unitID));
 		Assert.False(list.Find("Unit8").gameObject.activeSelf);
 		// the owned units' icons from their bundles, the others unknown
 		Assert.Equal(new[] { "10_icon", "collection_icon_question", "12_icon", "collection_icon_question", "collection_icon_question", "22_icon", "collection_icon_question" }, cells.Select(c => list.Find(c + "/Icon").GetComponent<SpriteRenderer>().sprite.texture.name));
@@ -469,6 +487,46 @@ public class SocialTests : GameTest
 		RunUntil(() => Find("Content/Detail/Large Image") != null && Find("Content/Detail/Large Image").GetComponent<UITexture>().mainTexture != null, "the large image shows");
 		Assert.Equal("12_large", Find("Content/Detail/Large Image").GetComponent<UITexture>().mainTexture.name);
 		Assert.False(list.gameObject.activeSelf);
-		Assert.Equal(new[] { "Kaede", "None", "None" }, new[] { "unit_name", "skill_name", "leader_skill_name" }.Select(f => Find("Content/Detail/Label " + f).GetComponent<UILabel>().text));
+		Assert.Equal(new[] { "Kaede", "Ember Lance", "Ember" }, DetailLabels("Content/Detail"));
+
+		// the detail closes back to the list, where another owned unit opens its own
+		Tap(Find("Content/Detail/BtnClose"));
+		Assert.True(list.gameObject.activeSelf);
+		UICamera.lastTouchPosition = list.Find("Unit6").position;
+		Tap(list.gameObject);
+		RunUntil(() => Find("Content/Detail/Large Image").GetComponent<UITexture>().mainTexture.name == "22_large", "the second unit's large image shows");
+		Assert.False(list.gameObject.activeSelf);
+		Assert.Equal(new[] { "Rook", "None", "None" }, DetailLabels("Content/Detail"));
+	}
+
+	/// <summary>The large picture in the middle of the collection's view, where a swipe stops.</summary>
+	static string CenteredPicture()
+	{
+		Transform middle = Find("Content/Detail/View/Grid").transform.Cast<Transform>().OrderBy(h => Mathf.Abs(h.position.x)).First();
+		Texture picture = middle.Find("Picture").GetComponent<Renderer>().material.mainTexture;
+		return picture == null ? null : picture.name;
+	}
+
+	[Fact]
+	public void CollectionViewShowsTheOwnedUnitsLargePicturesOneSwipeAtATime()
+	{
+		Transform list = OpenCollection();
+		Tap(Find("Content/BtnView"));
+		Assert.False(list.gameObject.activeSelf);
+		// each swipe brings the next owned unit to the middle with its name and skills, after the last the first again
+		string[] units = { "10|Momona|None|None", "12|Kaede|Ember Lance|Ember", "22|Rook|None|None", "10|Momona|None|None" };
+		for (int i = 0; i < units.Length; i++)
+		{
+			if (i > 0) Swipe(Find("Content/Detail/View/Grid/Holder1/Picture"), -640f);
+			string[] unit = units[i].Split('|');
+			RunUntil(() => CenteredPicture() == unit[0] + "_large", unit[1] + "'s large picture shows");
+			Assert.Equal(unit.Skip(1), DetailLabels("Content/Detail/View Labels"));
+		}
+		Assert.False(Shown("Content/Detail/Label unit_name"));
+
+		Tap(Find("Content/Detail/BtnClose"));
+		Assert.True(list.gameObject.activeSelf);
+		Assert.False(Shown("Content/Detail/View/Grid/Holder1/Picture"));
+		Assert.True(Shown("Content/Detail/Label unit_name"));
 	}
 }
