@@ -120,7 +120,7 @@ public class BattleTests : GameTest
 	public void AQuestsMissionStartSetsTheBackgroundTheWavesAndThePartyWithItsSupporterLeaderAndEquipmentBonus()
 	{
 		// the leader wears the flame sword (attack 20) and the silver ring (HP 30) of the equipment master
-		string start = System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "GameServerData/member/quest/mission_start.json"));
+		string start = ServerData("member/quest/mission_start");
 		Server.Answer("member/quest/mission_start", start.Replace("\"skin_code\":\"10\",", "\"skin_code\":\"10\",\"member_weapon_id\":\"701\",\"weapon_code\":\"w_fire_01\",\"member_accessory_id\":\"703\",\"accessory_code\":\"c_ring_01\","));
 		BattleManager battle = StartQuest();
 
@@ -454,7 +454,7 @@ public class BattleTests : GameTest
 	{
 		Server.Answer("member/quest/mission_success", WonMission);
 		StartQuest();
-		string units = System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "GameServerData/member/unit/list.json"));
+		string units = ServerData("member/unit/list");
 		Server.Answer("member/unit/list", units.Replace("\"items\":[", "\"items\":[{\"member_unit_id\":\"901\",\"unit_id\":\"9103\",\"skin_code\":\"9103\",\"rarity\":3,\"unit_level\":1,\"unit_exp\":0,\"skill_exp\":0,\"element_type\":6,\"unit_growth_type\":1,\"cost\":5},"));
 		Tap(Find("Battle/Skip"));
 		RunUntil(() => Paths().Contains("member/quest/mission_success"), "the success is reported");
@@ -523,7 +523,7 @@ public class BattleTests : GameTest
 	[Fact]
 	public void HealsCapAtFullAProcRunsItsEffectOnItsScopeAStunImpedesTillRemovedAndAFullResistanceStopsIt()
 	{
-		string effects = System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "GameServerData/skill/all_effects.json"));
+		string effects = ServerData("skill/all_effects");
 		Server.Answer("skill/all_effects", effects.Substring(0, effects.LastIndexOf("}}}")) + MoreEffects + "}}}");
 		BattleManager battle = StartQuest();
 		Pelsaza.Battle.UnitController[] party = battle.playerPartyController.unitControllers.Take(3).ToArray();

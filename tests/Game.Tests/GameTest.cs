@@ -121,17 +121,26 @@ public abstract class GameTest : IDisposable
 		PlayerPrefs.SetString(LocalStorage<DataLogin>.StorageKey, "{\"item\":{\"access_token\":\"" + token + "\",\"in_review\":0}}");
 	}
 
-	/// <summary>A returning player, registered and past the tutorial, starts the game at the title; its touch loads the
-	/// download check, which fetches the masters; the preloader fetches the player's data and the news shows.</summary>
-	protected static void LandHome()
+	/// <summary>A registered player starts the game at the title and touches it.</summary>
+	protected static void TouchTitle()
 	{
 		StoreLogin("token-1");
-		PlayerPrefs.SetString("RegisterFlowManager_Finish", string.Empty);
-		PlayerPrefs.SetInt("IsTutorialEnd", 1);
 		Host.BuildScene = Scenes.Build;
 		Application.LoadLevel("sc_opening_screen");
 		Host.Frame();
 		Tap(GameObject.Find("TitleScreen/Title/TouchArea"));
+	}
+
+	/// <summary>The server stand-in's data file for the path, for a test to answer with a changed copy of it.</summary>
+	protected static string ServerData(string path) { return File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameServerData", path + ".json")); }
+
+	/// <summary>A returning player, registered and past the tutorial, starts the game at the title; its touch loads the
+	/// download check, which fetches the masters; the preloader fetches the player's data and the news shows.</summary>
+	protected static void LandHome()
+	{
+		PlayerPrefs.SetString("RegisterFlowManager_Finish", string.Empty);
+		PlayerPrefs.SetInt("IsTutorialEnd", 1);
+		TouchTitle();
 		RunUntil(() => GameObject.Find("Content/BtnClose") != null, "the home screen shows the news");
 		Host.Frames(2);
 	}

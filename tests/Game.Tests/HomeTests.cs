@@ -224,12 +224,8 @@ public class HomeTests : GameTest
 	public void MaintenancePageThatCannotBeReachedGoesBackToTheTitle()
 	{
 		// the title's touch asks the server first; it answers with a maintenance page that is not there
-		StoreLogin("token-1");
 		Server.Answer("check_member_name", "{\"error\":3,\"url\":\"" + Server.Url + "maintenance/missing\"}");
-		Host.BuildScene = Scenes.Build;
-		Application.LoadLevel("sc_opening_screen");
-		Host.Frame();
-		Tap(GameObject.Find("TitleScreen/Title/TouchArea"));
+		TouchTitle();
 		RunUntil(() => Shown("Maintain/WebView"), "the maintenance level loads");
 		UniWebView webView = GameObject.Find("Maintain/WebView").GetComponent<UniWebView>();
 		RunUntil(() => Host.LevelsLoaded.Last() == "sc_opening_screen", "the title loads again");

@@ -153,7 +153,7 @@ public class PvpTests : GameTest
 	}
 
 	/// <summary>The stand-in's fight record with one thing changed.</summary>
-	static void AnswerFight(string from, string to) { Server.Answer("member/pvp/fight", System.IO.File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "GameServerData/member/pvp/fight.json")).Replace(from, to)); }
+	static void AnswerFight(string from, string to) { Server.Answer("member/pvp/fight", ServerData("member/pvp/fight").Replace(from, to)); }
 
 	/// <summary>The last number the unit took (its pop-up hides when played).</summary>
 	static string Damage(string party, int slot) { return GameObject.Find("Content/" + party + " Party View").transform.Find(slot + "/Unit/Action/Damage Value/Label Value").GetComponent<UILabel>().text; }

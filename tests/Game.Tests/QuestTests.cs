@@ -167,7 +167,7 @@ public class QuestTests : GameTest
 	[Fact]
 	public void TooLittleStaminaOffersARecoveryOrWithoutCrystalsTheCrystalShop()
 	{
-		string me = System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "GameServerData/member/me.json"));
+		string me = ServerData("member/me");
 		Server.Answer("member/me", me.Replace("2014-01-01 00:00:00\",\"member_exp", System.DateTime.Now.AddMinutes(-30).ToString("yyyy-MM-dd HH:mm:ss") + "\",\"member_exp"));
 		OpenQuest();
 		Assert.Equal(3, CommData.MemberMe.item.current_stamina);

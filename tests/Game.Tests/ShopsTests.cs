@@ -45,11 +45,9 @@ public class ShopsTests : GameTest
 	/// <summary>The player's data with a water weapon shop and the crystals given.</summary>
 	static void PlayerWithShop(int diamond, int maxWeapons = 50)
 	{
-		Server.Answer("user/my/profile/show", System.IO.File.ReadAllText(DataFile("user/my/profile/show")).Replace("\"shop_element_type\":\"0\",\"shop_type\":\"0\"", "\"shop_element_type\":\"2\",\"shop_type\":\"1\""));
-		Server.Answer("member/me", System.IO.File.ReadAllText(DataFile("member/me")).Replace("\"diamond\":50", "\"diamond\":" + diamond).Replace("\"max_weapon_count\":50", "\"max_weapon_count\":" + maxWeapons));
+		Server.Answer("user/my/profile/show", ServerData("user/my/profile/show").Replace("\"shop_element_type\":\"0\",\"shop_type\":\"0\"", "\"shop_element_type\":\"2\",\"shop_type\":\"1\""));
+		Server.Answer("member/me", ServerData("member/me").Replace("\"diamond\":50", "\"diamond\":" + diamond).Replace("\"max_weapon_count\":50", "\"max_weapon_count\":" + maxWeapons));
 	}
-
-	static string DataFile(string path) { return System.IO.Path.Combine(AppContext.BaseDirectory, "GameServerData", path + ".json"); }
 
 	static void Rebuild(string element, string type)
 	{
@@ -185,7 +183,7 @@ public class ShopsTests : GameTest
 	public void WarehouseListsByTabAndSellingRaisesTheMoneyAndRemovesTheItem()
 	{
 		// the fire sword is worn by a unit
-		Server.Answer("member/equipment/all", System.IO.File.ReadAllText(DataFile("member/equipment/all")).Replace("\"701\",\"equipment_code\":\"w_fire_01\",\"member_unit_id\":\"0\"", "\"701\",\"equipment_code\":\"w_fire_01\",\"member_unit_id\":\"501\""));
+		Server.Answer("member/equipment/all", ServerData("member/equipment/all").Replace("\"701\",\"equipment_code\":\"w_fire_01\",\"member_unit_id\":\"0\"", "\"701\",\"equipment_code\":\"w_fire_01\",\"member_unit_id\":\"501\""));
 		BuyWithAFullWarehouse();
 		Tap(Box().cancleButton.gameObject);
 		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_military_division", "the warehouse opens");
@@ -232,8 +230,8 @@ public class ShopsTests : GameTest
 	public void CrystalShopRecoversAndExtendsForCrystalsAfterTheStoreAndSaysWhatIsFull()
 	{
 		// no crystals and a full warehouse: the shop offers the crystal store or the crystal shop
-		string me = System.IO.File.ReadAllText(DataFile("member/me")).Replace("\"stamina_at\":\"2014-01-01 00:00:00\"", "\"stamina_at\":\"" + DateTime.Now.AddMinutes(-25).ToString("yyyy-MM-dd HH:mm:ss") + "\"");
-		Server.Answer("user/my/profile/show", System.IO.File.ReadAllText(DataFile("user/my/profile/show")).Replace("\"shop_element_type\":\"0\",\"shop_type\":\"0\"", "\"shop_element_type\":\"2\",\"shop_type\":\"1\""));
+		string me = ServerData("member/me").Replace("\"stamina_at\":\"2014-01-01 00:00:00\"", "\"stamina_at\":\"" + DateTime.Now.AddMinutes(-25).ToString("yyyy-MM-dd HH:mm:ss") + "\"");
+		Server.Answer("user/my/profile/show", ServerData("user/my/profile/show").Replace("\"shop_element_type\":\"0\",\"shop_type\":\"0\"", "\"shop_element_type\":\"2\",\"shop_type\":\"1\""));
 		Server.Answer("member/me", me.Replace("\"diamond\":50", "\"diamond\":0").Replace("\"max_weapon_count\":50", "\"max_weapon_count\":2"));
 		LandHome();
 		GoTo("CommonUI/BottomUI/BtnBasement", "sc_basement");
@@ -307,7 +305,7 @@ public class ShopsTests : GameTest
 		Assert.Equal(new[] { "receipt-12", "receipt-30" }, Server.Requests.Where(r => r.Path == "member/android_payment/purchase").Select(r => r.Form["receipt"]));
 
 		Assert.Equal(0, CommData.MemberMe.item.diamond);
-		Server.Answer("member/me", System.IO.File.ReadAllText(DataFile("member/me")).Replace("\"diamond\":50", "\"diamond\":12"));
+		Server.Answer("member/me", ServerData("member/me").Replace("\"diamond\":50", "\"diamond\":12"));
 		Host.Frames(5);
 		Tap(GameObject.Find("Diamond Shop/BtnClose"));
 		RunUntil(() => !Shown("Diamond Shop"), "the store closes");
@@ -380,7 +378,7 @@ public class ShopsTests : GameTest
 	public void CrystalShopRefusesWhatIsFullAndRecoversTickets()
 	{
 		// tickets come back one every half hour up to three; the unit capacity stops at its maximum
-		Server.Answer("member/me", System.IO.File.ReadAllText(DataFile("member/me")).Replace("\"max_unit_count\":100", "\"max_unit_count\":300"));
+		Server.Answer("member/me", ServerData("member/me").Replace("\"max_unit_count\":100", "\"max_unit_count\":300"));
 		LandHome();
 		foreach (string[] refused in new[] { new[] { "PvpTicketRecovery", "Your PvP tickets are already full." }, new[] { "ExtendUnitCapacity", "Your unit box cannot be expanded any further." } })
 		{

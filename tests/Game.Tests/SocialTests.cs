@@ -70,7 +70,7 @@ public class SocialTests : GameTest
 	public void FriendListShowsTheFriendsTheirCountAndThePatrol()
 	{
 		// the friends' leaders are other units of the server's data, each with its icon
-		Server.Answer("user/my/friend/list", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameServerData/user/my/friend/list.json")).Replace("\"unit_id\":\"10\",\"unit_level\":\"8\"", "\"unit_id\":\"11\",\"unit_level\":\"8\"").Replace("\"unit_id\":\"10\",\"unit_level\":\"3\"", "\"unit_id\":\"12\",\"unit_level\":\"3\""));
+		Server.Answer("user/my/friend/list", ServerData("user/my/friend/list").Replace("\"unit_id\":\"10\",\"unit_level\":\"8\"", "\"unit_id\":\"11\",\"unit_level\":\"8\"").Replace("\"unit_id\":\"10\",\"unit_level\":\"3\"", "\"unit_id\":\"12\",\"unit_level\":\"3\""));
 		OpenFriends();
 		RunUntil(() => Find("Content/OwnFriendList/Table").transform.Cast<Transform>().All(r => r.GetComponent<OneFriend>().unitIcon.sprite != null), "the leaders' icons show");
 		Assert.Equal(new[] { "11_icon", "12_icon", "10_icon" }, Find("Content/OwnFriendList/Table").transform.Cast<Transform>().Select(r => r.GetComponent<OneFriend>().unitIcon.sprite.texture.name));
@@ -452,7 +452,7 @@ public class SocialTests : GameTest
 	{
 		Server.Answer("unit/friendly_list", "{\"error\":0,\"data\":{\"items\":[" + string.Join(",", CollectionUnits.Select(u => "{\"unit_id\":\"" + u + "\",\"skin_code\":\"" + u + "\",\"element_type\":1}")) + "]}}");
 		Server.Answer("member/collection_units", "{\"error\":0,\"data\":{\"items\":[\"10\",\"12\",\"22\"]}}");
-		Server.Answer("unit/show", File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameServerData/unit/show.json")).Replace("\"unit_id\":\"12\",", "\"unit_id\":\"12\",\"skill_code\":\"s12\",\"leader_skill_code\":\"l12\","));
+		Server.Answer("unit/show", ServerData("unit/show").Replace("\"unit_id\":\"12\",", "\"unit_id\":\"12\",\"skill_code\":\"s12\",\"leader_skill_code\":\"l12\","));
 		LandHome();
 		GoTo("CommonUI/BottomUI/BtnBasement", "sc_basement");
 		GoTo("Content/BtnCollection", "sc_collection");

@@ -342,7 +342,7 @@ public class UnitsTests : GameTest
 	public void EquipmentWornByAnotherUnitIsMovedToTheTappedOne()
 	{
 		// the fire sword is worn by unit 507
-		Server.Answer("member/equipment/all", System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppContext.BaseDirectory, "GameServerData", "member/equipment/all.json")).Replace("\"member_unit_id\":\"0\",\"equipment_type\":1}", "\"member_unit_id\":\"507\",\"equipment_type\":1}"));
+		Server.Answer("member/equipment/all", ServerData("member/equipment/all").Replace("\"member_unit_id\":\"0\",\"equipment_type\":1}", "\"member_unit_id\":\"507\",\"equipment_type\":1}"));
 		OpenFromDeck("BtnEquipment", "sc_equipment");
 
 		Tap(Cell("501").gameObject);
