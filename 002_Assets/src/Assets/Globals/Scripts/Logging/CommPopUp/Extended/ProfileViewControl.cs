@@ -109,7 +109,8 @@ public class ProfileViewControl : MessageBehaviour {
         Messenger.RemoveListener( "Scene.gotoFriendFriendUI", gameObject );
 
         Messenger.RemoveListener( "Friend.AskFriend", gameObject );
-        Messenger.RemoveListener( "Friend.RefreshWaitingPersons", gameObject );
+        Messenger.RemoveListener( "Friend.RefreshRequestingPersons", gameObject );
+        Messenger.RemoveListener( "Profile.Update", gameObject );
     }
 
     /// <summary>
