@@ -120,32 +120,32 @@ public class DataMemberParty : LocalStorage<DataMemberParty>
     public bool checkDiff(Item target)
     {
         // メンバーID
-        if (this.item.member_id == target.member_id) {
+        if (this.item.member_id != target.member_id) {
             return true;
         }
         // ユニットID
-        if (this.item.member_unit_1_id == target.member_unit_1_id)
+        if (this.item.member_unit_1_id != target.member_unit_1_id)
         {
             return true;
         }
-        if (this.item.member_unit_2_id == target.member_unit_2_id)
+        if (this.item.member_unit_2_id != target.member_unit_2_id)
         {
             return true;
         }
-        if (this.item.member_unit_3_id == target.member_unit_3_id)
+        if (this.item.member_unit_3_id != target.member_unit_3_id)
         {
             return true;
         }
-        if (this.item.member_unit_4_id == target.member_unit_4_id)
+        if (this.item.member_unit_4_id != target.member_unit_4_id)
         {
             return true;
         }
-        if (this.item.member_unit_5_id == target.member_unit_5_id)
+        if (this.item.member_unit_5_id != target.member_unit_5_id)
         {
             return true;
         }
         // 更新日
-        if (this.item.updated_at == target.updated_at)
+        if (this.item.updated_at != target.updated_at)
         {
             return true;
         }
