@@ -33,7 +33,7 @@ public class RankingDataList
 
         string strData = PlayerPrefs.GetString(dataKeyStr, string.Empty);
         last_update = StringExtension.ToInt(PlayerPrefs.GetString(chkTimeStr, "0"));
-        if (last_update == 0 || (tick_count - last_update) > interval)
+        if (last_update == 0 || (tick_count - last_update) > interval || (tick_count - last_update) < 0)
         {
             return false;
         }
