@@ -120,9 +120,11 @@ public class SimpleMarquee : MonoBehaviour {
 		}
 		
 		
-		if (Mathf.Abs(mTransform.localPosition.x) >= resetDistance) {
+		bool isHorizontal = (arrangement == UIGrid.Arrangement.Horizontal);
+		float scrollPos = isHorizontal ? mTransform.localPosition.x : mTransform.localPosition.y;
+		if (Mathf.Abs(scrollPos) >= resetDistance) {
 			
-			mTransform.localPosition = new Vector3(0, mTransform.localPosition.y, mTransform.localPosition.z);	
+			mTransform.localPosition = isHorizontal ? new Vector3(0, mTransform.localPosition.y, mTransform.localPosition.z) : new Vector3(mTransform.localPosition.x, 0, mTransform.localPosition.z);	
 			
 			if (uiPanel != null) {
 				uiPanel.clipRange = startPanelClipRange;
