@@ -473,7 +473,10 @@ namespace Velnelix.ServerAccess
         {
             initRequest(URL.getSUPPORTERS(), null, 40f);
             yield return StartCoroutine(this.wwwRequest());
-            yield return StartCoroutine(this.FetchSupporterDetail());
+            if (this.dataSupporters != null)
+            {
+                yield return StartCoroutine(this.FetchSupporterDetail());
+            }
             Messenger.SendToListeners(new Message("DownloadManager.Downloaded", string.Empty));
             yield break;
         }
