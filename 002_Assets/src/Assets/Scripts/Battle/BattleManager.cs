@@ -54,6 +54,7 @@ namespace Pelsaza.Battle {
 			logId = dataMissionStart.item.member_quest_mission_battle_log_id;
             eventLogId = dataMissionStart.item.member_event_quest_mission_battle_log_id;
             diamondUsedCount = 0;
+            isFeverMode = false;
 
             this.enemyWaveController.SetEnemyWaveData(this.dataMissionStart.item.enemy_patterns);
 
