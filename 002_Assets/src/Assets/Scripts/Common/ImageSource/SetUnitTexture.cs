@@ -143,7 +143,7 @@ public class SetUnitTexture : MonoBehaviour
 		resourcesLocation = commonPath + "frame_background_icon_" + element_type_;
 		Sprite background_ = Resources.Load(resourcesLocation, typeof(Sprite)) as Sprite;
 
-		if(type != null) {
+		if(type != null && unitType_ != null) {
 			type.mainTexture = unitType_.texture;
 			type.gameObject.SetActive (true);
 		}
@@ -154,11 +154,11 @@ public class SetUnitTexture : MonoBehaviour
 		else if(spriteType != null) {
 			spriteType.gameObject.SetActive(false);
 		}
-		if(back != null) {
+		if(back != null && background_ != null) {
 			back.mainTexture = background_.texture;
 			back.gameObject.SetActive (true);
 		}
-		if(spriteBack != null) {
+		if(spriteBack != null && background_ != null) {
 			spriteBack.gameObject.SetActive(true);
 			spriteBack.sprite = Sprite.Create(background_.texture, new Rect(0, 0, background_.texture.width, background_.texture.height), Vector2.one * 0.5f, 1);
 		}
