@@ -120,6 +120,8 @@ namespace Pelsaza.Battle
 			
 			foreach(Effect effect in skillEffects)
 			{
+				if (effect == null)
+					continue;
 				foreach(FilterCondition scope in effect.effectData.scope)
 				{
 					var unitControllers = scope.GetTargets(battleUnit.unitController, this, this);

@@ -247,6 +247,12 @@ namespace Pelsaza.Battle
 						this._leaderSkillEffects = new Effect[this.unitData.leader_skill_effect_codes.Length];
 						for (var i = 0; i < this.unitData.leader_skill_effect_codes.Length; i += 1) {
 							var code = this.unitData.leader_skill_effect_codes[i];
+
+							if (!CommData.EffectList.ContainsKey(code)) {
+								Debug.LogWarning("Missing effect: " + code);
+								continue;
+							}
+
 							this._leaderSkillEffects[i] = CommData.EffectList[code].GetCopy();
 						}
 					}
