@@ -32,8 +32,6 @@ namespace Velnelix.ServerAccess
 
 			Messenger.SendToListeners(new Message("DownloadManager.AddQueueCount", currentProcess.ToString()), null);
 			float storyVersion = PlayerPrefs.GetFloat("APIQuestStory_StoryVersion", 0);
-			//ログインがあった際のストーリーバージョンを更新
-			PlayerPrefs.SetFloat("APIQuestStory_StoryVersion", basicInfo.item.version.story_settings);
 
 			Debug.Log("storyVersion: " + storyVersion);
 			Debug.Log("basicInfo.item.version.story_settings: " + basicInfo.item.version.story_settings);
@@ -55,6 +53,8 @@ namespace Velnelix.ServerAccess
 					}
 				}
 			}
+			//ログインがあった際のストーリーバージョンを更新
+			PlayerPrefs.SetFloat("APIQuestStory_StoryVersion", basicInfo.item.version.story_settings);
 		}
 
 		public bool CheckProcess() {
@@ -68,7 +68,7 @@ namespace Velnelix.ServerAccess
 
 			DataStoryAllProcess.StoryProcress sp = storyProcess.items.Last();
 
-			if (storySettings != null && sp.area_id >= storySettings.unlock.area_id && sp.stage_id >= storySettings.unlock.stage_id) {
+			if (storySettings != null && (sp.area_id > storySettings.unlock.area_id || (sp.area_id == storySettings.unlock.area_id && sp.stage_id >= storySettings.unlock.stage_id))) {
 				return true;
 			}else
 				{
