@@ -66,6 +66,10 @@ public class RewardView : MonoBehaviour
 
         foreach(var item in tabledata)
         {
+            if (item.honor_level > current_honor_level + 1)
+            {
+                continue;
+            }
             GameObject obj = GameObject.Instantiate(prefab_child) as GameObject;
             //--配置の補正は渡し側でやっておく
             Vector3 pos = new Vector3(0, (float)index, 0);
