@@ -100,8 +100,11 @@ namespace Summon
             if (assetBundle != null)
             {
                 Texture2D texture = assetBundle.Load(bundleName + "_middle", typeof(Texture2D)) as Texture2D;
-                textureList.Add( unitID, texture);
-                return true;
+                if (texture != null)
+                {
+                    textureList[unitID] = texture;
+                    return true;
+                }
             }
             return false;
         }
