@@ -40,6 +40,9 @@ public class DisplayOperatingUnitIcon : MonoBehaviour
 		cleanOperatingUnitIcons(mTranform);
 		foreach(DataUnitBase item in items) {
 			GameObject icon = Instantiate(iconPrefab) as GameObject;
+			icon.transform.parent = mTranform;
+			icon.transform.localPosition = Vector3.zero;
+			icon.transform.localScale = Vector3.one;
 			UnitIconHandler iconHandler = icon.GetComponent<UnitIconHandler>();
 			StartCoroutine(iconHandler.setUnitIcon(item.unit_id, item.unit_level.ToString()));
 		}
@@ -54,6 +57,9 @@ public class DisplayOperatingUnitIcon : MonoBehaviour
 		cleanOperatingUnitIcons(mTranform);
 		foreach(RewardUnit item in items) {
 			GameObject icon = Instantiate(iconPrefab) as GameObject;
+			icon.transform.parent = mTranform;
+			icon.transform.localPosition = Vector3.zero;
+			icon.transform.localScale = Vector3.one;
 			UnitIconHandler iconHandler = icon.GetComponent<UnitIconHandler>();
 			StartCoroutine(iconHandler.setUnitIcon(item.unit_id, item.unit_level.ToString()));
 		}
