@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class SetProtectedButtonState : ButtonSpriteHandler
 {
-	private void Awake() {
+	private void OnEnable() {
 		MessageManager.Instance.RegisterListener(new Listener("UnitList.Selected", this.gameObject, "initButtonState"));
 	}
 		
