@@ -213,7 +213,7 @@ public class SupporterListHandler : MessageBehaviour
 		if (APISupporters.CachedSupporterData == null)
 			return;
 
-		string sortBy = "unit_level";
+		string sortBy = msg.MessageValue;
 		var friends = GetSortSupporterList (dataSupporter.item.friends, sortBy);
 		var players = GetSortSupporterList (dataSupporter.item.players, sortBy);
 		int count = 0;
