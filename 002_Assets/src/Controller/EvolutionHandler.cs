@@ -56,6 +56,7 @@ public class EvolutionHandler : MessageBehaviour
 
     private IEnumerator resultStart(Message m)
     {
+        isEnd = false;
         evoObject.SetActive(true);
         if (animes == null)
         {
