@@ -31,6 +31,11 @@ public class BattleCheckHandler : MonoBehaviour
             msgRegHelper.unregisterAll();
 
         Gesture.onDraggingEndE -= OnGestureDragggingEnd;
+
+        if (buttonNextParty != null)
+            UIEventListener.Get(buttonNextParty.gameObject).onClick -= eventNext;
+        if (buttonPrevParty != null)
+            UIEventListener.Get(buttonPrevParty.gameObject).onClick -= eventPrev;
     }
 
     void RegisterListen()
