@@ -69,14 +69,7 @@ namespace QuestStory {
                 yield return StartCoroutine(this.prefabBundleLoader.DownloadBundle("story", assetName));
                 yield return StartCoroutine(this.prefabBundleLoader.loadPrefab(assetName));
 
-                GameObject area = Instantiate(this.prefabBundleLoader.prefab) as GameObject;
-                area.name = assetName;
-                area.transform.parent = story.transform.Find("Area_List").transform;
-                area.transform.localScale = Vector3.one;
-                area.transform.localPosition = Vector3.zero;
-                area.setLayer(LayerMask.NameToLayer("preparation"));
-
-                AttachAudioScript(area);
+                GameObject area = this.prefabBundleLoader.prefab != null ? Instantiate(this.prefabBundleLoader.prefab) as GameObject : null;
 
                 areaIndex++;
 
@@ -84,6 +77,14 @@ namespace QuestStory {
                     Debug.LogWarning("In story id \"" + storyId + "\", missing area prefab: area_id=" + areaData.area_id);
                     continue;
                 }
+
+                area.name = assetName;
+                area.transform.parent = story.transform.Find("Area_List").transform;
+                area.transform.localScale = Vector3.one;
+                area.transform.localPosition = Vector3.zero;
+                area.setLayer(LayerMask.NameToLayer("preparation"));
+
+                AttachAudioScript(area);
 
                 AreaContentHandler areaContentHandler = area.GetComponent<AreaContentHandler>();
                 areaContentHandler.setupContent(currentPage, areaData);
