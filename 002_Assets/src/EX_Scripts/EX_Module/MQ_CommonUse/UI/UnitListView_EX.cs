@@ -85,7 +85,7 @@ namespace GALVOVAN.ViewUnitList
 					}
 
 					SetPositionByIndex (index, unitListCell.gameObject);
-					unitListCell.name = index.ToString();
+					unitListCell.name = data.IndexOf (currDispData).ToString();
 					unitListCell.SetSortField (sortField);
 
 					unitListCell.SetUnitIconStatus (BtnUnitIconHandler.UnitIconStatus.AVAILABLE);
@@ -140,6 +140,7 @@ namespace GALVOVAN.ViewUnitList
 			if (partyRemoveUnitIcon != null) {
 				partyRemoveUnitIcon.transform.parent = preparationRoot;
 				Destroy (partyRemoveUnitIcon);
+				partyRemoveUnitIcon = null;
 			}
 			
 			foreach (Transform childTf in rootUnitList) {
