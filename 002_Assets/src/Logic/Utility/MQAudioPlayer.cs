@@ -157,7 +157,7 @@ public class MQAudioPlayer : AudioPlayer2D {
 	{
 		MasterAudio.UnmuteBus(BGM_BUS_NAME);
 		string bgmName = curBGMName;
-		curBGMName = string.Empty;
+		StopBGM();
 		PlayBGM(bgmName);
 	}
 
