@@ -53,6 +53,7 @@ namespace MessageBox
 			this.transform.localPosition = pos;
 			
 			completeCount = 0;
+			loadingCount = 0;
 			
 			foreach (DataUnitList.DataUnitItem unit in unitDataList) {
 				DataUnitList.DataUnitItem unitInCallBack = unit;
@@ -66,7 +67,7 @@ namespace MessageBox
 			UnitIconHandler unitIconHandler = icon.GetComponent<UnitIconHandler> ();
 			if (unitIconHandler == null) {
 				loadingCount ++;
-			if (loadingCount == unitDataList.Count) {
+			if (loadingCount + completeCount == unitDataList.Count) {
 				iconGrid.Reposition ();
 					CalculatePosition ();
 				}
@@ -77,7 +78,7 @@ namespace MessageBox
 			iconTransformList.Add (icon);
 			unitIconHandler.UnitData = unitData;
 			unitIconHandler.SetSortData("level", unitData);
-			if (completeCount == unitDataList.Count) {
+			if (loadingCount + completeCount == unitDataList.Count) {
 				iconGrid.Reposition ();
 				CalculatePosition ();
 			}
