@@ -67,8 +67,9 @@ public class VELNELIXBaseWithEffect : MonoBehaviour {
     {
         float startTime = Time.realtimeSinceStartup;
         float diff = end.x - start.x;
+        float diffY = end.y - start.y;
         self.transform.localPosition = start;
-        while (self.transform.localPosition.x != end.x)
+        while (self.transform.localPosition.x != end.x || self.transform.localPosition.y != end.y)
         {
 		if(isEffectStop){
 			yield break;
@@ -86,8 +87,13 @@ public class VELNELIXBaseWithEffect : MonoBehaviour {
             {
                 posX = end.x;
             }
+            float posY = start.y + diffY * progress;
+            if (float.IsNaN(posY) || progress >= 1f)
+            {
+                posY = end.y;
+            }
 
-            Vector3 pos = new Vector3(posX, self.transform.localPosition.y, self.transform.localPosition.z);
+            Vector3 pos = new Vector3(posX, posY, self.transform.localPosition.z);
             self.transform.localPosition = pos;
             yield return 0;
         }
