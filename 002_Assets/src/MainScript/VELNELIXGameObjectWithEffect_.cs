@@ -45,6 +45,7 @@ public class VELNELIXGameObjectWithEffect : VELNELIXBaseWithEffect
         isEffecting = true;
         isEffectStop = false;
         Vector3 nowPos = gameObject.transform.localPosition;
+        currentPos = nowPos;
         float topPos = 0;
 
         switch (effectMode)
