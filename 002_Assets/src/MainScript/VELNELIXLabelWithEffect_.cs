@@ -133,6 +133,7 @@ public class VELNELIXLabelWithEffect : VELNELIXBaseWithEffect
             case Effect.Shake:
                 self.alpha = 1;
                 nowColor.a = 255;
+                currentPos = nowPos;
                 StartCoroutine(effctShake(self.gameObject));
                 break;
             default:
