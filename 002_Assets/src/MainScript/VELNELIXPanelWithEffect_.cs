@@ -106,15 +106,19 @@ public class VELNELIXPanelWithEffect : VELNELIXBaseWithEffect
                 yield return StartCoroutine(effectAlphaChange(self.alpha, 0, effectTime));
                 break;
             case Effect.BlackIn:
+                isEffecting = false;
                 break;
             case Effect.BlackOut:
+                isEffecting = false;
                 break;
             case Effect.Shake:
                 yield return StartCoroutine(effctShake(self.gameObject));
                 break;
             case Effect.Flash:
+                isEffecting = false;
                 break;
             case Effect.Flash_Red:
+                isEffecting = false;
                 break;
             default:
                 isEffecting = false;
