@@ -99,7 +99,7 @@ public class CheckDownloadsDataManager : MonoBehaviour {
 			
 			AssetList type = (AssetList)Enum.Parse(typeof(AssetList), GetListName(bundle.Key));
 			
-			if ((type & ignore) == type) {
+			if ((type & ignore) != 0) {
 				continue;
 			}
 			
