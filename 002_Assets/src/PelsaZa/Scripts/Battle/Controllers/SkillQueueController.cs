@@ -63,7 +63,7 @@ namespace Pelsaza.Battle
 			}
 			currentController = queue.Shift ();
 			// do some animation
-			if (skillQueueView.unitIconQueue.Count > 0) {
+			if (currentController is PlayerUnitController && skillQueueView.unitIconQueue.Count > 0) {
 				skillQueueView.procSkillUnit = skillQueueView.unitIconQueue.Shift();
 				foreach (Transform trans in skillQueueView.procSkillUnit.transform) {
 					trans.gameObject.layer = LayerMask.NameToLayer("battle_system_ui");
