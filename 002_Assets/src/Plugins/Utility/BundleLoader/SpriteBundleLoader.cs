@@ -38,7 +38,7 @@ public class SpriteBundleLoader : TextureBundleLoader {
 		}
 		
 		if(scale != Vector2.one){
-			spriteTrans.localScale = new Vector3(transform.localScale.x * scale.x, transform.localScale.y * scale.y, 1);
+			spriteTrans.localScale = new Vector3(spriteTrans.localScale.x * scale.x, spriteTrans.localScale.y * scale.y, 1);
 		}
 		
 		if(sprite != null){
