@@ -15,7 +15,7 @@ namespace QuestStory
 			InitRegisterListener();
 		}
 		
-		void OnDestory()
+		void OnDestroy()
 		{
 			RemoveRegisterListener();
 		}
