@@ -446,6 +446,10 @@ public class FriendController : MessageBehaviour {
 		ownFriendListCamera.transform.localPosition = Vector3.zero;
 		DataFriendRequestingPersons profile = LocalStorage<DataFriendRequestingPersons>.LoadFromJson();
 		
+		foreach (Transform child in requestAndWaitFriendListTable) {
+			NGUITools.Destroy(child.gameObject);	
+		}
+		
 		for (int i = 0; i < profile.items.Count; i++)
 		{
 			GameObject temp = Instantiate(oneFriendItem, Vector3.zero, Quaternion.identity) as GameObject;
@@ -473,6 +477,10 @@ public class FriendController : MessageBehaviour {
 		requestAndWaitFriendListCamera.transform.localPosition = Vector3.zero;
 		ownFriendListCamera.transform.localPosition = Vector3.zero;
 		DataFriendWaitingPersons profile = LocalStorage<DataFriendWaitingPersons>.LoadFromJson();
+		
+		foreach (Transform child in requestAndWaitFriendListTable) {
+			NGUITools.Destroy(child.gameObject);	
+		}
 		
 		for (int i = 0; i < profile.items.Count; i++)
 		{
