@@ -43,16 +43,16 @@ namespace Pelsaza.Battle
                     isTriggered = fromValue.ToString() == valueAfterConvert.ToString();
                     break;
                 case ">":
-                    isTriggered = (int)fromValue > (int)valueAfterConvert;
+                    isTriggered = Convert.ToInt32(fromValue) > Convert.ToInt32(valueAfterConvert);
                     break;
                 case ">=":
-                    isTriggered = (int)fromValue >= (int)valueAfterConvert;
+                    isTriggered = Convert.ToInt32(fromValue) >= Convert.ToInt32(valueAfterConvert);
                     break;
                 case "<":
-                    isTriggered = (int)fromValue < (int)valueAfterConvert;
+                    isTriggered = Convert.ToInt32(fromValue) < Convert.ToInt32(valueAfterConvert);
                     break;
                 case "<=":
-                    isTriggered = (int)fromValue <= (int)valueAfterConvert;
+                    isTriggered = Convert.ToInt32(fromValue) <= Convert.ToInt32(valueAfterConvert);
                     break;
             }
             return isTriggered;
