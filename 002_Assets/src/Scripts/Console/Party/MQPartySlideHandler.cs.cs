@@ -233,7 +233,7 @@ public class MQPartySlideHandler : MessageBehaviour
     {
         if (leaderSkillName.printedSize.x > leaderSkillLabelDefaultSize)
         {
-            costBackground.width -= (int)(leaderSkillName.printedSize.x - leaderSkillLabelDefaultSize);
+            costBackground.width = (int)costBackgroundDefaultWidth - (int)(leaderSkillName.printedSize.x - leaderSkillLabelDefaultSize);
         }
         else
         {
