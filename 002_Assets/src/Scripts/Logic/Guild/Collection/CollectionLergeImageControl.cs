@@ -28,8 +28,9 @@ public class CollectionLergeImageControl:MessageBehaviour
                 m_pTex.mainTexture = arg2;
         });
     }
-    void OnDestory()
+    void OnDestroy()
     {
+        MessageManager.Instance.RemoveListener("UnitList.GalleryDisplayProfile",gameObject);
         MessageManager.Instance.RemoveListener("UnitList.GallerySetDetail",gameObject);
     }
 }
