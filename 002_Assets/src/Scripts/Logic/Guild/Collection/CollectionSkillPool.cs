@@ -88,9 +88,10 @@ public class CollectionSkillPool :MessageBehaviour {
                 upArrow.SetActive(true);
         }
     }
-    void Destroy()
+    void OnDestroy()
     {
         Messenger.RemoveListener("UnitList.GallerySetDetail", gameObject);
+        Messenger.RemoveListener("UnitList.GalleryDisplayProfile", gameObject);
     }
     private void Reset(Message m)
     {
