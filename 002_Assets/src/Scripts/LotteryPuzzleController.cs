@@ -127,6 +127,9 @@ public class SummonPuzzleController : MessageBehaviour {
 		if (stepSheet != null) {
 			baseArray = stepSheet.my_sheet;
 		}
+		if (baseArray == null) {
+			return PUZZLE_INDEX_NONE;
+		}
 		int[][] array = dataLotteryDrawBox.item.stepsheet_item.my_sheet;
 
 		foreach (int[] rules in baseArray) {
