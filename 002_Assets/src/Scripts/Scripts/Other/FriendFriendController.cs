@@ -25,6 +25,7 @@ public class FriendFriendController : MessageBehaviour
 
     public void OnDestroy()
     {
+        Messenger.RemoveListener("Scene.ChangeWithLeaveAnimation" , this.gameObject);
         Messenger.RemoveListener("Scene.ChangeLastWithLeaveAnimation" , this.gameObject);
         Messenger.RemoveListener("Profile.Display", this.gameObject);
         Messenger.RemoveListener("Friend.RefreshFriendFriendList" , this.gameObject);
