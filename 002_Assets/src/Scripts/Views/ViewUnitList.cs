@@ -616,11 +616,12 @@ public sealed class ViewUnitList : MessageBehaviour
             }
         }
         //check the unit in the Iconkeys,if not in the unitList ,Destroy
-        foreach (string unitIconKey in this.listPool.Keys)
+        foreach (string unitIconKey in this.listPool.Keys.ToList())
         {
             if (!CommData.UnitList.unitItems.ContainsKey(unitIconKey))
             {
                 UnitIconRuntimePool.DespawnUnitIcon(listPool[unitIconKey]);
+                this.listPool.Remove(unitIconKey);
             }
         }
     }
