@@ -34,7 +34,7 @@ public class EquipmentIconLoadQueue : MonoBehaviour
 		while(queue.Count > 0)
 		{
 			var item = queue.Dequeue();
-			if(item.gameObject == null)
+			if(item == null)
 				continue;
 
 			yield return AssetBundleManager.Instance.StartCoroutine(item.iconHandler.setImage(item.EquipmentCode));
