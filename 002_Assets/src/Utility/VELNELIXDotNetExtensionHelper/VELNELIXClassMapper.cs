@@ -14,7 +14,9 @@ public class VELNELIXClassMapper
 
         // get all the fieldinfo/propertyinfo for a given object type
 		MemberInfo[] members = type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-        if (members == null) members = type.GetProperties(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+        List<MemberInfo> allMembers = new List<MemberInfo>(members);
+        allMembers.AddRange(type.GetProperties(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance));
+        members = allMembers.ToArray();
 		
         foreach (var member in members)
         {
