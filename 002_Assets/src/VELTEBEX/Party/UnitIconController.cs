@@ -39,6 +39,7 @@ public class UnitIconController : TextureBundleLoader {
 
     public void SetMemberUnit(MemberUnit value) {
 		mMemberUnit = value;
+		mIsBlank = false;
 		icon.gameObject.SetActive(true);
 		StartCoroutine(SetUnitIcon(string.Format ("{0:D10}",value.skinCode)));
 		blank.gameObject.SetActive(false);
