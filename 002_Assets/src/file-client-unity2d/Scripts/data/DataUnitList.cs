@@ -41,10 +41,11 @@ public class DataUnitList : LocalStorage <DataUnitList>
 
 	public void Add(DataUnitItem dataUnit)
 	{
-		if (!unitItems.ContainsKey(dataUnit.member_unit_id))
+		if (unitItems.ContainsKey(dataUnit.member_unit_id))
 		{
-			unitItems.Add(dataUnit.member_unit_id, dataUnit);
+			return;
 		}
+		unitItems.Add(dataUnit.member_unit_id, dataUnit);
 	
 		if (!unitIdCounts.ContainsKey(dataUnit.unit_id))
 		{
