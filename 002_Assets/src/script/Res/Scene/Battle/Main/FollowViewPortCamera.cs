@@ -18,7 +18,7 @@ public class FollowViewPortCamera : MonoBehaviour
 
     void LateUpdate ()
     {
-        Vector3 movement = this.oldPosition + ( target.localPosition - targetOldPosition );
+        Vector3 movement = ( target.localPosition - targetOldPosition );
         this.transform.localPosition = this.oldlocalPosition + movement;
     }
 }
