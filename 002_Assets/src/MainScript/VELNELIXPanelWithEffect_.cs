@@ -112,6 +112,7 @@ public class VELNELIXPanelWithEffect : VELNELIXBaseWithEffect
                 isEffecting = false;
                 break;
             case Effect.Shake:
+                currentPos = nowPos;
                 yield return StartCoroutine(effctShake(self.gameObject));
                 break;
             case Effect.Flash:

@@ -94,6 +94,7 @@ public class VELNELIXSpriteWithEffect : VELNELIXBaseWithEffect
             case Effect.Shake:
                 self.alpha = 1;
                 nowColor.a = 255;
+                currentPos = nowPos;
                 StartCoroutine(effctShake(self.gameObject));
                 break;
             case Effect.Flash:

@@ -114,6 +114,7 @@ public class VELNELIXTextureWithEffect : VELNELIXBaseWithEffect
                 // shake form none or hide
                 self.alpha = 1.0f;
                 endColor.a = 255;
+                currentPos = endPos;
                 yield return StartCoroutine(effctShake(self.gameObject));
                 break;
             }
