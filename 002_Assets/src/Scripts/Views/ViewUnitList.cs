@@ -549,10 +549,11 @@ public sealed class ViewUnitList : MessageBehaviour
 
     private void AddUnitItem(DataUnitList.DataUnitItem dataUnit)
     {
-        if (!CommData.UnitList.unitItems.ContainsKey(dataUnit.member_unit_id))
+        if (CommData.UnitList.unitItems.ContainsKey(dataUnit.member_unit_id))
         {
-            CommData.UnitList.unitItems.Add(dataUnit.member_unit_id, dataUnit);
+            return;
         }
+        CommData.UnitList.unitItems.Add(dataUnit.member_unit_id, dataUnit);
 
         if (!CommData.UnitList.unitIdCounts.ContainsKey(dataUnit.unit_id))
         {
