@@ -8,7 +8,7 @@ public class UnitCountHandler : MessageBehaviour
 		MessageManager.Instance.RegisterListener(new Listener("UnitList.SetUnitCountActive", gameObject, HdrSetUnitCountActive));
 	}
 
-	protected virtual void OnDestory ()
+	protected virtual void OnDestroy ()
 	{
 		MessageManager.Instance.RemoveListener("UnitList.SetUnitCountActive", gameObject);
 	}
