@@ -38,6 +38,7 @@ namespace Pelsaza.Battle
             DaemonManager.SetDaemonsActive(true, "MasterAudio");
 
             GameState.currentState.battleManager = this;
+            BattleManager.isFeverMode = false;
             dataBattlePVP = CommData.BattlePVP;
 
             if (dataBattlePVP == null)
