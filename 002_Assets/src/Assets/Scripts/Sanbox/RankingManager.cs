@@ -50,6 +50,8 @@ public class RankingManager : MessageBehaviour {
     {
         Messenger.RemoveListener("Ranking.Tab", gameObject);
         Messenger.RemoveListener("Ranking.IGotRankingContent", gameObject);
+        Messenger.RemoveListener("Ranking.PrevWeekClick", gameObject);
+        Messenger.RemoveListener("Ranking.CurrWeekClick", gameObject);
 
         Messenger.SendToListeners(new Message("Scene.TopCommonUIActive", "true"), null);
     }

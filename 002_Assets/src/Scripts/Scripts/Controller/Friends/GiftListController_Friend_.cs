@@ -25,6 +25,8 @@ public class GiftListController : MessageBehaviour {
 	
 	private void unregisterListener() {
 		this.Messenger.RemoveListener( "FriendGiftList.Init", this.gameObject);
+		this.Messenger.RemoveListener( "FriendGiftList.Clear", this.gameObject);
+		this.Messenger.RemoveListener( "FriendGiftList.Delete", this.gameObject);
 	}
 
 	private void msgInit(ObjectMessage m) {

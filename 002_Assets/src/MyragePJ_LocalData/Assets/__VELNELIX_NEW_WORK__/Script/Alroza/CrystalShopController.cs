@@ -20,6 +20,7 @@ public class CrystalShopController : MessageBehaviour {
 
 	private void OnDestroy() {
 		Messenger.RemoveListener("DiamondShop.BuyItem", this.gameObject);
+		Messenger.RemoveListener("DiamondShop.HideDiamondItemList", this.gameObject);
 	}
 
 	private void onTransactionsRestored(bool success){

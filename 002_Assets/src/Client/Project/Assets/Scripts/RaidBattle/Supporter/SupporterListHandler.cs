@@ -44,7 +44,8 @@ public class SupporterListHandler : MessageBehaviour
 	void OnDestroy()
 	{
 		Messenger.RemoveListener("QuestStory.GenerateSupporterList", gameObject);
-		Messenger.RemoveListener("Scene.ChangeWithLeaveAnimation", gameObject);
+		Messenger.RemoveListener("Supporter.Filter", gameObject);
+		Messenger.RemoveListener("Supporter.sort", gameObject);
 		Messenger.RemoveListener("QuestStory.DisplaySupporterList", gameObject);
 		Instance = null;
 	}
