@@ -124,8 +124,10 @@ public class SupporterListHandler : MessageBehaviour
 	IEnumerator generateSupporterList ()
 	{
 		index = 0;
-		generateList (dataSupporter.item.friends, true);
-		generateList (dataSupporter.item.players, false);
+		if (dataSupporter != null) {
+			generateList (dataSupporter.item.friends, true);
+			generateList (dataSupporter.item.players, false);
+		}
 		closeOverList ();
 		yield return null;
 		tableController.sorted = true;
