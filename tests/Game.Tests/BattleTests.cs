@@ -356,6 +356,32 @@ public class BattleTests : GameTest
 	}
 
 	[Fact]
+	public void AMissionGivenUpInTheFeverLeavesTheNextWithoutIt()
+	{
+		StartQuest();
+		Tap(Find("Battle/Enemy Party/View/2/Unit/Focus"));
+		FightUntil(() => Find("Battle/Fever/Ready") != null, "the gauge fills with the attacks");
+		Tap(Find("Battle/Fever"));
+		RunUntil(() => BattleManager.isFeverMode, "the combo starts");
+		Tap(Find("Battle/System UI/Menu/Menu Button"));
+		Tap(Find("Battle/System UI/Menu/Menu Container/Give Up"));
+		RunUntil(() => Box() != null, "the give up box");
+		Tap(Box().confirmButton.gameObject);
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_top", "the top page loads");
+		StartMission();
+		Assert.False(BattleManager.isFeverMode);
+	}
+
+	[Fact]
+	public void ALeaderSkillEffectMissingFromTheMasterIsSkipped()
+	{
+		Server.Answer("member/quest/mission_start", ServerData("member/quest/mission_start").Replace("[\"LS_ATK_UP\"]", "[\"LS_ATK_UP\",\"LS_GONE\"]"));
+		StartQuest();
+		Assert.Contains("Warning: Missing effect: LS_GONE", Host.Logs);
+		Fight();
+	}
+
+	[Fact]
 	public void TheMenuPausesShowsHelpRewardsAndPartyAndGivesUpTheSpeedCyclesTheLogShowsAndSkipEnds()
 	{
 		BattleManager battle = StartQuest();
@@ -379,6 +405,9 @@ public class BattleTests : GameTest
 		Assert.Equal("Party 1", page.labelPartyName.text);
 		Assert.Equal("Only a friend's leader skill works.", page.labelFriendSkillDescription.text);
 		Assert.True(page.unitIconRoot.Find("0_10") != null && page.unitIconRoot.Find("5_30") != null);
+		// one touch of the next button turns one page
+		Tap(Find("Battle/System UI/Menu/Party Info Container/BattleCheck/BtnNext"));
+		Assert.Equal(-640f, menu.battleChecker.unitListRoot.GetComponent<SpringPosition>().target.x);
 		Tap(Find("Battle/System UI/Menu/Party Info Container/Close"));
 		Assert.Equal(0f, Time.timeScale);
 		Tap(Find("Battle/System UI/Menu/Menu Container/Close"));
@@ -518,7 +547,8 @@ public class BattleTests : GameTest
 		+ "\"SK_HEAL_ALL\":{\"effect_group_id\":\"5\",\"effect_code\":\"SK_HEAL_ALL\",\"effect_data\":{\"effect_proc\":{\"value\":\"SK_HEAL\",\"scope\":[{\"range\":\"party\"}]}}},"
 		+ "\"SK_STUN\":{\"effect_group_id\":\"6\",\"effect_code\":\"SK_STUN\",\"effect_data\":{\"impede_action\":{\"action\":[\"attack\",\"skill\"],\"turn\":2,\"effect_group\":\"stun\",\"scope\":[{\"range\":\"enemy_single\"}]}}},"
 		+ "\"SK_CLEANSE\":{\"effect_group_id\":\"7\",\"effect_code\":\"SK_CLEANSE\",\"effect_data\":{\"remove_effect\":{\"effect_group\":\"6\",\"scope\":[{\"range\":\"enemy_party\"}]}}},"
-		+ "\"SK_GUARD\":{\"effect_group_id\":\"8\",\"effect_code\":\"SK_GUARD\",\"effect_data\":{\"direct_value\":{\"value\":\"100\",\"value_unit\":\"fixed\",\"value_operator\":\"+\",\"to\":\"target\",\"to_field\":\"resistances\",\"effect_group\":\"stun\",\"scope\":[{\"range\":\"self\"}]}}}";
+		+ "\"SK_GUARD\":{\"effect_group_id\":\"8\",\"effect_code\":\"SK_GUARD\",\"effect_data\":{\"direct_value\":{\"value\":\"100\",\"value_unit\":\"fixed\",\"value_operator\":\"+\",\"to\":\"target\",\"to_field\":\"resistances\",\"effect_group\":\"stun\",\"scope\":[{\"range\":\"self\"}]}}},"
+		+ "\"SK_HEAL_LOW\":{\"effect_group_id\":\"9\",\"effect_code\":\"SK_HEAL_LOW\",\"effect_data\":{\"effect_proc\":{\"value\":\"SK_HEAL\",\"scope\":[{\"range\":\"party\",\"field\":\"hp\",\"comparator\":\"<\",\"value\":[\"110\"],\"value_unit\":\"fixed\"}]}}}";
 
 	[Fact]
 	public void HealsCapAtFullAProcRunsItsEffectOnItsScopeAStunImpedesTillRemovedAndAFullResistanceStopsIt()
@@ -539,6 +569,11 @@ public class BattleTests : GameTest
 		party[1].battleUnit.hp = 120;
 		run("SK_HEAL_ALL", party);
 		Assert.Equal(new[] { 140, 140, 130 }, party.Select(u => u.battleUnit.hp));
+		// a proc whose scope is filtered on a value heals only those below it
+		party[0].battleUnit.hp = 100;
+		party[1].battleUnit.hp = 120;
+		run("SK_HEAL_LOW", party);
+		Assert.Equal(new[] { 140, 120, 130 }, party.Select(u => u.battleUnit.hp));
 
 		// the removal on the enemies: the bat has no stun, the wolf's goes
 		run("SK_STUN", new[] { wolf });

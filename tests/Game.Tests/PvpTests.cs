@@ -365,6 +365,13 @@ public class PvpTests : GameTest
 		EnterTower();
 		GoTo("Content/Others/BtnRanking", "sc_ranking");
 		RunUntil(() => Paths().Count(p => p == "pvp_ranking/friend") == 2, "the friends' ranking is fetched again");
+
+		// kept before the device restarted (its tick count above today's): asked again
+		PlayerPrefs.SetString("RankingChkTime_2", (Environment.TickCount + 60 * 1000).ToString());
+		GoTo("CommonUI/BottomUI/BtnHome", "sc_top");
+		EnterTower();
+		GoTo("Content/Others/BtnRanking", "sc_ranking");
+		RunUntil(() => Paths().Count(p => p == "pvp_ranking/friend") == 3, "the friends' ranking is fetched again");
 	}
 
 	[Fact]

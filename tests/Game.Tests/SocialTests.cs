@@ -118,6 +118,13 @@ public class SocialTests : GameTest
 		Tap(Find("Content/Requests/BtnSent"));
 		RunUntil(() => Find("Content/RequestList/Table").transform.childCount == 1, "the sent requests show");
 		Assert.Equal(new[] { "Hana" }, Rows("Content/RequestList/Table"));
+		// asked again, the sent requests come again in place of the shown ones
+		int fetched = Paths().Count(p => p == "member/friend_relation/requesting_persons");
+		FriendAsk.CreateRequest("6001");
+		RunUntil(() => Paths().Count(p => p == "member/friend_relation/requesting_persons") > fetched, "the sent requests are fetched again");
+		Host.Frames(5);
+		Assert.Equal(new[] { "Hana" }, Rows("Content/RequestList/Table"));
+		RunUntil(() => Box() == null, "the notice leaves");
 
 		// an answer the code takes as done raises no error; any other shows the server's error
 		Ask("already_asking");

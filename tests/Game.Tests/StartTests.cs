@@ -77,6 +77,7 @@ public class StartTests : GameTest
 		Assert.Equal(new[] { "sc_download", "sc_asset_preloader" }, Host.LevelsLoaded);
 		Assert.Equal(9, Paths().Count(p => p.EndsWith("/bundleControlJSONFile.json")));
 		Assert.True(Caching.IsVersionCached(Velnelix.Settings.API.BUNDLE_HOST + "story/pc_Story_01_Area_02.unity3d", 1));
+		Assert.True(Caching.IsVersionCached(Velnelix.Settings.API.BUNDLE_HOST + "units/pc_10.unity3d", 1));
 		Assert.False(Caching.IsVersionCached(Velnelix.Settings.API.BUNDLE_HOST + "banner/pc_summon_banner_ja_JP.unity3d", 1), "another language's bundle is not downloaded");
 
 		Host.LevelsLoaded.Clear();

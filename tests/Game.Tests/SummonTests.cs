@@ -259,8 +259,8 @@ public class SummonTests : GameTest
 		Assert.False(Shown(View + "Detail"));
 	}
 
-	[Fact]
-	public void TheStepSheetShowsTheStepsDrawnSoFarAndTheNextRewards()
+	/// <summary>One draw from the brand box, then its step sheet.</summary>
+	static void OpenStepSheet()
 	{
 		OpenSummons();
 		Tap(GameObject.Find(View + "SelectType/BtnBrand"));
@@ -270,6 +270,12 @@ public class SummonTests : GameTest
 		Tap(GameObject.Find(View + "Lottery/BtnStepSheet"));
 		RunUntil(() => Shown("Content/StepSheet/Pieces"), "the step sheet shows");
 		Host.Frames(2);
+	}
+
+	[Fact]
+	public void TheStepSheetShowsTheStepsDrawnSoFarAndTheNextRewards()
+	{
+		OpenStepSheet();
 
 		Transform[] pieces = GameObject.Find("Content/StepSheet/Pieces").transform.Cast<Transform>().ToArray();
 		Assert.Equal(16, pieces.Length);
@@ -278,6 +284,14 @@ public class SummonTests : GameTest
 		Assert.Equal(new[] { "summon_puzzle_four_star", "summon_puzzle_five_star" }, new[] { 3, 15 }.Select(i => pieces[i].GetComponent<UISprite>().spriteName));
 		Assert.Equal(new[] { false, false, true, false }, pieces.Take(4).Select(p => p.GetComponent<Animation>().IsPlaying("puzzle_disappear")));
 		Assert.Equal(new Vector3(127f, -94f, 0f), pieces[5].localPosition);
+	}
+
+	[Fact]
+	public void TheStepSheetOfABoxNoLongerListedStillShowsItsPieces()
+	{
+		Server.Answer("member/unit_lottery/list", ServerData("member/unit_lottery/list").Replace("\"event_stepsheet_id\":1", "\"event_stepsheet_id\":2"));
+		OpenStepSheet();
+		Assert.Equal(16, GameObject.Find("Content/StepSheet/Pieces").transform.childCount);
 	}
 
 	static string BoxText() { return Box().GetComponentInChildren<MessageBox.MessageLayout>().GetComponentInChildren<UILabel>().text; }

@@ -190,8 +190,11 @@ public class UnitsTests : GameTest
 	[Fact]
 	public void PartyEditPutsUnitsInSlotsRenamesSwipesAndSavesWithRetry()
 	{
+		// the leader's skill name is wider than its label: the cost bar gives up the overflow
+		Server.Answer("leader_skill/all_leader_skill_label_info", ServerData("leader_skill/all_leader_skill_label_info").Replace("Flame Oath", new string('L', 40)));
 		OpenFromDeck("BtnParty", "sc_party");
 		Host.Frames(30);
+		UISprite costBar = Object.FindObjectOfType<MQPartyEditor>().partySliderHandler.currentSlide.GetComponent<MQPartySlideHandler>().costBackground;
 		Assert.Equal("PARTY - 1", Text("Content/MainPanel/Label Slot"));
 		Assert.Equal("Party 1", Text("Content/MainPanel/Label Name"));
 
@@ -203,6 +206,7 @@ public class UnitsTests : GameTest
 		Host.Frames(5);
 		Assert.Equal("COST: 8", Slot(2).transform.Find("Cost").GetComponent<UILabel>().text);
 		Assert.Equal("13/50", Object.FindObjectOfType<MQPartyEditor>().partySliderHandler.currentSlide.transform.Find("Label Cost").GetComponent<UILabel>().text);
+		Assert.Equal(40, costBar.width);
 
 		// the cursor went on to the third slot; the second slot's unit is taken out with the list's remove icon, the leader cannot be
 		Tap(Cell("502").gameObject);
@@ -215,6 +219,7 @@ public class UnitsTests : GameTest
 		Host.Frames(10);
 		Assert.True(Slot(2).transform.Find("Blank").gameObject.activeSelf);
 		Assert.Equal("COST: 3", Slot(3).transform.Find("Cost").GetComponent<UILabel>().text);
+		Assert.Equal(40, costBar.width);
 
 		Tap(Find("Content/MainPanel/BtnPartyName"));
 		Find("Content/MainPanel/NameInput").GetComponent<UIInput>().value = "Vanguard";
@@ -228,6 +233,8 @@ public class UnitsTests : GameTest
 		Server.Answer("member/party/bundle_update", "{\"error\":1}");
 		Tap(Find("Content/BtnBack"));
 		RunUntil(() => Box() != null, "the failure offers a retry");
+		// the list's remove icon gone, the first unit is back in the first cell
+		Assert.Contains(UnitListManager.Instance.unitListController.view.unitCellList, c => c.gameObject.activeSelf && c.transform.localPosition == Vector3.zero);
 		Server.Answer("member/party/bundle_update", "{\"error\":0,\"data\":{\"items\":[]}}");
 		Tap(Box().confirmButton.gameObject);
 		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_deck", "the deck page loads after the save");
