@@ -44,9 +44,9 @@ public class VELNELIXCountDown : MonoBehaviour
 		{
 				int totalSecs = Mathf.CeilToInt (secs);
 				int totalMinutes = totalSecs / 60;
-				int secondsLeft = (totalMinutes % 60);
+				int minutesLeft = (totalMinutes % 60);
 				int hours = totalMinutes / 60;
-				return string.Format ("{0:00}:{1:00}", hours, secondsLeft);
+				return string.Format ("{0:00}:{1:00}", hours, minutesLeft);
 		}
 
 		public void setCountDown(float t)
