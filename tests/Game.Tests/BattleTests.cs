@@ -62,6 +62,16 @@ public class BattleTests : GameTest
 		RunUntil(() => Find("Battle/Fight Button") == null, "the turn starts");
 	}
 
+	/// <summary>Gives the battle up from its menu and waits for the top page.</summary>
+	static void GiveUp()
+	{
+		Tap(Find("Battle/System UI/Menu/Menu Button"));
+		Tap(Find("Battle/System UI/Menu/Menu Container/Give Up"));
+		RunUntil(() => Box() != null, "the give up box");
+		Tap(Box().confirmButton.gameObject);
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_top", "the top page loads");
+	}
+
 	/// <summary>Fights turn after turn until the condition holds, then waits for the next turn.</summary>
 	static void FightUntil(System.Func<bool> condition, string what)
 	{
@@ -363,11 +373,7 @@ public class BattleTests : GameTest
 		FightUntil(() => Find("Battle/Fever/Ready") != null, "the gauge fills with the attacks");
 		Tap(Find("Battle/Fever"));
 		RunUntil(() => BattleManager.isFeverMode, "the combo starts");
-		Tap(Find("Battle/System UI/Menu/Menu Button"));
-		Tap(Find("Battle/System UI/Menu/Menu Container/Give Up"));
-		RunUntil(() => Box() != null, "the give up box");
-		Tap(Box().confirmButton.gameObject);
-		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_top", "the top page loads");
+		GiveUp();
 		StartMission();
 		Assert.False(BattleManager.isFeverMode);
 	}
@@ -430,11 +436,7 @@ public class BattleTests : GameTest
 		Assert.Equal(1f, Time.timeScale);
 
 		// given up from the menu: the top page, nothing of the battle left, the game's time running again
-		Tap(Find("Battle/System UI/Menu/Menu Button"));
-		Tap(Find("Battle/System UI/Menu/Menu Container/Give Up"));
-		RunUntil(() => Box() != null, "the give up box");
-		Tap(Box().confirmButton.gameObject);
-		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_top", "the top page loads");
+		GiveUp();
 		Host.Frame();
 		Assert.Null(Find("Battle"));
 		Assert.Equal(1f, Time.timeScale);
