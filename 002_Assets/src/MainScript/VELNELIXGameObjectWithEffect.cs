@@ -83,6 +83,5 @@ public class VELNELIXGameObjectWithEffect : VELNELIXBaseWithEffect
                 isEffecting = false;
                 break;
         }
-        currentPos = nowPos;
     }
 }
