@@ -400,7 +400,7 @@ public class SocialTests : GameTest
 		Tap(Box().cancleButton.gameObject);
 		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_deck", "the units page opens");
 
-		// weapon presents show their icon, the rows after them too; one is received, a full weapon box offers its extension or the warehouse
+		// weapon presents show their icon, the rows after them too; one is received, a weapon box past its limit tells by how much and offers its extension or the warehouse
 		Server.Answer("member/present_box/list", "{\"error\":0,\"data\":{\"items\":[{\"member_present_box_id\":\"3\",\"present_value_type\":\"5\",\"present_value\":\"w_water_01\",\"present_type\":\"0\",\"expire_at\":\"2030-01-01 00:00:00\"},{\"member_present_box_id\":\"4\",\"present_value_type\":\"5\",\"present_value\":\"w_water_02\",\"present_type\":\"0\",\"expire_at\":\"2030-01-01 00:00:00\"},{\"member_present_box_id\":\"1\",\"present_value_type\":\"3\",\"present_value\":\"500\",\"present_type\":\"0\",\"expire_at\":\"2030-01-01 00:00:00\"}]}}");
 		GoTo("CommonUI/BottomUI/BtnHome", "sc_top");
 		GoTo("Content/BtnPresent", "sc_present");
@@ -411,8 +411,10 @@ public class SocialTests : GameTest
 		Assert.Equal("3", Server.Requests.Last(r => r.Path == "member/present_box/withdraw_present").Form["member_present_box_id"]);
 		Assert.Contains(CommData.memberEqptAll.item.weapon, w => w.member_equipment_id == "705");
 		RunUntil(() => Find("Content/List/Table").transform.childCount == 2 && Box() == null, "the weapon's cell leaves");
+		CommData.MemberMe.item.max_weapon_count = CommData.memberEqptAll.getEqptCount(CommTypes.EnumEqptType.Weapon) - 1;
 		Receive(0, "{\"error\":1,\"error_code\":\"max_weapon\"}");
 		RunUntil(() => Box().confirmButton.GetComponentInChildren<UILabel>().text == "Expand weapon box", "the extension is offered");
+		Assert.Equal("Your weapon box is 1 over its limit. Expand it, or make room, to receive this present.", Box().GetComponentInChildren<MessageBox.SpriteLayout>().contentLabel.text);
 		Assert.Equal("To the warehouse", Box().cancleButton.GetComponentInChildren<UILabel>().text);
 		Tap(Box().cancleButton.gameObject);
 		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_military_division", "the warehouse opens");

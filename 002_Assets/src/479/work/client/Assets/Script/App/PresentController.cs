@@ -156,19 +156,19 @@ namespace Present
                 break;
                 case "max_weapon":
                 {
-                    confirm.contentLabel = string.Format(Localization.instance.Get("sc_present_weapon_overload_window_lbl_title"), (CommData.UnitList.unitItems.Count - CommData.MemberMe.item.max_unit_count).ToString());
+                    confirm.contentLabel = string.Format(Localization.instance.Get("sc_present_weapon_overload_window_lbl_title"), (CommData.memberEqptAll.getEqptCount(CommTypes.EnumEqptType.Weapon) - CommData.MemberMe.item.max_weapon_count).ToString());
                     confirm.confirmButtonLabel = Localization.instance.Get("crystal_shop_weapon_capacity_extension");
                 }
                 break;
                 case "max_armor":
                 {
-                    confirm.contentLabel = string.Format(Localization.instance.Get("sc_present_armor_overload_window_lbl_title"), (CommData.UnitList.unitItems.Count - CommData.MemberMe.item.max_unit_count).ToString());
+                    confirm.contentLabel = string.Format(Localization.instance.Get("sc_present_armor_overload_window_lbl_title"), (CommData.memberEqptAll.getEqptCount(CommTypes.EnumEqptType.Armor) - CommData.MemberMe.item.max_armor_count).ToString());
                     confirm.confirmButtonLabel = Localization.instance.Get("crystal_armor_weapon_capacity_extension");
                 }
                 break;
                 case "max_accessory":
                 {
-                    confirm.contentLabel = string.Format(Localization.instance.Get("sc_present_accessory_overload_window_lbl_title"), (CommData.UnitList.unitItems.Count - CommData.MemberMe.item.max_unit_count).ToString());
+                    confirm.contentLabel = string.Format(Localization.instance.Get("sc_present_accessory_overload_window_lbl_title"), (CommData.memberEqptAll.getEqptCount(CommTypes.EnumEqptType.Accessory) - CommData.MemberMe.item.max_accessory_count).ToString());
                     confirm.confirmButtonLabel = Localization.instance.Get("crystal_shop_accessory_capacity_extension");
                 }
                 break;
