@@ -143,6 +143,16 @@ public class PvpTests : GameTest
 		Assert.Equal("Borin", CommData.BattlePVP.item.rival_info.member_name);
 	}
 
+	[Fact]
+	public void ThePartySelectMessageFightsWithTheSlotItCarries()
+	{
+		LandTop(Me(Ago(100)));
+		EnterTower();
+		MessageManager.Instance.SendToListeners(new ObjectMessage("BattlePvp.PvpPartySelect", new Velnelix.ServerAccess.APIBattlePvp.MessagePack { party_slot = 3 }));
+		RunUntil(() => Host.LevelsLoaded.LastOrDefault() == "sc_pvp_battle", "the battle loads");
+		Assert.Equal("3", Server.Requests.Single(r => r.Path == "member/pvp/fight").Form["party_slot"]);
+	}
+
 	/// <summary>From the top page into the battle with the first party.</summary>
 	static void Fight()
 	{

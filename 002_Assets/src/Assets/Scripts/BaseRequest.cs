@@ -412,7 +412,7 @@ namespace Velnelix.ServerAccess
 
         public void pvpStart(ObjectMessage objMsg)
         {
-            StartCoroutine(sendRequest(null));
+            StartCoroutine(sendRequest(((MessagePack)objMsg.obj).party_slot));
         }
 
         protected override IEnumerator sendRequest(params object[] args)
