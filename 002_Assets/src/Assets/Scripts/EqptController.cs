@@ -66,7 +66,6 @@ public class EqptController : MessageBehaviour {
 
                     btnHandler1.messageName = equipMsg;
                     btnHandler1.messageValue = curEqptId;
-                    btnHandler2.messageValue = curEqptId;
 
                 }
 
@@ -87,6 +86,7 @@ public class EqptController : MessageBehaviour {
                     }
 
                     btnHandler2.messageName = equipMsg;
+                    btnHandler2.messageValue = curEqptId;
                 }
 
                 foreach (UnityMsgListeners m in listMsgs) {
