@@ -53,7 +53,7 @@ public class MessageBoxTests : GameTest
 	}
 
 	[Fact]
-	public void FairyNoticeStaysUntilTouchedThenCallsBack()
+	public void FairyNoticeStaysUntilTouchedThenCallsBackOrGivenATimeLeavesWhenItIsUp()
 	{
 		Make("Test").AddComponent<Test_FairyNoticeLayout>().execute = true;
 		Host.Frame();
@@ -65,6 +65,11 @@ public class MessageBoxTests : GameTest
 		Tap(Box().gameObject);
 		Assert.Contains("Log: ###### onclicked.", Host.Logs);
 		RunUntil(() => Box() == null, "the fairy leaves");
+
+		FairyNotice.Show("FairyNotice window title", "Content", 1f, null);
+		Host.Frame();
+		Assert.IsType<FairyNoticeView>(Box());
+		RunUntil(() => Box() == null, "the fairy given a time leaves by itself", 150);
 	}
 
 	[Fact]

@@ -44,7 +44,7 @@ namespace MessageBox
 		/// <value>The title string.</value>
 		public string titleStr = string.Empty;
 		/// <summary>
-		/// 訊息窗格式是為 <see cref="MessageBox.ETemplate.Notice" /> 時所需的停留時間。
+		/// 訊息窗格式是為 <see cref="MessageBox.ETemplate.Notice" /> 或 <see cref="MessageBox.ETemplate.FairyNotice" /> 時所需的停留時間。
 		/// </summary>
 		/// <value>The stay time.</value>
 		public float stayTime = 1.5f;

@@ -35,6 +35,7 @@ namespace MessageBox
 			notice.titleLabel = Localization.instance.Get (titleLocKey);
 			notice.contentLabel = Localization.instance.Get (contentLocKey);
 			notice.onClickCallback = onClickCallback;
+			notice.duringTime = duringTime;
 			// 設定預設佈局 FairyNotice;
 			FairyNoticeLayout layout = MessageLayoutTool.Generate (ELayout.FairyNoticeLayout) as FairyNoticeLayout;
 			layout.contentLabel.text = notice.contentLabel;

@@ -200,7 +200,7 @@ namespace MessageBox
 		}
 
 		private void OnDisplayedOver () {
-			if (this.setting.templateType == ETemplate.Notice) {
+			if (this.setting.templateType == ETemplate.Notice || this.setting.templateType == ETemplate.FairyNotice) {
 				StartCoroutine(waitForStayTime());
 			}
 		}
