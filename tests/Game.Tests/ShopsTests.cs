@@ -337,7 +337,7 @@ public class ShopsTests : GameTest
 		EquipmentShopCellHandler[] cells = ShopCells();
 		// the water weapons up to the friend's level 12 (the player's 4 lists two)
 		Assert.Equal(new[] { "Deep Trident", "Tide Spear", "Aqua Blade" }, cells.Select(c => c.nameLabel.text));
-		Assert.Equal("360", cells[2].moneyPrice.text);
+		Assert.Equal(new[] { "360", "6" }, new[] { cells[2].moneyPrice.text, cells[1].crystalPrice.text });
 		Tap(cells[2].submitButton.gameObject);
 		Host.Frames(5);
 		Tap(Box().confirmButton.gameObject);

@@ -82,7 +82,14 @@ public class EquipmentShopCellHandler : MonoBehaviour
         }
         else
         {
-            crystalPrice.text = equipment.purchase_price.diamond.ToString();
+            if (ProfileViewControl.currentProfileType == ProfileViewControl.ProfileType.Friend)
+            {
+                crystalPrice.text = VELNELIX.FORMULA.calc_eqpt_price_friend_shop(equipment.purchase_price.diamond).ToString();
+            }
+            else
+            {
+                crystalPrice.text = equipment.purchase_price.diamond.ToString();
+            }
             if (equipment.purchase_price.money == 0)
             {
                 crystalPrice.transform.localPosition = new Vector3(crystalPrice.transform.localPosition.x, crystalPrice.transform.localPosition.y + 16f, crystalPrice.transform.localPosition.z);
