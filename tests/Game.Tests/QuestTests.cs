@@ -159,6 +159,8 @@ public class QuestTests : GameTest
 
 		GameServerStandIn.Request start = Server.Requests.Single(r => r.Path == "member/quest/mission_start");
 		Assert.Equal(new[] { "1", "2", "1", "2", "1", "803" }, new[] { "story_id", "area_id", "stage_id", "mission_id", "party_slot", "supporter_unit_id" }.Select(f => start.Form[f]));
+		// the mission started is the furthest: the tenth stage of the area before it is no longer new
+		Assert.False(QuestStoryProcess.IsNewMission(1, 1, 10, 1));
 		Assert.Equal(7001, CommData.MissionStart.item.member_quest_mission_battle_log_id);
 		Assert.Equal("2003", CommData.MissionStart.supporter.member_id);
 		Assert.Equal(1205, CommData.MemberMe.item.coin);

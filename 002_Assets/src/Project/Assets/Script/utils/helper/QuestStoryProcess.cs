@@ -28,7 +28,7 @@ public static class QuestStoryProcess
 
     private static int ParseProcess(System.Object story, System.Object area, System.Object stage, System.Object mission)
     {
-        string process = string.Format("{0}{1}{2}{3}", story, area, stage, mission);
+        string process = string.Format("{0}{1:D2}{2:D2}{3:D2}", story, area, stage, mission);
         return int.Parse(process);
     }
 
