@@ -543,13 +543,14 @@ public class BattleTests : GameTest
 		Assert.Equal(new[] { 60, 48, 54 }, attacks());
 	}
 
-	/// <summary>Effects beside damage and buffs: a heal, a proc that heals the party with it, a stun that impedes the
-	/// attack and the skill, the removal of the stun, and a full resistance to it.</summary>
+	/// <summary>Effects beside damage and buffs: a heal, one over a turn, a proc that heals the party with it, a stun that impedes the
+	/// attack and the skill, the removal of the stun, and a full resistance to it for a turn.</summary>
 	const string MoreEffects = ",\"SK_HEAL\":{\"effect_group_id\":\"4\",\"effect_code\":\"SK_HEAL\",\"visual_effect_code\":\"MS_HH\",\"effect_data\":{\"direct_value\":{\"value\":\"40\",\"value_unit\":\"fixed\",\"value_operator\":\"+\",\"to\":\"target\",\"to_field\":\"hp\",\"scope\":[{\"range\":\"self\"}]}}},"
+		+ "\"SK_REGEN\":{\"effect_group_id\":\"10\",\"effect_code\":\"SK_REGEN\",\"effect_data\":{\"direct_value\":{\"value\":\"40\",\"value_unit\":\"fixed\",\"value_operator\":\"+\",\"to\":\"target\",\"to_field\":\"hp\",\"turn\":1,\"scope\":[{\"range\":\"self\"}]}}},"
 		+ "\"SK_HEAL_ALL\":{\"effect_group_id\":\"5\",\"effect_code\":\"SK_HEAL_ALL\",\"effect_data\":{\"effect_proc\":{\"value\":\"SK_HEAL\",\"scope\":[{\"range\":\"party\"}]}}},"
 		+ "\"SK_STUN\":{\"effect_group_id\":\"6\",\"effect_code\":\"SK_STUN\",\"effect_data\":{\"impede_action\":{\"action\":[\"attack\",\"skill\"],\"turn\":2,\"effect_group\":\"stun\",\"scope\":[{\"range\":\"enemy_single\"}]}}},"
 		+ "\"SK_CLEANSE\":{\"effect_group_id\":\"7\",\"effect_code\":\"SK_CLEANSE\",\"effect_data\":{\"remove_effect\":{\"effect_group\":\"6\",\"scope\":[{\"range\":\"enemy_party\"}]}}},"
-		+ "\"SK_GUARD\":{\"effect_group_id\":\"8\",\"effect_code\":\"SK_GUARD\",\"effect_data\":{\"direct_value\":{\"value\":\"100\",\"value_unit\":\"fixed\",\"value_operator\":\"+\",\"to\":\"target\",\"to_field\":\"resistances\",\"effect_group\":\"stun\",\"scope\":[{\"range\":\"self\"}]}}},"
+		+ "\"SK_GUARD\":{\"effect_group_id\":\"8\",\"effect_code\":\"SK_GUARD\",\"effect_data\":{\"direct_value\":{\"value\":\"100\",\"value_unit\":\"fixed\",\"value_operator\":\"+\",\"to\":\"target\",\"to_field\":\"resistances\",\"effect_group\":\"stun\",\"turn\":1,\"scope\":[{\"range\":\"self\"}]}}},"
 		+ "\"SK_HEAL_LOW\":{\"effect_group_id\":\"9\",\"effect_code\":\"SK_HEAL_LOW\",\"effect_data\":{\"effect_proc\":{\"value\":\"SK_HEAL\",\"scope\":[{\"range\":\"party\",\"field\":\"hp\",\"comparator\":\"<\",\"value\":[\"110\"],\"value_unit\":\"fixed\"}]}}}";
 
 	[Fact]
@@ -576,6 +577,11 @@ public class BattleTests : GameTest
 		party[1].battleUnit.hp = 120;
 		run("SK_HEAL_LOW", party);
 		Assert.Equal(new[] { 140, 120, 130 }, party.Select(u => u.battleUnit.hp));
+		// a heal over a turn heals at once, then goes at the turn's end
+		party[2].battleUnit.hp = 80;
+		run("SK_REGEN", new[] { party[2] });
+		party[2].battleUnit.RunBuffEffect("turn_end");
+		Assert.Equal(120, party[2].battleUnit.hp);
 
 		// the removal on the enemies: the bat has no stun, the wolf's goes
 		run("SK_STUN", new[] { wolf });
@@ -587,5 +593,8 @@ public class BattleTests : GameTest
 		Assert.Equal(100, bat.battleUnit.GetResistanceValue("stun"));
 		run("SK_STUN", new[] { bat });
 		Assert.False(bat.battleUnit.isImpedeAttack);
+		// the guard lasts one turn: at the turn's end its resistance goes with it
+		bat.battleUnit.RunBuffEffect("turn_end");
+		Assert.Equal(0, bat.battleUnit.GetResistanceValue("stun"));
 	}
 }

@@ -53,6 +53,13 @@ namespace Pelsaza.Battle
 		private void Remove()
 		{
 			this.effectHandler.target.battleUnit.RemoveEffectValue(this.effectHandler.effect.effect_group_id);
+			// 耐性は防ぐ効果のグループで持っているので、そのグループで外す
+			EffectData effectData = this.effectHandler.effect.effectData;
+			var attrValues = this.effectHandler.target.battleUnit.additionalAttrValues;
+			if (effectData.to_field == "resistances" && attrValues.ContainsKey(Effect.EffectType.Skill) && attrValues[Effect.EffectType.Skill].ContainsKey("resistances"))
+			{
+				attrValues[Effect.EffectType.Skill]["resistances"].Remove(effectData.effect_group);
+			}
 		}
 	}
 }
