@@ -187,7 +187,7 @@ public static partial class Scenes
 			picture.AddComponent<BoxCollider>().size = new Vector3(640f, 960f, 0f);
 			picture.AddComponent<UIDragPanelContents>().draggablePanel = gallery.m_pViewDraggablePanel;
 			CollectionViewPictureControl control = gallery.m_pCollectionShowImages[i] = picture.AddComponent<CollectionViewPictureControl>();
-			control.m_pMaterial = picture.AddComponent<MeshRenderer>().material = new Material(new Shader());
+			control.m_pMaterial = picture.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Unlit/Transparent Colored"));
 			control.m_pWidth = 640;
 			control.m_pHeight = 960;
 			control.m_pAlpha = 255;

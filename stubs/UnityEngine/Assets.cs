@@ -37,6 +37,8 @@ namespace UnityEngine
 
 	public class Shader : Object
 	{
+		Shader() { }
+		public static Shader Find(string name) { return new Shader { name = name }; }
 	}
 
 	public class Material : Object
