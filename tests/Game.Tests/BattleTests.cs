@@ -543,7 +543,7 @@ public class BattleTests : GameTest
 		Assert.Equal(new[] { 60, 48, 54 }, attacks());
 	}
 
-	/// <summary>Effects beside damage and buffs: a heal, one over a turn, a proc that heals the party with it, a stun that impedes the
+	/// <summary>A skill's bonus by its level, and effects beside damage and buffs: a heal, one over a turn, a proc that heals the party with it, a stun that impedes the
 	/// attack and the skill, the removal of the stun, and a full resistance to it for a turn.</summary>
 	const string MoreEffects = ",\"SK_HEAL\":{\"effect_group_id\":\"4\",\"effect_code\":\"SK_HEAL\",\"visual_effect_code\":\"MS_HH\",\"effect_data\":{\"direct_value\":{\"value\":\"40\",\"value_unit\":\"fixed\",\"value_operator\":\"+\",\"to\":\"target\",\"to_field\":\"hp\",\"scope\":[{\"range\":\"self\"}]}}},"
 		+ "\"SK_REGEN\":{\"effect_group_id\":\"10\",\"effect_code\":\"SK_REGEN\",\"effect_data\":{\"direct_value\":{\"value\":\"40\",\"value_unit\":\"fixed\",\"value_operator\":\"+\",\"to\":\"target\",\"to_field\":\"hp\",\"turn\":1,\"scope\":[{\"range\":\"self\"}]}}},"
@@ -556,10 +556,13 @@ public class BattleTests : GameTest
 	[Fact]
 	public void HealsCapAtFullAProcRunsItsEffectOnItsScopeAStunImpedesTillRemovedAndAFullResistanceStopsIt()
 	{
-		string effects = ServerData("skill/all_effects");
+		string effects = ServerData("skill/all_effects").Replace("\"value\":\"300\",", "\"value\":\"300\",\"level_bonus\":{\"target\":\"value\",\"coefficient\":\"0.1\"},");
 		Server.Answer("skill/all_effects", effects.Substring(0, effects.LastIndexOf("}}}")) + MoreEffects + "}}}");
+		Server.Answer("member/quest/mission_start", ServerData("member/quest/mission_start").Replace("\"skill_level\":1,\"skill_code\":\"s10\"", "\"skill_level\":6,\"skill_code\":\"s10\"").Replace("[\"SK_ATK_BUFF\"]", "[\"SK_FIRE_ALL\"]"));
 		BattleManager battle = StartQuest();
 		Pelsaza.Battle.UnitController[] party = battle.playerPartyController.unitControllers.Take(3).ToArray();
+		// one skill at skill levels 6 and 1: a tenth more for each level past the first, for the first unit alone
+		Assert.Equal(new[] { "450", "300" }, party.Take(2).Select(u => u.battleUnit.skillEffects[0].effectData.value));
 		Pelsaza.Battle.UnitController wolf = battle.enemyPartyController.unitControllers[0], bat = battle.enemyPartyController.unitControllers[1];
 		System.Action<string, Pelsaza.Battle.UnitController[]> run = (code, targets) =>
 		{

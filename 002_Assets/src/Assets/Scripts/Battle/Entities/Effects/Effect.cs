@@ -47,7 +47,10 @@ namespace Pelsaza.Battle
 
 		public Effect GetCopy()
 		{
-			return (Effect) MemberwiseClone();
+			Effect copy = (Effect) MemberwiseClone();
+			copy._effectData = null;
+			copy.effect_data = effect_data.ToDictionary(data => data.Key, data => data.Value.GetCopy());
+			return copy;
 		}
 
 		/// <summary>

@@ -81,6 +81,11 @@ namespace Pelsaza.Battle
 
         bool calculatedLevelBonus;
 
+        public EffectData GetCopy()
+        {
+            return (EffectData) MemberwiseClone();
+        }
+
         public void CalculateLevelBonus(int skillLevel)
         {
             // Termenate the function if it did not set up bonus property.
