@@ -543,8 +543,9 @@ public class BattleTests : GameTest
 		Assert.Equal(new[] { 60, 48, 54 }, attacks());
 	}
 
-	/// <summary>A skill's bonus by its level, and effects beside damage and buffs: a heal, one over a turn, a proc that heals the party with it, a stun that impedes the
-	/// attack and the skill, the removal of the stun, and a full resistance to it for a turn.</summary>
+	/// <summary>A skill's bonus by its level, and effects beside damage and buffs: a heal, one over a turn, a proc that
+	/// heals the party with it, a stun that impedes the attack and the skill, the removal of the stun, and a full
+	/// resistance to it for a turn.</summary>
 	const string MoreEffects = ",\"SK_HEAL\":{\"effect_group_id\":\"4\",\"effect_code\":\"SK_HEAL\",\"visual_effect_code\":\"MS_HH\",\"effect_data\":{\"direct_value\":{\"value\":\"40\",\"value_unit\":\"fixed\",\"value_operator\":\"+\",\"to\":\"target\",\"to_field\":\"hp\",\"scope\":[{\"range\":\"self\"}]}}},"
 		+ "\"SK_REGEN\":{\"effect_group_id\":\"10\",\"effect_code\":\"SK_REGEN\",\"effect_data\":{\"direct_value\":{\"value\":\"40\",\"value_unit\":\"fixed\",\"value_operator\":\"+\",\"to\":\"target\",\"to_field\":\"hp\",\"turn\":1,\"scope\":[{\"range\":\"self\"}]}}},"
 		+ "\"SK_HEAL_ALL\":{\"effect_group_id\":\"5\",\"effect_code\":\"SK_HEAL_ALL\",\"effect_data\":{\"effect_proc\":{\"value\":\"SK_HEAL\",\"scope\":[{\"range\":\"party\"}]}}},"
